@@ -1,0 +1,171 @@
+using BELRORO.Forms;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+
+namespace BELRORO
+{
+    public class ProjectController
+    {
+        public NRG.Settings.Project CurrentProject { get { return GetCurrentProject(); } }
+
+        public bool AddProject(NRG.Settings.Project projectToAdd, bool existingProject = false)
+        {
+            string projectName = projectToAdd.Name;
+            string projectDirectory = projectToAdd.ProjectPath + @"\" + projectToAdd.Name;
+
+
+            // An existing folder is accepted only when registering an existing project. Otherwise
+            // the add is refused with a message.
+            if (Directory.Exists(projectDirectory) && !existingProject)
+            {
+                NRGMessageBox.Show(@"A project with this name already exists in this location. You can register it as an existing project or delete/rename the directory.");
+                return false;
+            }
+            else if (!Directory.Exists(projectDirectory))
+            {
+                Directory.CreateDirectory(projectDirectory);
+            }
+
+            string projectValue = projectToAdd.FormatToSettingString();
+            string defaultValue = new NRG.Settings.Project(projectName).FormatToSettingString();
+
+            if (Program.RegistryController.AddRegistrySetting("NRG", "Project", projectName, projectValue, defaultValue))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+
+        }
+        public NRG.Settings.Project GetProject(string projectName) 
+        {
+            NRG.Settings.Project currentproject = new NRG.Settings.Project(projectName);
+            string projectStrSetting = Program.RegistryController.GetRegistrySetting("NRG", "Project", projectName, currentproject.FormatToSettingString());
+            if (String.IsNullOrWhiteSpace(projectStrSetting))
+            {
+                return null;
+            }
+            return (new NRG.Settings.Project(projectName)).FormatFromSettingString(projectStrSetting);
+        }
+        public List<NRG.Settings.Project> GetAllProjects()
+        {
+            string[,] keysAndValues = Program.RegistryController.GetAllSettingsFromSection("NRG", "Project");
+            List<NRG.Settings.Project> projectList = new List<NRG.Settings.Project>();
+
+            if (keysAndValues == null)
+            {
+                return null;
+            }
+            // The setting table has two columns, so Length / 2 is the row count. For example, 3
+            // projects give Length 6 and 3 passes. Column 0 holds the project name.
+            for (int i = 0; i < (keysAndValues.Length / 2); i++)
+            {
+                projectList.Add(this.GetProject(keysAndValues[i, 0]));
+            }
+            return projectList;
+        }
+        public void DeleteProject(string projectName)
+        {
+            // The active name is read before the entry is deleted, so the comparison below still
+            // sees it.
+            string activeProjectName = GetCurrentProject().Name;
+            Program.RegistryController.DeleteRegistrySetting("NRG", "Project", projectName);
+            string projectNameToPassToSetCurrent = "";
+            var projectList = GetAllProjects();
+            if (projectName == activeProjectName && projectList != null && projectList.Count > 0)
+            {
+                // When the active project is deleted, the last listed project becomes current.
+                projectNameToPassToSetCurrent = projectList[projectList.Count - 1].Name;
+            }
+            SetCurrentProject(projectNameToPassToSetCurrent);
+        }
+        public void DeleteProject(NRG.Settings.Project projectToDelete)
+        {
+            DeleteProject(projectToDelete.Name);
+        }
+
+
+        public bool SetCurrentProject(string projectName = null) 
+        {
+            if (Program.RegistryController.AddRegistrySetting("NRG", "CurrentProject", "CurrentProject", projectName, "Default Project"))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        public NRG.Settings.Project GetCurrentProject()
+        {
+            // With no current project stored, the name falls back to "Default Project".
+            string currentProjectName = Program.RegistryController.GetRegistrySetting("NRG", "CurrentProject", "CurrentProject", "Default Project");
+            // A fresh project of that name gives the fallback string, so a missing entry still
+            // yields a project with default attributes.
+            string projectStringValue = (new NRG.Settings.Project(currentProjectName)).FormatToSettingString();
+            if (!String.IsNullOrWhiteSpace(currentProjectName))
+            {
+                projectStringValue = Program.RegistryController.GetRegistrySetting("NRG", "Project", currentProjectName, projectStringValue);
+            }
+            if (String.IsNullOrWhiteSpace(projectStringValue))
+            {
+                return null;
+            }
+            return new NRG.Settings.Project(currentProjectName).FormatFromSettingString(projectStringValue);
+        }
+        public bool UpdateProjectAttributes(NRG.Settings.Project projectToUpdate)
+        {
+            // Passing true lets the project's own existing folder through, so an update is never
+            // refused as a name clash.
+            if (AddProject(projectToUpdate, true))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public void ImportProjectIni(string filePath)
+        {
+        }
+    }
+
+    /// <summary>
+    /// This lets the object expand as nested properties in a PropertyGrid.
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class ViewData
+    {
+        public List<NRG.Models.Line> Lines = new List<NRG.Models.Line>();
+        public List<NRG.Models.ZonePolygon> SelectionZones = new List<NRG.Models.ZonePolygon>();
+        public List<NRG.Models.ZonePolygon> DeselectionZones = new List<NRG.Models.ZonePolygon>();
+        public List<NRG.Models.CodedPoint> Points = new List<NRG.Models.CodedPoint>();
+        public NRG.Models.ShapeControl ShapeControl = new NRG.Models.ShapeControl();
+
+        public List<NRG.Models.Line> backupLines;
+        public List<NRG.Models.ZonePolygon> backupSelectionZones;
+        public List<NRG.Models.ZonePolygon> backupDeselectionZones;
+        public List<NRG.Models.CodedPoint> backupPoints;
+
+        /// <summary>
+        /// Clear gives each list a new instance instead of emptying it, so lists held elsewhere
+        /// keep their contents. ShapeControl is not reset here.
+        /// </summary>
+        public void Clear()
+        {
+            Lines = new List<NRG.Models.Line>();
+            SelectionZones = new List<NRG.Models.ZonePolygon>();
+            DeselectionZones = new List<NRG.Models.ZonePolygon>();
+            Points = new List<NRG.Models.CodedPoint>();
+            backupLines = null;
+            backupSelectionZones = null;
+            backupDeselectionZones = null;
+            backupPoints = null;
+        }
+
+    }
+}

@@ -1,0 +1,40 @@
+using FarPoint.Win.Spread;
+
+namespace BELRORO.Services
+{
+    public static class FPSpreadHelper
+    {
+        /// <summary>
+        /// Replaces every match on the active sheet, searching again from the first cell until
+        /// Search returns null. Returns true if any cell changed.
+        /// </summary>
+        public static bool FindAndReplace(string find, string replace, FpSpread grid, bool caseSensitive = false, bool exactMatch = false, bool useWildcards = false)
+        {
+            bool forward = false;
+            int searchStart = 0;
+            int searchColStart = 0;
+            int foundRow = 0;
+            int foundCol = 0;
+            bool keepSearching = true;
+            bool needUpdate = false;
+
+            do {
+                if (grid.Search(grid.ActiveSheetIndex, find, caseSensitive, exactMatch, forward,
+                    useWildcards, searchStart, searchColStart, ref foundRow, ref foundCol) == null)
+                {
+                    keepSearching = false;
+                }
+                else
+                {
+                    grid.ActiveSheet.Cells.Get(foundRow, foundCol).Value = replace;
+                    needUpdate = true;
+                }
+            }
+            while(keepSearching);
+
+            // The grid is refreshed once after all replacements rather than after each one.
+            grid.Update();
+            return needUpdate;
+        }
+    }
+}

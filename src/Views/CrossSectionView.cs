@@ -1,0 +1,1041 @@
+using FarPoint.Win.Spread.CellType;
+using System;
+using System.Collections.Generic;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using static FarPoint.Win.Spread.KeyboardHandler;
+
+using BELRORO.Controls;
+using BELRORO.Modes;
+using NRG.Models;
+using BELRORO.Services;
+using OpenTK.Graphics.OpenGL;
+using BELRORO.Forms;
+
+namespace BELRORO.Views
+{
+    public partial class CrossSectionView : View, ISetup, ICrossSection, IMovementMode
+    {
+        // The modes.
+        private InterfaceMode CurrentInterfaceMode;
+
+        //cross section data list
+        public List<NRG.Models.CrossSection> CrossSectionList = new List<NRG.Models.CrossSection>();
+
+        public CrossSectionView SectionView { get; set; }
+
+        public bool SavedChainages { get; set; }
+
+        // The view scene.
+        public MovementMode CurrentMovementMode { get; set; }
+
+        public SectionScene SectionScene { get; set; }
+
+        public DTMView ParentDTMView { get; set; }
+
+        // Additional data.
+        public NRG.Models.CrossSection LiveSection;
+        public NRG.Models.CrossSectionType Type { get; set; }
+        public ViewData geometry;
+
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams cp = base.CreateParams;
+                // WS_EX_COMPOSITED makes Windows paint the form and its child controls
+                // double-buffered, which reduces flicker while the GL scene and buttons redraw.
+                cp.ExStyle |= 0x02000000;  // Turn on WS_EX_COMPOSITED
+                return cp;
+            }
+        }
+
+        #region Column headers
+        /// <summary>
+        /// Each header pairs localized text with a fixed English name. Combined headers join two
+        /// language entries with a space, for example SR_0063 + " " + CO_CHAINAGE.
+        /// </summary>
+        public (string, string) Easting => (Program.Language["AI_0001"], "Easting");
+        public (string, string) Northing => (Program.Language["AI_0002"], "Northing");
+        public (string, string) Offset => (Program.Language["CO_OFFSET"], "Offset");
+        public (string, string) Level => (Program.Language["AI_0003"], "Level");
+        public (string, string) ColName => (Program.Language["SR_0062"], "Name");
+        public (string, string) ActualChaiange => (Program.Language["SR_0063"] + " " + Program.Language["CO_CHAINAGE"], "Actual Chaiange");
+        public (string, string) SlopeChainage => (Program.Language["SR_0064"] + " " + Program.Language["CO_CHAINAGE"], "Slope Chainage");
+        public (string, string) CrossFall => (Program.Language["SR_0065"] + " %", "Cross Fall %");
+        public (string, string) DX => (Program.Language["SR_0066"], "dX");
+        public (string, string) DY => (Program.Language["SR_0067"], "dY");
+        public (string, string) Clearance => (Program.Language["DS_0024"], "Clearance");
+        public (string, string) NewClearance => (Program.Language["MW_0002"] + " " + Program.Language["DS_0024"], "New Clearance");
+        public (string, string) BestFitCircleClearance => (Program.Language["CS_0008"] + " " + Program.Language["DS_0024"], "Best Fit Circle Clearance");
+        public (string, string) Difference => (Program.Language["SR_0065"], "Difference");
+        public (string, string) Thickness => (Program.Language["SR_0069"], "Thickness");
+        public (string, string) MinClearance => (Program.Language["SR_0070"], "Min Clearance");
+        public (string, string) MaxClearance => (Program.Language["SR_0071"], "Max Clearance");
+        public (string, string) CircleFitCentreX => (Program.Language["SR_0072"], "Circle Fit Centre X");
+        public (string, string) CircleFitCentreY => (Program.Language["SR_0073"], "Circle Fit Centre Y");
+        public (string, string) Radius => (Program.Language["SC_0022"], "Radius");
+        public (string, string) CircleFitE => (Program.Language["SR_0074"], "Circle Fit E");
+        public (string, string) CircleFitN => (Program.Language["SR_0075"], "Circle Fit N");
+        public (string, string) CircleFitL => (Program.Language["SR_0076"], "Circle Fit L");
+        public (string, string) MinClearanceAfterShift => (Program.Language["SR_0077"], "Min Clearance After Shift");
+        public (string, string) MaxClearanceAfterShift => (Program.Language["SR_0078"], "Max Clearance After Shift");
+        public (string, string) Overbreak => (Program.Language["SR_0079"], "Overbreak");
+        public (string, string) Underbreak => (Program.Language["SR_0080"], "Underbreak");
+        public (string, string) AlignmentE => (Program.Language["SR_0081"], "Alignment E");
+        public (string, string) AlignmentN => (Program.Language["SR_0082"], "Alignment N");
+        public (string, string) AlignmentL => (Program.Language["SR_0083"], "Alignment L");
+        public (string, string) CircleFitAxisOffsetX => (Program.Language["SR_0084"], "Circle Fit Axis Offset X");
+        public (string, string) CircleFitAxisOffsetY => (Program.Language["SR_0085"], "Circle Fit Axis Offset Y");
+        public (string, string) TunnelCentreE => (Program.Language["SR_0086"], "Tunnel Centre E");
+        public (string, string) TunnelCentreN => (Program.Language["SR_0087"], "Tunnel Centre N");
+        public (string, string) TunnelCentreL => (Program.Language["SR_0088"], "Tunnel Centre L");
+        public (string, string) Cant => (Program.Language["SR_0089"], "Cant");
+        public (string, string) BestFitDX => (Program.Language["SR_0090"], "Best Fit dX");
+        public (string, string) BestFitDY => (Program.Language["SR_0091"], "Best Fit dY");
+        public (string, string) BestFitE => (Program.Language["SR_0092"], "Best Fit E");
+        public (string, string) BestFitN => (Program.Language["SR_0093"], "Best Fit N");
+        public (string, string) BestFitL => (Program.Language["SR_0094"], "Best Fit L");
+        public (string, string) TotalOverbreak => (Program.Language["SR_0107"], "Total Overbreak");
+        public (string, string) TotalUnderbreak => (Program.Language["SR_0108"], "Total Underbreak");
+        #endregion
+
+        public CrossSectionView()
+        {
+            InitializeComponent();
+            // The property and the designer field refer to the same control instance.
+            SectionScene = sectionScene;
+        }
+        // Setup the view.
+        public override void Initialize()
+        {
+            // The GL context must be current before shaders are built, since the GL calls go to
+            // whichever context is current.
+            sectionScene.MakeCurrent();
+            sectionScene.InitializeShaders(this);
+
+            sectionScene.InitializeBounds(new Bounds());
+            sectionScene.Paint += (object sender, PaintEventArgs e) => CrossSection_Paint(SectionScene);
+            sectionScene.Resize += (object sender, EventArgs e) => CrossSection_Resize(SectionScene);
+            sectionScene.Type = SceneType.CROSSSECTION;
+            sectionScene.MouseMove += CrossSection_MouseMove;
+            sectionScene.MouseDown += CrossSection_MouseDown;
+            sectionScene.MouseUp += CrossSection_MouseUp;
+            sectionScene.MouseWheel += CrossSection_MouseWheel;
+
+            // Set mode.
+            this.CurrentInterfaceMode = new PickPointMode(this.SectionScene);
+          
+            // With no movement mode, mouse events fall through to the pick-point interface mode.
+            this.CurrentMovementMode = null;
+
+            // Menu setup.
+            this.SetupMenu();
+        }
+
+        // Setup the text.
+        public void SetupText()
+        {
+
+        }
+
+        // Setup the menu.
+        public void SetupMenu()
+        {
+            // Setup the tool bar.
+            this.buttonPickPoint.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.buttonPickPoint_MouseUp);
+            // The handler is removed before it is added, so repeated SetupMenu calls and the
+            // designer's own wiring leave exactly one subscription.
+            this.buttonPickPoint.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonPickPoint_MouseUp);
+            this.toolTip1.SetToolTip(this.buttonPickPoint, Program.Language["TT_0001"]);
+
+            this.buttonZoomWindow.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.buttonZoomWindow_MouseUp);
+            this.buttonZoomWindow.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonZoomWindow_MouseUp);
+            this.toolTip1.SetToolTip(this.buttonZoomWindow, Program.Language["TT_0002"]);
+
+            this.buttonZoomExtents.Click -= new System.EventHandler(this.buttonZoomExtents_Click);
+            this.buttonZoomExtents.Click += new System.EventHandler(this.buttonZoomExtents_Click);
+            this.toolTip1.SetToolTip(this.buttonZoomExtents, Program.Language["TT_0004"]);
+
+            this.buttonReport.Click -= new System.EventHandler(this.buttonReport_Click);
+            this.buttonReport.Click += new System.EventHandler(this.buttonReport_Click);
+            this.toolTip1.SetToolTip(this.buttonReport, Program.Language["TT_0029"]);
+            // Mode setup.
+            this.SetupMode();
+        }
+        public void AddScene()
+        {
+        }
+        public void SetupMode()
+        {
+        }
+        private void CrossSectionForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // This unhooks the scene's mouse handlers and clears its line before control returns
+            // to the parent view. Otherwise input would still reach this view after it closes.
+            this.SectionScene.Dock = DockStyle.None;
+            this.SectionScene.TempLine = new Line();
+            this.SectionScene.MouseMove -= CrossSection_MouseMove;
+            this.SectionScene.MouseUp -= CrossSection_MouseUp;
+            this.SectionScene.MouseDown -= CrossSection_MouseDown;
+            this.SectionScene.MouseWheel -= CrossSection_MouseWheel;
+            (SectionScene.ParentView as ICrossSection)?.ReturnCrossSection();
+        }
+
+        private void CrossSectionForm_Load(object sender, EventArgs e)
+        {
+            // The pick-point mode is recreated on load, replacing the one set in Initialize.
+            this.buttonPickPoint.Checked = true;
+            this.CurrentInterfaceMode = new PickPointMode(this.SectionScene);
+            sectionScene.Invalidate();
+        }
+
+        private void CrossSectionForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Section window size:
+            ApplicationSettings.Section.Width = this.ClientSize.Width;
+            // The client size is stored on closing so the section window can reopen at the same
+            // size.
+            ApplicationSettings.Section.Height = this.ClientSize.Height;
+        }
+
+        private void CrossSection_Paint(GLControl control)
+        {
+            // The viewport is reset before every draw so it matches the control's current client
+            // size, even when no Resize event arrived.
+            this.CrossSection_Resize(control);
+            this.sectionScene.Draw();
+        }
+
+        private void CrossSection_Resize(GLControl control)
+        {
+            GL.Viewport(0, 0, control.ClientSize.Width, control.ClientSize.Height);
+        }
+
+        private void CrossSection_MouseMove(object sender, MouseEventArgs e)
+        {
+            // Middle-button drag pans and takes precedence over any mode. The static MouseButtons
+            // is read here because e.Button does not report a held button during a move.
+            if ((MouseButtons & MouseButtons.Middle) != 0)
+            {
+                this.sectionScene.Pan(e);
+                sectionScene.Invalidate();
+            }
+            else if (this.CurrentMovementMode != null)
+            {
+                this.CurrentMovementMode.DoMouseMove(e);
+            }
+            else if (this.CurrentInterfaceMode != null)
+            {
+                this.CurrentInterfaceMode.DoMouseMove(e);
+            }
+            // Coordinates in the status display update on every move, whatever mode or pan is
+            // active.
+            this.UpdateMouseCoords(e);
+        }
+
+        private void CrossSection_MouseWheel(object sender, MouseEventArgs e)
+        {
+            // Focus is taken first so later wheel events keep reaching the scene.
+            this.sectionScene.Focus();
+            // Wheel zoom applies only while no button is held, so it cannot mix with a pan or a
+            // zoom-window drag.
+            if ((MouseButtons & MouseButtons.Right) == 0 && (MouseButtons & MouseButtons.Left) == 0 && (MouseButtons & MouseButtons.Middle) == 0)
+            {
+                this.sectionScene.Zoom(e);
+                sectionScene.Invalidate();
+            }
+        }
+
+        private void CrossSection_MouseUp(object sender, MouseEventArgs e)
+        {
+            // Releasing the middle button ends the pan started in MouseMove. Other releases go to
+            // the movement mode before the interface mode.
+            if (e.Button == MouseButtons.Middle)
+            {
+                this.sectionScene.PanFinal();
+            }
+            else if (this.CurrentMovementMode != null)
+            {
+                this.CurrentMovementMode.DoMouseUp(e);
+            }
+            else if (this.CurrentInterfaceMode != null)
+            {
+                this.CurrentInterfaceMode.DoMouseUp(e);
+            }
+        }
+
+        private void CrossSection_MouseDown(object sender, MouseEventArgs e)
+        {
+            // While picking points with the section locked, a click goes to the parent view's
+            // SectionClick. It is not passed to any movement or interface mode.
+            if (this.CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.PickPoint && ApplicationSettings.Section.SectionLocked)
+            {
+                (sectionScene.ParentView as ICrossSection)?.SectionClick(sender, e);
+            }
+            else if (this.CurrentMovementMode != null)
+            {
+                this.CurrentMovementMode.DoMouseDown(e);
+            }
+            else if (this.CurrentInterfaceMode != null)
+            {
+                this.CurrentInterfaceMode.DoMouseDown(e);
+            }
+        }
+
+        private void CrossSection_Resized(object sender, EventArgs e)
+        {
+
+        }
+
+        private void CrossSectionForm_KeyUp(object sender, KeyEventArgs e)
+        {
+        }
+
+        private void ShowOnAlignmentToggleButton_Click(object sender, EventArgs e)
+        {
+            if (this.ShowOnAlignmentToggleButton.Checked)
+            {
+                if (Program.FileController.CurrentAlignment == null)
+                {
+                    // Locking needs a current alignment. Without one the button is unchecked
+                    // again, because CheckOnClick has already checked it.
+                    MessageBox.Show("Please select an alignment string.");
+                    this.ShowOnAlignmentToggleButton.Checked = false;
+                    return;
+                }
+                SectionScene.showSectionOnAlignment = true;
+                DTMScene scene = this.ParentDTMView.GetCurrentScene();
+                // With no line yet, an empty one is created and the handler returns with the
+                // toggle still checked. The user must draw a section line before locking has any
+                // effect.
+                if (scene.TempLine == null)
+                {
+                    scene.TempLine = new Line();
+                    return;
+                }
+                // An empty line also leaves the toggle checked with nothing changed.
+                if (scene.TempLine == null || scene.TempLine.PointCount == 0)
+                {
+                    return; 
+                }
+                Point3D start = scene.TempLine.Points[0];
+                Point3D end = scene.TempLine.Points[scene.TempLine.Points.Count - 1];
+                // GetSectionExtents takes the first point of the drawn line and writes back both
+                // start and end, so the line's own last point is replaced. If it returns false,
+                // the toggle is unchecked and the scene line is left as drawn.
+                if (Program.FileController.CurrentAlignment.Horizontal.GetSectionExtents(start, out start, out end))
+                {
+                    SectionScene.showSectionOnAlignment = true;
+                }
+                else
+                {
+                    ShowOnAlignmentToggleButton.Checked = false;
+                    return; 
+                }
+
+                // The drawn line is replaced by a two-point line between the computed extents,
+                // which is the section locked square to the alignment.
+                scene.TempLine = new Line();
+                scene.AddLinePoint(start);
+                scene.AddLinePoint(end);
+
+                scene.Invalidate();
+            }
+            else
+            {
+                SectionScene.showSectionOnAlignment = false;
+            }
+        }
+        private void ShowLineIntersectionsToggleButton_Click(object sender, EventArgs e)
+        {
+            // Without a drawn section line of at least two points, nothing in the scene changes.
+            if (ParentDTMView?.GetCurrentScene()?.TempLine == null ||
+                ParentDTMView?.GetCurrentScene()?.TempLine?.Points.Count < 2)
+            {
+                return;
+            }
+            int lastPoint = ParentDTMView?.GetCurrentScene()?.TempLine?.Points?.Count - 1 ?? 0;
+            Point3D start = ParentDTMView.GetCurrentScene().TempLine?.Points?[0];
+            Point3D end = ParentDTMView.GetCurrentScene().TempLine?.Points?[lastPoint];
+            if (ShowLineIntersectionsToggleButton.Checked)
+            {
+                SectionScene.getLineIntersections = true;
+            }
+            else
+            {
+                SectionScene.getLineIntersections = false;
+            }
+
+            // Refresh.
+            SectionScene.ResetZoomToExtents(true, false);
+            SectionScene.Update();
+        }
+        private void ShowModelIntersectionsToggleButton_Click(object sender, EventArgs e)
+        {
+            if (ParentDTMView?.GetCurrentScene()?.TempLine == null ||
+               ParentDTMView?.GetCurrentScene()?.TempLine?.Points.Count < 2)
+            {
+                return;
+            }
+            int lastPoint = ParentDTMView.GetCurrentScene()?.TempLine?.Points?.Count - 1 ?? 0;
+            Point3D start = ParentDTMView.GetCurrentScene()?.TempLine?.Points?[0];
+            Point3D end = ParentDTMView.GetCurrentScene()?.TempLine?.Points?[lastPoint];
+            if (ShowModelIntersectionsToggleButton.Checked)
+            {
+                SectionScene.getModelIntersections = true;
+            }
+            else
+            {
+                SectionScene.getModelIntersections = false;
+            }
+
+            // Refresh.
+            SectionScene.ResetZoomToExtents(true, false);
+            SectionScene.Update();
+        }
+
+        private void buttonPickPoint_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (this.buttonPickPoint.Checked == true)
+            {
+                // Closing the current interface mode may clear the button, so it is checked again
+                // afterwards.
+                this.UncheckModeButtons();
+                this.buttonPickPoint.Checked = true;
+            }
+        }
+  
+        private void buttonZoomWindow_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (this.buttonZoomWindow.Checked == true)
+            {
+                UncheckMovementButtons();
+
+                this.buttonZoomWindow.Checked = true;
+                // A new ZoomWindowMode is created only after any existing movement mode has been
+                // closed and cleared.
+                this.CurrentMovementMode = new ZoomWindowMode(this.SectionScene);
+            }
+            else
+            {
+                // Unchecking the button closes the active movement mode, which hands mouse input
+                // back to the interface mode.
+                this.CloseCurrentMovementMode(SceneType.CROSSSECTION);
+            }
+        }
+
+        private void buttonZoomExtents_Click(object sender, EventArgs e)
+        {
+            this.sectionScene.ResetZoomToExtents(true, false);
+        }
+
+        private void buttonPrevSection_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void buttonNextSection_Click(object sender, EventArgs e)
+        {
+        }
+
+        public void LoadForegroundModel(DTM model)
+        {
+            SectionScene.MakeCurrent();
+            DTM foreModel;
+            if (model != null)
+            {
+                foreModel = model;
+            }
+            else
+            {
+                return;
+            }
+
+            // A null model returns before the wait cursor is set, so the cursor is never left as a
+            // wait cursor on that path.
+            Program.MainForm.Cursor = Cursors.WaitCursor;
+
+            foreach (DTMPoint point in foreModel.Points)
+            {
+                if (point.Type != PointType.FalsePoint && point.Type != PointType.Coordinate)
+                {
+                    break;
+                }
+            }
+
+            Program.MainForm.SetupTitle(model.FilePath);
+
+            SectionScene.InitializeBounds(foreModel.Bounds);
+
+            // Reset the dynamic models.
+            SectionScene.SelectedPointsList?.Clear();
+            SectionScene.SelectedPointsList = null;
+            SectionScene.UnloadRenderItem(RenderItemType.SelectedPoints);
+
+            SectionScene.Invalidate();
+            GC.Collect();
+
+            // The cursor is restored before zooming to extents.
+            Program.MainForm.Cursor = Cursors.Default;
+
+            this.ZoomExtents();
+        }
+
+        private void buttonTunnelSettings_Click(object sender, EventArgs e)
+        {
+            if (Program.GetTunnel())
+            {
+                Program.MainForm.UpdateDefaultDisplaySettings(SettingsMode.Tunnel);
+            }
+        }
+
+        private void menuExportLongSection_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void MenuSectionFile_Click(object sender, EventArgs e)
+        {
+            // The section file menu requires the cross-section licence check to pass before
+            // anything else runs.
+            if (!Program.GetCrossection())
+            {
+                NRGMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
+            // Get the point cloud from the DTM View.
+            IPointCloudView view = sectionScene.ParentView as IPointCloudView;
+            // The parent view must expose a point cloud with a loaded octree. Without one the
+            // export is refused.
+            if (view == null) return;
+            if (view.CurrentOctree == null)
+            {
+                NRGMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            // Compare the list and keep points with chainage.
+            List<NRG.Models.CrossSection> list = new List<NRG.Models.CrossSection>();
+            foreach (NRG.Models.CrossSection section in this.CrossSectionList)
+            {
+                // Only sections that have original points and a chainage other than 1e+20 are
+                // exported. Any other section is dropped without a message.
+                if (section.OriginalPoints.Count > 0 && section.Chainage != 1e+20)
+                {
+                    list.Add(section);
+                }
+            }
+            if (list.Count <= 0)
+            {
+                // LiveSection is used only when no listed section qualifies. It must pass the same
+                // points and chainage test, otherwise the user is warned and nothing is written.
+                if (LiveSection != null && LiveSection.OriginalPoints.Count > 0 && LiveSection.Chainage != 1e+20)
+                {
+                    list.Add(LiveSection);
+                }
+                else
+                {
+                    NRGMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+
+            // Get the alignment for the project directory.
+            if (Program.FileController.CurrentAlignment == null) return;
+            Alignment alignment = Program.FileController.CurrentAlignment;
+            string folder = alignment.Directory();
+            // With no alignment directory the export ends without a message. The directory is also
+            // used as the save dialog's starting folder.
+            if (folder == "") return;
+
+            // Display the save dialog.
+            using (SaveFileDialog prompt = new SaveFileDialog())
+            {
+                // Configure.
+                prompt.Title = Program.Language["MB_0049"];
+                prompt.Filter = "Section File (*.SEC;) | *.SEC;";
+                prompt.InitialDirectory = folder;
+                
+                // Get the save file path.
+                if (prompt.ShowDialog() != DialogResult.OK) return;
+                
+                // Get a name for the layer.
+                string layerName = "";
+                using (UserPrompt promptLayer = new UserPrompt(Program.Language["MB_0148"], Program.Language["MB_0149"], "", true))
+                {
+                    promptLayer.ShowDialog();
+                    layerName = promptLayer.Value;
+                }
+                // An empty layer name stops the export with a warning, and no file is created.
+                if (layerName == "")
+                {
+                    NRGMessageBox.Show( Program.Language["MB_0161"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning );
+                    return;
+                }
+
+                string filePath = prompt.FileName;
+
+                // Write the file.
+                if (alignment.Horizontal.Elements.Count > 0)
+                {
+                    // StreamWriter replaces any file already at this path rather than appending to
+                    // it.
+                    using (StreamWriter writer = new StreamWriter(filePath))
+                    {
+                        // The header lines come first, in this fixed order: the version comment,
+                        // [layers] with the single layer entry, then [points]. Every point line
+                        // that follows repeats the same layer name.
+                        writer.WriteLine(";NRG Section File Version 2");
+                        writer.WriteLine("[layers]");
+                        writer.WriteLine(layerName + " =");
+                        writer.WriteLine("[points]");
+
+                        foreach (NRG.Models.CrossSection section in list)
+                        {
+                            foreach (NRG.Models.SectionPoint originalPoint in section.OriginalPoints)
+                            {
+                                // Each point becomes one line: "layer",Y,X,"",Chainage+Z. Y is
+                                // written before X, and the last field adds the point's Z to the
+                                // section chainage. For example, layer L1, X 2.5, Y 10, Z 0.3 at
+                                // chainage 120 gives "L1",10,2.5,"",120.3. ToString() uses the
+                                // current culture, so the decimal separator follows the user's
+                                // regional settings.
+                                writer.WriteLine("\"" + layerName + "\"," + originalPoint.Y.ToString() + "," + originalPoint.X.ToString() + ",\"\"," + (section.Chainage + originalPoint.Z).ToString());
+                            }
+                        }
+
+                        // Finish writing the file.
+                        writer.Close();
+                        NRGMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
+                }
+                else
+                {
+                    NRGMessageBox.Show(Program.Language["MB_0162"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+        }
+
+        private void menuExit_Click(object sender, EventArgs e)
+        {
+            this.Exit();
+        }
+
+        private void comboChainage_SelectedIndexChanged(object sender, EventArgs e)
+        {
+
+        }
+
+        private void buttonAddToChainages_Click(object sender, EventArgs e)
+        {
+            AddToChainage();
+        }
+
+        private void MenuNew_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void printSetupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void MenuPrintReport_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void MenuPrintResults_Click(object sender, EventArgs e)
+        {
+            this.PrintWriggleResults();
+        }
+
+        private void MenuPrintOverbreak_Click(object sender, EventArgs e)
+        {
+            this.PrintOverbreakResults();
+        }
+        private void buttonReport_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void MenuPrintColumns_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void MenuPrintLongSection_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void collapseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Exit();
+        }
+
+        private void dataGridSectionPoints_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+
+        }
+
+        private void dataGridSectionPoints_SelectionChanged(object sender, EventArgs e)
+        {
+        }
+
+        #region Precursors to implement IScene
+        public void ResetCrossSection()
+        {
+        }
+        public void ReturnCrossSection()
+        {
+
+        }
+        public void RedrawSection()
+        {
+
+        }
+        public void GetCrossSection(NRGScene scene, MouseEventArgs e)
+        {
+        }
+        public void CancelSection()
+        {
+
+        }
+        public void UpdateSection()
+        {
+
+        }
+        public void DrawSectionScale()
+        {
+        }
+        public void SectionClick(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        public void ManageSectionChainages()
+        {
+
+        }
+        public void AddSectionBounds(NRG.Models.CrossSection section)
+        {
+
+        }
+        public void ClearBounds()
+        {
+
+        }
+        public void UpdateSectionBoundsColor(NRG.Models.CrossSection crossSec)
+        {
+
+        }
+        public void ClearSectionBounds()
+        {
+        }
+        public void UpdateSectionClippingBox(NRG.Models.CrossSection section, NRGScene scene, MouseEventArgs e)
+        {
+
+        }
+        public SectionScene GetCurrentSectionScene()
+        {
+            SectionScene type = new SectionScene();
+            type = SectionScene;
+            return type;
+        }
+        public void AddToChainages(NRG.Models.CrossSection section)
+        {
+
+        }
+        #endregion
+
+        #region Movement Button Method
+
+        private void UncheckMovementButtons()
+        {
+            if (this.CurrentMovementMode != null)
+            {
+                // CloseMode(false) runs before the reference is dropped. The zoom-window button
+                // ends up unchecked on every path.
+                this.CurrentMovementMode.CloseMode(false);
+                if (this.CurrentMovementMode.Mode == MovementModes.ZoomWindow)
+                {
+                    this.buttonZoomWindow.Checked = false;
+                }
+                else
+                {
+                    this.buttonZoomWindow.Checked = false;
+                    this.buttonZoomWindow.Invalidate();
+                }
+                // Setting this to null makes mouse events route to the interface mode again.
+                this.CurrentMovementMode = null;
+            }
+            else
+            {
+                this.buttonZoomWindow.Checked = false;
+                this.buttonZoomWindow.Invalidate();
+            }
+        }
+
+        public void UncheckLastMovementMode(bool newMovement = false)
+        {
+            this.CloseCurrentMovementMode(SceneType.ORIGINAL, newMovement);
+        }
+
+        #endregion
+
+        #region Interface Button Method
+
+        private void UncheckModeButtons()
+        {
+            if (this.CurrentInterfaceMode != null)
+            {
+                this.CurrentInterfaceMode.CloseMode(false);
+            }
+        }
+
+        public void CheckModeButton(MovementModes mode, bool isChecked)
+        {
+            switch (mode)
+            {
+                // Only the zoom-window mode has a button here. Other modes are ignored.
+                case MovementModes.ZoomWindow:
+                    this.buttonZoomWindow.Checked = isChecked;
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        public void EnableDisableButton(MovementModes mode, bool enable)
+        {
+        }
+        #endregion
+
+        #region Cross Section Method
+        private void UpdateDataGrid(NRG.Models.CrossSection section)
+        {
+        }
+
+        #endregion
+
+        #region Methods from IScene Implementation
+        // Close the current interface mode.
+        public void CloseCurrentMode(InterfaceModes mode)
+        {
+            if (this.CurrentInterfaceMode != null)
+            {
+                this.CurrentInterfaceMode.CloseMode(false);
+            }
+        }
+
+        // If there is a movement mode then close the movement mode.
+        public void CloseCurrentMovementMode(SceneType type, bool newMovement = false)
+        {
+            // This does nothing when no movement mode is active.
+            if (this.CurrentMovementMode != null)
+            {
+                this.UncheckMovementButtons(); 
+            }
+        }
+
+        // Zoom to the extents of the whole model.
+        public void ZoomExtents()
+        {
+            Bounds modelBounds = null;
+
+            DTM model = null;
+
+            // Update the view.
+            if (model != null)
+            {
+                model.UpdateBounds = true;
+
+                // Use the points to find the extents.
+                if (model.UpdateBounds)
+                {
+                    // Starting point.
+                    if (model.Points.Count > 0)
+                    {
+                        modelBounds = new Bounds();
+                        foreach (DTMPoint point in model.Points)
+                        {
+                            if (point.Type != PointType.FalsePoint)
+                            {
+                                // Update the bounds from the model.
+                                modelBounds.Update(point);
+                            }
+                        }
+                        model.Bounds = modelBounds;
+                        model.ModelOffset = modelBounds.Center;
+                        model.UpdateBounds = false;
+
+                        // Render the model.
+                        model.RenderModel(null);
+                    }
+                }
+            } 
+        }
+
+        // Redraw and add the scale.
+        public void RedrawScale()
+        {
+
+        }
+
+        public void DrawSection(NRG.Models.CrossSection section)
+        {
+
+        }
+        public void UpdateSectionPointColor()
+        {
+
+        }
+        public void UpdateSectionClosestPointColor()
+        {
+
+        }
+        public void RemoveAllSections()
+        {
+
+        }
+        public void RemoveAllChainageSections()
+        {
+
+        }
+        public void AddSection(NRG.Models.CrossSection section)
+        {
+
+        }
+        public void RedrawShapes(Alignment alignment, Shape calculationShape, List<Shape> displayShapes)
+        {
+
+        }
+
+        public void RedrawBestFit()
+        {
+
+        }
+
+        public void UpdateScaleTo()
+        {
+
+        }
+        public void UpdateSectionScaleTo(NRG.Models.CrossSection section)
+        {
+
+        }
+        public void CalculateSectionResults(NRG.Models.CrossSection section, int bestFitMethod = -1)
+        {
+
+        }
+        public void CalculateSectionData(NRG.Models.CrossSection section, int bestFitMethod = -1)
+        {
+
+        }
+        public void PrintReport()
+        {
+
+        }
+
+        public void AddToChainage()
+        {
+
+        }
+
+        public void SelectPointInGrid(int index)
+        {
+
+        }
+        #endregion
+
+        public void UpdateSectionShapes()
+        {
+
+        }
+        public void UpdateSectionBestFit()
+        {
+
+        }
+        public void SaveChainages()
+        {
+           
+        }
+
+        #region Methods from View Implementation
+        // Do an action.
+        public override void DoToolBarAction(Services.Action action)
+        {
+
+        }
+        #endregion
+
+        #region Old CrossSectionForm implementations
+        private void UpdateMouseCoords(MouseEventArgs e)
+        {
+            // A null point, such as one off the section, shows NA for every axis. Z is always
+            // reported as N/A. ParentDTMView must be set before the first mouse move.
+            Point3D point = this.SectionScene.GetPointFromScreenPoint(e.X, e.Y);
+            string strZ = "N/A";
+
+            string coords = "";
+            if (point == null) coords = "X: NA, Y: NA, Z: NA";
+            else{ coords = "X: " + ApplicationSettings.Window.GetDecimalString(point.X) + ", Y: " +
+                                ApplicationSettings.Window.GetDecimalString(point.Y) + ", Z: " +
+                                strZ;
+}
+
+            ParentDTMView.ViewContainer.UpdateCoords(coords);
+        }
+
+        private void Exit()
+        {
+            // This is the same teardown as on form close, plus an Invalidate so the cleared line
+            // is redrawn straight away.
+            this.sectionScene.Dock = DockStyle.None;
+            this.sectionScene.TempLine = new Line();
+            this.sectionScene.Invalidate();
+            this.sectionScene.MouseMove -= CrossSection_MouseMove;
+            this.sectionScene.MouseUp -= CrossSection_MouseUp;
+            this.sectionScene.MouseDown -= CrossSection_MouseDown;
+            this.sectionScene.MouseWheel -= CrossSection_MouseWheel;
+
+            (SectionScene.ParentView as ICrossSection)?.ReturnCrossSection();
+        }
+        #endregion
+
+        private void Redraw()
+        {
+        }
+
+        private void ReScale()
+        {
+        }
+
+        public void PrintWriggleResults()
+        {
+        }
+
+        public void PrintOverbreakResults()
+        {
+        }
+
+        public void PrintTunnelDepartures()
+        {
+        }
+
+        #region Other stuff
+        public void LoadGrid()
+        {
+            sectionGrid.SuspendLayout();
+
+            // Setting RowCount to zero removes all rows. Layout is suspended around it to avoid a
+            // redraw per row.
+            sectionGrid.Sheets[0].RowCount = 0;
+
+            sectionGrid.ResumeLayout();
+        }
+        #endregion
+    }
+
+}
