@@ -9,9 +9,9 @@ namespace BELRORO
 {
     public class ProjectController
     {
-        public NRG.Settings.Project CurrentProject { get { return GetCurrentProject(); } }
+        public BELMETO.Settings.Project CurrentProject { get { return GetCurrentProject(); } }
 
-        public bool AddProject(NRG.Settings.Project projectToAdd, bool existingProject = false)
+        public bool AddProject(BELMETO.Settings.Project projectToAdd, bool existingProject = false)
         {
             string projectName = projectToAdd.Name;
             string projectDirectory = projectToAdd.ProjectPath + @"\" + projectToAdd.Name;
@@ -21,7 +21,7 @@ namespace BELRORO
             // the add is refused with a message.
             if (Directory.Exists(projectDirectory) && !existingProject)
             {
-                NRGMessageBox.Show(@"A project with this name already exists in this location. You can register it as an existing project or delete/rename the directory.");
+                BELMETOMessageBox.Show(@"A project with this name already exists in this location. You can register it as an existing project or delete/rename the directory.");
                 return false;
             }
             else if (!Directory.Exists(projectDirectory))
@@ -30,7 +30,7 @@ namespace BELRORO
             }
 
             string projectValue = projectToAdd.FormatToSettingString();
-            string defaultValue = new NRG.Settings.Project(projectName).FormatToSettingString();
+            string defaultValue = new BELMETO.Settings.Project(projectName).FormatToSettingString();
 
             if (Program.RegistryController.AddRegistrySetting("NRG", "Project", projectName, projectValue, defaultValue))
             {
@@ -42,20 +42,20 @@ namespace BELRORO
             }
 
         }
-        public NRG.Settings.Project GetProject(string projectName) 
+        public BELMETO.Settings.Project GetProject(string projectName) 
         {
-            NRG.Settings.Project currentproject = new NRG.Settings.Project(projectName);
+            BELMETO.Settings.Project currentproject = new BELMETO.Settings.Project(projectName);
             string projectStrSetting = Program.RegistryController.GetRegistrySetting("NRG", "Project", projectName, currentproject.FormatToSettingString());
             if (String.IsNullOrWhiteSpace(projectStrSetting))
             {
                 return null;
             }
-            return (new NRG.Settings.Project(projectName)).FormatFromSettingString(projectStrSetting);
+            return (new BELMETO.Settings.Project(projectName)).FormatFromSettingString(projectStrSetting);
         }
-        public List<NRG.Settings.Project> GetAllProjects()
+        public List<BELMETO.Settings.Project> GetAllProjects()
         {
             string[,] keysAndValues = Program.RegistryController.GetAllSettingsFromSection("NRG", "Project");
-            List<NRG.Settings.Project> projectList = new List<NRG.Settings.Project>();
+            List<BELMETO.Settings.Project> projectList = new List<BELMETO.Settings.Project>();
 
             if (keysAndValues == null)
             {
@@ -84,7 +84,7 @@ namespace BELRORO
             }
             SetCurrentProject(projectNameToPassToSetCurrent);
         }
-        public void DeleteProject(NRG.Settings.Project projectToDelete)
+        public void DeleteProject(BELMETO.Settings.Project projectToDelete)
         {
             DeleteProject(projectToDelete.Name);
         }
@@ -101,13 +101,13 @@ namespace BELRORO
                 return false;
             }
         }
-        public NRG.Settings.Project GetCurrentProject()
+        public BELMETO.Settings.Project GetCurrentProject()
         {
             // With no current project stored, the name falls back to "Default Project".
             string currentProjectName = Program.RegistryController.GetRegistrySetting("NRG", "CurrentProject", "CurrentProject", "Default Project");
             // A fresh project of that name gives the fallback string, so a missing entry still
             // yields a project with default attributes.
-            string projectStringValue = (new NRG.Settings.Project(currentProjectName)).FormatToSettingString();
+            string projectStringValue = (new BELMETO.Settings.Project(currentProjectName)).FormatToSettingString();
             if (!String.IsNullOrWhiteSpace(currentProjectName))
             {
                 projectStringValue = Program.RegistryController.GetRegistrySetting("NRG", "Project", currentProjectName, projectStringValue);
@@ -116,9 +116,9 @@ namespace BELRORO
             {
                 return null;
             }
-            return new NRG.Settings.Project(currentProjectName).FormatFromSettingString(projectStringValue);
+            return new BELMETO.Settings.Project(currentProjectName).FormatFromSettingString(projectStringValue);
         }
-        public bool UpdateProjectAttributes(NRG.Settings.Project projectToUpdate)
+        public bool UpdateProjectAttributes(BELMETO.Settings.Project projectToUpdate)
         {
             // Passing true lets the project's own existing folder through, so an update is never
             // refused as a name clash.
@@ -140,16 +140,16 @@ namespace BELRORO
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class ViewData
     {
-        public List<NRG.Models.Line> Lines = new List<NRG.Models.Line>();
-        public List<NRG.Models.ZonePolygon> SelectionZones = new List<NRG.Models.ZonePolygon>();
-        public List<NRG.Models.ZonePolygon> DeselectionZones = new List<NRG.Models.ZonePolygon>();
-        public List<NRG.Models.CodedPoint> Points = new List<NRG.Models.CodedPoint>();
-        public NRG.Models.ShapeControl ShapeControl = new NRG.Models.ShapeControl();
+        public List<BELMETO.Models.Line> Lines = new List<BELMETO.Models.Line>();
+        public List<BELMETO.Models.ZonePolygon> SelectionZones = new List<BELMETO.Models.ZonePolygon>();
+        public List<BELMETO.Models.ZonePolygon> DeselectionZones = new List<BELMETO.Models.ZonePolygon>();
+        public List<BELMETO.Models.CodedPoint> Points = new List<BELMETO.Models.CodedPoint>();
+        public BELMETO.Models.ShapeControl ShapeControl = new BELMETO.Models.ShapeControl();
 
-        public List<NRG.Models.Line> backupLines;
-        public List<NRG.Models.ZonePolygon> backupSelectionZones;
-        public List<NRG.Models.ZonePolygon> backupDeselectionZones;
-        public List<NRG.Models.CodedPoint> backupPoints;
+        public List<BELMETO.Models.Line> backupLines;
+        public List<BELMETO.Models.ZonePolygon> backupSelectionZones;
+        public List<BELMETO.Models.ZonePolygon> backupDeselectionZones;
+        public List<BELMETO.Models.CodedPoint> backupPoints;
 
         /// <summary>
         /// Clear gives each list a new instance instead of emptying it, so lists held elsewhere
@@ -157,10 +157,10 @@ namespace BELRORO
         /// </summary>
         public void Clear()
         {
-            Lines = new List<NRG.Models.Line>();
-            SelectionZones = new List<NRG.Models.ZonePolygon>();
-            DeselectionZones = new List<NRG.Models.ZonePolygon>();
-            Points = new List<NRG.Models.CodedPoint>();
+            Lines = new List<BELMETO.Models.Line>();
+            SelectionZones = new List<BELMETO.Models.ZonePolygon>();
+            DeselectionZones = new List<BELMETO.Models.ZonePolygon>();
+            Points = new List<BELMETO.Models.CodedPoint>();
             backupLines = null;
             backupSelectionZones = null;
             backupDeselectionZones = null;

@@ -20,8 +20,8 @@ namespace BELRORO {
         private System.Windows.Forms.Label labelX;
         private System.Windows.Forms.TextBox entryCustomX;
 
-        private BELRORO.Controls.NRGButton buttonOk;
-        private BELRORO.Controls.NRGButton buttonCancel;
+        private BELRORO.Controls.BELMETOButton buttonOk;
+        private BELRORO.Controls.BELMETOButton buttonCancel;
 
         private System.Windows.Forms.RadioButton checkBoxCustom;
         private System.Windows.Forms.RadioButton checkBox2DDistance;
@@ -40,17 +40,17 @@ namespace BELRORO {
             this.checkBoxCustom.CheckedChanged += this.checkBoxCustom_Checked;
 
             switch (ApplicationSettings.PointCloud.FilterType) {
-                case NRG.Models.FilterType.FILTER3D:
+                case BELMETO.Models.FilterType.FILTER3D:
                     this.checkBox3DDistance.Checked = true;
                     if (ApplicationSettings.PointCloud.FilterArguments != null && ApplicationSettings.PointCloud.FilterArguments.Count > 0)
                         this.entry3DDistance.Text = ApplicationSettings.PointCloud.FilterArguments[0].ToString();
                     break;
-                case NRG.Models.FilterType.FILTER2D:
+                case BELMETO.Models.FilterType.FILTER2D:
                     this.checkBox2DDistance.Checked = true;
                     if (ApplicationSettings.PointCloud.FilterArguments != null && ApplicationSettings.PointCloud.FilterArguments.Count > 0)
                         this.entry2DDistance.Text = ApplicationSettings.PointCloud.FilterArguments[0].ToString();
                     break;
-                case NRG.Models.FilterType.FILTERCUSTOM:
+                case BELMETO.Models.FilterType.FILTERCUSTOM:
                     this.checkBoxCustom.Checked = true;
                     if (ApplicationSettings.PointCloud.FilterArguments != null && ApplicationSettings.PointCloud.FilterArguments.Count > 2) {
                         this.entryCustomX.Text = ApplicationSettings.PointCloud.FilterArguments[0].ToString();
@@ -103,30 +103,30 @@ namespace BELRORO {
         private void Apply(object sender, EventArgs e) {
             if (this.checkBox3DDistance.Checked) {
                 if (this.entry3DDistance.Text == "") {
-                    BELRORO.Forms.NRGMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
-                ApplicationSettings.PointCloud.FilterType = NRG.Models.FilterType.FILTER3D;
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER3D;
                 ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 double tmplng3D = 0;
                 if (!double.TryParse(this.entry3DDistance.Text, out tmplng3D)) {
-                    BELRORO.Forms.NRGMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry3DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry3DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplng3D);
             } else if (this.checkBox2DDistance.Checked) {
                 if (this.entry2DDistance.Text == "") {
-                    BELRORO.Forms.NRGMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
-                ApplicationSettings.PointCloud.FilterType = NRG.Models.FilterType.FILTER2D;
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER2D;
                 ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 double tmplng2D = 0;
                 if (!double.TryParse(this.entry2DDistance.Text, out tmplng2D)) {
-                    BELRORO.Forms.NRGMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry2DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry2DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -136,26 +136,26 @@ namespace BELRORO {
                     this.entryCustomY.Text == "" &&
                     this.entryCustomZ.Text == "") {
 
-                    BELRORO.Forms.NRGMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
-                ApplicationSettings.PointCloud.FilterType = NRG.Models.FilterType.FILTERCUSTOM;
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTERCUSTOM;
                 ApplicationSettings.PointCloud.FilterArguments = new List<double>();
 
                 double tmplngX = 0;
                 double tmplngY = 0;
                 double tmplngZ = 0;
                 if (!double.TryParse(this.entryCustomX.Text, out tmplngX) && this.entryCustomX.Text != "") {
-                    BELRORO.Forms.NRGMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomX.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomX.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 if (!double.TryParse(this.entryCustomY.Text, out tmplngY) && this.entryCustomY.Text != "") {
-                    BELRORO.Forms.NRGMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomY.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomY.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 if (!double.TryParse(this.entryCustomZ.Text, out tmplngZ) && this.entryCustomZ.Text != "") {
-                    BELRORO.Forms.NRGMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomZ.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entryCustomZ.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -163,7 +163,7 @@ namespace BELRORO {
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplngY);
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplngZ);
             } else {
-                BELRORO.Forms.NRGMessageBox.Show(Program.Language["MB_0071"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELRORO.Forms.BELMETOMessageBox.Show(Program.Language["MB_0071"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -205,8 +205,8 @@ namespace BELRORO {
             this.entryCustomX = new System.Windows.Forms.TextBox();
             this.entry2DDistance = new System.Windows.Forms.TextBox();
             this.entry3DDistance = new System.Windows.Forms.TextBox();
-            this.buttonCancel = new BELRORO.Controls.NRGButton();
-            this.buttonOk = new BELRORO.Controls.NRGButton();
+            this.buttonCancel = new BELRORO.Controls.BELMETOButton();
+            this.buttonOk = new BELRORO.Controls.BELMETOButton();
             this.groupFilterByDistance.SuspendLayout();
             this.SuspendLayout();
             // 

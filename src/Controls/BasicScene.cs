@@ -1,4 +1,4 @@
-using NRG.Models;
+using BELMETO.Models;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System;
@@ -7,9 +7,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using NRG.Maths;
-using NRG.Models.Rendering;
-using NRG.Services;
+using BELMETO.Maths;
+using BELMETO.Models.Rendering;
+using BELMETO.Services;
 using BELRORO.Services;
 using BELRORO.Windows_and_Dialogs;
 
@@ -18,7 +18,7 @@ namespace BELRORO.Controls
     /// <summary>
     /// Control used for rendering a rich 3D scene using OpenGL
     /// </summary>
-    public class BasicScene : NRGScene
+    public class BasicScene : BELMETOScene
     {
         private System.ComponentModel.IContainer components;
 
@@ -1013,7 +1013,7 @@ namespace BELRORO.Controls
 
                     foreach (var newTriangle in newTriangles.Triangles)
                     {
-                        var centre = NRG.Maths.Triangle.TriangleCentre(newTriangle.Point1.X, newTriangle.Point1.Y,
+                        var centre = BELMETO.Maths.Triangle.TriangleCentre(newTriangle.Point1.X, newTriangle.Point1.Y,
                             newTriangle.Point2.X, newTriangle.Point2.Y, newTriangle.Point3.X, newTriangle.Point3.Y);
                         // A new triangle is kept only when its centre falls in no existing
                         // triangle. Triangles whose centre already lies on the model are dropped.
@@ -1036,7 +1036,7 @@ namespace BELRORO.Controls
                                     "Error trying to match point from points dictionary. Method: TriangulateInsideofPolygon");
                             }
 
-                            var triangle = new NRG.Models.Triangle(triangleSurface, point1, point2, point3);
+                            var triangle = new BELMETO.Models.Triangle(triangleSurface, point1, point2, point3);
                             ModelList[0].Triangles.Add(triangle);
                         }
                     }

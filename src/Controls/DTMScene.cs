@@ -1,9 +1,9 @@
-using NRG;
-using NRG.Interfaces.Base;
-using NRG.Maths;
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Volumes;
+using BELMETO;
+using BELMETO.Interfaces.Base;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Volumes;
 using BELRORO.Services;
 using BELRORO.Views.DTMFunctions;
 using OpenTK.Graphics.OpenGL;
@@ -13,7 +13,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Triangle = NRG.Models.Triangle;
+using Triangle = BELMETO.Models.Triangle;
 
 namespace BELRORO.Controls
 {
@@ -22,7 +22,7 @@ namespace BELRORO.Controls
     /// helper overlays. Every GL call happens on the UI thread while holding
     /// Program.MainForm.DrawLock.
     /// </summary>
-    public class DTMScene : NRGScene
+    public class DTMScene : BELMETOScene
     {
         private System.ComponentModel.IContainer components;
 
@@ -172,7 +172,7 @@ namespace BELRORO.Controls
                     // Uniform values belong to each shader program, so the world matrix is set
                     // once per program per frame. The programs are then left unbound until each
                     // draw selects one.
-                    float[] WorldArray = NRGScene.Matrix4ToArray(WorldMatrix);
+                    float[] WorldArray = BELMETOScene.Matrix4ToArray(WorldMatrix);
                     if (this.shaderUniformColor != 0)
                     {
                         GL.UseProgram(this.shaderUniformColor);
@@ -1119,7 +1119,7 @@ namespace BELRORO.Controls
                         // The sub-model holds the foreground's own triangle objects, not copies.
                         foreach (var currentTriangle in ForegroundModel.Triangles)
                         {
-                            var TriCent = NRG.Maths.Triangle.TriangleCentre(currentTriangle.Point1.X, currentTriangle.Point1.Y, 
+                            var TriCent = BELMETO.Maths.Triangle.TriangleCentre(currentTriangle.Point1.X, currentTriangle.Point1.Y, 
                                 currentTriangle.Point2.X, currentTriangle.Point2.Y, currentTriangle.Point3.X, currentTriangle.Point3.Y);
                             if (SelectionPolygon.InPoly2D(TriCent.X, TriCent.Y))
                             {
@@ -1240,7 +1240,7 @@ namespace BELRORO.Controls
                 {
                     //It looks like we're building a new model and while I'm doing this I need to check if the model triangle list contains the triangle
                     //if it doesn't then I add it but I need to make sure that the triangle object is pointing to the Point objects and not separate copies.
-                    Point2D centre = NRG.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
+                    Point2D centre = BELMETO.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
                     // A triangle from the sub-model is added only where no foreground triangle
                     // already covers its centroid. This fills the emptied area without overlapping
                     // the triangles kept around it, including any triangles the sub-triangulation
@@ -1305,7 +1305,7 @@ namespace BELRORO.Controls
                 {
                     //It looks like we're building a new model and while I'm doing this I need to check if the model triangle list contains the triangle
                     //if it doesn't then I add it but I need to make sure that the triangle object is pointing to the Point objects and not separate copies.
-                    Point2D centre = NRG.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
+                    Point2D centre = BELMETO.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
                     // As in FinalizeAddBreakline, this centroid test stops new triangles from
                     // overlapping existing ones.
                     if (this.ForegroundModel.FindTriangle(centre.X, centre.Y) == null)
@@ -1459,7 +1459,7 @@ namespace BELRORO.Controls
 									//want to do any checking for sidedness.
 									bool shouldUpdate = true;
 									//check sided ness of triangle centroid point
-									var TriCent = NRG.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
+									var TriCent = BELMETO.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
 									// With side 0 every unlocked triangle around the line's points
 									// changes surface. Otherwise only triangles whose centroid
 									// gives FnOnLine3 == side change.

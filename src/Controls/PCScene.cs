@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Services;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Services;
 using BELRORO;
 using BELRORO.Properties;
 using BELRORO.Services;
@@ -20,7 +20,7 @@ namespace BELRORO.Controls
     /// overlays, and it owns the selected and filtered point lists that feed the SelectedPoints and
     /// FilteredPoints render items.
     /// </summary>
-    public class PCScene : NRGScene
+    public class PCScene : BELMETOScene
     {
         /// <summary>
         /// These are shader program ids and uniform locations. An id of 0 means the program was not
@@ -42,11 +42,11 @@ namespace BELRORO.Controls
         private protected int shaderClippingRGBMaxZLoc;
         private System.ComponentModel.IContainer components;
 
-        public NRG.Models.Octree ForegroundModel { get; set; }
+        public BELMETO.Models.Octree ForegroundModel { get; set; }
 
-        public List<NRG.Models.CloudPoint> FilteredPoints { get; set; }
+        public List<BELMETO.Models.CloudPoint> FilteredPoints { get; set; }
 
-        public List<NRG.Models.CloudPoint> SelectedPoints { get; set; }
+        public List<BELMETO.Models.CloudPoint> SelectedPoints { get; set; }
 
         /// <summary>
         /// The running total added by the redraw methods when countPoints is true.
@@ -117,7 +117,7 @@ namespace BELRORO.Controls
                             GL.DepthFunc(DepthFunction.Lequal);
                         }
                         int pointSize = ApplicationSettings.PointCloud.GetPointSize(Type);
-                        float[] array = NRGScene.Matrix4ToArray(WorldMatrix);
+                        float[] array = BELMETOScene.Matrix4ToArray(WorldMatrix);
                         // Uniforms belong to each program separately, so the same world matrix is
                         // uploaded into every shader that exists. A shader id of 0 was never
                         // created and is skipped. UseProgram must come before each UniformMatrix4.

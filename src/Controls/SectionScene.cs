@@ -7,16 +7,16 @@ using System.Windows.Forms;
 
 using OpenTK.Graphics.OpenGL;
 
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Models.Configuration;
-using NRG.Maths;
-using NRG.IO;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Models.Configuration;
+using BELMETO.Maths;
+using BELMETO.IO;
 using BELRORO.Services;
 
 namespace BELRORO.Controls
 {
-	public partial class SectionScene : NRGScene
+	public partial class SectionScene : BELMETOScene
 	{
 		/// <summary>
 		/// Passed to GetSection for every model the section is cut through.
@@ -531,7 +531,7 @@ namespace BELRORO.Controls
 			ModelList[0].RenderModel();
 		}
 
-		public override Point3D FindClosestModelPoint(NRG.Models.Point2D point)
+		public override Point3D FindClosestModelPoint(BELMETO.Models.Point2D point)
         {
 			if (ModelList[0] != null)
 			{
@@ -599,7 +599,7 @@ namespace BELRORO.Controls
 				List<Point2D> polygon = SelectionPolygon.Points;
 				TriangleSurface newSurface = ModelList[0].GetSurface(newIndex);
 
-				foreach (NRG.Models.Triangle triangle in ModelList[0].Triangles)
+				foreach (BELMETO.Models.Triangle triangle in ModelList[0].Triangles)
 				{
 					// Triangles on locked surfaces keep their surface.
 					if (triangle.PolyLineThrough(polygon) && !triangle.Surface.Locked) triangle.UpdateSurface(newSurface);
@@ -627,7 +627,7 @@ namespace BELRORO.Controls
                 List<Point2D> polygon = SelectionPolygon.Points;
                 TriangleSurface newSurface = ModelList[0].GetSurface(newIndex);
 
-                foreach (NRG.Models.Triangle triangle in ModelList[0].Triangles)
+                foreach (BELMETO.Models.Triangle triangle in ModelList[0].Triangles)
                 {
                     if (triangle.TriangleInPoly(polygon) && !triangle.Surface.Locked) triangle.UpdateSurface(newSurface);
                 }
@@ -658,7 +658,7 @@ namespace BELRORO.Controls
                     foreach (DTMPoint pt in highlightedPoints)
                     {
                         if (pt.Triangles == null || pt.Triangles.Count == 0) continue;
-                        foreach (NRG.Models.Triangle triangle in pt.Triangles)
+                        foreach (BELMETO.Models.Triangle triangle in pt.Triangles)
                         {
                             if (!triangle.Surface.Locked)
                             {
@@ -683,7 +683,7 @@ namespace BELRORO.Controls
                                 {
                                     bool add = true;
 
-                                    Point2D cent = NRG.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
+                                    Point2D cent = BELMETO.Maths.Triangle.TriangleCentre(triangle.Point1.X, triangle.Point1.Y, triangle.Point2.X, triangle.Point2.Y, triangle.Point3.X, triangle.Point3.Y);
                                     // With side 0 every unlocked triangle is changed; otherwise
                                     // only triangles whose centroid falls on the requested side of
                                     // the segment pt1 to pt2, with a 1e-3 tolerance.
@@ -957,7 +957,7 @@ namespace BELRORO.Controls
 
 			// The scene bounds are set before the zoom reset below, which fits the view to them.
 			InitializeBounds(bounds);
-			UnloadRenderItem(NRG.Models.Rendering.RenderItemType.PointIndicator);
+			UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.PointIndicator);
 			Type = SceneType.CROSSSECTION;
 
 			ResetZoomToExtents(true, false);

@@ -47,8 +47,8 @@ namespace BELRORO.Forms
             this.LabelSweepDistance = new System.Windows.Forms.Label();
             this.LabelInterval = new System.Windows.Forms.Label();
             this.LabelStartChainage = new System.Windows.Forms.Label();
-            this.buttonCancel = new BELRORO.Controls.NRGButton();
-            this.buttonOk = new BELRORO.Controls.NRGButton();
+            this.buttonCancel = new BELRORO.Controls.BELMETOButton();
+            this.buttonOk = new BELRORO.Controls.BELMETOButton();
             this.groupMethod.SuspendLayout();
             this.panel1.SuspendLayout();
             this.groupParameter.SuspendLayout();
@@ -336,8 +336,8 @@ namespace BELRORO.Forms
 
         private System.Windows.Forms.GroupBox groupMethod;
         private System.Windows.Forms.GroupBox groupParameter;
-        private Controls.NRGButton buttonCancel;
-        private Controls.NRGButton buttonOk;
+        private Controls.BELMETOButton buttonCancel;
+        private Controls.BELMETOButton buttonOk;
         private System.Windows.Forms.RadioButton radioIntervalUserDefined;
         private System.Windows.Forms.RadioButton radioInterval2xSweepDistance;
         private System.Windows.Forms.RadioButton radioIntervalNextPoint;

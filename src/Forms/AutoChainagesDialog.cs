@@ -113,7 +113,7 @@ namespace BELRORO.Forms
             // StartChainage is overwritten with 0 below.
             if (radioStartChainageUserDefined.Checked && !double.TryParse(entryStartChainage.Text, out startChainage))
             {
-                NRGMessageBox.Show(
+                BELMETOMessageBox.Show(
                     string.Format(Program.Language["MB_0189"], Program.Language["CO_CHAINAGE"]),
                     Program.Language.InvalidInput,
                     MessageBoxButtons.OK,
@@ -127,7 +127,7 @@ namespace BELRORO.Forms
             // For Next Point the interval stays 0. For 2 x Sweep Distance it is replaced below.
             if (radioIntervalUserDefined.Checked && !double.TryParse(entryInterval.Text, out interval))
             {
-                NRGMessageBox.Show(
+                BELMETOMessageBox.Show(
                     Program.Language["MB_0128"],
                     Program.Language.InvalidInput,
                     MessageBoxButtons.OK,
@@ -143,7 +143,7 @@ namespace BELRORO.Forms
             // Sweep distance is always required, since method 1 derives the interval from it.
             if (!double.TryParse(entrySweepDistance.Text, out sweepDistance))
             {
-                NRGMessageBox.Show(
+                BELMETOMessageBox.Show(
                     Program.Language["MB_0077"],
                     Program.Language.InvalidInput,
                     MessageBoxButtons.OK,
@@ -156,7 +156,7 @@ namespace BELRORO.Forms
 
             if (sweepDistance <= 0)
             {
-                NRGMessageBox.Show(
+                BELMETOMessageBox.Show(
                     Program.Language["MB_0078"],
                     Program.Language.InvalidInput,
                     MessageBoxButtons.OK,
@@ -172,7 +172,7 @@ namespace BELRORO.Forms
             // Parsed as a double, so "3.7" is accepted and then truncated to 3 by the int cast.
             if (!double.TryParse(entryDiscard.Text, out minSectionPoints))
             {
-                NRGMessageBox.Show(
+                BELMETOMessageBox.Show(
                     Program.Language["MB_0190"],
                     Program.Language.InvalidInput,
                     MessageBoxButtons.OK,

@@ -1,6 +1,6 @@
 using DotSpatial.Controls;
 using DotSpatial.Data;
-using NRG;
+using BELMETO;
 using BELRORO.Services;
 using System;
 using System.Drawing;
@@ -262,7 +262,7 @@ namespace BELRORO.Forms
         /// </summary>
         private void SetupAllSettings(Settings.WindowSettings window, 
             Settings.PointCloudSettings pointCloud,
-            NRG.Settings.TunnelSettings tunnel,
+            BELMETO.Settings.TunnelSettings tunnel,
             Settings.LineSettings line,
             Settings.PointSettings point, 
             Settings.SectionSettings section)
@@ -438,7 +438,7 @@ namespace BELRORO.Forms
         /// <summary>
         /// Returns when tunnel mode is off, leaving all tunnel controls unchanged.
         /// </summary>
-        private void SetupTunnelSettings(NRG.Settings.TunnelSettings tunnel) 
+        private void SetupTunnelSettings(BELMETO.Settings.TunnelSettings tunnel) 
         {
 
             if (!Program.GetTunnel())
@@ -459,7 +459,7 @@ namespace BELRORO.Forms
 
             if (parentView != null && parentView.Geometry != null && parentView.Geometry.ShapeControl != null)
             {
-                NRG.Models.ShapeControl shapeControl = parentView.Geometry.ShapeControl;
+                BELMETO.Models.ShapeControl shapeControl = parentView.Geometry.ShapeControl;
 
                 // Shapes have to be loaded before Shapes.Keys is read below. X, Y, Angle and
                 // LayerName are copied into fields so buttonControlParams_Click can tell whether
@@ -499,7 +499,7 @@ namespace BELRORO.Forms
                 // second copy of the table.
                 dataGridShapeControl.Rows.Clear();
                 // Display items to the table
-                foreach (NRG.Models.ShapeControlItem shapeControlItem in shapeControl.ShapeItems)
+                foreach (BELMETO.Models.ShapeControlItem shapeControlItem in shapeControl.ShapeItems)
                 {
                     string chainage = "";
                     string design = Program.Language["MW_0056"];
@@ -543,7 +543,7 @@ namespace BELRORO.Forms
                 }
                 else
                 {
-                    NRG.Models.ShapeControlItem firstItem = shapeControl.ShapeItems.First();
+                    BELMETO.Models.ShapeControlItem firstItem = shapeControl.ShapeItems.First();
                    
 
                     string design_shape = Program.Language["MW_0056"];
@@ -705,7 +705,7 @@ namespace BELRORO.Forms
         {
             
             // Reset only refills the controls with defaults. Nothing is saved until OK is pressed.
-            if(NRGMessageBox.Show(Program.Language["MB_0155"], Program.Language["DS_0038"], buttons: MessageBoxButtons.YesNo, icon: MessageBoxIcon.Warning) == DialogResult.Yes)
+            if(BELMETOMessageBox.Show(Program.Language["MB_0155"], Program.Language["DS_0038"], buttons: MessageBoxButtons.YesNo, icon: MessageBoxIcon.Warning) == DialogResult.Yes)
             {
                 switch(settingsMode)
                 {

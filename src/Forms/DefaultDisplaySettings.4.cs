@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using NRG.Models;
-using NRG.Ribbon;
+using BELMETO.Models;
+using BELMETO.Ribbon;
 
 namespace BELRORO.Forms
 {
@@ -216,7 +216,7 @@ namespace BELRORO.Forms
 
         private void buttonClearControl_Click(object sender, EventArgs e)
         {
-            if (NRGMessageBox.Show(Program.Language["MB_0138"],
+            if (BELMETOMessageBox.Show(Program.Language["MB_0138"],
                     Program.Language["MB_0139"], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) ==
                 DialogResult.Yes)
             {
@@ -320,7 +320,7 @@ namespace BELRORO.Forms
         private void buttonSaveSettings_Click(object sender, EventArgs e)
         {
             ApplicationSettings.SaveSettings();
-            NRGMessageBox.Show(Program.Language["MB_0212"], Program.Language["MB_0043"], MessageBoxButtons.OK);
+            BELMETOMessageBox.Show(Program.Language["MB_0212"], Program.Language["MB_0043"], MessageBoxButtons.OK);
         }
 
         private void comboNumColors_SelectedIndexChanged(object sender, EventArgs e)
@@ -339,7 +339,7 @@ namespace BELRORO.Forms
             // Validate generalVisualIndicator.
             if (!double.TryParse(entryIndicator3DSize.Text, out _))
             {
-                NRGMessageBox.Show(Program.Language["MB_0157"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0157"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // The node key must match a node in treeViewPages. Find returns an empty array
                 // otherwise, and indexing [0] throws.
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalVisualIndicator", true)[0];
@@ -350,7 +350,7 @@ namespace BELRORO.Forms
             // Validate generalVisualIndicator. We know it is a double.
             if (double.Parse(entryIndicator3DSize.Text) <= 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0037"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0037"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalVisualIndicator", true)[0];
                 entryIndicator3DSize.Focus();
                 return false;
@@ -359,7 +359,7 @@ namespace BELRORO.Forms
             // Validate generalIntensity.
             if (!double.TryParse(entryMinimumIntensity.Text, out double minIntensity))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
                 entryMinimumIntensity.Focus();
                 return false;
@@ -368,7 +368,7 @@ namespace BELRORO.Forms
             // Validate generalIntensity
             if (minIntensity < 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
                 entryMinimumIntensity.Focus();
                 return false;
@@ -377,7 +377,7 @@ namespace BELRORO.Forms
             // Validate generalIntensity
             if (!double.TryParse(entryMaximumIntensity.Text, out double maxIntensity))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
                 entryMaximumIntensity.Focus();
                 return false;
@@ -386,7 +386,7 @@ namespace BELRORO.Forms
             // Validate generalIntensity
             if (maxIntensity < 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
                 entryMaximumIntensity.Focus();
                 return false;
@@ -397,7 +397,7 @@ namespace BELRORO.Forms
             {
                 // Equal bounds are rejected as well, so the maximum must be strictly greater than
                 // the minimum.
-                NRGMessageBox.Show(Program.Language["MB_0213"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0213"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
                 entryMaximumIntensity.Focus();
                 return false;
@@ -406,21 +406,21 @@ namespace BELRORO.Forms
             // Validate pointCloudDriveThrough.
             if (!double.TryParse(entryHorizontalOffset.Text, out _))
             {
-                NRGMessageBox.Show(Program.Language["MB_0097"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0097"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudDriveThrough", true)[0];
                 entryHorizontalOffset.Focus();
                 return false;
             }
             if (!double.TryParse(entryVerticalOffset.Text, out _))
             {
-                NRGMessageBox.Show(Program.Language["MB_0098"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0098"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudDriveThrough", true)[0];
                 entryVerticalOffset.Focus();
                 return false;
             }
             if (!double.TryParse(entryChainageStepSize.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0099"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0099"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudDriveThrough", true)[0];
                 entryChainageStepSize.Focus();
                 return false;
@@ -429,7 +429,7 @@ namespace BELRORO.Forms
             // rejected as well as negative values.
             if (double.Parse(entryChainageStepSize.Text) <= 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0100"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0100"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudDriveThrough", true)[0];
                 entryChainageStepSize.Focus();
                 return false;
@@ -468,14 +468,14 @@ namespace BELRORO.Forms
             {
                 // A blank or spaces-only entry passes here. Only non-empty text that isn't a
                 // number is rejected.
-                NRGMessageBox.Show(Program.Language["MB_0104"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0104"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelBestFit", true)[0];
                 entryExcludeClearances.Focus();
                 return false;
             }
             if (!double.TryParse(entryTolerance.Text, out _))
             {
-                NRGMessageBox.Show(Program.Language["MB_0105"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0105"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelBestFit", true)[0];
                 entryTolerance.Focus();
                 return false;
@@ -484,7 +484,7 @@ namespace BELRORO.Forms
             // Validate tunnelOverUnderBreak.
             if (!double.TryParse(entryStepSizeCalculation.Text, out _))
             {
-                NRGMessageBox.Show(Program.Language["MB_0106"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0106"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelOverUnderBreak", true)[0];
                 entryStepSizeCalculation.Focus();
                 return false;
@@ -493,7 +493,7 @@ namespace BELRORO.Forms
             // Parse can't fail here because TryParse on the same text succeeded just above.
             if (double.Parse(entryStepSizeCalculation.Text) <= 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["TS_0114"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0154"], Program.Language["TS_0114"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelOverUnderBreak", true)[0];
                 entryStepSizeCalculation.Focus();
                 return false;
@@ -502,7 +502,7 @@ namespace BELRORO.Forms
             // Validate tunnelShapeDisplay.
             if (!double.TryParse(entryChainageInterval.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0108"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0108"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelShapeDisplay", true)[0];
                 entryChainageInterval.Focus();
                 return false;
@@ -511,7 +511,7 @@ namespace BELRORO.Forms
             // A zero interval is rejected as well as negative values.
             if (double.Parse(entryChainageInterval.Text) <= 0)
             {
-                NRGMessageBox.Show(String.Format(Program.Language["MB_0109"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language["MB_0109"], Program.Language["CO_CHAINAGE"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("tunnelShapeDisplay", true)[0];
                 entryChainageInterval.Focus();
                 return false;
@@ -529,21 +529,21 @@ namespace BELRORO.Forms
         {
             if (!double.TryParse(entrySectionLength.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0006"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0006"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entrySectionLength.Focus();
                 return false;
             }
             if (!double.TryParse(entrySectionSweepDistance.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0004"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0004"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entrySectionSweepDistance.Focus();
                 return false;
             }
             if (!double.TryParse(entrySectionVtSweepDistance.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0045"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0045"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entrySectionVtSweepDistance.Focus();
                 return false;
@@ -551,7 +551,7 @@ namespace BELRORO.Forms
 
             if (!double.TryParse(entryLengthIncrement.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0014"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0014"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entryLengthIncrement.Focus();
                 return false;
@@ -559,7 +559,7 @@ namespace BELRORO.Forms
 
             if (!double.TryParse(entrySweepIncrement.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0015"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0015"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entrySweepIncrement.Focus();
                 return false;
@@ -567,7 +567,7 @@ namespace BELRORO.Forms
 
             if (!double.TryParse(entryBearingIncrement.Text, out _))
             {
-                NRGMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0016"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(String.Format(Program.Language.NotANumber, Program.Language["GU_0016"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 treeViewPages.SelectedNode = treeViewPages.Nodes.Find("sectionBounds", true)[0];
                 entryBearingIncrement.Focus();
                 return false;

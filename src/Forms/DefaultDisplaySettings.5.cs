@@ -10,83 +10,8 @@ using BELRORO.Views;
 
 namespace BELRORO.Forms
 {
-  public class DefaultDisplaySettings : Form, ISetup
+  public partial class DefaultDisplaySettings : Form, ISetup
   {
-    /// <summary>
-    /// The save methods only ever set these flags to true and never clear them. The caller reads
-    /// them to decide what to redraw.
-    /// </summary>
-    public bool RedrawShape;
-    public bool Redraw;
-    public bool RedrawShading;
-    public bool UpdateShapeColor;
-    public bool UpdateRailColor;
-    public bool UpdateIntervalColor;
-    public bool UpdateSectionShape;
-    public bool UpdateSectionBestFit;
-    public bool UpdateSectionPoints;
-    public bool UpdateSectionClosestPoint;
-
-    private View parentView;
-    private FillType overbreakType;
-    private FillType underbreakType;
-    private Color overbreakColor;
-    private Color underbreakColor;
-    private double sweepAngle;
-    private double x;
-    private double y;
-    private string layerName;
-    IContainer components;
-    private PictureBox pictureShapeColor;
-    private BELMETOComboBox comboShapeOpacity;
-    private PictureBox pictureRailColor;
-    private PictureBox pictureIntervalColor;
-    private BELMETOCheckBox checkShowRails;
-    private BELMETOCheckBox checkShowInterval;
-    private TextBox entryChainageInterval;
-    private DataGridView dataGridShapeControl;
-    private BELMETOCheckBox checkHoldVertical;
-    private TextBox entryExcludeClearances;
-    private TextBox entryTolerance;
-    private PictureBox pictureWithinTolerance;
-    private PictureBox pictureOutOfTolerance;
-    private BELMETOCheckBox checkDisplayOverbreak;
-    private BELMETOCheckBox checkApplyCurveFitting;
-    private TextBox entryStepSizeCalculation;
-    private BELMETOCheckBox checkDisplayUnderbreak;
-    private BELMETOCheckBox checkPerpToLine;
-    private BELMETOCheckBox checkLockToAlignment;
-    private TextBox entrySectionLength;
-    private TextBox entrySectionSweepDistance;
-    private TextBox entryLengthIncrement;
-    private TextBox entrySweepIncrement;
-    private TextBox entryBearingIncrement;
-    private BELMETOCheckBox checkSectionShowBounds;
-    private BELMETOCheckBox checkShowDirectionArrow;
-    private BELMETOCheckBox checkSectionShowPlotArea;
-    private NumericUpDown numericSectionPointSize;
-    private NumericUpDown numericSectionBearing;
-    private BELMETOCheckBox checkSectionPointsUseOriginalColor;
-    private BELMETOCheckBox checkShowSectionClosestPoint;
-    private NumericUpDown numericSectionClosestPointSize;
-    private BELMETOCheckBox checkSectionClosestPointUseColor;
-    private PictureBox pictureSectionPointColor;
-    private PictureBox pictureSectionClosestPointColor;
-    private PictureBox pictureSectionBackgroundColor;
-    private BELMETOComboBox comboBestFitMethod;
-    private DataGridViewTextBoxColumn colChainage;
-    private DataGridViewComboBoxColumn colDesign;
-    private DataGridViewComboBoxColumn colDynamic;
-    private DataGridViewComboBoxColumn colMorph;
-    private RadioButton radioMultipleShapes;
-    private RadioButton radioSingleShape;
-    private BELMETOComboBox comboDesignShape;
-    private BELMETOComboBox comboDynamicProfile;
-    private TextBox entrySectionVtSweepDistance;
-    private BELMETOComboBox comboNumColors;
-    private TableLayoutPanel tableIntensityColors;
-    private List<Color> intensityColors;
-
     /// <summary>
     /// Save the tunnel settings.
     /// </summary>

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
-using NRG;
+using BELMETO;
 
 namespace BELRORO.Forms {
     /// <summary>Form to define the default settings for each dialog of the program.</summary>

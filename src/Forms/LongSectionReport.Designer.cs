@@ -23,8 +23,8 @@ namespace BELRORO.Forms
       this.tableDX = new System.Windows.Forms.TableLayoutPanel();
       this.LabelDX = new System.Windows.Forms.Label();
       this.panelDX = new System.Windows.Forms.Panel();
-      this.buttonOK = new BELRORO.Controls.NRGButton();
-      this.buttonCancel = new BELRORO.Controls.NRGButton();
+      this.buttonOK = new BELRORO.Controls.BELMETOButton();
+      this.buttonCancel = new BELRORO.Controls.BELMETOButton();
       this.menuStrip1 = new System.Windows.Forms.MenuStrip();
       this.somthingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.somthingElseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -262,7 +262,7 @@ namespace BELRORO.Forms
     private System.Windows.Forms.MenuStrip menuStrip1;
     private System.Windows.Forms.ToolStripMenuItem somthingToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem somthingElseToolStripMenuItem;
-    private BELRORO.Controls.NRGButton buttonOK;
-    private BELRORO.Controls.NRGButton buttonCancel;
+    private BELRORO.Controls.BELMETOButton buttonOK;
+    private BELRORO.Controls.BELMETOButton buttonCancel;
   }
 }

@@ -9,20 +9,20 @@ namespace BELRORO.Forms
   public partial class LongSectionReport : Form
   {
     bool setup = false;
-    List<NRG.Models.CrossSection> sections = new List<NRG.Models.CrossSection>();
-    NRG.Models.Alignment alignment = new NRG.Models.Alignment();
+    List<BELMETO.Models.CrossSection> sections = new List<BELMETO.Models.CrossSection>();
+    BELMETO.Models.Alignment alignment = new BELMETO.Models.Alignment();
 
-    List<NRG.Models.Point2D> hzAlignmentPoints = new List<NRG.Models.Point2D>();
-    List<NRG.Models.Point2D> vtAlignmentPoints = new List<NRG.Models.Point2D>();
+    List<BELMETO.Models.Point2D> hzAlignmentPoints = new List<BELMETO.Models.Point2D>();
+    List<BELMETO.Models.Point2D> vtAlignmentPoints = new List<BELMETO.Models.Point2D>();
 
-    List<NRG.Models.Point2D> dxPoints = new List<NRG.Models.Point2D>();
-    List<NRG.Models.Point2D> dyPoints = new List<NRG.Models.Point2D>();
+    List<BELMETO.Models.Point2D> dxPoints = new List<BELMETO.Models.Point2D>();
+    List<BELMETO.Models.Point2D> dyPoints = new List<BELMETO.Models.Point2D>();
 
-    NRG.Models.Bounds dyBounds = new NRG.Models.Bounds();
-    NRG.Models.Bounds dxBounds = new NRG.Models.Bounds();
+    BELMETO.Models.Bounds dyBounds = new BELMETO.Models.Bounds();
+    BELMETO.Models.Bounds dxBounds = new BELMETO.Models.Bounds();
     List<double> chainages = new List<double>();
 
-    public LongSectionReport(List<NRG.Models.CrossSection> sections, NRG.Models.Alignment alignment)
+    public LongSectionReport(List<BELMETO.Models.CrossSection> sections, BELMETO.Models.Alignment alignment)
     {
       InitializeComponent();
       // With no control box, a modal dialog closes only through OK or Cancel setting DialogResult.
@@ -52,7 +52,7 @@ namespace BELRORO.Forms
       if (this.sections == null || this.alignment == null)
         return;
 
-      List<NRG.Models.Point3D> points = new List<NRG.Models.Point3D>();
+      List<BELMETO.Models.Point3D> points = new List<BELMETO.Models.Point3D>();
       this.chainages = new List<double>();
       foreach (var section in this.sections)
       {
@@ -66,14 +66,14 @@ namespace BELRORO.Forms
           {
             // Each point packs the sideways offset in X, the height offset in Y and the chainage
             // in Z. The later loops read it back that way.
-            points.Add(new NRG.Models.Point3D(section.BestFitCenter.X, section.BestFitCenter.Y, section.Chainage));
+            points.Add(new BELMETO.Models.Point3D(section.BestFitCenter.X, section.BestFitCenter.Y, section.Chainage));
           }
           else
           {
             // Y reduces to BestFitCenter.Y - ShapeCentre.Y. With BestFitCenter (0.12, 0.30),
             // ShapeCentre (0.05, 2.10) and StringCenter (0.02, 0.40), this gives X = 0.12 - 0.03 =
             // 0.09 and Y = 0.30 - 2.10 = -1.80.
-            points.Add(new NRG.Models.Point3D(section.BestFitCenter.X - (section.DesignShape.ShapeCentre.X - section.StringCenter.X), section.BestFitCenter.Y - section.StringCenter.Y - (section.DesignShape.ShapeCentre.Y - section.StringCenter.Y), section.Chainage));
+            points.Add(new BELMETO.Models.Point3D(section.BestFitCenter.X - (section.DesignShape.ShapeCentre.X - section.StringCenter.X), section.BestFitCenter.Y - section.StringCenter.Y - (section.DesignShape.ShapeCentre.Y - section.StringCenter.Y), section.Chainage));
           }
         }
       }
@@ -92,22 +92,22 @@ namespace BELRORO.Forms
       // The straight chord from the first to the last used chainage is the baseline. Both charts
       // plot distance along it and offset from it, so a curved alignment shows as a bowed blue
       // line.
-      NRG.Models.Point2D aStart = alignment.Horizontal.CoordsAtChAndOffset(firstChainage, 0);
-      NRG.Models.Point2D aEnd = alignment.Horizontal.CoordsAtChAndOffset(lastChainage, 0);
-      double aBearing = NRG.Maths.Trig.RPC(aStart.X, aStart.Y, aEnd.X, aEnd.Y);
+      BELMETO.Models.Point2D aStart = alignment.Horizontal.CoordsAtChAndOffset(firstChainage, 0);
+      BELMETO.Models.Point2D aEnd = alignment.Horizontal.CoordsAtChAndOffset(lastChainage, 0);
+      double aBearing = BELMETO.Maths.Trig.RPC(aStart.X, aStart.Y, aEnd.X, aEnd.Y);
 
-      this.dxBounds = new NRG.Models.Bounds();
-      this.hzAlignmentPoints = new List<NRG.Models.Point2D>();
+      this.dxBounds = new BELMETO.Models.Bounds();
+      this.hzAlignmentPoints = new List<BELMETO.Models.Point2D>();
 
-      hzAlignmentPoints.Add(new NRG.Models.Point2D(0,0));
-      List<NRG.Models.Point3D> points2 = new List<NRG.Models.Point3D>();
+      hzAlignmentPoints.Add(new BELMETO.Models.Point2D(0,0));
+      List<BELMETO.Models.Point3D> points2 = new List<BELMETO.Models.Point3D>();
       // The second argument is a 2000th of the horizontal chainage range, never below 0.1. A range
       // of 5000 gives 2.5; a range of 100 gives 0.1.
       this.alignment.CalcDrawCoords(points2, System.Math.Max((this.alignment.Horizontal.MaxChainage - this.alignment.Horizontal.MinChainage) / 2000, 0.1));
 
       foreach (var item in points2)
       {
-        NRG.Models.AlignmentVector5 av = new NRG.Models.AlignmentVector5();
+        BELMETO.Models.AlignmentVector5 av = new BELMETO.Models.AlignmentVector5();
         if (this.alignment.Horizontal.GetChainageAndOffset(item, out av))
         {
           // Only drawn points inside the surveyed span are kept, so the bounds and the blue line
@@ -116,57 +116,57 @@ namespace BELRORO.Forms
           {
             double dist = 0;
             double off = 0;
-            NRG.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, item.X, item.Y, out dist, out off);
-            this.hzAlignmentPoints.Add(new NRG.Models.Point2D(dist, off));
+            BELMETO.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, item.X, item.Y, out dist, out off);
+            this.hzAlignmentPoints.Add(new BELMETO.Models.Point2D(dist, off));
             // Design and measured points update the same bounds, so both lines share one scale.
             dxBounds.Update(dist, off);
           }
         }
       }
-      hzAlignmentPoints.Add(new NRG.Models.Point2D(lastChainage - firstChainage, 0));
+      hzAlignmentPoints.Add(new BELMETO.Models.Point2D(lastChainage - firstChainage, 0));
 
-      this.dxPoints = new List<NRG.Models.Point2D>();
+      this.dxPoints = new List<BELMETO.Models.Point2D>();
       foreach (var item in points)
       {
         double dist = 0;
         double off = 0;
         // The measured point is placed at its chainage and sideways offset before projection. Its
         // chart height is then chord offset plus that sideways offset.
-        NRG.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(item.Z, item.X);
-        NRG.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
-        this.dxPoints.Add(new NRG.Models.Point2D(dist, off));
+        BELMETO.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(item.Z, item.X);
+        BELMETO.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
+        this.dxPoints.Add(new BELMETO.Models.Point2D(dist, off));
         dxBounds.Update(dist, off);
       }
 
-      this.dyBounds = new NRG.Models.Bounds();
+      this.dyBounds = new BELMETO.Models.Bounds();
 
-      this.vtAlignmentPoints = new List<NRG.Models.Point2D>();
+      this.vtAlignmentPoints = new List<BELMETO.Models.Point2D>();
       foreach (var chainage in chainages)
       {
         double dist = 0;
         double off = 0;
-        NRG.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(chainage, 0);
-        NRG.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
+        BELMETO.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(chainage, 0);
+        BELMETO.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
 
         // The height chart plots levels rather than differences: the grade level here, and grade
         // level plus height offset for the measured points.
         double gl = this.alignment.Vertical.GradeLevel(chainage);
 
-        this.vtAlignmentPoints.Add(new NRG.Models.Point2D(dist, gl));
+        this.vtAlignmentPoints.Add(new BELMETO.Models.Point2D(dist, gl));
 
         dyBounds.Update(dist, gl);
       }
 
-      this.dyPoints = new List<NRG.Models.Point2D>();
+      this.dyPoints = new List<BELMETO.Models.Point2D>();
       foreach (var item in points)
       {
         double dist = 0;
         double off = 0;
-        NRG.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(item.Z, item.X);
-        NRG.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
+        BELMETO.Models.Point2D p = alignment.Horizontal.CoordsAtChAndOffset(item.Z, item.X);
+        BELMETO.Maths.Trig.DistanceAndOffsetFromLine(aStart.X, aStart.Y, aBearing, p.X, p.Y, out dist, out off);
         double gl = this.alignment.Vertical.GradeLevel(item.Z) + item.Y;
 
-        this.dyPoints.Add(new NRG.Models.Point2D(dist, gl));
+        this.dyPoints.Add(new BELMETO.Models.Point2D(dist, gl));
         dyBounds.Update(dist, gl);
       }
 
@@ -191,20 +191,20 @@ namespace BELRORO.Forms
       double scale = 0;
       double offsetX = 0;
       double offsetY = 0;
-      NRG.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dyBounds, out scale, out offsetX, out offsetY, 5);
+      BELMETO.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dyBounds, out scale, out offsetX, out offsetY, 5);
 
 
       using (Pen p = new Pen(Color.Blue))
       {
         for (int i = 0; i < vtAlignmentPoints.Count - 1; i++)
         {
-          NRG.Models.Point2D p1 = vtAlignmentPoints[i];
-          NRG.Models.Point2D p2 = vtAlignmentPoints[i + 1];
+          BELMETO.Models.Point2D p1 = vtAlignmentPoints[i];
+          BELMETO.Models.Point2D p2 = vtAlignmentPoints[i + 1];
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -215,13 +215,13 @@ namespace BELRORO.Forms
       {
         for (int i = 0; i < dyPoints.Count- 1; i++)
         {
-          NRG.Models.Point2D p1 = dyPoints[i];
-          NRG.Models.Point2D p2 = dyPoints[i + 1];
+          BELMETO.Models.Point2D p1 = dyPoints[i];
+          BELMETO.Models.Point2D p2 = dyPoints[i + 1];
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -237,7 +237,7 @@ namespace BELRORO.Forms
         {
           double x = 0;
           double y = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dyBounds, out x, out y, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dyBounds, out x, out y, scale, offsetX, offsetY);
           e.Graphics.DrawLine(p, (float)(x - 3), (float)y, (float)(x + 3), (float)y);
           e.Graphics.DrawLine(p, (float)x, (float)(y - 3), (float)x, (float)(y + 3));
         }
@@ -258,19 +258,19 @@ namespace BELRORO.Forms
       double scale = 0;
       double offsetX = 0;
       double offsetY = 0;
-      NRG.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dxBounds, out scale, out offsetX, out offsetY, 5);
+      BELMETO.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dxBounds, out scale, out offsetX, out offsetY, 5);
 
       using (Pen p = new Pen(Color.Blue))
       {
         for (int i = 0; i < hzAlignmentPoints.Count - 1; i++)
         {
-          NRG.Models.Point2D p1 = hzAlignmentPoints[i];
-          NRG.Models.Point2D p2 = hzAlignmentPoints[i + 1];
+          BELMETO.Models.Point2D p1 = hzAlignmentPoints[i];
+          BELMETO.Models.Point2D p2 = hzAlignmentPoints[i + 1];
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -281,13 +281,13 @@ namespace BELRORO.Forms
       {
         for (int i = 0; i < dxPoints.Count- 1; i++)
         {
-          NRG.Models.Point2D p1 = dxPoints[i];
-          NRG.Models.Point2D p2 = dxPoints[i + 1];
+          BELMETO.Models.Point2D p1 = dxPoints[i];
+          BELMETO.Models.Point2D p2 = dxPoints[i + 1];
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -300,7 +300,7 @@ namespace BELRORO.Forms
         {
           double x = 0;
           double y = 0;
-          NRG.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dxBounds, out x, out y, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dxBounds, out x, out y, scale, offsetX, offsetY);
           e.Graphics.DrawLine(p, (float)(x - 3), (float)y, (float)(x + 3), (float)y);
           e.Graphics.DrawLine(p, (float)x, (float)(y - 3), (float)x, (float)(y + 3));
         }

@@ -8,8 +8,8 @@ using FarPoint.Win.Spread;
 using BELRORO.Forms.Project_Management;
 using IniParser.Parser;
 using IniParser.Model;
-using NRG;
-using NRG.Settings;
+using BELMETO;
+using BELMETO.Settings;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace BELRORO.Forms
@@ -278,7 +278,7 @@ namespace BELRORO.Forms
                 // dialog is still disposed on return.
                 if (projectName == "Default Project")
                 {
-                    NRGMessageBox.Show("You cannot edit the values of the default project." + Environment.NewLine + "Create a new project to access its properties.");
+                    BELMETOMessageBox.Show("You cannot edit the values of the default project." + Environment.NewLine + "Create a new project to access its properties.");
                     return;
                 }
                 if (editProject.ShowDialog() == DialogResult.OK)

@@ -71,10 +71,10 @@ namespace BELRORO.Forms
 			//Software logo
 			footerTable.Rows[1][1].Format.Alignment = ParagraphAlignment.Center;
 			footerTable.Rows[1][1].VerticalAlignment = VerticalAlignment.Center;
-			cLogo = footerTable.Rows[1][1].AddParagraph().AddImage(GetByteStringFromBitmap(Properties.Resources.BELMETOLogo));
+			cLogo = footerTable.Rows[1][1].AddParagraph().AddImage(GetByteStringFromBitmap(Properties.Resources.NRGLogo));
 			// Rows 1–4 all share the same height, so four times row 1 gives the height of the
 			// merged cell the logo sits in.
-			SetImageSize(footerTable.Rows[1].Height * 4, footerTable.Rows[1][1].Column.Width, Properties.Resources.BELMETOLogo.Height, Properties.Resources.BELMETOLogo.Width, ref cLogo);
+			SetImageSize(footerTable.Rows[1].Height * 4, footerTable.Rows[1][1].Column.Width, Properties.Resources.NRGLogo.Height, Properties.Resources.NRGLogo.Width, ref cLogo);
 			cLogo.WrapFormat = new MigraDoc.DocumentObjectModel.Shapes.WrapFormat() {
 				DistanceTop = 0,
 				DistanceBottom = 0,

@@ -174,22 +174,22 @@ namespace BELRORO.Forms
             double test = 0.0;
             if (!Double.TryParse(entryCenterOffset.Text, out test))
             {
-                NRGMessageBox.Show(Program.Language["MB_0088"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0088"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             if (!Double.TryParse(entryHorizontal.Text, out test))
             {
-                NRGMessageBox.Show(Program.Language["MB_0089"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0089"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             if (!Double.TryParse(entryVertical.Text, out test))
             {
-                NRGMessageBox.Show(Program.Language["MB_0090"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0090"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             if (!Double.TryParse(entryScaleXTimes.Text, out test))
             {
-                NRGMessageBox.Show(Program.Language["MB_0091"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0091"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 

@@ -17,16 +17,16 @@ namespace BELRORO.Forms
         private Label LabelLastScale;
         private TextBox entryLastScale;
         private GroupBox panel1;
-        private Controls.NRGButton buttonAddCancel;
-        private Controls.NRGButton buttonAddOk;
+        private Controls.BELMETOButton buttonAddCancel;
+        private Controls.BELMETOButton buttonAddOk;
         private TextBox entryAddScale;
-        private Controls.NRGButton buttonDefaultScales;
-        private Controls.NRGButton buttonRemoveScale;
-        private Controls.NRGButton buttonAddScale;
-        private Controls.NRGListBox listboxAutoScales;
-        private Controls.NRGButton buttonOk;
-        private Controls.NRGButton buttonCancel;
-        private Controls.NRGButton buttonGenerateScales;
+        private Controls.BELMETOButton buttonDefaultScales;
+        private Controls.BELMETOButton buttonRemoveScale;
+        private Controls.BELMETOButton buttonAddScale;
+        private Controls.BELMETOListBox listboxAutoScales;
+        private Controls.BELMETOButton buttonOk;
+        private Controls.BELMETOButton buttonCancel;
+        private Controls.BELMETOButton buttonGenerateScales;
         private Label label2;
         private Label label1;
         private GroupBox panel2;
@@ -187,12 +187,12 @@ namespace BELRORO.Forms
             double pScale = 0;
             if (!Double.TryParse(entryAddScale.Text, out pScale))
             {
-                NRGMessageBox.Show(Program.Language["MB_0092"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0092"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             if (pScale <= 0)
             {
-                NRGMessageBox.Show(Program.Language["MB_0093"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0093"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -246,32 +246,32 @@ namespace BELRORO.Forms
                 firstscale = Convert.ToDouble(entryFirstScale.Text);
                 if (firstscale <= 0)
                 {
-                    NRGMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelFirstScale.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELMETOMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelFirstScale.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 interval = Convert.ToDouble(entryInterval.Text);
                 if (interval <= 0)
                 {
-                    NRGMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelInterval.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELMETOMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelInterval.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 lastscale = Convert.ToDouble(entryLastScale.Text);
                 if (lastscale <= 0)
                 {
-                    NRGMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelLastScale.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELMETOMessageBox.Show(string.Format(Program.Language["MB_0094"], LabelLastScale.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
             }
             catch
             {
-                NRGMessageBox.Show(Program.Language["MB_0095"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0095"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             // At least one generated step must lie strictly between first and last. For example,
             // 100, 50, 150 is rejected.
             if (lastscale <= firstscale + interval)
             {
-                NRGMessageBox.Show(Program.Language["MB_0096"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0096"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             List<double> pScales = new List<double>();
@@ -342,17 +342,17 @@ namespace BELRORO.Forms
             this.panel1 = new GroupBox();
             this.label2 = new Label();
             this.label1 = new Label();
-            this.buttonGenerateScales = new Controls.NRGButton();
+            this.buttonGenerateScales = new Controls.BELMETOButton();
             this.panel2 = new GroupBox();
-            this.buttonAddCancel = new Controls.NRGButton();
-            this.buttonAddOk = new Controls.NRGButton();
+            this.buttonAddCancel = new Controls.BELMETOButton();
+            this.buttonAddOk = new Controls.BELMETOButton();
             this.entryAddScale = new TextBox();
-            this.buttonDefaultScales = new Controls.NRGButton();
-            this.buttonRemoveScale = new Controls.NRGButton();
-            this.buttonAddScale = new Controls.NRGButton();
-            this.listboxAutoScales = new Controls.NRGListBox();
-            this.buttonOk = new Controls.NRGButton();
-            this.buttonCancel = new Controls.NRGButton();
+            this.buttonDefaultScales = new Controls.BELMETOButton();
+            this.buttonRemoveScale = new Controls.BELMETOButton();
+            this.buttonAddScale = new Controls.BELMETOButton();
+            this.listboxAutoScales = new Controls.BELMETOListBox();
+            this.buttonOk = new Controls.BELMETOButton();
+            this.buttonCancel = new Controls.BELMETOButton();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
             this.SuspendLayout();

@@ -30,7 +30,7 @@ namespace BELRORO.Forms
                 OpenFileDialog dlg = new OpenFileDialog();
                 dlg.Multiselect = false;
                 dlg.Title = "Open observation data";
-                dlg.InitialDirectory = BELMETO.ApplicationSettings.Window.ExportPath;
+                dlg.InitialDirectory = ApplicationSettings.Window.ExportPath;
                 dlg.Filter = "TBM Monitoring Data (*.TMD) | *.tmd";
                 dlg.ShowDialog();
                 FileName = dlg.FileName;
@@ -106,7 +106,7 @@ namespace BELRORO.Forms
             {
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Title = "Save observation data";
-                dlg.InitialDirectory = BELMETO.ApplicationSettings.Window.ExportPath;
+                dlg.InitialDirectory = ApplicationSettings.Window.ExportPath;
                 dlg.Filter = "TBM Monitoring Data (*.TMD) | *.tmd";
                 dlg.ShowDialog();
                 FileName = dlg.FileName;

@@ -85,7 +85,7 @@ namespace BELRORO.Forms
             this.YawLabel = new System.Windows.Forms.Label();
             this.PitchLabel = new System.Windows.Forms.Label();
             this.rollLabel = new System.Windows.Forms.Label();
-            this.grid = new BELRORO.Controls.NRGDataGridView();
+            this.grid = new BELRORO.Controls.BELMETODataGridView();
             this.IDCol = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.WorldXCol = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.WorldYCol = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -115,14 +115,14 @@ namespace BELRORO.Forms
             this.PrintDoc = new System.Drawing.Printing.PrintDocument();
             this.printPreview = new System.Windows.Forms.PrintPreviewDialog();
             this.label23 = new System.Windows.Forms.Label();
-            this.stringList = new BELRORO.Controls.NRGComboBox();
-            this.nrgButton1 = new BELRORO.Controls.NRGButton();
-            this.nextButton = new BELRORO.Controls.NRGButton();
-            this.LastButton = new BELRORO.Controls.NRGButton();
-            this.SurveyList = new BELRORO.Controls.NRGComboBox();
-            this.AddSurveyButton = new BELRORO.Controls.NRGButton();
-            this.machineList = new BELRORO.Controls.NRGComboBox();
-            this.MachineEditorButton = new BELRORO.Controls.NRGButton();
+            this.stringList = new BELRORO.Controls.BELMETOComboBox();
+            this.nrgButton1 = new BELRORO.Controls.BELMETOButton();
+            this.nextButton = new BELRORO.Controls.BELMETOButton();
+            this.LastButton = new BELRORO.Controls.BELMETOButton();
+            this.SurveyList = new BELRORO.Controls.BELMETOComboBox();
+            this.AddSurveyButton = new BELRORO.Controls.BELMETOButton();
+            this.machineList = new BELRORO.Controls.BELMETOComboBox();
+            this.MachineEditorButton = new BELRORO.Controls.BELMETOButton();
             this.label24 = new System.Windows.Forms.Label();
             this.scaleBox = new System.Windows.Forms.TextBox();
             this.printDialog1 = new System.Windows.Forms.PrintDialog();
@@ -1036,12 +1036,12 @@ namespace BELRORO.Forms
         }
 
         private System.Windows.Forms.SplitContainer splitter;
-        private BELRORO.Controls.NRGDataGridView grid;
-        private BELRORO.Controls.NRGButton MachineEditorButton;
+        private BELRORO.Controls.BELMETODataGridView grid;
+        private BELRORO.Controls.BELMETOButton MachineEditorButton;
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem MenuFile;
         private System.Windows.Forms.ToolStripMenuItem FileImport;
-        private BELRORO.Controls.NRGComboBox machineList;
+        private BELRORO.Controls.BELMETOComboBox machineList;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label YawLabel;
@@ -1095,12 +1095,12 @@ namespace BELRORO.Forms
         private System.Windows.Forms.Label RearChLabel;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label label21;
-        private BELRORO.Controls.NRGComboBox SurveyList;
-        private BELRORO.Controls.NRGButton AddSurveyButton;
-        private BELRORO.Controls.NRGButton LastButton;
-        private BELRORO.Controls.NRGButton nextButton;
+        private BELRORO.Controls.BELMETOComboBox SurveyList;
+        private BELRORO.Controls.BELMETOButton AddSurveyButton;
+        private BELRORO.Controls.BELMETOButton LastButton;
+        private BELRORO.Controls.BELMETOButton nextButton;
         private System.Drawing.Printing.PrintDocument PrintDoc;
-        private BELRORO.Controls.NRGButton nrgButton1;
+        private BELRORO.Controls.BELMETOButton nrgButton1;
         private System.Windows.Forms.PrintPreviewDialog printPreview;
         private System.Windows.Forms.DataGridViewTextBoxColumn IDCol;
         private System.Windows.Forms.DataGridViewTextBoxColumn WorldXCol;
@@ -1122,7 +1122,7 @@ namespace BELRORO.Forms
         private System.Windows.Forms.Label HeadTunnelCHLabel;
         private System.Windows.Forms.Label label25;
         private System.Windows.Forms.Label label23;
-        private BELRORO.Controls.NRGComboBox stringList;
+        private BELRORO.Controls.BELMETOComboBox stringList;
         private System.Windows.Forms.Label RearHzLabel;
         private System.Windows.Forms.Label FrontHzLabel;
         private System.Windows.Forms.Label label28;

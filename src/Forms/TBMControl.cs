@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
-using NRG.Models;
-using NRG;
-using NRG.Maths;
+using BELMETO.Models;
+using BELMETO;
+using BELMETO.Maths;
 
 namespace BELRORO.Forms
 {
@@ -158,7 +158,7 @@ namespace BELRORO.Forms
         /// </summary>
         private void ComboString_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Controls.NRGComboBox parent = (sender as Controls.NRGComboBox);
+            Controls.BELMETOComboBox parent = (sender as Controls.BELMETOComboBox);
             if (parent == null) { return; }
 
             object selectedObject = parent.SelectedItem;
@@ -166,7 +166,7 @@ namespace BELRORO.Forms
             // user has changed the selected alignment
             if (selectedObject == null || selectedObject.ToString() == Program.Language.NONE)
             {
-                Program.FileController.UpdateAlignment((NRG.Models.Alignment)null);
+                Program.FileController.UpdateAlignment((BELMETO.Models.Alignment)null);
                 return;
             }
 
@@ -186,8 +186,8 @@ namespace BELRORO.Forms
 
             if (!System.IO.File.Exists(selectedPath))
             {
-                NRGMessageBox.Show(Program.Language["MB_0024"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Program.FileController.UpdateAlignment((NRG.Models.Alignment)null);
+                BELMETOMessageBox.Show(Program.Language["MB_0024"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Program.FileController.UpdateAlignment((BELMETO.Models.Alignment)null);
                 return;
             }
 
@@ -196,14 +196,14 @@ namespace BELRORO.Forms
             // create the selected alignment and call the method to load data into the program 
             try
             {
-                NRG.Models.Alignment currentString = new NRG.Models.Alignment();
+                BELMETO.Models.Alignment currentString = new BELMETO.Models.Alignment();
                 currentString.LoadNST(selectedPath);
                 Program.FileController.UpdateAlignment(currentString);
             }
             catch
             {
-                NRGMessageBox.Show(Program.Language["MB_0024"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Program.FileController.UpdateAlignment((NRG.Models.Alignment)null);
+                BELMETOMessageBox.Show(Program.Language["MB_0024"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Program.FileController.UpdateAlignment((BELMETO.Models.Alignment)null);
             }
         }
 
@@ -353,7 +353,7 @@ namespace BELRORO.Forms
                 {
                     int i = -1;
 
-                    foreach (NRG.Models.DTMPoint point in SurveyData.Points)
+                    foreach (BELMETO.Models.DTMPoint point in SurveyData.Points)
                     {
                         i++;
                         BoundTBM newPoint = new BoundTBM();
@@ -448,7 +448,7 @@ namespace BELRORO.Forms
                 {
                     for (int i = 0; i < SurveyData.Points.Count; i++)
                     {
-                        NRG.Models.DTMPoint newPoint = new NRG.Models.DTMPoint();
+                        BELMETO.Models.DTMPoint newPoint = new BELMETO.Models.DTMPoint();
                         SurveyData.Points.Add(newPoint);
                     }
                 }
@@ -1501,19 +1501,19 @@ namespace BELRORO.Forms
 
         private void stringList_DropDown(object sender, EventArgs e)
         {
-            GetAlignments(sender as Controls.NRGComboBox);
+            GetAlignments(sender as Controls.BELMETOComboBox);
         }
 
         /// <summary>
         /// Refills the alignment list with the handler detached, so rebuilding it does not load an
         /// alignment. Item 0 is the bracketed placeholder.
         /// </summary>
-        internal virtual void GetAlignments(Controls.NRGComboBox alignmentComboBox)
+        internal virtual void GetAlignments(Controls.BELMETOComboBox alignmentComboBox)
         {
             Program.MainForm.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             alignmentComboBox.SelectedIndexChanged -= ComboString_SelectedIndexChanged;
             object selectedString = alignmentComboBox.SelectedItem;
-            List<string> alignmentList = NRG.Models.Helpers.GetAlignmentList(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name + "\\Alignment Strings\\");
+            List<string> alignmentList = BELMETO.Models.Helpers.GetAlignmentList(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name + "\\Alignment Strings\\");
 
             alignmentComboBox.Items.Clear();
             alignmentComboBox.Items.Add("<" + Program.Language["MW_0056"].ToUpper() + ">");
@@ -1629,7 +1629,7 @@ namespace BELRORO.Forms
 
             Rectangle ControlParent = shapePic.ClientRectangle;
             System.Drawing.Point createPoint = this.PointToScreen(shapePic.Location);
-            System.Drawing.Point RelP = NRG.Models.Helpers.RelativeToForm(shapePic);
+            System.Drawing.Point RelP = BELMETO.Models.Helpers.RelativeToForm(shapePic);
             // Copies from the form's screen surface at the panel's position into the bitmap.
             // Shifting the destination by -RelP puts the panel's top-left at (0, 0), so the
             // capture holds only what is currently painted on screen there.

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using NRG.Models;
-using NRG.Models.Rendering;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
 using BELRORO.Forms;
 using BELRORO.Settings;
 using Point = System.Drawing.Point;
-using Vector = NRG.Maths.Vector;
+using Vector = BELMETO.Maths.Vector;
 using Keyboard = System.Windows.Input.Keyboard;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 
@@ -32,7 +32,7 @@ namespace BELRORO.Modes
         /// </summary>
         private Line closestLine { get; set; }
 
-        public AddLineMode(Controls.NRGScene scene)
+        public AddLineMode(Controls.BELMETOScene scene)
         {
             Mode = InterfaceModes.AddLine;
             HelpPanel = new AddLinePanel(this);

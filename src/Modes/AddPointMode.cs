@@ -3,14 +3,14 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Models.Rendering;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
 
-using Vector = NRG.Maths.Vector;
+using Vector = BELMETO.Maths.Vector;
 using Keyboard = System.Windows.Input.Keyboard;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 using Point = System.Drawing.Point;
-using NRG.Models.Forms;
+using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {
@@ -21,7 +21,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class AddPointMode : InterfaceMode
     {
-        public AddPointMode(Controls.NRGScene scene)
+        public AddPointMode(Controls.BELMETOScene scene)
         {
             Mode = InterfaceModes.AddPoint;
             HelpPanel = new AddPointPanel(this);

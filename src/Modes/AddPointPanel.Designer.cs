@@ -19,10 +19,10 @@ namespace BELRORO.Modes
 			this.entrySectionSweep = new System.Windows.Forms.TextBox();
 			this.LabelSectionLength = new System.Windows.Forms.Label();
 			this.LabelSectionSweep = new System.Windows.Forms.Label();
-			this.buttonExitMode = new BELRORO.Controls.NRGButton();
-			this.listboxRecentCodes = new BELRORO.Controls.NRGListBox();
+			this.buttonExitMode = new BELRORO.Controls.BELMETOButton();
+			this.listboxRecentCodes = new BELRORO.Controls.BELMETOListBox();
 			this.LabelRecents = new System.Windows.Forms.Label();
-			this.comboBoxCode = new BELRORO.Controls.NRGComboBox();
+			this.comboBoxCode = new BELRORO.Controls.BELMETOComboBox();
 			this.LabelCode = new System.Windows.Forms.Label();
 			this.entrySectionLength = new System.Windows.Forms.TextBox();
 			this.groupPointOptions.SuspendLayout();
@@ -155,10 +155,10 @@ namespace BELRORO.Modes
 
 		private System.Windows.Forms.GroupBox groupPointOptions;
 		private System.Windows.Forms.Label LabelCode;
-		private BELRORO.Controls.NRGComboBox comboBoxCode;
+		private BELRORO.Controls.BELMETOComboBox comboBoxCode;
 		private System.Windows.Forms.Label LabelRecents;
-		private BELRORO.Controls.NRGListBox listboxRecentCodes;
-		private BELRORO.Controls.NRGButton buttonExitMode;
+		private BELRORO.Controls.BELMETOListBox listboxRecentCodes;
+		private BELRORO.Controls.BELMETOButton buttonExitMode;
 		private System.Windows.Forms.Label LabelSectionLength;
 		private System.Windows.Forms.Label LabelSectionSweep;
 		private System.Windows.Forms.TextBox entrySectionSweep;

@@ -1,9 +1,9 @@
-using NRG.Models;
+using BELMETO.Models;
 using BELRORO.Forms;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using NRG;
+using BELMETO;
 
 namespace BELRORO.Modes
 {
@@ -185,7 +185,7 @@ namespace BELRORO.Modes
 			// If Number True: Set Value
 			if (!double.TryParse(entrySectionSweep.Text, out val))
 			{
-				NRGMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["GU_0004"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["GU_0004"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				// On bad input the stored value is kept and written back into the box.
 				entrySectionSweep.Text = ApplicationSettings.Section.SweepDistance.ToString();
 			} else
@@ -202,7 +202,7 @@ namespace BELRORO.Modes
 			// If Number True: Set Value
 			if (!double.TryParse(entrySectionLength.Text, out val))
 			{
-				NRGMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["GU_0006"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["GU_0006"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				entrySectionLength.Text = ApplicationSettings.Section.Length.ToString();
 			}
 			else

@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using NRG.Models;
-using NRG.Models.Rendering;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
 using Point = System.Drawing.Point;
-using NRG.Models.Forms;
+using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {
@@ -16,7 +16,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class ChangeSurfaceByLine : InterfaceMode
     {
-        public ChangeSurfaceByLine(Controls.NRGScene scene)
+        public ChangeSurfaceByLine(Controls.BELMETOScene scene)
         {
             Mode = InterfaceModes.AddBreakline;
             HelpText = Program.Language["MD_0020"];

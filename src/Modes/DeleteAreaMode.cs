@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using NRG.Models;
+using BELMETO.Models;
 using BELRORO.Controls;
 
 namespace BELRORO.Modes
@@ -20,7 +20,7 @@ namespace BELRORO.Modes
         /// Constructor for DeleteArea.
         /// </summary>
         /// <param name="scene"></param>
-        public DeleteAreaMode(Controls.NRGScene scene)
+        public DeleteAreaMode(Controls.BELMETOScene scene)
         {
             // setup for deleting by a cloud selection. Can be deleted from the ORIGINAL or the SELECTION
             Mode = InterfaceModes.DeleteArea;
@@ -123,7 +123,7 @@ namespace BELRORO.Modes
         public override void CloseMode(bool updateButton = true)
         {
             // unload the rectangle render item
-            Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.ZoomWindow);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.ZoomWindow);
             Scene.Invalidate();
             // With false, only the zoom window is unloaded and the parent view is not told that
             // the mode closed.

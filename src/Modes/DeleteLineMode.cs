@@ -1,6 +1,6 @@
-using NRG.Maths;
-using NRG.Models;
-using NRG.Services;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Services;
 using BELRORO.Controls;
 using BELRORO.Forms;
 using System;
@@ -17,7 +17,7 @@ namespace BELRORO.Modes
         /// Constructor for DeleteLineMode.
         /// </summary>
         /// <param name="scene"></param>
-        public DeleteLineMode(NRGScene scene)
+        public DeleteLineMode(BELMETOScene scene)
         {
             // setup for draw point delete line
             Mode = InterfaceModes.DeleteLine;
@@ -61,7 +61,7 @@ namespace BELRORO.Modes
                 ushort intensity = 0;
 
                 // Clears any highlight from an earlier pick before a new one is searched.
-                Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+                Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
                 Scene.Invalidate();
 
                 // check the point is within bounds 
@@ -149,18 +149,18 @@ namespace BELRORO.Modes
                 }
 
                 // load render buffer to show the line in red
-                Scene.LoadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints, verts.Length / 3, verts);
+                Scene.LoadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints, verts.Length / 3, verts);
                 // The highlight stays drawn while the modal confirmation is open, so the user sees
                 // which line will go.
                 Scene.Invalidate();
 
                 // confirm the deletion of the line
-                DialogResult result = NRGMessageBox.Show(string.Format(Program.Language["MB_0215"], deleteLine.Code), Program.Language["TT_0111"],
+                DialogResult result = BELMETOMessageBox.Show(string.Format(Program.Language["MB_0215"], deleteLine.Code), Program.Language["TT_0111"],
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
                 // Cleared before the answer is checked, so the highlight goes away on both Yes and
                 // No.
-                Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+                Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
                 Scene.Invalidate();
                 if (result != DialogResult.Yes)
                 {
@@ -204,7 +204,7 @@ namespace BELRORO.Modes
 
         public override void CloseMode(bool updateButton = true)
         {
-            Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
             Scene.Invalidate();
             if (updateButton)
             {

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Maths;
-using NRG.Services;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Maths;
+using BELMETO.Services;
 
 using BELRORO.Controls;
 
@@ -18,7 +18,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class DeletePointMode : InterfaceMode
     {
-        public DeletePointMode(NRGScene scene)
+        public DeletePointMode(BELMETOScene scene)
         {
             Mode = InterfaceModes.DeletePoint;
             HelpText = Program.Language["MD_0008"];
@@ -26,12 +26,12 @@ namespace BELRORO.Modes
             Scene = scene;
         }
 
-        private NRG.Models.Line currentLine;
-        private NRG.Models.Point3D currentLinePoint;
-        private NRG.Models.CodedPoint currentCodedPoint;
-        private NRG.Models.Line currentLineBackup;
-        private NRG.Models.Point3D currentLinePointBackup;
-        private NRG.Models.CodedPoint currentCodedPointBackup;
+        private BELMETO.Models.Line currentLine;
+        private BELMETO.Models.Point3D currentLinePoint;
+        private BELMETO.Models.CodedPoint currentCodedPoint;
+        private BELMETO.Models.Line currentLineBackup;
+        private BELMETO.Models.Point3D currentLinePointBackup;
+        private BELMETO.Models.CodedPoint currentCodedPointBackup;
 
         public override void DoMouseUp(MouseEventArgs e)
         {
@@ -82,7 +82,7 @@ namespace BELRORO.Modes
                 // distance below is measured on X and Y only.
                 if (is2D)
                 {
-                    NRG.Models.Point3D targetPoint = Scene.GetPointFromScreenPoint(e.X, e.Y);
+                    BELMETO.Models.Point3D targetPoint = Scene.GetPointFromScreenPoint(e.X, e.Y);
                     nx = targetPoint.X;
                     ny = targetPoint.Y;
                     nz = 0;
@@ -114,19 +114,19 @@ namespace BELRORO.Modes
                     }
                 }
 
-                foreach (NRG.Models.Line line in Scene.ParentView.Geometry.Lines)
+                foreach (BELMETO.Models.Line line in Scene.ParentView.Geometry.Lines)
                 {
-                    foreach (NRG.Models.Point3D point in line.Points)
+                    foreach (BELMETO.Models.Point3D point in line.Points)
                     {
                         double distance = 0;
 
                         if (is2D)
                         {
-                            distance = NRG.Maths.Vector.FnDistance(nx, ny, point.X, point.Y);
+                            distance = BELMETO.Maths.Vector.FnDistance(nx, ny, point.X, point.Y);
                         }
                         else
                         {
-                            distance = NRG.Maths.Vector.Fn3DDistance(nx, ny, nz, point.X, point.Y, point.Z);
+                            distance = BELMETO.Maths.Vector.Fn3DDistance(nx, ny, nz, point.X, point.Y, point.Z);
                         }
 
                         // The strict comparison keeps the first of equally near candidates. Lines
@@ -141,17 +141,17 @@ namespace BELRORO.Modes
                     }
                 }
 
-                foreach (NRG.Models.CodedPoint point in Scene.ParentView.Geometry.Points)
+                foreach (BELMETO.Models.CodedPoint point in Scene.ParentView.Geometry.Points)
                 {
                     double distance = 0;
 
                     if (is2D)
                     {
-                        distance = NRG.Maths.Vector.FnDistance(nx, ny, point.X, point.Y);
+                        distance = BELMETO.Maths.Vector.FnDistance(nx, ny, point.X, point.Y);
                     }
                     else
                     {
-                        distance = NRG.Maths.Vector.Fn3DDistance(nx, ny, nz, point.X, point.Y, point.Z);
+                        distance = BELMETO.Maths.Vector.Fn3DDistance(nx, ny, nz, point.X, point.Y, point.Z);
                     }
 
                     // A coded point wins only when strictly nearer than every line vertex.

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Maths;
+using BELMETO.Models;
+using BELMETO.Maths;
 
 using BELRORO.Controls;
 
@@ -14,7 +14,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class DragPointMode : InterfaceMode
     {
-        public DragPointMode(NRGScene scene)
+        public DragPointMode(BELMETOScene scene)
         {
             Mode = InterfaceModes.DragPoint;
             Scene = scene;
@@ -286,7 +286,7 @@ namespace BELRORO.Modes
                         currentLinePoint.Y = currentLinePointBackup.Y;
                         currentLinePoint.Z = currentLinePointBackup.Z;
 
-                        Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+                        Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
                         Scene.Invalidate();
                     }
 
@@ -296,7 +296,7 @@ namespace BELRORO.Modes
 
         public override void CloseMode(bool updateButton = true)
         {
-            Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
             Scene.Invalidate();
 
             if (updateButton)

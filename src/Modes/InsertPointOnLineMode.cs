@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Maths;
-using NRG.Services;
+using BELMETO.Models;
+using BELMETO.Maths;
+using BELMETO.Services;
 
 using BELRORO.Controls;
 
@@ -16,7 +16,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class InsertPointOnLineMode : InterfaceMode
     {
-        public InsertPointOnLineMode(NRGScene scene)
+        public InsertPointOnLineMode(BELMETOScene scene)
         {
             Mode = InterfaceModes.InsertPointOnLine;
             HelpText = Program.Language["MD_0011"];
@@ -271,16 +271,16 @@ namespace BELRORO.Modes
                     Point3D point1 = line.Points[i];
                     Point3D point2 = line.Points[i + 1];
 
-                    double lineLength = NRG.Maths.Vector.FnDistance(point1.X, point1.Y, point2.X, point2.Y);
+                    double lineLength = BELMETO.Maths.Vector.FnDistance(point1.X, point1.Y, point2.X, point2.Y);
                     double targetBearing = 0;
                     double lineBearing = 0;
 
                     // dl is tested against the segment length, so it is treated as the position
                     // along the segment from point1. distance is the offset from the segment,
                     // taken as absolute.
-                    NRG.Maths.Trig.RPC(point1.X, point1.Y, point2.X, point2.Y, ref targetBearing, ref lineBearing, 1);
+                    BELMETO.Maths.Trig.RPC(point1.X, point1.Y, point2.X, point2.Y, ref targetBearing, ref lineBearing, 1);
 
-                    NRG.Maths.Trig.DistanceAndOffsetFromLine(point1.X, point1.Y, targetBearing, x, y, ref dl, ref distance);
+                    BELMETO.Maths.Trig.DistanceAndOffsetFromLine(point1.X, point1.Y, targetBearing, x, y, ref dl, ref distance);
                     distance = Math.Abs(distance);
 
                     // Past either end, the distance to the nearer endpoint is added as a penalty.
@@ -288,8 +288,8 @@ namespace BELRORO.Modes
                     // 10 = 10, so it does not tie with a point on the segment.
                     if (dl > lineLength || dl < 0)
                     {
-                        distance += Math.Min(NRG.Maths.Vector.FnDistance(point1.X, point1.Y, x, y),
-                                             NRG.Maths.Vector.FnDistance(point2.X, point2.Y, x, y));
+                        distance += Math.Min(BELMETO.Maths.Vector.FnDistance(point1.X, point1.Y, x, y),
+                                             BELMETO.Maths.Vector.FnDistance(point2.X, point2.Y, x, y));
                     }
 
                     // The strict comparison keeps the earliest of equally near segments. Each new
@@ -314,19 +314,19 @@ namespace BELRORO.Modes
                     Point3D lastPoint = line.Points.Last();
                     Point3D firstPoint = line.Points.First();
 
-                    double lineLength = NRG.Maths.Vector.FnDistance(lastPoint.X, lastPoint.Y, firstPoint.X, firstPoint.Y);
+                    double lineLength = BELMETO.Maths.Vector.FnDistance(lastPoint.X, lastPoint.Y, firstPoint.X, firstPoint.Y);
                     double targetBearing = 0;
                     double lineBearing = 0;
 
-                    NRG.Maths.Trig.RPC(lastPoint.X, lastPoint.Y, firstPoint.X, firstPoint.Y, ref targetBearing, ref lineBearing, 1);
+                    BELMETO.Maths.Trig.RPC(lastPoint.X, lastPoint.Y, firstPoint.X, firstPoint.Y, ref targetBearing, ref lineBearing, 1);
 
-                    NRG.Maths.Trig.DistanceAndOffsetFromLine(lastPoint.X, lastPoint.Y, targetBearing, x, y, ref dl, ref distance);
+                    BELMETO.Maths.Trig.DistanceAndOffsetFromLine(lastPoint.X, lastPoint.Y, targetBearing, x, y, ref dl, ref distance);
                     distance = Math.Abs(distance);
 
                     if (dl > lineLength || dl < 0)
                     {
-                        distance += Math.Min(NRG.Maths.Vector.FnDistance(lastPoint.X, lastPoint.Y, x, y),
-                                             NRG.Maths.Vector.FnDistance(firstPoint.X, firstPoint.Y, x, y));
+                        distance += Math.Min(BELMETO.Maths.Vector.FnDistance(lastPoint.X, lastPoint.Y, x, y),
+                                             BELMETO.Maths.Vector.FnDistance(firstPoint.X, firstPoint.Y, x, y));
                     }
 
                     if (distance < closestDistance)
@@ -345,7 +345,7 @@ namespace BELRORO.Modes
                 // against, so the distance is taken to the point itself.
                 if (line.Points.Count == 1)
                 {
-                    distance = NRG.Maths.Vector.FnDistance(line.Points.First().X, line.Points.First().Y, x, y);
+                    distance = BELMETO.Maths.Vector.FnDistance(line.Points.First().X, line.Points.First().Y, x, y);
 
                     if (distance < closestDistance)
                     {

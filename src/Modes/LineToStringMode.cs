@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using NRG.Maths;
-using NRG.Models;
-using NRG.Services;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Services;
 using BELRORO.Controls;
 using BELRORO.Forms;
 
@@ -18,7 +18,7 @@ namespace BELRORO.Modes
         /// Constructor for LineToStringMode.
         /// </summary>
         /// <param name="scene"></param>
-        public LineToStringMode(NRGScene scene)
+        public LineToStringMode(BELMETOScene scene)
         {
             // setup for converting a line to a string
             Mode = InterfaceModes.LineToString;
@@ -58,7 +58,7 @@ namespace BELRORO.Modes
 
                 // Also clears the highlight left by the previous save. After a save, the line
                 // stays highlighted until the next left click or until the mode closes.
-                Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+                Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
                 Scene.Invalidate();
 
                 // loop though the lines to get the closest to this point
@@ -155,7 +155,7 @@ namespace BELRORO.Modes
                 }
 
                 // load render buffer to show the line in red
-                Scene.LoadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints, verts.Length / 3, verts);
+                Scene.LoadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints, verts.Length / 3, verts);
                 Scene.Invalidate();
                 // The highlight is drawn before the name prompt so the user sees which line is
                 // being saved.
@@ -203,7 +203,7 @@ namespace BELRORO.Modes
         public override void CloseMode(bool updateButton = true)
         {
             // unload the highlighted points
-            Scene.UnloadRenderItem(NRG.Models.Rendering.RenderItemType.HighlightedPoints);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
             Scene.Invalidate();
             // With false, only the highlight is unloaded and the parent view is not told that the
             // mode closed.
@@ -259,7 +259,7 @@ namespace BELRORO.Modes
                 if (System.IO.File.Exists(filename))
                 {
                     // if the cancel option is chosen, return
-                    if (NRGMessageBox.Show(Program.Language["MB_0030"],
+                    if (BELMETOMessageBox.Show(Program.Language["MB_0030"],
                             Program.Language["MB_0031"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) !=
                         DialogResult.Yes)
                     {

@@ -9,7 +9,7 @@ namespace BELRORO.Modes
     {
         public double X, Y, Z;
 
-        public PlanViewControlMode(NRGScene scene)
+        public PlanViewControlMode(BELMETOScene scene)
         {
             Mode = ControlModes.PlanView;
             this.scene = scene;

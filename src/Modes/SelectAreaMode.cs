@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using NRG.Models;
+using BELMETO.Models;
 using BELRORO.Controls;
-using NRG.Models.Rendering;
+using BELMETO.Models.Rendering;
 
 namespace BELRORO.Modes
 {
@@ -16,7 +16,7 @@ namespace BELRORO.Modes
         private bool selection;
         private bool showRect = false;
 
-        public SelectAreaMode(NRGScene scene, bool isSelection)
+        public SelectAreaMode(BELMETOScene scene, bool isSelection)
         {
             Mode = InterfaceModes.SelectArea;
             HelpText = Program.Language["MD_0033"];

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Maths;
-using NRG.Services;
+using BELMETO.Models;
+using BELMETO.Maths;
+using BELMETO.Services;
 
 using BELRORO.Controls;
 
@@ -14,7 +14,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class SelectPointMode : InterfaceMode 
     {
-        public SelectPointMode(NRGScene scene)
+        public SelectPointMode(BELMETOScene scene)
         {
             Mode = InterfaceModes.SelectPoint;
             HelpText = Program.Language["MD_0019"];

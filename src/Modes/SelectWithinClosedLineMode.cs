@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Forms;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Forms;
 
 namespace BELRORO.Modes
 {
@@ -13,7 +13,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class SelectWithinClosedLineMode : InterfaceMode
     {
-        public SelectWithinClosedLineMode(Controls.NRGScene scene)
+        public SelectWithinClosedLineMode(Controls.BELMETOScene scene)
         {
             Mode = InterfaceModes.SelectWithinClosedLine;
             HelpText = Program.Language["MD_0027"];

@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using NRG.Forms;
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Models.Forms;
+using BELMETO.Forms;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {
@@ -15,7 +15,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class VolumeWithinPolygonMode : InterfaceMode
     {
-        public VolumeWithinPolygonMode(Controls.NRGScene scene)
+        public VolumeWithinPolygonMode(Controls.BELMETOScene scene)
         {
             Mode = InterfaceModes.VolumeByPolygon;
             HelpText = Program.Language["MD_0020"];

@@ -39,7 +39,7 @@ namespace BELRORO.Settings {
         /// </summary>
         private KeyDataCollection GetSectionDataFromFile(string filepath) {
             try {
-                IniData data = new IniDataParser().Parse(NRG.Models.Helpers.GetSaneIniFile(filepath));
+                IniData data = new IniDataParser().Parse(BELMETO.Models.Helpers.GetSaneIniFile(filepath));
                 if(data.Sections.ContainsSection("Line"))
                     return data.Sections["Line"];
                 else return null;
@@ -67,7 +67,7 @@ namespace BELRORO.Settings {
             section.AddKey("StartNew", StartNew ? "1" : "0");
             section.AddKey("DisplayPoints", ShowPoints ? "1" : "0");
             section.AddKey("UseLineColor", UseLineColor ? "1" : "0");
-            section.AddKey("PointColor", NRG.Services.Conversions.RGBToHex(PointColor));
+            section.AddKey("PointColor", BELMETO.Services.Conversions.RGBToHex(PointColor));
             section.AddKey("PointSize", PointSize.ToString());
         }
 

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using NRG.Models;
-using NRG.Services;
+using BELMETO.Models;
+using BELMETO.Services;
 
 namespace BELRORO.Settings
 {

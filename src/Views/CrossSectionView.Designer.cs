@@ -35,16 +35,16 @@ namespace BELRORO.Views
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CrossSectionView));
-            this.buttonReport = new NRGToggleButton();
-            this.buttonZoomExtents = new NRGToggleButton();
-            this.buttonZoomWindow = new NRGToggleButton();
-            this.buttonPickPoint = new NRGToggleButton();
+            this.buttonReport = new BELMETOToggleButton();
+            this.buttonZoomExtents = new BELMETOToggleButton();
+            this.buttonZoomWindow = new BELMETOToggleButton();
+            this.buttonPickPoint = new BELMETOToggleButton();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.sectionPointBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.sectionScene = new SectionScene();
-            this.ShowOnAlignmentToggleButton = new NRGToggleButton();
-            this.ShowLineIntersectionsToggleButton = new NRGToggleButton();
-            this.ShowModelIntersectionsToggleButton = new NRGToggleButton();
+            this.ShowOnAlignmentToggleButton = new BELMETOToggleButton();
+            this.ShowLineIntersectionsToggleButton = new BELMETOToggleButton();
+            this.ShowModelIntersectionsToggleButton = new BELMETOToggleButton();
             this.sectionGrid = new FarPoint.Win.Spread.FpSpread(FarPoint.Win.Spread.LegacyBehaviors.None, resources.GetObject("resource1"));
             this.sheet1 = this.sectionGrid.GetSheet(0);
             ((System.ComponentModel.ISupportInitialize)(this.sectionPointBindingSource)).BeginInit();
@@ -102,7 +102,7 @@ namespace BELRORO.Views
             // 
             // sectionPointBindingSource
             // 
-            this.sectionPointBindingSource.DataSource = typeof(NRG.Models.SectionPoint);
+            this.sectionPointBindingSource.DataSource = typeof(BELMETO.Models.SectionPoint);
             // 
             // sectionScene
             // 
@@ -113,7 +113,7 @@ namespace BELRORO.Views
             this.sectionScene.getModelIntersections = true;
             this.sectionScene.HighlightedPointsList = null;
             this.sectionScene.Location = new System.Drawing.Point(0, 0);
-            this.sectionScene.ModelBounds = ((NRG.Models.Bounds)(resources.GetObject("sectionScene.ModelBounds")));
+            this.sectionScene.ModelBounds = ((BELMETO.Models.Bounds)(resources.GetObject("sectionScene.ModelBounds")));
             this.sectionScene.Name = "sectionScene";
             this.sectionScene.ParentView = null;
             this.sectionScene.sectionEndPoint = null;
@@ -125,7 +125,7 @@ namespace BELRORO.Views
             this.sectionScene.Size = new System.Drawing.Size(801, 392);
             this.sectionScene.TabIndex = 8;
             this.sectionScene.TempLine = null;
-            this.sectionScene.Type = NRG.Models.SceneType.DEFAULT;
+            this.sectionScene.Type = BELMETO.Models.SceneType.DEFAULT;
             this.sectionScene.VerticalSectionLine = null;
             this.sectionScene.VSync = false;
             // 
@@ -210,16 +210,16 @@ namespace BELRORO.Views
 
         #endregion
 
-        private NRGToggleButton buttonPickPoint;
-        private NRGToggleButton buttonZoomExtents;
-        private NRGToggleButton buttonZoomWindow;
-        private NRGToggleButton buttonReport;
+        private BELMETOToggleButton buttonPickPoint;
+        private BELMETOToggleButton buttonZoomExtents;
+        private BELMETOToggleButton buttonZoomWindow;
+        private BELMETOToggleButton buttonReport;
         private ToolTip toolTip1;
         private BindingSource sectionPointBindingSource;
         private SectionScene sectionScene;
-        private NRGToggleButton ShowOnAlignmentToggleButton;
-        private NRGToggleButton ShowLineIntersectionsToggleButton;
-        private NRGToggleButton ShowModelIntersectionsToggleButton;
+        private BELMETOToggleButton ShowOnAlignmentToggleButton;
+        private BELMETOToggleButton ShowLineIntersectionsToggleButton;
+        private BELMETOToggleButton ShowModelIntersectionsToggleButton;
         private FarPoint.Win.Spread.FpSpread sectionGrid;
         private FarPoint.Win.Spread.SheetView sheet1;
     }

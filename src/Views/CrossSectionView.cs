@@ -9,7 +9,7 @@ using static FarPoint.Win.Spread.KeyboardHandler;
 
 using BELRORO.Controls;
 using BELRORO.Modes;
-using NRG.Models;
+using BELMETO.Models;
 using BELRORO.Services;
 using OpenTK.Graphics.OpenGL;
 using BELRORO.Forms;
@@ -22,7 +22,7 @@ namespace BELRORO.Views
         private InterfaceMode CurrentInterfaceMode;
 
         //cross section data list
-        public List<NRG.Models.CrossSection> CrossSectionList = new List<NRG.Models.CrossSection>();
+        public List<BELMETO.Models.CrossSection> CrossSectionList = new List<BELMETO.Models.CrossSection>();
 
         public CrossSectionView SectionView { get; set; }
 
@@ -36,8 +36,8 @@ namespace BELRORO.Views
         public DTMView ParentDTMView { get; set; }
 
         // Additional data.
-        public NRG.Models.CrossSection LiveSection;
-        public NRG.Models.CrossSectionType Type { get; set; }
+        public BELMETO.Models.CrossSection LiveSection;
+        public BELMETO.Models.CrossSectionType Type { get; set; }
         public ViewData geometry;
 
         protected override CreateParams CreateParams
@@ -501,7 +501,7 @@ namespace BELRORO.Views
             // anything else runs.
             if (!Program.GetCrossection())
             {
-                NRGMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                BELMETOMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
 
@@ -512,13 +512,13 @@ namespace BELRORO.Views
             if (view == null) return;
             if (view.CurrentOctree == null)
             {
-                NRGMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
             // Compare the list and keep points with chainage.
-            List<NRG.Models.CrossSection> list = new List<NRG.Models.CrossSection>();
-            foreach (NRG.Models.CrossSection section in this.CrossSectionList)
+            List<BELMETO.Models.CrossSection> list = new List<BELMETO.Models.CrossSection>();
+            foreach (BELMETO.Models.CrossSection section in this.CrossSectionList)
             {
                 // Only sections that have original points and a chainage other than 1e+20 are
                 // exported. Any other section is dropped without a message.
@@ -537,7 +537,7 @@ namespace BELRORO.Views
                 }
                 else
                 {
-                    NRGMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELMETOMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
             }
@@ -571,7 +571,7 @@ namespace BELRORO.Views
                 // An empty layer name stops the export with a warning, and no file is created.
                 if (layerName == "")
                 {
-                    NRGMessageBox.Show( Program.Language["MB_0161"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning );
+                    BELMETOMessageBox.Show( Program.Language["MB_0161"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning );
                     return;
                 }
 
@@ -592,9 +592,9 @@ namespace BELRORO.Views
                         writer.WriteLine(layerName + " =");
                         writer.WriteLine("[points]");
 
-                        foreach (NRG.Models.CrossSection section in list)
+                        foreach (BELMETO.Models.CrossSection section in list)
                         {
-                            foreach (NRG.Models.SectionPoint originalPoint in section.OriginalPoints)
+                            foreach (BELMETO.Models.SectionPoint originalPoint in section.OriginalPoints)
                             {
                                 // Each point becomes one line: "layer",Y,X,"",Chainage+Z. Y is
                                 // written before X, and the last field adds the point's Z to the
@@ -608,12 +608,12 @@ namespace BELRORO.Views
 
                         // Finish writing the file.
                         writer.Close();
-                        NRGMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
                 else
                 {
-                    NRGMessageBox.Show(Program.Language["MB_0162"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    BELMETOMessageBox.Show(Program.Language["MB_0162"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
             }
@@ -695,7 +695,7 @@ namespace BELRORO.Views
         {
 
         }
-        public void GetCrossSection(NRGScene scene, MouseEventArgs e)
+        public void GetCrossSection(BELMETOScene scene, MouseEventArgs e)
         {
         }
         public void CancelSection()
@@ -718,7 +718,7 @@ namespace BELRORO.Views
         {
 
         }
-        public void AddSectionBounds(NRG.Models.CrossSection section)
+        public void AddSectionBounds(BELMETO.Models.CrossSection section)
         {
 
         }
@@ -726,14 +726,14 @@ namespace BELRORO.Views
         {
 
         }
-        public void UpdateSectionBoundsColor(NRG.Models.CrossSection crossSec)
+        public void UpdateSectionBoundsColor(BELMETO.Models.CrossSection crossSec)
         {
 
         }
         public void ClearSectionBounds()
         {
         }
-        public void UpdateSectionClippingBox(NRG.Models.CrossSection section, NRGScene scene, MouseEventArgs e)
+        public void UpdateSectionClippingBox(BELMETO.Models.CrossSection section, BELMETOScene scene, MouseEventArgs e)
         {
 
         }
@@ -743,7 +743,7 @@ namespace BELRORO.Views
             type = SectionScene;
             return type;
         }
-        public void AddToChainages(NRG.Models.CrossSection section)
+        public void AddToChainages(BELMETO.Models.CrossSection section)
         {
 
         }
@@ -813,7 +813,7 @@ namespace BELRORO.Views
         #endregion
 
         #region Cross Section Method
-        private void UpdateDataGrid(NRG.Models.CrossSection section)
+        private void UpdateDataGrid(BELMETO.Models.CrossSection section)
         {
         }
 
@@ -883,7 +883,7 @@ namespace BELRORO.Views
 
         }
 
-        public void DrawSection(NRG.Models.CrossSection section)
+        public void DrawSection(BELMETO.Models.CrossSection section)
         {
 
         }
@@ -903,7 +903,7 @@ namespace BELRORO.Views
         {
 
         }
-        public void AddSection(NRG.Models.CrossSection section)
+        public void AddSection(BELMETO.Models.CrossSection section)
         {
 
         }
@@ -921,15 +921,15 @@ namespace BELRORO.Views
         {
 
         }
-        public void UpdateSectionScaleTo(NRG.Models.CrossSection section)
+        public void UpdateSectionScaleTo(BELMETO.Models.CrossSection section)
         {
 
         }
-        public void CalculateSectionResults(NRG.Models.CrossSection section, int bestFitMethod = -1)
+        public void CalculateSectionResults(BELMETO.Models.CrossSection section, int bestFitMethod = -1)
         {
 
         }
-        public void CalculateSectionData(NRG.Models.CrossSection section, int bestFitMethod = -1)
+        public void CalculateSectionData(BELMETO.Models.CrossSection section, int bestFitMethod = -1)
         {
 
         }

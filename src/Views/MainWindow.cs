@@ -1,6 +1,6 @@
-using NRG;
-using NRG.Models;
-using NRG.Models.Rendering;
+using BELMETO;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
 using BELRORO.Controls;
 using BELRORO.Files;
 using BELRORO.Tools;
@@ -38,8 +38,8 @@ namespace BELRORO.Views
             this.ViewPanel.Visible = false;
 
             // read rail information
-            NRG.Models.Rail.ReadRailFile(ApplicationSettings.Window.SupportPath + "Rail.txt");
-            NRG.Models.Train.ReadTrainFile(ApplicationSettings.Window.SupportPath + "Train.txt");
+            BELMETO.Models.Rail.ReadRailFile(ApplicationSettings.Window.SupportPath + "Rail.txt");
+            BELMETO.Models.Train.ReadTrainFile(ApplicationSettings.Window.SupportPath + "Train.txt");
 
             // add comboboxes for ribbon controls
             ToolStripLabel stringLabel = new ToolStripLabel(Program.Language["MW_0043"] + ":") { Padding = new Padding(12, 12, 0, 0) };
@@ -51,8 +51,8 @@ namespace BELRORO.Views
             this.MenuDTM.Items.Insert(this.MenuDTM.Items.Count, stringLabel);
             this.MenuDTM.Items.Insert(this.MenuDTM.Items.Count - 2, backgroundLabel);
             this.MenuPC.Items.Insert(this.MenuPC.Items.Count - 1, new ToolStripLabel(Program.Language["MW_0043"] + ":") { Padding = new Padding(12, 12, 0, 0) });
-            this.MenuDTMComboString.NRGComboBoxControl.Size = new System.Drawing.Size(200, 23);
-            this.backgroundModelList.NRGComboBoxControl.Size = new System.Drawing.Size(200, 23);
+            this.MenuDTMComboString.BELMETOComboBoxControl.Size = new System.Drawing.Size(200, 23);
+            this.backgroundModelList.BELMETOComboBoxControl.Size = new System.Drawing.Size(200, 23);
 
             // create control with context that will save
             this.VertexBufferStore = new OpenTK.GLControl();
@@ -106,7 +106,7 @@ namespace BELRORO.Views
             DTMView newTab = new DTMView();
             newTab.Dock = DockStyle.Fill;
             newTab.ViewContainer = this;
-            Controls.NRGTabPage page = new Controls.NRGTabPage();
+            Controls.BELMETOTabPage page = new Controls.BELMETOTabPage();
             page.Controls.Add(newTab);
             page.Text = Program.Language["MW_0069"];
             this.TabControlMain.TabPages.Add(page);
@@ -312,15 +312,15 @@ namespace BELRORO.Views
                         // menu handlers below, refer to the right-clicked tab.
                         this.TabControlMain.SelectedIndex = i;
 
-                        NRGTabPage selectedTab = (NRGTabPage)TabControlMain.TabPages[i];
+                        BELMETOTabPage selectedTab = (BELMETOTabPage)TabControlMain.TabPages[i];
                         ContextMenuStrip menu = new ContextMenuStrip();
-                        menu.Renderer = new NRGToolStripRenderer();
+                        menu.Renderer = new BELMETOToolStripRenderer();
                         ToolStripMenuItem moveToWindow = new ToolStripMenuItem((Program.Language["MW_0070"] + " (unstable)"));
                         moveToWindow.Click += new EventHandler((object s, EventArgs args) =>
                         {
                             // we have to create a window here manually to ensure we don't accidentally pick up some weird pointer on exit
                             TabControlMain.TabPages.Remove(selectedTab);
-                            View selectedView = ((NRGTabPage)selectedTab).Controls[0] as View;
+                            View selectedView = ((BELMETOTabPage)selectedTab).Controls[0] as View;
                             ViewContainer newForm = new ViewContainer(selectedView);
                             newForm.Size = this.Size;
                             newForm.Location = this.Location;
@@ -333,7 +333,7 @@ namespace BELRORO.Views
                             {
                                 if (newForm.CurrentView == null) { return; }
 
-                                NRGTabPage newTab = new NRGTabPage();
+                                BELMETOTabPage newTab = new BELMETOTabPage();
                                 newTab.Text = newForm.Text;
                                 View moveView = newForm.CurrentView;
                                 if (moveView == null) { return; }
@@ -503,7 +503,7 @@ namespace BELRORO.Views
                 // UI thread skips it only if the list is already empty by then.
                 for (int i = 0; i < renderItem.VaoList.Keys.Count;)
                 {
-                    NRGScene key = renderItem.VaoList.Keys.ElementAt(i) as NRGScene;
+                    BELMETOScene key = renderItem.VaoList.Keys.ElementAt(i) as BELMETOScene;
                     if (key != null)
                     {
                         key.DeleteSharedVertexArray(renderItem);

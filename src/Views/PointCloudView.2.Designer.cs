@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using NRG;
-using NRG.Models;
+using BELMETO;
+using BELMETO.Models;
 using BELRORO.Controls;
 using BELRORO.Properties;
 using OpenTK.Graphics.OpenGL;
@@ -25,42 +25,42 @@ namespace BELRORO.Views
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.splitContainer3 = new System.Windows.Forms.SplitContainer();
             this.toolStripContainer1 = new System.Windows.Forms.ToolStripContainer();
-            this.tabControlMain = new BELRORO.Controls.NRGTabControl();
+            this.tabControlMain = new BELRORO.Controls.BELMETOTabControl();
             this.originalTabPage = new System.Windows.Forms.TabPage();
             this.originalDataControl = new BELRORO.Controls.PCScene();
             this.selectedTabPage = new System.Windows.Forms.TabPage();
             this.selectedDataControl = new BELRORO.Controls.PCScene();
             this.menuLeft = new System.Windows.Forms.MenuStrip();
-            this.buttonAddPoint = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonAddLine = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonInsertPointOnLine = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDragPoint = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDeletePoint = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonBreakLines = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonSelectByPolygon = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDeselectByPolygon = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonSelectWithinClosedLine = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonSelectAll = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDeselectAll = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonFilter = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonFilterClear = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDeleteArea = new BELRORO.Controls.NRGToolStripToggleButton();
+            this.buttonAddPoint = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonAddLine = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonInsertPointOnLine = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDragPoint = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDeletePoint = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonBreakLines = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonSelectByPolygon = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDeselectByPolygon = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonSelectWithinClosedLine = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonSelectAll = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDeselectAll = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonFilter = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonFilterClear = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDeleteArea = new BELRORO.Controls.BELMETOToolStripToggleButton();
             this.menuTop = new System.Windows.Forms.MenuStrip();
-            this.buttonPickPoint = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonZoomWindow = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonZoomRealTime = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonZoomExtents = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonPan = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonRotate = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonDriveThrough = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonStreetView = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonTakeSections = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonLiveSection = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonLineToString = new BELRORO.Controls.NRGToolStripToggleButton();
-            this.buttonPointToPoint = new BELRORO.Controls.NRGToolStripToggleButton();
+            this.buttonPickPoint = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonZoomWindow = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonZoomRealTime = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonZoomExtents = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonPan = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonRotate = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonDriveThrough = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonStreetView = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonTakeSections = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonLiveSection = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonLineToString = new BELRORO.Controls.BELMETOToolStripToggleButton();
+            this.buttonPointToPoint = new BELRORO.Controls.BELMETOToolStripToggleButton();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
-            this.tabDisplay = new BELRORO.Controls.NRGTabControl();
+            this.tabDisplay = new BELRORO.Controls.BELMETOTabControl();
             this.TabDataPage = new System.Windows.Forms.TabPage();
             this.propertyMainScene = new System.Windows.Forms.PropertyGrid();
             this.TabCoGoPage = new System.Windows.Forms.TabPage();
@@ -72,7 +72,7 @@ namespace BELRORO.Views
             this.crossSectionDataControl = new BELRORO.Controls.SimpleSection();
             this.sectionMenuStrip = new System.Windows.Forms.MenuStrip();
             this.expandToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.buttonPrintSection = new BELRORO.Controls.NRGToolStripToggleButton();
+            this.buttonPrintSection = new BELRORO.Controls.BELMETOToolStripToggleButton();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer2)).BeginInit();
             this.splitContainer2.Panel1.SuspendLayout();
             this.splitContainer2.Panel2.SuspendLayout();
@@ -204,7 +204,7 @@ namespace BELRORO.Views
             this.originalDataControl.FilteredPoints = null;
             this.originalDataControl.ForegroundModel = null;
             this.originalDataControl.Location = new System.Drawing.Point(3, 3);
-            this.originalDataControl.ModelBounds = ((NRG.Models.Bounds)(resources.GetObject("originalDataControl.ModelBounds")));
+            this.originalDataControl.ModelBounds = ((BELMETO.Models.Bounds)(resources.GetObject("originalDataControl.ModelBounds")));
             this.originalDataControl.Name = "originalDataControl";
             this.originalDataControl.ParentView = null;
             this.originalDataControl.PointsCount = 0;
@@ -213,7 +213,7 @@ namespace BELRORO.Views
             this.originalDataControl.Size = new System.Drawing.Size(810, 646);
             this.originalDataControl.TabIndex = 0;
             this.originalDataControl.TempLine = null;
-            this.originalDataControl.Type = NRG.Models.SceneType.DEFAULT;
+            this.originalDataControl.Type = BELMETO.Models.SceneType.DEFAULT;
             this.originalDataControl.Load += new System.EventHandler(this.originalDataControl_Load);
             // 
             // selectedTabPage
@@ -233,7 +233,7 @@ namespace BELRORO.Views
             this.selectedDataControl.FilteredPoints = null;
             this.selectedDataControl.ForegroundModel = null;
             this.selectedDataControl.Location = new System.Drawing.Point(3, 3);
-            this.selectedDataControl.ModelBounds = ((NRG.Models.Bounds)(resources.GetObject("selectedDataControl.ModelBounds")));
+            this.selectedDataControl.ModelBounds = ((BELMETO.Models.Bounds)(resources.GetObject("selectedDataControl.ModelBounds")));
             this.selectedDataControl.Name = "selectedDataControl";
             this.selectedDataControl.ParentView = null;
             this.selectedDataControl.PointsCount = 0;
@@ -242,7 +242,7 @@ namespace BELRORO.Views
             this.selectedDataControl.Size = new System.Drawing.Size(810, 646);
             this.selectedDataControl.TabIndex = 0;
             this.selectedDataControl.TempLine = null;
-            this.selectedDataControl.Type = NRG.Models.SceneType.DEFAULT;
+            this.selectedDataControl.Type = BELMETO.Models.SceneType.DEFAULT;
             // 
             // menuLeft
             // 

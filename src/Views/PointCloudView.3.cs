@@ -8,9 +8,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 
-using NRG;
-using NRG.Maths;
-using NRG.Models;
+using BELMETO;
+using BELMETO.Maths;
+using BELMETO.Models;
 
 using BELRORO.Modes;
 using BELRORO.Forms;
@@ -32,7 +32,7 @@ namespace BELRORO.Views
         {
             if (CurrentOctree == null)
             {
-                NRGMessageBox.Show(Program.Language["MB_0028"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                BELMETOMessageBox.Show(Program.Language["MB_0028"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -73,7 +73,7 @@ namespace BELRORO.Views
             // Only Yes continues. No and Cancel leave the existing file untouched.
             if(File.Exists(fd.FileName))
             {
-                var result = NRGMessageBox.Show(Program.Language["MB_0030"], Program.Language["MB_0031"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                var result = BELMETOMessageBox.Show(Program.Language["MB_0030"], Program.Language["MB_0031"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                 if (result != DialogResult.Yes)
                 {
                     Cursor = Cursors.Default;
@@ -125,7 +125,7 @@ namespace BELRORO.Views
 
             Cursor = Cursors.Default;
 
-            NRGMessageBox.Show(Program.Language["MB_0032"], Program.Language["MB_0033"], MessageBoxButtons.OK, MessageBoxIcon.Information);
+            BELMETOMessageBox.Show(Program.Language["MB_0032"], Program.Language["MB_0033"], MessageBoxButtons.OK, MessageBoxIcon.Information);
             return;
         }
 
@@ -691,7 +691,7 @@ namespace BELRORO.Views
                             shape.DistanceAndOffsetFromShape(outAv.offset, settings.lastPointZ, ref shapeDistance, ref shapeOffset);
                             // Points inside the exploded design shape get a negative offset, and
                             // points outside get a positive one.
-                            if (NRG.Maths.Geometry.InPoly2D(shape.ExplodeShape(0, 0, ApplicationSettings.Tunnel.StepSize), outAv.offset, settings.lastPointZ))
+                            if (BELMETO.Maths.Geometry.InPoly2D(shape.ExplodeShape(0, 0, ApplicationSettings.Tunnel.StepSize), outAv.offset, settings.lastPointZ))
                             {
                                 shapeOffset *= -1;
                             }
@@ -762,7 +762,7 @@ namespace BELRORO.Views
                 float g2 = ApplicationSettings.PointCloud.Indicator2DColor.G / 255f;
                 float b2 = ApplicationSettings.PointCloud.Indicator2DColor.B / 255f;
 
-                foreach (Point3D pt in NRG.Maths.Geometry.GenerateCircle(x, y, z, size, 60))
+                foreach (Point3D pt in BELMETO.Maths.Geometry.GenerateCircle(x, y, z, size, 60))
                 {
                     // Coordinates are made relative to the model centre before the cast to float,
                     // because large survey coordinates lose precision as single floats.
@@ -788,7 +788,7 @@ namespace BELRORO.Views
 
             // Opacity drops by a quarter per Indicator3DOpacity level. Example: level 2 gives 1 -
             // 0.5 = 0.5.
-            NRG.Maths.Geometry.CalcShadedTransparentTriangles(NRG.Maths.Geometry.GenerateSphereMap(x, y, z, multiplier, 30),
+            BELMETO.Maths.Geometry.CalcShadedTransparentTriangles(BELMETO.Maths.Geometry.GenerateSphereMap(x, y, z, multiplier, 30),
                 ref vertexArray, ref vertexIndices, indicatorR, indicatorG, indicatorB, (float)(1 - 0.25 * (int)ApplicationSettings.PointCloud.Indicator3DOpacity), 
                 originX, originY, false);
 
@@ -826,13 +826,13 @@ namespace BELRORO.Views
         {
             if (Program.FileController.CurrentAlignment == null)
             {
-                NRGMessageBox.Show(Program.Language["MB_0144"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0144"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
             if (CurrentOctree == null)
             {
-                NRGMessageBox.Show(Program.Language["MB_0145"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0145"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 

@@ -6,18 +6,18 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using OpenTK.Graphics.OpenGL4;
-using NRG.Models;
+using BELMETO.Models;
 using BELRORO.Forms;
 using BELRORO.Modes;
 using BELRORO.Common;
 using BELRORO.Services;
 using BELRORO.Controls;
-using NRG.Maths;
-using NRG.DataExchange;
-using NRG.Design;
-using NRG.Services;
-using NRG.Models.Rendering;
-using NRG.Design.Shapes.Other;
+using BELMETO.Maths;
+using BELMETO.DataExchange;
+using BELMETO.Design;
+using BELMETO.Services;
+using BELMETO.Models.Rendering;
+using BELMETO.Design.Shapes.Other;
 
 namespace BELRORO.Views
 {
@@ -278,7 +278,7 @@ namespace BELRORO.Views
 				}
 			}
 			
-			public void GetCrossSection(NRGScene s, MouseEventArgs e)
+			public void GetCrossSection(BELMETOScene s, MouseEventArgs e)
 			{
 				try
 				{
@@ -706,19 +706,19 @@ namespace BELRORO.Views
 				if(Program.GetCrossection() == false)
 				{
 					// Creating sections by chainage requires the cross-section licence.
-					NRGMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					BELMETOMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
 					return;
 				}
 
 				if(Program.FileController.CurrentAlignment == null)
 				{
-					NRGMessageBox.Show(Program.Language["MB_0063"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					BELMETOMessageBox.Show(Program.Language["MB_0063"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
 				
 				if(CurrentOctree == null)
 				{
-					NRGMessageBox.Show(Program.Language["MB_0037"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					BELMETOMessageBox.Show(Program.Language["MB_0037"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
 				
@@ -761,7 +761,7 @@ namespace BELRORO.Views
 								Application.DoEvents();
 							}
 
-							NRGProgressBar progressDialog = new NRGProgressBar(Program.Language["MB_0203"], WorkerPool.SectionWorker);
+							BELMETOProgressBar progressDialog = new BELMETOProgressBar(Program.Language["MB_0203"], WorkerPool.SectionWorker);
 							progressDialog.EnableSecondaryProgress(false);
 
 							PCScene currentScene = GetCurrentScene();

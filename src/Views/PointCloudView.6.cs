@@ -4,13 +4,13 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using NRG.Engines;
-using NRG.Export;
-using NRG.Import;
-using NRG.Maths;
-using NRG.Models;
-using NRG.Services;
-using NRG.UIControls;
+using BELMETO.Engines;
+using BELMETO.Export;
+using BELMETO.Import;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Services;
+using BELMETO.UIControls;
 using BELRORO.Controls;
 using BELRORO.Forms;
 using Application = System.Windows.Forms.Application;
@@ -22,7 +22,7 @@ namespace BELRORO.Views
     {
         #region modify
 
-        public void UpdateSectionClippingBox(CrossSection section, NRGScene scene, MouseEventArgs e)
+        public void UpdateSectionClippingBox(CrossSection section, BELMETOScene scene, MouseEventArgs e)
         {
             if ((section == null) || (section.ClippingBox == null))
                 return;
@@ -173,13 +173,13 @@ namespace BELRORO.Views
 
         public bool LoadWorkspace(string fileName)
         {
-            NRGMessageBox.Show("Not implemented yet", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            BELMETOMessageBox.Show("Not implemented yet", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return true;
         }
 
         public bool SaveWorkspace(string fileName)
         {
-            NRGMessageBox.Show("Not implemented yet", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            BELMETOMessageBox.Show("Not implemented yet", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return true;
         }
 
@@ -298,7 +298,7 @@ namespace BELRORO.Views
                 {
                     if (!File.Exists(s))
                     {
-                        NRGMessageBox.Show(string.Format(Program.Language["MB_0005"], s), Program.Language["MB_0004"]);
+                        BELMETOMessageBox.Show(string.Format(Program.Language["MB_0005"], s), Program.Language["MB_0004"]);
                         // One missing file aborts the whole open.
                         return;
                     }
@@ -313,7 +313,7 @@ namespace BELRORO.Views
                 {
                     if (files.Count >= 2)
                     {
-                        NRGMessageBox.Show(Program.Language["MB_0006"], Program.Language["MB_0004"]);
+                        BELMETOMessageBox.Show(Program.Language["MB_0006"], Program.Language["MB_0004"]);
                         return;
                     }
 
@@ -342,7 +342,7 @@ namespace BELRORO.Views
                     // folder and converts again. Cancel does nothing.
                     if (File.Exists(file))
                     {
-                        var exists = NRGMessageBox.Show(string.Format(Program.Language["MB_0007"], file),
+                        var exists = BELMETOMessageBox.Show(string.Format(Program.Language["MB_0007"], file),
                             Program.Language["MB_0008"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                         if (exists == DialogResult.Yes)
                         {
@@ -351,7 +351,7 @@ namespace BELRORO.Views
                         else if (exists == DialogResult.No)
                         {
                             var e =
-                                NRGMessageBox.Show(Program.Language["MB_0009"], Program.Language["MB_0010"],
+                                BELMETOMessageBox.Show(Program.Language["MB_0009"], Program.Language["MB_0010"],
                                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                             if (e == DialogResult.Yes)
                             {
@@ -455,7 +455,7 @@ namespace BELRORO.Views
                 if (File.Exists(file))
                 {
                     var exists =
-                        NRGMessageBox.Show(string.Format(Program.Language["MB_0016"], name),
+                        BELMETOMessageBox.Show(string.Format(Program.Language["MB_0016"], name),
                             Program.Language["MB_0017"],
                             MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                     if (exists == DialogResult.Yes)
@@ -464,7 +464,7 @@ namespace BELRORO.Views
                     }
                     else if (exists == DialogResult.No)
                     {
-                        var e = NRGMessageBox.Show(Program.Language["MB_0171"], Program.Language["MB_0172"],
+                        var e = BELMETOMessageBox.Show(Program.Language["MB_0171"], Program.Language["MB_0172"],
                             MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                         if (e == DialogResult.Yes)
                         {

@@ -1,8 +1,8 @@
-using NRG.Forms;
-using NRG.Maths;
-using NRG.Models;
-using NRG.Models.Rendering;
-using NRG.Services;
+using BELMETO.Forms;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Models.Rendering;
+using BELMETO.Services;
 using BELRORO.Alignments;
 using BELRORO.Controls;
 using BELRORO.Filters;
@@ -528,7 +528,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.PickPoint, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.PickPoint, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -545,7 +545,7 @@ namespace BELRORO.Views
             // current modes are kept.
             if (!GetCurrentScene().Is2D)
             {
-                NRGMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(MovementModes.ZoomWindow, false);
                 return;
             }
@@ -560,7 +560,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.ZoomWindow, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.ZoomWindow, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }
@@ -579,7 +579,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.ZoomRealTime, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.ZoomRealTime, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }
@@ -632,7 +632,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.Pan, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], MovementModes.Pan, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
 
@@ -657,7 +657,7 @@ namespace BELRORO.Views
             PCScene glControl = GetCurrentScene();
             if (!glControl.Is2D)
             {
-                NRGMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(InterfaceModes.SelectByPolygon, false);
                 return;
             }
@@ -670,7 +670,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.SelectByPolygon, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.SelectByPolygon, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(InterfaceModes.SelectByPolygon, false);
             }
 
@@ -686,7 +686,7 @@ namespace BELRORO.Views
 
             if (!GetCurrentScene().Is2D)
             {
-                NRGMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0204"], Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(InterfaceModes.DeselectByPolygon, false);
                 return;
             }
@@ -699,7 +699,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.DeselectByPolygon, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.DeselectByPolygon, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(InterfaceModes.DeselectByPolygon, false);
             }
 
@@ -722,7 +722,7 @@ namespace BELRORO.Views
             }
             else
             {
-                NRGMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.SelectWithinClosedLine, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.SelectWithinClosedLine, CurrentControlMode.Mode), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }
@@ -740,7 +740,7 @@ namespace BELRORO.Views
                 {
                     // Asks only when deselection zones exist; any answer other than Yes, including
                     // Cancel, aborts.
-                    if (NRGMessageBox.Show(Program.Language["MB_0209"], Program.Language["TT_0017"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.Yes)
+                    if (BELMETOMessageBox.Show(Program.Language["MB_0209"], Program.Language["TT_0017"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.Yes)
                     {
                         return;
                     }
@@ -800,7 +800,7 @@ namespace BELRORO.Views
                 // aborts.
                 if (Geometry.SelectionZones != null && Geometry.SelectionZones.Count > 0 || (Geometry.DeselectionZones!=null && Geometry.DeselectionZones.Count>0))
                 {
-                    if (NRGMessageBox.Show(Program.Language["MB_0209"], Program.Language["TT_0018"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.Yes)
+                    if (BELMETOMessageBox.Show(Program.Language["MB_0209"], Program.Language["TT_0018"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) != DialogResult.Yes)
                     {
                         return;
                     }
@@ -841,7 +841,7 @@ namespace BELRORO.Views
             //a polygon must be selected
             if (Geometry.SelectionZones.Count <= 0)
             {
-                NRGMessageBox.Show(Program.Language["MB_0057"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0057"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -921,7 +921,7 @@ namespace BELRORO.Views
                     // PointsCount is zeroed before the redraw, and settings.selectedPoints is
                     // copied after it, so the setting takes whatever count the redraw leaves.
                     selectedDataControl.PointsCount = 0;
-                    NRGMessageBox.Show(Program.Language["MB_0058"], Program.Language["MB_0053"]);
+                    BELMETOMessageBox.Show(Program.Language["MB_0058"], Program.Language["MB_0053"]);
 
                     //this function will not remove points if nothing is found, but
                     //will load in any found in the new selectedpointlist

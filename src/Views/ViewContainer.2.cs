@@ -1,6 +1,6 @@
-using NRG.DTM.Methods;
-using NRG.Models;
-using NRG.Services;
+using BELMETO.DTM.Methods;
+using BELMETO.Models;
+using BELMETO.Services;
 using System;
 using System.Drawing;
 using System.Linq;
@@ -174,8 +174,8 @@ namespace BELRORO.Views
         public void SetupMenu()
         {
             // A new renderer is assigned on every call, replacing any previous one.
-            MenuDTM.Renderer = new Controls.NRGToolStripRenderer();
-            MenuPC.Renderer = new Controls.NRGToolStripRenderer();
+            MenuDTM.Renderer = new Controls.BELMETOToolStripRenderer();
+            MenuPC.Renderer = new Controls.BELMETOToolStripRenderer();
 
             // With no view open, the DTM menu is the one shown.
             if (CurrentView == null)
@@ -212,7 +212,7 @@ namespace BELRORO.Views
         {
             // The background colour is read again from the settings on every invalidation, so a
             // changed setting takes effect on the next invalidate.
-            BackColor = DTM.ApplicationSettings.Window.GetBackgroundColor(); ;
+            BackColor = ApplicationSettings.Window.GetBackgroundColor(); ;
 
             // The status items are invalidated explicitly so they repaint together with the form.
             StatusMain.Invalidate();
@@ -241,7 +241,7 @@ namespace BELRORO.Views
             // the NA text rather than a huge number.
             if (easting != 1e+20)
             {
-                coordText += "E: " + DTM.ApplicationSettings.Window.GetDecimalString(easting);
+                coordText += "E: " + ApplicationSettings.Window.GetDecimalString(easting);
             }
             else
             {
@@ -250,7 +250,7 @@ namespace BELRORO.Views
 
             if (northing != 1e+20)
             {
-                coordText += ", N: " + DTM.ApplicationSettings.Window.GetDecimalString(northing);
+                coordText += ", N: " + ApplicationSettings.Window.GetDecimalString(northing);
             }
             else
             {
@@ -261,7 +261,7 @@ namespace BELRORO.Views
             // exactly -999 is therefore never shown.
             if (level != -999)
             {
-                coordText += ", L: " + DTM.ApplicationSettings.Window.GetDecimalString(level);
+                coordText += ", L: " + ApplicationSettings.Window.GetDecimalString(level);
             }
 
             UpdateCoords(coordText);
@@ -282,7 +282,7 @@ namespace BELRORO.Views
             StatusEastNorth.Text = coordText;
         }
 
-        public void UpdateCoordsFromChOffset(double ch, double off, NRG.Models.ShapeControl shapeControl = null, double elev = 0)
+        public void UpdateCoordsFromChOffset(double ch, double off, BELMETO.Models.ShapeControl shapeControl = null, double elev = 0)
         {
             if (Program.FileController.CurrentAlignment != null)
             {
@@ -325,7 +325,7 @@ namespace BELRORO.Views
 
             if (ch != 1e+20)
             {
-                chOffText += Program.Language["CO_CH"] + ": " + DTM.ApplicationSettings.Window.GetDecimalString(ch);
+                chOffText += Program.Language["CO_CH"] + ": " + ApplicationSettings.Window.GetDecimalString(ch);
             }
             else
             {
@@ -334,7 +334,7 @@ namespace BELRORO.Views
 
             if (off != 1e+20)
             {
-                chOffText += ", " + Program.Language["CO_OFF"] + ": " + DTM.ApplicationSettings.Window.GetDecimalString(off);
+                chOffText += ", " + Program.Language["CO_OFF"] + ": " + ApplicationSettings.Window.GetDecimalString(off);
             }
             else
             {
@@ -559,13 +559,13 @@ namespace BELRORO.Views
         {
             Forms.FeaturesDialog hd;
 
-            if (DTM.ApplicationSettings.Window.FeaturesPath == null)
+            if (ApplicationSettings.Window.FeaturesPath == null)
             {
                 hd = new Forms.FeaturesDialog();
             }
             else
             {
-                hd = new Forms.FeaturesDialog(DTM.ApplicationSettings.Window.FeaturesPath);
+                hd = new Forms.FeaturesDialog(ApplicationSettings.Window.FeaturesPath);
             }
             hd.ShowDialog();
 
@@ -576,40 +576,40 @@ namespace BELRORO.Views
                 return;
             }
 
-            if (DTM.ApplicationSettings.Window.FeaturesPath == hd.FeaturesPath)
+            if (ApplicationSettings.Window.FeaturesPath == hd.FeaturesPath)
             {
                 return;
             }
 
-            NRG.Models.Feature pfeature = null;
-            NRG.Models.Feature lfeature = null;
+            BELMETO.Models.Feature pfeature = null;
+            BELMETO.Models.Feature lfeature = null;
 
             // The last used point and line features are copied out before FeatureSettings is
             // replaced, because the new object would otherwise lose them.
-            if (DTM.ApplicationSettings.Feature.LastPointFeature != null)
+            if (ApplicationSettings.Feature.LastPointFeature != null)
             {
-                pfeature = DTM.ApplicationSettings.Feature.LastPointFeature.Copy();
+                pfeature = ApplicationSettings.Feature.LastPointFeature.Copy();
             }
 
-            if (DTM.ApplicationSettings.Feature.LastLineFeature != null)
+            if (ApplicationSettings.Feature.LastLineFeature != null)
             {
-                lfeature = DTM.ApplicationSettings.Feature.LastLineFeature.Copy();
+                lfeature = ApplicationSettings.Feature.LastLineFeature.Copy();
             }
 
             // The new settings are built from the path held in the window settings, not from the
             // dialog's own property.
-            DTM.ApplicationSettings.Feature = new Settings.FeatureSettings(DTM.ApplicationSettings.Window.FeaturesPath);
+            ApplicationSettings.Feature = new Settings.FeatureSettings(ApplicationSettings.Window.FeaturesPath);
 
             // They are copied again on the way back in, so the new settings do not share instances
             // with the saved copies.
             if (pfeature != null)
             {
-                DTM.ApplicationSettings.Feature.LastPointFeature = pfeature.Copy();
+                ApplicationSettings.Feature.LastPointFeature = pfeature.Copy();
             }
 
             if (lfeature != null)
             {
-                DTM.ApplicationSettings.Feature.LastLineFeature = lfeature.Copy();
+                ApplicationSettings.Feature.LastLineFeature = lfeature.Copy();
             }
 
             // Only a point cloud view has a help panel that shows feature information, so only

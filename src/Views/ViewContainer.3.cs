@@ -63,7 +63,7 @@ namespace BELRORO.Views
                         // The icon is drawn unscaled at its own 24x24 size, aligned to the left of
                         // the text.
                         item.ImageAlign = ContentAlignment.MiddleLeft;
-                        item.Image = BELRORO.Properties.Resources.BELMETO24x24;
+                        item.Image = BELRORO.Properties.Resources.NRG24x24;
                     }
 
                     recents.DropDownItems.Add(item);

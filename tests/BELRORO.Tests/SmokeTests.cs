@@ -1,0 +1,13 @@
+using Xunit;
+
+namespace BELRORO.Tests
+{
+    public class SmokeTests
+    {
+        [Fact]
+        public void TestAssemblyLoads()
+        {
+            Assert.True(true);
+        }
+    }
+}
