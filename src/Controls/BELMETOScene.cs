@@ -1976,9 +1976,9 @@ namespace BELRORO.Controls
             Vector3 Start = UnProject2(new Vector3(screenX, screenY, 0.0f), ProjectionMatrix, ViewMatrix, new System.Drawing.Size(base.Width, base.Height));
             Vector3 End = UnProject2(new Vector3(screenX, screenY, 1.0f), ProjectionMatrix, ViewMatrix, new System.Drawing.Size(base.Width, base.Height));
 
-            var offset = OffsetOrigin;
+            var originOffset = OffsetOrigin;
 
-            return new Point3D(Start.X + offset.X, Start.Y + offset.Y, Start.Z);
+            return new Point3D(Start.X + originOffset.X, Start.Y + originOffset.Y, Start.Z);
         }
 
         /// <summary>

@@ -260,12 +260,12 @@ namespace BELRORO.Forms
         /// Reset also calls this method, with default settings. It therefore has to overwrite every
         /// control it touches rather than add to it.
         /// </summary>
-        private void SetupAllSettings(Settings.WindowSettings window, 
-            Settings.PointCloudSettings pointCloud,
+        private void SetupAllSettings(BELRORO.Settings.WindowSettings window, 
+            BELRORO.Settings.PointCloudSettings pointCloud,
             BELMETO.Settings.TunnelSettings tunnel,
-            Settings.LineSettings line,
-            Settings.PointSettings point, 
-            Settings.SectionSettings section)
+            BELRORO.Settings.LineSettings line,
+            BELRORO.Settings.PointSettings point, 
+            BELRORO.Settings.SectionSettings section)
         {
 
 
@@ -404,7 +404,7 @@ namespace BELRORO.Forms
             }
         }
 
-        private void SetupSectionSettings(Settings.SectionSettings section)
+        private void SetupSectionSettings(BELRORO.Settings.SectionSettings section)
         {
             // Section properties
             checkPerpToLine.Checked = section.UsePerpendicularSection;

@@ -23,7 +23,7 @@ namespace BELRORO.Forms
             //
             this.LabelOriBackgroundColor.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right));
             this.LabelOriBackgroundColor.AutoSize = true;
-            this.LabelOriBackgroundColor.ForeColor = Settings.Default.TextColor;
+            this.LabelOriBackgroundColor.ForeColor = Properties.Settings.Default.TextColor;
             this.LabelOriBackgroundColor.Location = new Point(3, 56);
             this.LabelOriBackgroundColor.Margin = new Padding(3);
             this.LabelOriBackgroundColor.Name = "LabelOriBackgroundColor";
@@ -46,12 +46,12 @@ namespace BELRORO.Forms
             // 
             // stringGraphicsPage
             // 
-            this.stringGraphicsPage.BackColor = Settings.Default.BackgroundColor;
+            this.stringGraphicsPage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.stringGraphicsPage.BorderStyle = BorderStyle.FixedSingle;
             this.stringGraphicsPage.Controls.Add(this.groupString);
-            this.stringGraphicsPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.stringGraphicsPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.stringGraphicsPage.ForeColor = Settings.Default.TextColor;
+            this.stringGraphicsPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.stringGraphicsPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.stringGraphicsPage.ForeColor = Properties.Settings.Default.TextColor;
             this.stringGraphicsPage.Location = new Point(4, 40);
             this.stringGraphicsPage.Name = "stringGraphicsPage";
             this.stringGraphicsPage.Padding = new Padding(3);
@@ -63,8 +63,8 @@ namespace BELRORO.Forms
             // 
             this.groupString.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.groupString.Controls.Add(this.tableString);
-            this.groupString.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.groupString.ForeColor = Settings.Default.TextColor;
+            this.groupString.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.groupString.ForeColor = Properties.Settings.Default.TextColor;
             this.groupString.Location = new Point(6, 6);
             this.groupString.Name = "groupString";
             this.groupString.Size = new Size(379, 90);
@@ -107,8 +107,8 @@ namespace BELRORO.Forms
             // 
             this.LabelStringColor.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right));
             this.LabelStringColor.AutoSize = true;
-            this.LabelStringColor.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.LabelStringColor.ForeColor = Settings.Default.TextColor;
+            this.LabelStringColor.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.LabelStringColor.ForeColor = Properties.Settings.Default.TextColor;
             this.LabelStringColor.Location = new Point(3, 3);
             this.LabelStringColor.Margin = new Padding(3);
             this.LabelStringColor.Name = "LabelStringColor";
@@ -120,10 +120,10 @@ namespace BELRORO.Forms
             // numericStringThickness
             // 
             this.numericStringThickness.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.numericStringThickness.BackColor = Settings.Default.BackgroundColor;
-            this.numericStringThickness.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericStringThickness.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericStringThickness.ForeColor = Settings.Default.TextColor;
+            this.numericStringThickness.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.numericStringThickness.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericStringThickness.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericStringThickness.ForeColor = Properties.Settings.Default.TextColor;
             this.numericStringThickness.Location = new Point(98, 29);
             this.numericStringThickness.Maximum = new decimal(new int[] {
             10,
@@ -148,8 +148,8 @@ namespace BELRORO.Forms
             // 
             this.LabelStringThickness.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right));
             this.LabelStringThickness.AutoSize = true;
-            this.LabelStringThickness.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.LabelStringThickness.ForeColor = Settings.Default.TextColor;
+            this.LabelStringThickness.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.LabelStringThickness.ForeColor = Properties.Settings.Default.TextColor;
             this.LabelStringThickness.Location = new Point(3, 26);
             this.LabelStringThickness.Margin = new Padding(3, 0, 3, 3);
             this.LabelStringThickness.Name = "LabelStringThickness";
@@ -160,12 +160,12 @@ namespace BELRORO.Forms
             // 
             // linePage
             // 
-            this.linePage.BackColor = Settings.Default.BackgroundColor;
+            this.linePage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.linePage.BorderStyle = BorderStyle.FixedSingle;
             this.linePage.Controls.Add(this.groupLinePoints);
-            this.linePage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.linePage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.linePage.ForeColor = Settings.Default.TextColor;
+            this.linePage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.linePage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.linePage.ForeColor = Properties.Settings.Default.TextColor;
             this.linePage.Location = new Point(4, 40);
             this.linePage.Name = "linePage";
             this.linePage.Padding = new Padding(3);
@@ -177,8 +177,8 @@ namespace BELRORO.Forms
             // 
             this.groupLinePoints.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.groupLinePoints.Controls.Add(this.tableLinePoints);
-            this.groupLinePoints.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.groupLinePoints.ForeColor = Settings.Default.TextColor;
+            this.groupLinePoints.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.groupLinePoints.ForeColor = Properties.Settings.Default.TextColor;
             this.groupLinePoints.Location = new Point(6, 6);
             this.groupLinePoints.Name = "groupLinePoints";
             this.groupLinePoints.Size = new Size(685, 152);
@@ -273,10 +273,10 @@ namespace BELRORO.Forms
             // numericLinePointSize
             // 
             this.numericLinePointSize.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.numericLinePointSize.BackColor = Settings.Default.BackgroundColor;
-            this.numericLinePointSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericLinePointSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericLinePointSize.ForeColor = Settings.Default.TextColor;
+            this.numericLinePointSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.numericLinePointSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericLinePointSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericLinePointSize.ForeColor = Properties.Settings.Default.TextColor;
             this.numericLinePointSize.Location = new Point(70, 29);
             this.numericLinePointSize.Maximum = new decimal(new int[] {
             10,
@@ -311,12 +311,12 @@ namespace BELRORO.Forms
             // 
             // pointPage
             // 
-            this.pointPage.BackColor = Settings.Default.BackgroundColor;
+            this.pointPage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.pointPage.BorderStyle = BorderStyle.FixedSingle;
             this.pointPage.Controls.Add(this.groupPointDefaults);
-            this.pointPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.pointPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.pointPage.ForeColor = Settings.Default.TextColor;
+            this.pointPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.pointPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.pointPage.ForeColor = Properties.Settings.Default.TextColor;
             this.pointPage.Location = new Point(4, 40);
             this.pointPage.Name = "pointPage";
             this.pointPage.Padding = new Padding(3);
@@ -328,8 +328,8 @@ namespace BELRORO.Forms
             // 
             this.groupPointDefaults.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.groupPointDefaults.Controls.Add(this.tablePointDefaults);
-            this.groupPointDefaults.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.groupPointDefaults.ForeColor = Settings.Default.TextColor;
+            this.groupPointDefaults.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.groupPointDefaults.ForeColor = Properties.Settings.Default.TextColor;
             this.groupPointDefaults.Location = new Point(6, 6);
             this.groupPointDefaults.Name = "groupPointDefaults";
             this.groupPointDefaults.Size = new Size(685, 121);
@@ -410,10 +410,10 @@ namespace BELRORO.Forms
             // numericPointSize
             // 
             this.numericPointSize.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.numericPointSize.BackColor = Settings.Default.BackgroundColor;
-            this.numericPointSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericPointSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numericPointSize.ForeColor = Settings.Default.TextColor;
+            this.numericPointSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.numericPointSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericPointSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numericPointSize.ForeColor = Properties.Settings.Default.TextColor;
             this.numericPointSize.Location = new Point(70, 29);
             this.numericPointSize.Maximum = new decimal(new int[] {
             10,
@@ -448,12 +448,12 @@ namespace BELRORO.Forms
             // 
             // driveThroughPage
             // 
-            this.driveThroughPage.BackColor = Settings.Default.BackgroundColor;
+            this.driveThroughPage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.driveThroughPage.BorderStyle = BorderStyle.FixedSingle;
             this.driveThroughPage.Controls.Add(this.groupDriveThroughSettings);
-            this.driveThroughPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.driveThroughPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.driveThroughPage.ForeColor = Settings.Default.TextColor;
+            this.driveThroughPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.driveThroughPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.driveThroughPage.ForeColor = Properties.Settings.Default.TextColor;
             this.driveThroughPage.Location = new Point(4, 40);
             this.driveThroughPage.Name = "driveThroughPage";
             this.driveThroughPage.Padding = new Padding(3);
@@ -465,8 +465,8 @@ namespace BELRORO.Forms
             // 
             this.groupDriveThroughSettings.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.groupDriveThroughSettings.Controls.Add(this.tableDriveThrough);
-            this.groupDriveThroughSettings.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.groupDriveThroughSettings.ForeColor = Settings.Default.TextColor;
+            this.groupDriveThroughSettings.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.groupDriveThroughSettings.ForeColor = Properties.Settings.Default.TextColor;
             this.groupDriveThroughSettings.Location = new Point(6, 6);
             this.groupDriveThroughSettings.Name = "groupDriveThroughSettings";
             this.groupDriveThroughSettings.Size = new Size(685, 116);
@@ -498,10 +498,10 @@ namespace BELRORO.Forms
             // entryHorizontalOffset
             // 
             this.entryHorizontalOffset.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.entryHorizontalOffset.BackColor = Settings.Default.BackgroundColor;
-            this.entryHorizontalOffset.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryHorizontalOffset.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryHorizontalOffset.ForeColor = Settings.Default.TextColor;
+            this.entryHorizontalOffset.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.entryHorizontalOffset.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryHorizontalOffset.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryHorizontalOffset.ForeColor = Properties.Settings.Default.TextColor;
             this.entryHorizontalOffset.Location = new Point(112, 3);
             this.entryHorizontalOffset.Name = "entryHorizontalOffset";
             this.entryHorizontalOffset.Size = new Size(558, 20);
@@ -546,10 +546,10 @@ namespace BELRORO.Forms
             // entryChainageStepSize
             // 
             this.entryChainageStepSize.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.entryChainageStepSize.BackColor = Settings.Default.BackgroundColor;
-            this.entryChainageStepSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryChainageStepSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryChainageStepSize.ForeColor = Settings.Default.TextColor;
+            this.entryChainageStepSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.entryChainageStepSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryChainageStepSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryChainageStepSize.ForeColor = Properties.Settings.Default.TextColor;
             this.entryChainageStepSize.Location = new Point(112, 55);
             this.entryChainageStepSize.Name = "entryChainageStepSize";
             this.entryChainageStepSize.Size = new Size(558, 20);
@@ -558,10 +558,10 @@ namespace BELRORO.Forms
             // entryVerticalOffset
             // 
             this.entryVerticalOffset.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.entryVerticalOffset.BackColor = Settings.Default.BackgroundColor;
-            this.entryVerticalOffset.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryVerticalOffset.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryVerticalOffset.ForeColor = Settings.Default.TextColor;
+            this.entryVerticalOffset.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.entryVerticalOffset.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryVerticalOffset.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryVerticalOffset.ForeColor = Properties.Settings.Default.TextColor;
             this.entryVerticalOffset.Location = new Point(112, 29);
             this.entryVerticalOffset.Name = "entryVerticalOffset";
             this.entryVerticalOffset.Size = new Size(558, 20);
@@ -569,13 +569,13 @@ namespace BELRORO.Forms
             // 
             // visualIndicatorPage
             // 
-            this.visualIndicatorPage.BackColor = Settings.Default.BackgroundColor;
+            this.visualIndicatorPage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.visualIndicatorPage.BorderStyle = BorderStyle.FixedSingle;
             this.visualIndicatorPage.Controls.Add(this.group3DView);
             this.visualIndicatorPage.Controls.Add(this.group2DView);
-            this.visualIndicatorPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.visualIndicatorPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.visualIndicatorPage.ForeColor = Settings.Default.TextColor;
+            this.visualIndicatorPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.visualIndicatorPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.visualIndicatorPage.ForeColor = Properties.Settings.Default.TextColor;
             this.visualIndicatorPage.Location = new Point(4, 40);
             this.visualIndicatorPage.Name = "visualIndicatorPage";
             this.visualIndicatorPage.Padding = new Padding(3);
@@ -587,8 +587,8 @@ namespace BELRORO.Forms
             // 
             this.group3DView.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.group3DView.Controls.Add(this.table3DView);
-            this.group3DView.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.group3DView.ForeColor = Settings.Default.TextColor;
+            this.group3DView.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.group3DView.ForeColor = Properties.Settings.Default.TextColor;
             this.group3DView.Location = new Point(6, 102);
             this.group3DView.Name = "group3DView";
             this.group3DView.Size = new Size(776, 148);
@@ -684,13 +684,13 @@ namespace BELRORO.Forms
             // combo3DIndicatorOpacity
             // 
             this.combo3DIndicatorOpacity.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.combo3DIndicatorOpacity.BackColor = Settings.Default.BackgroundColor;
-            this.combo3DIndicatorOpacity.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.combo3DIndicatorOpacity.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.combo3DIndicatorOpacity.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.combo3DIndicatorOpacity.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.combo3DIndicatorOpacity.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
             this.combo3DIndicatorOpacity.DrawMode = DrawMode.OwnerDrawFixed;
             this.combo3DIndicatorOpacity.DropDownStyle = ComboBoxStyle.DropDownList;
             this.combo3DIndicatorOpacity.FlatStyle = FlatStyle.Flat;
-            this.combo3DIndicatorOpacity.ForeColor = Settings.Default.TextColor;
+            this.combo3DIndicatorOpacity.ForeColor = Properties.Settings.Default.TextColor;
             this.combo3DIndicatorOpacity.FormattingEnabled = true;
             this.combo3DIndicatorOpacity.Items.AddRange(new object[] {
             "100%",
@@ -717,10 +717,10 @@ namespace BELRORO.Forms
             // entryIndicator3DSize
             // 
             this.entryIndicator3DSize.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.entryIndicator3DSize.BackColor = Settings.Default.BackgroundColor;
-            this.entryIndicator3DSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryIndicator3DSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.entryIndicator3DSize.ForeColor = Settings.Default.TextColor;
+            this.entryIndicator3DSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.entryIndicator3DSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryIndicator3DSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.entryIndicator3DSize.ForeColor = Properties.Settings.Default.TextColor;
             this.entryIndicator3DSize.Location = new Point(115, 56);
             this.entryIndicator3DSize.Name = "entryIndicator3DSize";
             this.entryIndicator3DSize.Size = new Size(646, 20);
@@ -730,8 +730,8 @@ namespace BELRORO.Forms
             // 
             this.group2DView.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right)));
             this.group2DView.Controls.Add(this.table2DView);
-            this.group2DView.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.group2DView.ForeColor = Settings.Default.TextColor;
+            this.group2DView.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.group2DView.ForeColor = Properties.Settings.Default.TextColor;
             this.group2DView.Location = new Point(6, 6);
             this.group2DView.Name = "group2DView";
             this.group2DView.Size = new Size(776, 90);
@@ -796,10 +796,10 @@ namespace BELRORO.Forms
             // numeric2DIndicatorLineWidth
             // 
             this.numeric2DIndicatorLineWidth.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
-            this.numeric2DIndicatorLineWidth.BackColor = Settings.Default.BackgroundColor;
-            this.numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.numeric2DIndicatorLineWidth.ForeColor = Settings.Default.TextColor;
+            this.numeric2DIndicatorLineWidth.BackColor = Properties.Settings.Default.BackgroundColor;
+            this.numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.numeric2DIndicatorLineWidth.ForeColor = Properties.Settings.Default.TextColor;
             this.numeric2DIndicatorLineWidth.Location = new Point(115, 29);
             this.numeric2DIndicatorLineWidth.Maximum = new decimal(new int[] {
             10,
@@ -822,13 +822,13 @@ namespace BELRORO.Forms
             // 
             // shapeDisplayPage
             // 
-            this.shapeDisplayPage.BackColor = Settings.Default.BackgroundColor;
+            this.shapeDisplayPage.BackColor = Properties.Settings.Default.BackgroundColor;
             this.shapeDisplayPage.BorderStyle = BorderStyle.FixedSingle;
             this.shapeDisplayPage.Controls.Add(this.groupShapeDisplay);
             this.shapeDisplayPage.Controls.Add(this.groupShapeColor);
-            this.shapeDisplayPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.shapeDisplayPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.shapeDisplayPage.ForeColor = Settings.Default.TextColor;
+            this.shapeDisplayPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.shapeDisplayPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            this.shapeDisplayPage.ForeColor = Properties.Settings.Default.TextColor;
             this.shapeDisplayPage.Location = new Point(4, 40);
         }
     }

@@ -321,13 +321,13 @@ namespace BELRORO.Forms
 				if(radioPortrait.Checked) {
 					printDocument.PrinterSettings.DefaultPageSettings.Landscape = false;
 					printDocument.DefaultPageSettings.Landscape = false;
-					printDocument.PrinterSettings.DefaultPageSettings.PaperSize = new PaperSize("Custom", height, width);
+					printDocument.PrinterSettings.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", height, width);
 				}
 				//landscape
 				else {
 					printDocument.PrinterSettings.DefaultPageSettings.Landscape = true;
 					printDocument.DefaultPageSettings.Landscape = true;
-					printDocument.PrinterSettings.DefaultPageSettings.PaperSize = new PaperSize("Custom", width, height);
+					printDocument.PrinterSettings.DefaultPageSettings.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
 				}
 
 				//assign event and print

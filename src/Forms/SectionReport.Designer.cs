@@ -159,7 +159,7 @@ namespace BELRORO.Forms
             // 
             // toolStrip1
             // 
-            this.toolStrip1.BackColor = Settings.Default.BackgroundColor;
+            this.toolStrip1.BackColor = Properties.Settings.Default.BackgroundColor;
             this.toolStrip1.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.toolStrip1.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -623,7 +623,7 @@ namespace BELRORO.Forms
             // 
             // comboMeasureTo
             // 
-            this.comboMeasureTo.BackColor = Settings.Default.BackgroundColor;
+            this.comboMeasureTo.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMeasureTo.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMeasureTo.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMeasureTo.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -638,7 +638,7 @@ namespace BELRORO.Forms
             // 
             // comboMeaureFrom
             // 
-            this.comboMeaureFrom.BackColor = Settings.Default.BackgroundColor;
+            this.comboMeaureFrom.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMeaureFrom.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMeaureFrom.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMeaureFrom.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -924,7 +924,7 @@ namespace BELRORO.Forms
             // 
             // comboPrinters
             // 
-            this.comboPrinters.BackColor = Settings.Default.BackgroundColor;
+            this.comboPrinters.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboPrinters.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboPrinters.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboPrinters.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -979,7 +979,7 @@ namespace BELRORO.Forms
             // 
             // entryGapDown
             // 
-            this.entryGapDown.BackColor = Settings.Default.BackgroundColor;
+            this.entryGapDown.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryGapDown.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryGapDown.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryGapDown.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -992,7 +992,7 @@ namespace BELRORO.Forms
             // 
             // entryGapAcross
             // 
-            this.entryGapAcross.BackColor = Settings.Default.BackgroundColor;
+            this.entryGapAcross.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryGapAcross.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryGapAcross.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryGapAcross.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1155,7 +1155,7 @@ namespace BELRORO.Forms
             // 
             // comboMarginBot
             // 
-            this.comboMarginBot.BackColor = Settings.Default.BackgroundColor;
+            this.comboMarginBot.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMarginBot.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginBot.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginBot.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -1177,7 +1177,7 @@ namespace BELRORO.Forms
             // 
             // entryMarginBottom
             // 
-            this.entryMarginBottom.BackColor = Settings.Default.BackgroundColor;
+            this.entryMarginBottom.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryMarginBottom.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginBottom.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginBottom.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1198,7 +1198,7 @@ namespace BELRORO.Forms
             // 
             // comboMarginTop
             // 
-            this.comboMarginTop.BackColor = Settings.Default.BackgroundColor;
+            this.comboMarginTop.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMarginTop.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginTop.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginTop.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -1220,7 +1220,7 @@ namespace BELRORO.Forms
             // 
             // entryMarginTop
             // 
-            this.entryMarginTop.BackColor = Settings.Default.BackgroundColor;
+            this.entryMarginTop.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryMarginTop.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginTop.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginTop.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1241,7 +1241,7 @@ namespace BELRORO.Forms
             // 
             // comboMarginRight
             // 
-            this.comboMarginRight.BackColor = Settings.Default.BackgroundColor;
+            this.comboMarginRight.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMarginRight.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginRight.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginRight.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -1263,7 +1263,7 @@ namespace BELRORO.Forms
             // 
             // entryMarginRight
             // 
-            this.entryMarginRight.BackColor = Settings.Default.BackgroundColor;
+            this.entryMarginRight.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryMarginRight.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginRight.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginRight.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1284,7 +1284,7 @@ namespace BELRORO.Forms
             // 
             // comboMarginLeft
             // 
-            this.comboMarginLeft.BackColor = Settings.Default.BackgroundColor;
+            this.comboMarginLeft.BackColor = Properties.Settings.Default.BackgroundColor;
             this.comboMarginLeft.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginLeft.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.comboMarginLeft.DrawMode           = System.Windows.Forms.DrawMode.OwnerDrawFixed;
@@ -1306,7 +1306,7 @@ namespace BELRORO.Forms
             // 
             // entryMarginLeft
             // 
-            this.entryMarginLeft.BackColor = Settings.Default.BackgroundColor;
+            this.entryMarginLeft.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryMarginLeft.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginLeft.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryMarginLeft.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1447,7 +1447,7 @@ namespace BELRORO.Forms
             // 
             // entryVScale
             // 
-            this.entryVScale.BackColor = Settings.Default.BackgroundColor;
+            this.entryVScale.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryVScale.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryVScale.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryVScale.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1469,7 +1469,7 @@ namespace BELRORO.Forms
             // 
             // entryHScale
             // 
-            this.entryHScale.BackColor = Settings.Default.BackgroundColor;
+            this.entryHScale.BackColor = Properties.Settings.Default.BackgroundColor;
             this.entryHScale.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryHScale.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.entryHScale.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
@@ -1644,7 +1644,7 @@ namespace BELRORO.Forms
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.BackColor = Settings.Default.BackgroundColor;
+            this.BackColor = Properties.Settings.Default.BackgroundColor;
             this.ClientSize = new System.Drawing.Size(1145, 748);
             this.Controls.Add(this.labelWarning);
             this.Controls.Add(this.pictureWarning);

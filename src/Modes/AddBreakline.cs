@@ -161,7 +161,7 @@ namespace BELRORO.Modes
                         Scene.SelectionPolygon.Points.Remove(Scene.SelectionPolygon.Points.Last());
                         if (Scene.SelectionPolygon.Points.Count < 1)
                         {
-                            Scene.UnloadRenderItem(Models.Rendering.RenderItemType.SelectionPolygon);
+                            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.SelectionPolygon);
                             Scene.Invalidate();
                         }
                         else
@@ -186,7 +186,7 @@ namespace BELRORO.Modes
         {
             Scene.SelectionPolygon = new ZonePolygon();
             Scene.SelectionPolygon = null;
-            Scene.UnloadRenderItem(Models.Rendering.RenderItemType.SelectionPolygon);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.SelectionPolygon);
 
             if (updateButton)
             {

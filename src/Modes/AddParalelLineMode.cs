@@ -12,7 +12,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class AddParalelLineMode : InterfaceMode
     {
-        private Models.DTMPoint LastClosestPoint;
+        private BELMETO.Models.DTMPoint LastClosestPoint;
 
         /// <summary>
         /// Constructor of class

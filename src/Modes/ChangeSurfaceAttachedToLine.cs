@@ -16,7 +16,7 @@ namespace BELRORO.Modes
         /// Passed by ref to SelectClosestLineOld on each move, so the previous closest point
         /// carries over between moves.
         /// </summary>
-        private Models.DTMPoint LastClosestPoint;
+        private BELMETO.Models.DTMPoint LastClosestPoint;
         private int sideToChange { get; set; }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace BELRORO.Modes
                     SelectByLine();
 
                     //clear the line
-                    Scene.UnloadRenderItem(Models.Rendering.RenderItemType.TempLine);
+                    Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.TempLine);
                     Scene.Invalidate();
                     // An empty line is needed so the next click counts as a first point.
                     Scene.TempLine = new Line();
@@ -112,7 +112,7 @@ namespace BELRORO.Modes
         public override void CloseMode(bool updateButton = true)
         {
             //clear the line
-            Scene.UnloadRenderItem(Models.Rendering.RenderItemType.TempLine);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.TempLine);
             Scene.Invalidate();
             Scene.TempLine = new Line();
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using BELMETO.Models;
 using BELMETO.Maths;
+using Triangle = BELMETO.Models.Triangle;
 
 using BELRORO.Controls;
 

@@ -12,7 +12,7 @@ namespace BELRORO.Modes
     /// </summary>
     public class LineSelectorMode : InterfaceMode
     {
-        private Models.DTMPoint LastClosestPoint;
+        private BELMETO.Models.DTMPoint LastClosestPoint;
 
         /// <summary>
         /// Constructor of class

@@ -7,6 +7,7 @@ using BELMETO.Models.Rendering;
 using BELRORO.Controls;
 using BELRORO.Forms;
 using BELMETO.Maths;
+using Triangle = BELMETO.Models.Triangle;
 
 namespace BELRORO.Modes
 {

@@ -93,7 +93,7 @@ namespace BELRORO.Views
                     return;
                 }
 
-                pointCloudScene.UnloadRenderItem(Rendering.RenderItemType.TempLine);
+                pointCloudScene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.TempLine);
 
                 if (scene.Type == SceneType.SELECTION)
                 {
@@ -205,7 +205,7 @@ namespace BELRORO.Views
             return null;
         }
 
-        public Rendering.ShowSettings GetForegroundShowSettings()
+        public BELMETO.Models.Rendering.ShowSettings GetForegroundShowSettings()
         {
             return null;
         }
@@ -214,7 +214,7 @@ namespace BELRORO.Views
         {
         }
 
-        public void LoadBackgroundModel(Datasource model, Rendering.ShowSettings showSettings)
+        public void LoadBackgroundModel(Datasource model, BELMETO.Models.Rendering.ShowSettings showSettings)
         {
         }
 

@@ -183,12 +183,12 @@ namespace BELRORO.Views
                 MenuDTM.Visible = true;
                 MenuPC.Visible = false;
             }
-            else if (CurrentView is PointCloudViews.IPointCloudView)
+            else if (CurrentView is IPointCloudView)
             {
                 MenuPC.Visible = true;
                 MenuDTM.Visible = false;
             }
-            else if (CurrentView is DTMViews.IDTMView)
+            else if (CurrentView is IDTMView)
             {
                 MenuDTM.Visible = true;
                 MenuPC.Visible = false;
@@ -614,9 +614,9 @@ namespace BELRORO.Views
 
             // Only a point cloud view has a help panel that shows feature information, so only
             // that view is refreshed.
-            if (CurrentView is PointCloudViews.IPointCloudView)
+            if (CurrentView is IPointCloudView)
             {
-                ((PointCloudViews.IPointCloudView)CurrentView).UpdateHelpPanel();
+                ((IPointCloudView)CurrentView).UpdateHelpPanel();
             }
         }
 
@@ -756,9 +756,9 @@ namespace BELRORO.Views
 
         internal virtual void FileImportPointCloud()
         {
-            if (CurrentView is PointCloudViews.IPointCloudView)
+            if (CurrentView is IPointCloudView)
             {
-                ((PointCloudViews.IPointCloudView)CurrentView).ImportPointCloud(PointCloudFileFormat.ALL);
+                ((IPointCloudView)CurrentView).ImportPointCloud(PointCloudFileFormat.ALL);
             }
         }
 
@@ -767,9 +767,9 @@ namespace BELRORO.Views
         /// </summary>
         internal virtual void FileMergePointCloud()
         {
-            if (CurrentView is PointCloudViews.IPointCloudView)
+            if (CurrentView is IPointCloudView)
             {
-                if (((PointCloudViews.IPointCloudView)CurrentView).MergePointCloud(PointCloudFileFormat.ALL))
+                if (((IPointCloudView)CurrentView).MergePointCloud(PointCloudFileFormat.ALL))
                 {
                     return;
                 }
@@ -778,9 +778,9 @@ namespace BELRORO.Views
 
         internal virtual void FileImportLandXML()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportLandXML();
+                ((IDTMView)CurrentView).ImportLandXML();
             }
             // The cursor is reset after the import whatever the view type, so a wait cursor left
             // by the import does not persist.
@@ -789,105 +789,105 @@ namespace BELRORO.Views
 
         internal virtual void FileImportDXF()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportDXF();
+                ((IDTMView)CurrentView).ImportDXF();
             }
         }
 
 
         internal virtual void FileImportShape()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportSHP();
+                ((IDTMView)CurrentView).ImportSHP();
             }
         }
 
         internal virtual void FileImportASC()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportASC();
+                ((IDTMView)CurrentView).ImportASC();
             }
         }
 
         internal virtual void FileImportASCII()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportASCII();
+                ((IDTMView)CurrentView).ImportASCII();
             }
         }
 
         internal virtual void FileImportGPF()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportGPF();
+                ((IDTMView)CurrentView).ImportGPF();
             }
         }
         internal virtual void FileExportDXF()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportDXF();
+                ((IDTMView)CurrentView).ExportDXF();
             }
         }
 
         internal virtual void FileExportMX()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportMX();
+                ((IDTMView)CurrentView).ExportMX();
             }
         }
 
         internal virtual void FileExportGPF()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportGPF();
+                ((IDTMView)CurrentView).ExportGPF();
             }
         }
 
         internal virtual void FileExportLandXML()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportLandXML();
+                ((IDTMView)CurrentView).ExportLandXML();
             }
         }
 
         internal virtual void FileExportCSV()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportCSV();
+                ((IDTMView)CurrentView).ExportCSV();
             }
         }
 
         internal virtual void FileExportTSV()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ExportTSV();
+                ((IDTMView)CurrentView).ExportTSV();
             }
         }
 
         internal virtual void FileImportGENIO()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).ImportGENIO();
+                ((IDTMView)CurrentView).ImportGENIO();
             }
         }
 
         internal virtual void OpenFeaturesManager()
         {
-            if (CurrentView is DTMViews.IDTMView)
+            if (CurrentView is IDTMView)
             {
-                ((DTMViews.IDTMView)CurrentView).OpenFeaturesManager();
+                ((IDTMView)CurrentView).OpenFeaturesManager();
             }
         }
     }
