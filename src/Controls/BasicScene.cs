@@ -131,7 +131,7 @@ namespace BELRORO.Controls
                     //Get the configured 'no data' colour
                     var noDataColour =
                         System.Drawing.Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                            "NRG", "Display Settings", "Model Background Colour")));
+                            "BELMETO", "Display Settings", "Model Background Colour")));
 
                     //Clear the previous rendered content
                     GL.ClearColor((float)noDataColour.R / 255f, (float)noDataColour.G / 255f, (float)noDataColour.B / 255f,
@@ -192,13 +192,13 @@ namespace BELRORO.Controls
 
                         var selectedPointColour =
                             System.Drawing.Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                                "NRG", "Display Settings", "Selected Point Colour")));
+                                "BELMETO", "Display Settings", "Selected Point Colour")));
 
                         GL.Uniform4(shaderUniformColorLoc, (float)selectedPointColour.R / 255, (float)selectedPointColour.G / 255, (float)selectedPointColour.B / 255, 1.0f);
                         // Selected points were already shifted by OffsetOrigin when their array
                         // was built, so no shader offset is added.
                         GL.Uniform3(shaderUniformOffsetLoc, 0f, 0f, 0f);
-                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Selected Point Size")));
+                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Selected Point Size")));
 
                         GL.BindVertexArray(selected.Vao);
                         GL.DrawArrays(PrimitiveType.Points, 0, selected.Count);
@@ -213,13 +213,13 @@ namespace BELRORO.Controls
 
                         var highlightedPointColour =
                             System.Drawing.Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                                "NRG", "Display Settings", "Highlighted Point Colour")));
+                                "BELMETO", "Display Settings", "Highlighted Point Colour")));
 
                         GL.Uniform4(shaderUniformColorLoc, (float)highlightedPointColour.R / 255, (float)highlightedPointColour.G / 255, (float)highlightedPointColour.B / 255, 1.0f);
                         // Highlighted points were shifted when built, so the shader offset is
                         // zero.
                         GL.Uniform3(shaderUniformOffsetLoc, 0f, 0f, 0f);
-                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Size")));
+                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Size")));
 
                         GL.BindVertexArray(hightlighted.Vao);
                         GL.DrawArrays(PrimitiveType.Points, 0, hightlighted.Count);
@@ -460,7 +460,7 @@ namespace BELRORO.Controls
                                     var foregroundContourableTriangleColour =
                                         System.Drawing.Color.FromArgb(
                                             Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                                                "NRG", "Display Settings",
+                                                "BELMETO", "Display Settings",
                                                 "Foreground Contourable Triangle Colour",
                                                 System.Drawing.Color.Green.ToArgb().ToString())));
                                     GL.Uniform4(shaderUniformColorLoc, foregroundContourableTriangleColour.R / 255f,
@@ -493,7 +493,7 @@ namespace BELRORO.Controls
                                     var foregroundNonContourableTriangleColour =
                                         System.Drawing.Color.FromArgb(
                                             Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                                                "NRG", "Display Settings",
+                                                "BELMETO", "Display Settings",
                                                 "Foreground Non-Contourable Triangle Colour",
                                                 System.Drawing.Color.Blue.ToArgb().ToString())));
                                     GL.Uniform4(shaderUniformColorLoc,
@@ -654,12 +654,12 @@ namespace BELRORO.Controls
                                     {
                                         var modelPointColour =
                                             System.Drawing.Color.FromArgb(
-                                                Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG",
+                                                Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO",
                                                     "Display Settings", "Model Point Colour")));
                                         GL.Uniform4(shaderUniformColorLoc, modelPointColour.R / 255f,
                                             modelPointColour.G / 255f, modelPointColour.B / 255f, 1.0f);
                                         GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting(
-                                            "NRG", "Display Settings", "Model Point Size")));
+                                            "BELMETO", "Display Settings", "Model Point Size")));
 
                                         // The points are drawn as one batch, so Count must hold at
                                         // least one entry.

@@ -132,7 +132,7 @@ namespace BELRORO.Controls
                     Color bgColor =
                         Color.FromArgb(
                             Convert.ToInt32(
-                                Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Model Background Colour", null)));
+                                Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Background Colour", null)));
                     // Colour bytes are mapped to the 0–1 range GL expects; for example, 128
                     // becomes 0.502. Clear alpha is always 0.
                     GL.ClearColor(
@@ -368,11 +368,11 @@ namespace BELRORO.Controls
                         // Registry values are read as strings and parsed with Convert.ToInt32, so
                         // the defaults are ARGB integers in string form. A value that is not an
                         // integer throws, and the outer catch then abandons the frame.
-                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Selected Point Colour", Color.Pink.ToArgb().ToString())));
+                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Selected Point Colour", Color.Pink.ToArgb().ToString())));
                         GL.Uniform4(this.shaderUniformColorLoc, (float)selColor.R / 255f, (float)selColor.G / 255f, (float)selColor.B / 255f, 1f);
                         GL.Uniform3(this.shaderUniformOffsetLoc, 0f, 0f, 0f);
                         // Point size is parsed as an integer; "8" is the default.
-                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Selected Point Size", "8")));
+                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Selected Point Size", "8")));
                         GL.BindVertexArray(ri.Vao);
                         GL.DrawArrays(PrimitiveType.Points, 0, ri.Count);
                     }
@@ -380,10 +380,10 @@ namespace BELRORO.Controls
                     if (RenderItems.TryGetValue(RenderItemType.HighlightedPoints, out ri))
                     {
                         GL.UseProgram(this.shaderUniformColor);
-                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Colour", Color.Blue.ToArgb().ToString())));
+                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Colour", Color.Blue.ToArgb().ToString())));
                         GL.Uniform4(this.shaderUniformColorLoc, (float)selColor.R / 255f, (float)selColor.G / 255f, (float)selColor.B / 255f, 1f);
                         GL.Uniform3(this.shaderUniformOffsetLoc, 0f, 0f, 0f);
-                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Size", "8")));
+                        GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Size", "8")));
                         GL.BindVertexArray(ri.Vao);
                         GL.DrawArrays(PrimitiveType.Points, 0, ri.Count);
                     }
@@ -391,7 +391,7 @@ namespace BELRORO.Controls
                     if (RenderItems.TryGetValue(RenderItemType.DirectionArrows, out ri))
                     {
                         GL.UseProgram(this.shaderUniformColor);
-                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Colour", null)));
+                        Color selColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Colour", null)));
                         GL.Uniform4(this.shaderUniformColorLoc, (float)selColor.R / 255f, (float)selColor.G / 255f, (float)selColor.B / 255f, 1f);
                         GL.Uniform3(this.shaderUniformOffsetLoc, 0f, 0f, 0f);
                         GL.LineWidth(6f);
@@ -547,7 +547,7 @@ namespace BELRORO.Controls
                                 Offset.X,
                                 Offset.Y,
                                 Offset.Z);
-                            Color colColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Alignment Colour", Color.Black.ToArgb().ToString())));
+                            Color colColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Alignment Colour", Color.Black.ToArgb().ToString())));
                             GL.Uniform4(
                                 this.shaderUniformColorLoc,
                                 (float)colColor.R / 255f,
@@ -556,7 +556,7 @@ namespace BELRORO.Controls
                                 1f);
                             // The width is parsed as an integer, so the setting must hold a whole
                             // number.
-                            GL.LineWidth(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Alignment Size", "1")));
+                            GL.LineWidth(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Alignment Size", "1")));
                             // When no VAO can be bound or created, nothing is drawn for the
                             // alignment.
                             if (BindOrCreateVAO(Program.FileController.CurrentAlignment.RenderItem))
@@ -657,7 +657,7 @@ namespace BELRORO.Controls
                             // green contourable triangles
                             if (ForegroundModel.ShowTriangles)
                             {
-                                Color triColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Foreground Contourable Triangle Colour", Color.Green.ToArgb().ToString())));
+                                Color triColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Foreground Contourable Triangle Colour", Color.Green.ToArgb().ToString())));
                                 GL.Uniform4(
                                     this.shaderUniformColorLoc,
                                     (float)triColor.R / 255f,
@@ -681,7 +681,7 @@ namespace BELRORO.Controls
                             // blue non-contourablke triangles
                             if (ForegroundModel.ShowNonContourableTriangles)
                             {
-                                Color triColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Foreground Non-Contourable Triangle Colour", Color.Blue.ToArgb().ToString())));
+                                Color triColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Foreground Non-Contourable Triangle Colour", Color.Blue.ToArgb().ToString())));
                                 GL.Uniform4(
                                     this.shaderUniformColorLoc,
                                     (float)triColor.R / 255f,
@@ -857,14 +857,14 @@ namespace BELRORO.Controls
                             {
                                 // The point colour is read with no default; a null result parses
                                 // to 0.
-                                Color perimColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Model Point Colour", null)));
+                                Color perimColor = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Point Colour", null)));
                                 GL.Uniform4(
                                     this.shaderUniformColorLoc,
                                     (float)perimColor.R / 255f,
                                     (float)perimColor.G / 255f,
                                     (float)perimColor.B / 255f,
                                     1f);
-                                GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Model Point Size", null)));
+                                GL.PointSize(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Point Size", null)));
 
                                 GL.DrawArrays(
                                     PrimitiveType.Points, 

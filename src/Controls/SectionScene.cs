@@ -136,7 +136,7 @@ namespace BELRORO.Controls
                     MakeCurrent();
 
                     //Set scene background color
-					Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Live Section Background Colour")));
+					Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Background Colour")));
 					GL.ClearColor((float)c.R / 255f, (float)c.G / 255f, (float)c.B / 255f, 0f);
 					GL.Clear(ClearBufferMask.DepthBufferBit | ClearBufferMask.ColorBufferBit);
                     // Depth testing is off in 2D, so later draws always paint over earlier ones
@@ -181,20 +181,20 @@ namespace BELRORO.Controls
 					if (ApplicationSettings.DTM.ShowPoints && RenderItems.TryGetValue(RenderItemType.SelectedPoints, out RenderItem selectedPts))
                     {
 						GL.UseProgram(shaderUniformColor);
-						Color c2 = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Selected Point Colour")));
+						Color c2 = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Selected Point Colour")));
 						GL.Uniform4(shaderUniformColorLoc, (float)c2.R / 255f, (float)c2.G / 255f, (float)c2.B / 255f, 1f);
 						GL.Uniform3(shaderUniformOffsetLoc, 0f, 0f, 0f);
-						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Selected Point Size")));
+						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Selected Point Size")));
 						GL.BindVertexArray(selectedPts.Vao);
 						GL.DrawArrays(PrimitiveType.Points, 0, selectedPts.Count);
                     }
 					if (RenderItems.TryGetValue(RenderItemType.HighlightedPoints, out RenderItem highlightedPts))
 					{
 						GL.UseProgram(shaderUniformColor);
-						Color c2 = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Colour")));
+						Color c2 = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Colour")));
 						GL.Uniform4(shaderUniformColorLoc, (float)c2.R / 255f, (float)c2.G / 255f, (float)c2.B / 255f, 1f);
 						GL.Uniform3(shaderUniformOffsetLoc, 0f, 0f, 0f);
-						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Highlighted Point Size")));
+						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Highlighted Point Size")));
 						GL.BindVertexArray(highlightedPts.Vao);
 						GL.DrawArrays(PrimitiveType.Points, 0, highlightedPts.Count);
 					}
@@ -454,9 +454,9 @@ namespace BELRORO.Controls
 					//Render points
 					if (model.ShowPoints && model.AllPointsRenderItem != null && BindOrCreateVAO(model.AllPointsRenderItem))
 					{
-						Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Live Section Point Colour")));
+						Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Colour")));
 						GL.Uniform4(shaderUniformColorLoc, (float)c.R / 255f, (float)c.G / 255f, (float)c.B / 255f, 1f);
-						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("NRG", "Display Settings", "Live Section Point Size")));
+						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Size")));
 						GL.DrawArrays(PrimitiveType.Points, 0, model.AllPointsRenderItem.Count[0]);
 					}
 				}

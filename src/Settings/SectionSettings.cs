@@ -110,9 +110,9 @@ namespace BELRORO.Settings
 
         public SectionData CreateSectionForFile()
         {
-            // The section written here is named "Crosssection", and it carries every persisted key
+            // The section written here is named "CrossSection", and it carries every persisted key
             // that SetSections adds.
-            var section = new SectionData("Crosssection");
+            var section = new SectionData("CrossSection");
             var keyData = new KeyDataCollection();
 
             // SetSections only adds keys to the collection it is given.

@@ -1,0 +1,29 @@
+namespace BELMETO.Models.Rendering
+{
+    /// <summary>
+    /// The one-per-scene overlays a scene can hold in its RenderItems dictionary (selection
+    /// polygon, rubber-band line, highlights, markers and so on). Loading an item of a type
+    /// replaces the previous one of that type.
+    /// </summary>
+    public enum RenderItemType
+    {
+        SelectionPolygon,
+        TempLine,
+        ZoomWindow,
+        SelectedPoints,
+        HighlightedPoints,
+        FilteredPoints,
+        PointIndicator,
+        PointIndicatorAxis,
+        DirectionArrows,
+        SelectedPolyLine,
+        HighlightedPolyLines,
+        SelectedStandardLine,
+        HighlightedStandardLines,
+        SelectedLineFeatureItem,
+        HighlightedLineFeatureItems,
+        SectionDirectionTriangle,
+        SectionMarkerPoint,
+        VerticalSectionLine
+    }
+}

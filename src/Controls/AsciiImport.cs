@@ -1,0 +1,11 @@
+namespace BELRORO.Controls
+{
+    /// <summary>
+    /// How the ASCII import dialog was left: NONE until the user cancels.
+    /// </summary>
+    public enum AsciiImport
+    {
+        NONE,
+        CANCEL
+    }
+}
