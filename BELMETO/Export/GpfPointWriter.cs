@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO;
+using BELMETO.Import;
 
 namespace BELMETO.Export
 {
@@ -17,7 +18,7 @@ namespace BELMETO.Export
         public GpfPointWriter(string path)
         {
             writer = new StreamWriter(path, false);
-            writer.WriteLine("Point,Code,Easting,Northing,Level,Red,Green,Blue");
+            writer.WriteLine(SurveyFiles.GpfHeader);
         }
 
         public override void WriteLinePoint(double x, double y, double z, string code)

@@ -29,9 +29,9 @@ namespace BELMETO.Models
     {
         private const string FileHeader = ";BELMETO Alignment String Version 1";
 
-        public HorizontalAlignment Horizontal { get; set; } = new HorizontalAlignment();
+        public HorizontalGeometry Horizontal { get; set; } = new HorizontalGeometry();
 
-        public VerticalAlignment Vertical { get; set; } = new VerticalAlignment();
+        public VerticalProfile Vertical { get; set; } = new VerticalProfile();
 
         /// <summary>Cant (superelevation of the outer rail, in metres) against chainage: X chainage, Y cant.</summary>
         public List<Point2D> CantPoints { get; set; } = new List<Point2D>();
@@ -129,8 +129,8 @@ namespace BELMETO.Models
         /// </summary>
         public void LineToString(List<Point3D> points, string fileName)
         {
-            Horizontal = new HorizontalAlignment();
-            Vertical = new VerticalAlignment();
+            Horizontal = new HorizontalGeometry();
+            Vertical = new VerticalProfile();
             CantPoints = new List<Point2D>();
             StringFile = fileName ?? "";
             StringName = string.IsNullOrEmpty(fileName) ? "" : Path.GetFileNameWithoutExtension(NativePath(fileName));
@@ -161,8 +161,8 @@ namespace BELMETO.Models
         /// <summary>Reads a .nst file. A missing or unreadable file leaves an empty string named after the file.</summary>
         public void LoadNST(string path)
         {
-            Horizontal = new HorizontalAlignment();
-            Vertical = new VerticalAlignment();
+            Horizontal = new HorizontalGeometry();
+            Vertical = new VerticalProfile();
             CantPoints = new List<Point2D>();
             StringFile = path ?? "";
             StringName = string.IsNullOrEmpty(path) ? "" : Path.GetFileNameWithoutExtension(NativePath(path));

@@ -40,10 +40,10 @@ namespace BELMETO.Models
         {
         }
 
-        /// <summary>Adds the triangle to this surface (once).</summary>
+        /// <summary>Adds the triangle to this surface (a triangle calls this when it joins the surface).</summary>
         public void AddTriangle(Triangle triangle)
         {
-            if (triangle != null && !Triangles.Contains(triangle))
+            if (triangle != null)
             {
                 Triangles.Add(triangle);
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BELMETO.Models;
-using BELRORO.Views;
+using View = BELRORO.Views.View;
 using GlmNet;
 using SharpGL.Shaders;
 using SharpGL.VertexBuffers;

@@ -42,11 +42,13 @@ namespace BELRORO.Forms
                 left = picture.Right + 12;
             }
 
+            // Long text wraps at MaxTextWidth; the label is sized from the measured text.
+            Size textSize = TextRenderer.MeasureText(text ?? "", Font, new Size(MaxTextWidth, 0), TextFormatFlags.WordBreak | TextFormatFlags.NoPrefix);
             Label message = new Label
             {
                 Text = text ?? "",
-                AutoSize = true,
-                MaximumSize = new Size(MaxTextWidth, 0),
+                AutoSize = false,
+                Size = new Size(textSize.Width + 4, textSize.Height + 4),
                 Location = new Point(left, 12),
                 ForeColor = ForeColor,
                 BackColor = Color.Transparent,
@@ -58,7 +60,7 @@ namespace BELRORO.Forms
             int contentBottom = Math.Max(message.Bottom, picture != null ? picture.Bottom : 0);
             int buttonTop = contentBottom + 16;
             int buttonsWidth = created.Count * 80 + (created.Count - 1) * 6;
-            int width = Math.Max(left + message.PreferredWidth + 12, buttonsWidth + 24);
+            int width = Math.Max(left + message.Width + 12, buttonsWidth + 24);
             width = Math.Max(width, 180);
 
             int x = width - 12 - buttonsWidth;

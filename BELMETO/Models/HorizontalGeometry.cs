@@ -10,7 +10,7 @@ namespace BELMETO.Models
     /// element; the last element is the end point. Bearings are radians clockwise from north,
     /// offsets are positive to the right looking up chainage.
     /// </summary>
-    public class HorizontalAlignment
+    public class HorizontalGeometry
     {
         private const double Tolerance = 1e-6;
 

@@ -9,7 +9,7 @@ namespace BELMETO.Models
     /// parabolic vertical curve centred on each point that has a curve length. Beyond the first
     /// and last points the end grades run on. With no points the level is 0 everywhere.
     /// </summary>
-    public class VerticalAlignment
+    public class VerticalProfile
     {
         public List<VerticalElement> Elements { get; set; } = new List<VerticalElement>();
 

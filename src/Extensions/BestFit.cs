@@ -1,0 +1,9 @@
+namespace BELRORO.Extensions
+{
+    /// <summary>Best fit choices of the section report that BELMETO.Converters.BestFitEquationType does not name.</summary>
+    public static class BestFit
+    {
+        /// <summary>No best fit (TunnelSettings.BestFitMethod 0).</summary>
+        public const int FitNoBestFit = 0;
+    }
+}
