@@ -7,6 +7,7 @@ using BELRORO;
 using BELRORO.Forms;
 using BELRORO.Services;
 using BELRORO.Views;
+using View = BELRORO.Views.View;
 using OpenTK;
 using System;
 using System.Collections.Generic;

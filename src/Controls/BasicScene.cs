@@ -11,7 +11,6 @@ using BELMETO.Maths;
 using BELMETO.Models.Rendering;
 using BELMETO.Services;
 using BELRORO.Services;
-using BELRORO.Windows_and_Dialogs;
 
 namespace BELRORO.Controls
 {

@@ -1,11 +1,9 @@
 using BELMETO;
-using BELMETO.Interfaces.Base;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using BELMETO.Volumes;
 using BELRORO.Services;
-using BELRORO.Views.DTMFunctions;
 using OpenTK.Graphics.OpenGL;
 using System;
 using System.Collections.Generic;

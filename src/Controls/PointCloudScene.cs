@@ -1,7 +1,4 @@
 using GlmNet;
-using HelperFunctions;
-using BELMETO.Controller;
-using BELMETO.DataStructures.Octree;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Services;

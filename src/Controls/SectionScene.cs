@@ -9,9 +9,7 @@ using OpenTK.Graphics.OpenGL;
 
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
-using BELMETO.Models.Configuration;
 using BELMETO.Maths;
-using BELMETO.IO;
 using BELRORO.Services;
 
 namespace BELRORO.Controls

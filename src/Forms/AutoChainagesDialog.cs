@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BELRORO.Controls;
-using BELRORO.Helper;
-using BELRORO.Localisation;
 
 namespace BELRORO.Forms
 {

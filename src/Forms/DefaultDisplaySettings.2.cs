@@ -1,5 +1,4 @@
 using BELMETO;
-using BELMETO.Alignments;
 using OpenTK;
 using System;
 using System.Drawing;

@@ -1,5 +1,3 @@
-using DotSpatial.Controls;
-using DotSpatial.Data;
 using BELMETO;
 using BELRORO.Services;
 using System;

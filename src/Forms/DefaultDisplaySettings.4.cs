@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BELMETO.Models;
-using BELMETO.Ribbon;
 
 namespace BELRORO.Forms
 {

@@ -1,7 +1,5 @@
 using BELMETO;
 using BELRORO.Controls;
-using BELRORO.Display.Points.PointCloud;
-using BELRORO.Display.Shape;
 using System.Drawing;
 using System.Windows.Forms;
 

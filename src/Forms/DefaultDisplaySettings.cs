@@ -4,8 +4,6 @@ using BELRORO.Controls;
 using BELMETO;
 using BELMETO.Models;
 using BELRORO.Services;
-using BELRORO.Models;
-using BELRORO.Classes;
 using BELRORO.Views;
 
 namespace BELRORO.Forms

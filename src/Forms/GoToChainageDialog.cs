@@ -9,15 +9,10 @@ using System.Diagnostics.SymbolStore;
 using System.IO;
 using netDxf.Blocks;
 using netDxf.Entities;
-using DotSpatial.Data;
 using System.Security.Principal;
 using FarPoint.Win.Spread.CellType;
 using Microsoft.VisualBasic;
 using FarPoint.Win.Spread;
-using BELRORO.Spreadsheet;
-using BELMETO.Reporting;
-using BELRORO.Plugins;
-using Microsoft.VisualStudio.TextTemplating;
 
 namespace BELRORO.Forms
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using BELRORO.Views;
+using View = BELRORO.Views.View;
 using BELMETO.Models;
 
 namespace BELRORO.Forms {

@@ -8,9 +8,6 @@ using BELRORO.Services;
 using PdfSharp.Drawing;
 using PdfSharp.Forms;
 using PdfSharp.Pdf.IO;
-using BELRORO.Forms.SectionReportCreation;
-using BELRORO.Forms.PointCloudForms;
-using BELRORO.Forms.PointClouds;
 
 namespace BELRORO.Forms
 {

@@ -3,8 +3,6 @@ using MigraDoc.DocumentObjectModel.Shapes;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
 using netDxf.Entities;
-using BELMETO.Agents;
-using BELMETO.Managers;
 using BELMETO.Models;
 using BELMETO.Services;
 using BELRORO.Services;

@@ -8,9 +8,7 @@ namespace BELRORO.Forms
     using System.Windows.Forms;
 
     using BELMETO;
-    using BELMETO.Geometry;
     using BELMETO.Models;
-    using BELMETO.IO;
 
     using MigraDoc.DocumentObjectModel.Tables;
     using BELRORO.Controls;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Linq;
 using BELMETO.Models;
 using BELRORO.Views;
+using View = BELRORO.Views.View;
 
 namespace BELRORO.Forms
 {

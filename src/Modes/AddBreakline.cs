@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Modes;
 using BELMETO.Models;
 using BELRORO;
 using BELRORO.Controls;

@@ -10,7 +10,6 @@ using Vector = BELMETO.Maths.Vector;
 using Keyboard = System.Windows.Input.Keyboard;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 using Point = System.Drawing.Point;
-using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {

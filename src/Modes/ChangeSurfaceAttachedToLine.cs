@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Modes;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using BELRORO.Controls;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using Point = System.Drawing.Point;
-using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {

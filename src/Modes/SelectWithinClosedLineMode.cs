@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
-using BELMETO.Forms;
 
 namespace BELRORO.Modes
 {

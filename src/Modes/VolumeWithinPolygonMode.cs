@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using BELMETO.Forms;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
-using BELMETO.Models.Forms;
 
 namespace BELRORO.Modes
 {

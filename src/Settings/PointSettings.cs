@@ -3,10 +3,8 @@ using IniParser.Model;
 using IniParser;
 using IniParser.Parser;
 using System.Drawing;
-using DotSpatial.Data;
 using BELMETO.Services;
 using BELMETO.Models;
-using BELMETO.Models.DataClasses;
 
 namespace BELRORO.Settings
 {

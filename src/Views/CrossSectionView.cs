@@ -12,6 +12,7 @@ using BELRORO.Modes;
 using BELMETO.Models;
 using BELRORO.Services;
 using OpenTK.Graphics.OpenGL;
+using OpenTK;
 using BELRORO.Forms;
 
 namespace BELRORO.Views

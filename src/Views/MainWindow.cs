@@ -2,7 +2,6 @@ using BELMETO;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using BELRORO.Controls;
-using BELRORO.Files;
 using BELRORO.Tools;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using BELMETO.Models;
 using BELRORO.Controls;
 using BELRORO.Properties;
 using OpenTK.Graphics.OpenGL;
-using BELRORO.Views.Dialog;
 
 namespace BELRORO.Views
 {

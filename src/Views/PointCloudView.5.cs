@@ -13,11 +13,9 @@ using BELRORO.Common;
 using BELRORO.Services;
 using BELRORO.Controls;
 using BELMETO.Maths;
-using BELMETO.DataExchange;
 using BELMETO.Design;
 using BELMETO.Services;
 using BELMETO.Models.Rendering;
-using BELMETO.Design.Shapes.Other;
 
 namespace BELRORO.Views
 {

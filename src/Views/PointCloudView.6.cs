@@ -10,7 +10,6 @@ using BELMETO.Import;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Services;
-using BELMETO.UIControls;
 using BELRORO.Controls;
 using BELRORO.Forms;
 using Application = System.Windows.Forms.Application;

@@ -12,8 +12,6 @@ using BELMETO.Services;
 
 using BELRORO.Controls;
 using BELRORO.Forms;
-using BELRORO.Models;
-using BELRORO.Panels;
 
 namespace BELRORO.Views
 {

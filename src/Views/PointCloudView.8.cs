@@ -1,11 +1,8 @@
-using BELMETO.Forms;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using BELMETO.Services;
-using BELRORO.Alignments;
 using BELRORO.Controls;
-using BELRORO.Filters;
 using BELRORO.Forms;
 using BELRORO.Modes;
 using OpenTK;

@@ -1,6 +1,4 @@
 using BELMETO;
-using BELMETO.Geodesy;
-using BELMETO.Loaders;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
@@ -11,13 +9,10 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BELRORO.Controls;
-using BELRORO.Delegates;
-using BELRORO.Design;
 using BELRORO.Forms;
 using BELRORO.Modes;
 using BELRORO.Services;
 using BELRORO.Tabs;
-using BELMETO.FileSystem;
 
 namespace BELRORO.Views {
 	#region PointCloudView

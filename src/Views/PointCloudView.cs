@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using BELMETO;
 using BELRORO.Controls;
-using BELRORO.Filters;
 using BELRORO.Forms;
 using BELRORO.Modes;
 using BELRORO.Properties;
@@ -17,7 +16,6 @@ using SharpGL.Enumerations;
 using Font = System.Drawing.Font;
 using BELMETO.Models;
 using Point2 = System.Drawing.Point;
-using BELRORO.Modes.CrossSectionModes;
 
 namespace BELRORO.Views
 {

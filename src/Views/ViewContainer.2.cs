@@ -1,4 +1,3 @@
-using BELMETO.DTM.Methods;
 using BELMETO.Models;
 using BELMETO.Services;
 using System;
