@@ -182,10 +182,10 @@ namespace BELMETO.Models
             {
                 return false;
             }
-            var names = LayerNames(point);
-            foreach (var name in names)
+            // A layer the model does not list yet counts as drawn (the table is not changed here).
+            foreach (var name in LayerNames(point))
             {
-                if (GetLayer(name).Draw)
+                if (DrawingLayers == null || !DrawingLayers.TryGetValue(name, out var layer) || layer.Draw)
                 {
                     return true;
                 }

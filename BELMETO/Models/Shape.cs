@@ -17,7 +17,7 @@ namespace BELMETO.Models
     ///
     /// Shape file (written by WriteShapeFile, read by ReadShapeFile), text, full stop decimals:
     ///   ;BELMETO Shape File Version 2
-    ///   [settings]   key=value lines: layer, gauge and each TunnelConfig value
+    ///   [settings]   key=value lines: layer and each TunnelConfig value (the gauge is the project's)
     ///   [elements]   one element a line: startx,starty,endx,endy,radius[,layer]
     /// Version 1 shape file (read by ImportSHP): one vertex a line, "x y [radius]" or
     /// "x,y[,radius]", the radius belonging to the piece from that vertex to the next; the outline
@@ -254,7 +254,6 @@ namespace BELMETO.Models
             sb.AppendLine(FileHeader);
             sb.AppendLine("[settings]");
             sb.AppendLine("layer=" + LayerName);
-            sb.AppendLine("gauge=" + Number(Gauge));
             foreach (KeyValuePair<string, double> kv in ConfigValues(config))
             {
                 sb.AppendLine(kv.Key + "=" + Number(kv.Value));
@@ -349,7 +348,6 @@ namespace BELMETO.Models
         {
             switch (key)
             {
-                case "gauge": Gauge = v; break;
                 case "centreoffsetx": c.CenterOffsetX = v; break;
                 case "centreoffsety": c.CenterOffsetY = v; break;
                 case "righthandx": c.RightHandX = v; break;

@@ -114,6 +114,7 @@ namespace BELRORO.Settings
             // names written in SetSections.
             PointColour = ApplicationSettings.GetColor(section, "PointColor" , Color.Black);
             BackgroundColour = ApplicationSettings.GetColor(section, "BackgroundColor", Color.White);
+            PointSize = 2; // not kept in the file, so it takes the default as GetSettingsFromDefault does
             
         }
 

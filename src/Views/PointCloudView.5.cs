@@ -9,7 +9,6 @@ using OpenTK.Graphics.OpenGL4;
 using BELMETO.Models;
 using BELRORO.Forms;
 using BELRORO.Modes;
-using BELRORO.Common;
 using BELRORO.Services;
 using BELRORO.Controls;
 using BELMETO.Maths;
