@@ -5,7 +5,6 @@ using System.Linq;
 using System.IO;
 
 using FarPoint.Win.Spread;
-using BELRORO.Forms.Project_Management;
 using IniParser.Parser;
 using IniParser.Model;
 using BELMETO;

@@ -12,7 +12,6 @@ using BELRORO.Modes;
 using BELRORO.Services;
 using BELRORO.Controls;
 using BELMETO.Maths;
-using BELMETO.Design;
 using BELMETO.Services;
 using BELMETO.Models.Rendering;
 
