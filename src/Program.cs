@@ -3,6 +3,7 @@ using BELRORO.Settings;
 using BELRORO.Views;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 
 namespace BELRORO
@@ -66,7 +67,9 @@ namespace BELRORO
             ApplicationSettings.Line = new LineSettings(settingsPath);
             ApplicationSettings.Point = new PointSettings(settingsPath);
             ApplicationSettings.DTM = new DTMSettings(settingsPath);
-            ApplicationSettings.Feature = new FeatureSettings(ApplicationSettings.Window.FeaturesPath);
+            // A missing features file leaves the default catalogue.
+            string featuresPath = ApplicationSettings.Window.FeaturesPath;
+            ApplicationSettings.Feature = File.Exists(featuresPath) ? new FeatureSettings(featuresPath) : new FeatureSettings();
 
             Language = new Language();
             Language.Setup();
