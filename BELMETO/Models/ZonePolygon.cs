@@ -10,6 +10,9 @@ namespace BELMETO.Models
         /// <summary>Box around the zone: plan extent of the corners, Z range of the model it was drawn on.</summary>
         public Bounds Bounds { get; set; } = new Bounds();
 
+        /// <summary>True once the zone is finished: its corners are final and it draws closed.</summary>
+        public bool RemovedDuplicated { get; private set; }
+
         /// <summary>True once the cloud points of this zone have been filtered into the selection.</summary>
         public bool Filtered { get; set; }
 
@@ -30,6 +33,14 @@ namespace BELMETO.Models
         /// </summary>
         public void CalculateBounds(Bounds modelBounds)
         {
+            // A closing click on the first corner repeats it; the zone is closed implicitly.
+            int last = Points.Count - 1;
+            if (last > 0 && Points[last].X == Points[0].X && Points[last].Y == Points[0].Y)
+            {
+                Points.RemoveAt(last);
+            }
+            RemovedDuplicated = true;
+
             Bounds = new Bounds();
             foreach (Point2D p in Points)
             {

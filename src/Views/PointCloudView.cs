@@ -30,13 +30,6 @@ namespace BELRORO.Views
 
         public PointCloudViewSettings settings;
 
-        /// <summary>
-        /// Both start true, because a new view holds nothing unsaved.
-        /// </summary>
-        public bool SavedUserData { get; set; } = true;
-
-        public bool SavedChainages { get; set; } = true;
-
         public bool TunnelMode { get; set; }
 
         public bool UpdateShape { get; set; }

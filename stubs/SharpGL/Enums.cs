@@ -1,5 +1,5 @@
 // Stand-in for SharpGL's enumerations (SharpGL.dll, SharpGL.WinForms.dll): the values the
-// designer code sets on an OpenGLControl, and the SharpGL.Enumerations namespace src/ imports.
+// designer code sets on an OpenGLControl.
 namespace SharpGL
 {
     /// <summary>
@@ -41,22 +41,5 @@ namespace SharpGL.Version
         OpenGL4_2,
         OpenGL4_3,
         OpenGL4_4
-    }
-}
-
-namespace SharpGL.Enumerations
-{
-    /// <summary>
-    /// The primitive kinds OpenGL.DrawArrays takes (the values of the GL_* primitive constants).
-    /// </summary>
-    public enum BeginMode : uint
-    {
-        Points = OpenGL.GL_POINTS,
-        Lines = OpenGL.GL_LINES,
-        LineLoop = OpenGL.GL_LINE_LOOP,
-        LineStrip = OpenGL.GL_LINE_STRIP,
-        Triangles = OpenGL.GL_TRIANGLES,
-        TriangleStrip = OpenGL.GL_TRIANGLE_STRIP,
-        TriangleFan = OpenGL.GL_TRIANGLE_FAN
     }
 }
