@@ -129,8 +129,52 @@ namespace BELRORO
             return false;
         }
 
+        /// <summary>
+        /// Registers the project a project .ini describes, as the Project Manager's import does: named
+        /// after the folder that holds the file, with the scale factor of [settings] and the extents
+        /// of [extents]. Only a file with [extents] is added, and it becomes the current project.
+        /// </summary>
         public void ImportProjectIni(string filePath)
         {
+            if (string.IsNullOrWhiteSpace(filePath) || !File.Exists(filePath))
+            {
+                return;
+            }
+
+            IniParser.Model.IniData data;
+            try
+            {
+                data = new IniParser.Parser.IniDataParser().Parse(File.ReadAllText(filePath));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed to load settings file: " + ex.Message);
+                return;
+            }
+            if (!data.Sections.ContainsSection("extents"))
+            {
+                return;
+            }
+
+            string projectDirectory = Directory.GetParent(filePath).FullName;
+            BELMETO.Settings.Project project = new BELMETO.Settings.Project(Path.GetFileName(projectDirectory));
+            project.ProjectPath = projectDirectory;
+
+            // A value that is missing or does not parse leaves the project's own.
+            double value;
+            if (data.Sections.ContainsSection("settings") && double.TryParse(data["settings"]["scale factor"], out value))
+            {
+                project.ScaleFactor = value;
+            }
+            if (double.TryParse(data["extents"]["minx"], out value)) project.ExtentsMinX = value;
+            if (double.TryParse(data["extents"]["miny"], out value)) project.ExtentsMinY = value;
+            if (double.TryParse(data["extents"]["maxx"], out value)) project.ExtentsMaxX = value;
+            if (double.TryParse(data["extents"]["maxy"], out value)) project.ExtentsMaxY = value;
+
+            if (AddProject(project, false))
+            {
+                SetCurrentProject(project.Name);
+            }
         }
     }
 

@@ -136,6 +136,14 @@ namespace BELRORO
             {
                 this.BackgroundModels.Remove(foregroundModel);
             }
+
+            // The model chosen in the Primary Background list comes first, so the jobs that use
+            // one background model (the volume) use it.
+            DTM primary = Program.MainForm?.PrimaryModel();
+            if (primary != null && this.BackgroundModels.Remove(primary))
+            {
+                this.BackgroundModels.Insert(0, primary);
+            }
         }
 
         public void AddView(View viewToAdd)
@@ -439,7 +447,7 @@ namespace BELRORO
             }
 
             this.CurrentAlignment = newAlignment;
-            this.CurrentAlignment.RenderModel();
+            this.CurrentAlignment?.RenderModel();
 
             var parentGrids = new List<ViewContainer>();
 

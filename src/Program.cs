@@ -80,6 +80,9 @@ namespace BELRORO
 
             ProjectController = new ProjectController();
             FileController = new FileController();
+            // The scenes read the display settings that Settings > Options saves; until it has
+            // saved once they start as the dialog's defaults.
+            BELRORO.Forms.Settings.Settings.SaveDefaultDisplaySettings();
         }
     }
 }

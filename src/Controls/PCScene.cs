@@ -911,6 +911,191 @@ namespace BELRORO.Controls
             parentView.AddPointToScene(codedPoint);
         }
 
+        #region The view's cloud
+
+        /// <summary>
+        /// Restarted by each zoom or pan, so the cloud is reloaded once the view has settled.
+        /// </summary>
+        private System.Windows.Forms.Timer pointCloudUpdateTimer;
+
+        /// <summary>
+        /// Loads the base shaders and the programs this scene draws with: per-vertex RGB (the
+        /// cloud), RGBA, RGB on the near plane, and RGB clipped to the section box.
+        /// </summary>
+        public override bool InitializeShaders(BELRORO.Views.View parentView)
+        {
+            if (InvokeRequired)
+            {
+                bool result = false;
+                Invoke(new MethodInvoker(() => { result = InitializeShaders(parentView); }));
+                return result;
+            }
+            if (!base.InitializeShaders(parentView))
+                return false;
+            try
+            {
+                lock (Program.MainForm.DrawLock)
+                {
+                    MakeCurrent();
+                    shaderRGB = Convert.ToUInt32(OpenGLHelpers.RegisterShaderProgram(this, OpenGLHelpers.LoadShaderSource("ShaderRGB.vert"), OpenGLHelpers.LoadShaderSource("ShaderRGB.frag")));
+                    shaderRGBMatrixLoc = GL.GetUniformLocation(shaderRGB, "worldMatrix");
+
+                    shaderRGBA = Convert.ToUInt32(OpenGLHelpers.RegisterShaderProgram(this, OpenGLHelpers.LoadShaderSource("ShaderRGBA.vert"), OpenGLHelpers.LoadShaderSource("ShaderRGBA.frag")));
+                    shaderRGBAMatrixLoc = GL.GetUniformLocation(shaderRGBA, "worldMatrix");
+
+                    shader2DRGB = Convert.ToUInt32(OpenGLHelpers.RegisterShaderProgram(this, OpenGLHelpers.LoadShaderSource("2DShader.vert"), OpenGLHelpers.LoadShaderSource("ShaderRGB.frag")));
+                    shader2DRGBMatrixLoc = GL.GetUniformLocation(shader2DRGB, "worldMatrix");
+
+                    shaderClippingRGB = Convert.ToUInt32(OpenGLHelpers.RegisterShaderProgram(this, OpenGLHelpers.LoadShaderSource("ClippingRGB.vert"), OpenGLHelpers.LoadShaderSource("ClippingRGB.frag"), OpenGLHelpers.LoadShaderSource("ClippingRGB.geom")));
+                    shaderClippingRGBMatrixLoc = GL.GetUniformLocation(shaderClippingRGB, "worldMatrix");
+                    shaderClippingRGBPoly1Loc = GL.GetUniformLocation(shaderClippingRGB, "poly1");
+                    shaderClippingRGBPoly2Loc = GL.GetUniformLocation(shaderClippingRGB, "poly2");
+                    shaderClippingRGBPoly3Loc = GL.GetUniformLocation(shaderClippingRGB, "poly3");
+                    shaderClippingRGBPoly4Loc = GL.GetUniformLocation(shaderClippingRGB, "poly4");
+                    shaderClippingRGBMinZLoc = GL.GetUniformLocation(shaderClippingRGB, "min");
+                    shaderClippingRGBMaxZLoc = GL.GetUniformLocation(shaderClippingRGB, "max");
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A scene in a tab not yet shown gets its window (and GL context) late: its shaders are
+        /// made then, and its share of the cloud is loaded afresh.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (ParentView == null)
+                return;
+            InitializeShaders(ParentView);
+            if (ForegroundModel != null)
+            {
+                UnloadModelFromScene(ForegroundModel);
+                RequestPointCloudUpdate();
+            }
+        }
+
+        /// <summary>
+        /// The scene shows its view's current cloud. Node vertices are stored relative to the
+        /// cloud's tight-bounds centre, so that centre is the scene's origin. A selection scene
+        /// drops the nodes built for the previous selection, since new bounds mean new zones.
+        /// </summary>
+        public override void InitializeBounds(Bounds bounds)
+        {
+            Octree octree = (ParentView as IPointCloudView)?.CurrentOctree;
+            if (octree != ForegroundModel)
+            {
+                UnloadModelFromScene(ForegroundModel);
+                ForegroundModel = octree;
+            }
+            else if (Type == SceneType.SELECTION && octree != null)
+            {
+                UnloadModelFromScene(octree);
+            }
+            OffsetOrigin = octree?.TightBounds.Center;
+            base.InitializeBounds(bounds);
+            UpdatePointClouds();
+        }
+
+        /// <summary>
+        /// The base centres the camera on the origin; here the view is centred on the scene's own
+        /// bounds (a selection can lie anywhere in the cloud).
+        /// </summary>
+        public override void ResetZoomToExtents(bool extents = true, bool SetFocusToCamera = false)
+        {
+            base.ResetZoomToExtents(extents, SetFocusToCamera);
+            if (!extents || offsetOrigin == null || ModelBounds == null || !ModelBounds.IsValid)
+                return;
+            Point3D center = ModelBounds.Center;
+            float dx = (float)(center.X - offsetOrigin.X);
+            float dy = (float)(center.Y - offsetOrigin.Y);
+            if (dx == 0 && dy == 0)
+                return;
+            CameraPosition.X += dx;
+            CameraPosition.Y += dy;
+            CameraFocus.X += dx;
+            CameraFocus.Y += dy;
+            ViewMatrix = Matrix4.LookAt(CameraPosition, CameraFocus, new Vector3(0.0f, 1f, 0.0f));
+            LastX = CameraPosition.X;
+            LastY = CameraPosition.Y;
+            Refresh();
+        }
+
+        /// <summary>
+        /// Plan and orbit views load the cloud for what is on screen: the view's footprint (the
+        /// whole scene in orbit) at the spacing of one pixel. Other camera modes keep the base
+        /// behaviour.
+        /// </summary>
+        public override void UpdatePointClouds()
+        {
+            if (ForegroundModel == null || ParentView == null || (CameraMode != CameraMode.TopDown && CameraMode != CameraMode.Orbit) || !ModelBounds.IsValid)
+            {
+                base.UpdatePointClouds();
+                return;
+            }
+            double width = Math.Abs(ProjectedZoom);
+            double height = Aspect > 0 ? width / Aspect : width;
+            double pixels = Math.Max(Math.Max(W, H), 1);
+            Bounds visibleArea;
+            if (CameraMode == CameraMode.TopDown)
+            {
+                Point3D origin = OffsetOrigin;
+                double x = CameraFocus.X + origin.X;
+                double y = CameraFocus.Y + origin.Y;
+                visibleArea = new Bounds(x - width / 2, y - height / 2, ModelBounds.Min.Z, x + width / 2, y + height / 2, ModelBounds.Max.Z);
+            }
+            else
+            {
+                visibleArea = ModelBounds.Copy();
+            }
+            UpdatePointClouds(width / pixels, visibleArea);
+        }
+
+        public override void Zoom(MouseEventArgs e)
+        {
+            base.Zoom(e);
+            RequestPointCloudUpdate();
+        }
+
+        public override void PanFinal()
+        {
+            base.PanFinal();
+            RequestPointCloudUpdate();
+        }
+
+        public override void ZoomToWindow(double startX, double startY, double endX, double endY)
+        {
+            base.ZoomToWindow(startX, startY, endX, endY);
+            RequestPointCloudUpdate();
+        }
+
+        /// <summary>
+        /// Reloads the cloud 300 ms after the last request.
+        /// </summary>
+        private void RequestPointCloudUpdate()
+        {
+            if (ForegroundModel == null)
+                return;
+            if (pointCloudUpdateTimer == null)
+            {
+                pointCloudUpdateTimer = new System.Windows.Forms.Timer { Interval = 300 };
+                pointCloudUpdateTimer.Tick += (sender, args) =>
+                {
+                    pointCloudUpdateTimer.Stop();
+                    UpdatePointClouds();
+                };
+            }
+            pointCloudUpdateTimer.Stop();
+            pointCloudUpdateTimer.Start();
+        }
+
+        #endregion
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

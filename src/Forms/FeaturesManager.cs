@@ -6,7 +6,6 @@ using FarPoint.Win.Spread;
 using System.IO;
 
 using BELMETO.Models;
-using BELMETO.Models.CogoPointPropertyHelpers;
 using BELRORO.Controls;
 using BELRORO.Forms.Settings;
 using BELRORO.Services;

@@ -7,7 +7,6 @@ using BELMETO;
 using BELMETO.Models;
 using System.Diagnostics.SymbolStore;
 using System.IO;
-using netDxf.Blocks;
 using netDxf.Entities;
 using System.Security.Principal;
 using FarPoint.Win.Spread.CellType;

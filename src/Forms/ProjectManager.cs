@@ -81,8 +81,21 @@ namespace BELRORO.Forms
             currentProjectLabel.Text = "Current Project: " + projectName;
         }
 
+        /// <summary>
+        /// Finds the current project's row in the grid and makes it the active row.
+        /// </summary>
         public void SearchGrid()
         {
+            SheetView sheet = projectsGrid.Sheets[0];
+            string currentName = Program.ProjectController.CurrentProject?.Name;
+            for (int r = 0; r < sheet.RowCount; r++)
+            {
+                if (sheet.GetText(r, 0) == currentName)
+                {
+                    sheet.ActiveRowIndex = r;
+                    return;
+                }
+            }
         }
 
         /// <summary>
@@ -261,6 +274,8 @@ namespace BELRORO.Forms
         /// </summary>
         private void MakeCurrentButton_Click(object sender, EventArgs e)
         {
+            this.SetCurrentProject();
+            this.GetCurrentProject();
         }
 
         /// <summary>

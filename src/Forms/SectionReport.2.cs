@@ -7,7 +7,6 @@ using BELMETO.Models;
 using BELRORO.Services;
 using PdfSharp.Drawing;
 using PdfSharp.Forms;
-using PdfSharp.Pdf.IO;
 
 namespace BELRORO.Forms
 {

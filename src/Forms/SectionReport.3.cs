@@ -778,6 +778,7 @@ namespace BELRORO.Forms
 
 		private void listBoxLayers_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			RedrawDocument();
 		}
 
 		private void checkBoxShowClearances_Click(object sender, EventArgs e)

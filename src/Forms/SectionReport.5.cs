@@ -9,7 +9,6 @@ using BELRORO.Services;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using PdfSharp.Drawing;
-using PdfSharp.Pdf.IO;
 using SharpGL;
 using System;
 using System.Collections.Generic;
@@ -540,6 +539,9 @@ namespace BELRORO.Forms
 
             float scaleWidth = (float)(plotWidth / bounds.Size.X);
             float scaleHeight = (float)(plotHeight / bounds.Size.Y);
+            if (bounds.Size.X <= 0 || bounds.Size.Y <= 0) return;
+
+            if (LayerShown(PointsLayer)) DrawSectionPoints(gfx, section, bounds, scaleWidth, scaleHeight, plotHeight, plotTopLeft, false);
         }
 
         /// <summary>
@@ -555,6 +557,72 @@ namespace BELRORO.Forms
         /// <param name="plotBotRight">The plot bot right.</param>
         private void DrawTunnelSection(XGraphics gfx, float plotWidth, float plotHeight, CrossSection section, PointF plotTopLeft, PointF plotTopRight, PointF plotBotLeft, PointF plotBotRight)
         {
+            Bounds bounds = GetScaledBounds(section.CurScaleX, section.CurScaleY, section.SectionBounds);
+            if (bounds.Size.X <= 0 || bounds.Size.Y <= 0) return;
+            double ppmX = plotWidth / bounds.Size.X;
+            double ppmY = plotHeight / bounds.Size.Y;
+            double minX = bounds.Min.X, minY = bounds.Min.Y;
+
+            XPen shapePen = new XPen(XColor.FromArgb(ApplicationSettings.Tunnel.ShapeColor.R, ApplicationSettings.Tunnel.ShapeColor.G, ApplicationSettings.Tunnel.ShapeColor.B), 1);
+            XPen fittedPen = new XPen(XColor.FromArgb(0, 128, 255), 0.5);
+            XPen railPen = new XPen(XColor.FromArgb(ApplicationSettings.Tunnel.RailColor.R, ApplicationSettings.Tunnel.RailColor.G, ApplicationSettings.Tunnel.RailColor.B), 0.5);
+            if (LayerShown(design) && section.DesignPoints.Count > 1) DrawPlotLineLoop(section.DesignPoints, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, shapePen);
+            if (LayerShown(dynamicProfile) && section.DynamicPoints.Count > 1) DrawPlotLineLoop(section.DynamicPoints, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, new XPen(XColors.Black, 0.5));
+            if (LayerShown(designFitted) && section.FittedDesignPoints.Count > 1) DrawPlotLineLoop(section.FittedDesignPoints, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, fittedPen);
+            if (LayerShown(dynamicProfileFitted) && section.FittedDynamicPoints.Count > 1) DrawPlotLineLoop(section.FittedDynamicPoints, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, fittedPen);
+            if (LayerShown(bestFit) && section.BestFitCircle.Count > 1) DrawPlotLineLoop(section.BestFitCircle, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, fittedPen);
+            if (LayerShown(rails) && section.LeftRail.Count > 1)
+            {
+                DrawPlotLineLoop(section.LeftRail, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, railPen);
+                DrawPlotLineLoop(section.RightRail, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, railPen);
+            }
+            if (LayerShown(railsFitted) && section.FittedLeftRail.Count > 1)
+            {
+                DrawPlotLineLoop(section.FittedLeftRail, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, fittedPen);
+                DrawPlotLineLoop(section.FittedRightRail, minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, fittedPen);
+            }
+            // The alignment axis: a cross at the alignment point of the section.
+            if (checkAlignmentAxis.Visible && checkAlignmentAxis.Checked && section.Chainage != 1e20)
+            {
+                double half = 0.5;
+                DrawPlotLines(new List<Point2D> { new Point2D(section.StringCenter.X - half, section.StringCenter.Y), new Point2D(section.StringCenter.X + half, section.StringCenter.Y),
+                    new Point2D(section.StringCenter.X, section.StringCenter.Y - half), new Point2D(section.StringCenter.X, section.StringCenter.Y + half) },
+                    minX, minY, ppmX, ppmY, plotHeight, plotTopLeft, gfx, new XPen(XColors.Black, 0.5));
+            }
+            if (LayerShown(PointsLayer)) DrawSectionPoints(gfx, section, bounds, ppmX, ppmY, plotHeight, plotTopLeft, LayerShown(underOverBreak));
+        }
+
+        /// <summary>
+        /// Draws each calculation point inside the plot as a small cross: black, or with
+        /// overUnder in the overbreak colour outside the design shape and the underbreak colour
+        /// inside it. With Show Clearances the least and greatest clearances are labelled.
+        /// </summary>
+        private void DrawSectionPoints(XGraphics gfx, CrossSection section, Bounds bounds, double ppmX, double ppmY, double height, PointF plotTopLeft, bool overUnder)
+        {
+            List<SectionPoint> points = section.CalculationPoints.Count > 0 ? section.CalculationPoints : section.OriginalPoints;
+            bool clearances = section.Clearances.Count == points.Count && points.Count > 0;
+            System.Drawing.Color over = ApplicationSettings.Tunnel.OverbreakShadingColor, under = ApplicationSettings.Tunnel.UnderbreakShadingColor;
+            XPen black = new XPen(XColors.Black, 0.5);
+            XPen overPen = new XPen(XColor.FromArgb(over.R, over.G, over.B), 0.5);
+            XPen underPen = new XPen(XColor.FromArgb(under.R, under.G, under.B), 0.5);
+            for (int i = 0; i < points.Count; i++)
+            {
+                SectionPoint p = points[i];
+                if (p.X < bounds.Min.X || p.X > bounds.Max.X || p.Y < bounds.Min.Y || p.Y > bounds.Max.Y) continue;
+                float x = (float)((p.X - bounds.Min.X) * ppmX + plotTopLeft.X + 1);
+                float y = (float)(height - ((p.Y - bounds.Min.Y) * ppmY) + plotTopLeft.Y + 1);
+                XPen pen = overUnder && clearances ? (section.Clearances[i].Z >= 0 ? overPen : underPen) : black;
+                gfx.DrawLine(pen, new PointF(x - 0.8f, y), new PointF(x + 0.8f, y));
+                gfx.DrawLine(pen, new PointF(x, y - 0.8f), new PointF(x, y + 0.8f));
+            }
+            if (!settings.ShowClearances || !clearances) return;
+            XStringFormat format = new XStringFormat { Alignment = XStringAlignment.Near, LineAlignment = XLineAlignment.Center };
+            foreach (Point3D c in new[] { section.Clearances.OrderBy(k => k.Z).First(), section.Clearances.OrderBy(k => k.Z).Last() })
+            {
+                if (c.X < bounds.Min.X || c.X > bounds.Max.X || c.Y < bounds.Min.Y || c.Y > bounds.Max.Y) continue;
+                gfx.DrawString(ApplicationSettings.Window.GetDecimalString(c.Z), dataFont, dataBrush,
+                    new PointF((float)((c.X - bounds.Min.X) * ppmX + plotTopLeft.X + 3), (float)(height - ((c.Y - bounds.Min.Y) * ppmY) + plotTopLeft.Y + 1)), format);
+            }
         }
 
         /// <summary>

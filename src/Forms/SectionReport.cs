@@ -19,8 +19,6 @@ namespace BELRORO.Forms
     using PdfSharp.Forms;
     using BELRORO.Settings;
 
-    using MigraDoc.Rendering.Printing;
-    using PdfSharp.Drawing.Layout;
     using BELRORO.Views;
 
     /// <summary>
@@ -165,6 +163,11 @@ namespace BELRORO.Forms
             colorTitleBlock.Click += new EventHandler(colorPicker_Click);
 
             comboReportType.Items.Clear();
+            // The report types follow what the view's sections were taken from; the tunnel types
+            // need the tunnel licence.
+            bool cloud = sectionForm.Type == CrossSectionType.PointCloudSection || sectionForm.Type == CrossSectionType.PointCloudTunnelSection;
+            comboReportType.Items.Add(cloud ? pointCloudSection : section);
+            if (Program.GetTunnel()) comboReportType.Items.Add(cloud ? pointCloudTunnelSection : tunnelSection);
 
             this.SetupChainages();
         }
@@ -295,17 +298,58 @@ namespace BELRORO.Forms
         /// </summary>
         public void SetupMenu()
         {
-            // SelectedItem is matched against the item text, so the enum name has to equal one of
-            // the combo entries.
-            comboReportType.SelectedItem = settings.ReportType.ToString();
+            // SelectedItem is matched against the item text, the localized name of the report type
+            // (in ReportType order). A type not offered falls back to the last one offered.
+            comboReportType.SelectedItem = new[] { section, pointCloudSection, pointCloudTunnelSection, tunnelSection }[(int)settings.ReportType];
+            if (comboReportType.SelectedIndex < 0 && comboReportType.Items.Count > 0) comboReportType.SelectedIndex = comboReportType.Items.Count - 1;
         }
 
+        /// <summary>Lists the one layer of a plain section plot: its points.</summary>
         private void SetupLayers(BELMETO.Models.CrossSection section)
 		{
+            FillLayers(new List<string> { PointsLayer });
 		}
 
+        /// <summary>Lists the layers a tunnel section plot can show, those the section has.</summary>
         private void SetupTunnelLayers(BELMETO.Models.CrossSection section)
         {
+            List<string> names = new List<string> { PointsLayer };
+            if (section != null)
+            {
+                if (section.DesignPoints.Count > 0) names.Add(design);
+                if (section.FittedDesignPoints.Count > 0) names.Add(designFitted);
+                if (section.DynamicPoints.Count > 0) names.Add(dynamicProfile);
+                if (section.FittedDynamicPoints.Count > 0) names.Add(dynamicProfileFitted);
+                if (section.Clearances.Count > 0) names.Add(underOverBreak);
+                if (section.BestFitCircle.Count > 0) names.Add(bestFit);
+                if (section.LeftRail.Count > 0) names.Add(rails);
+                if (section.FittedLeftRail.Count > 0) names.Add(railsFitted);
+            }
+            FillLayers(names);
+        }
+
+        /// <summary>The name of the points' layer: point cloud data in the point cloud reports, the datum otherwise.</summary>
+        private string PointsLayer => comboReportType.SelectedItem?.ToString() == pointCloudSection || comboReportType.SelectedItem?.ToString() == pointCloudTunnelSection ? pointCloudData : datum;
+
+        /// <summary>Refills the layer list; a layer the user turned off stays off, any other is shown.</summary>
+        private void FillLayers(List<string> names)
+        {
+            List<string> hidden = new List<string>();
+            for (int i = 0; i < listBoxLayers.Items.Count; i++)
+            {
+                if (!listBoxLayers.GetSelected(i)) hidden.Add(listBoxLayers.Items[i].ToString());
+            }
+            listBoxLayers.SelectedIndexChanged -= listBoxLayers_SelectedIndexChanged;
+            listBoxLayers.Items.Clear();
+            foreach (string name in names) listBoxLayers.SetSelected(listBoxLayers.Items.Add(name), !hidden.Contains(name));
+            listBoxLayers.SelectedIndexChanged += listBoxLayers_SelectedIndexChanged;
+        }
+
+        /// <summary>Whether the plots draw the layer: it is listed and selected (everything is drawn while the list is empty).</summary>
+        private bool LayerShown(string name)
+        {
+            int index = listBoxLayers.Items.IndexOf(name);
+            return listBoxLayers.Items.Count == 0 || (index >= 0 && listBoxLayers.GetSelected(index));
         }
 
         /// <summary>

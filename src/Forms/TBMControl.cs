@@ -112,7 +112,7 @@ namespace BELRORO.Forms
             MainTBM = new MachineGraphics();
             // DataSource is nulled before being reassigned so the grid drops its old binding.
             grid.DataSource = null;
-            grid.DataSource = SurveyData;
+            grid.DataSource = SurveyData.TransformationData;
             CreateFalseShape();
             shapePic.Invalidate();
             grid.Invalidate();
@@ -424,15 +424,57 @@ namespace BELRORO.Forms
 
             int newrow = grid.DisplayedRowCount(true);
 
-            if (grid.CurrentCell == null) { return; }
-            int currentrow = grid.CurrentCell.RowIndex;
-            int columnind = grid.CurrentCell.ColumnIndex;
+            // An empty grid has no current cell: the paste then starts at the first row and column.
+            int currentrow = grid.CurrentCell?.RowIndex ?? 0;
+            int columnind = grid.CurrentCell?.ColumnIndex ?? 0;
 
             // Get the text of the whole clipboard.
             string all_text = Clipboard.GetText();
 
             // Split it into lines.
             string[] lines = all_text.Split('\n');
+
+            // The rows go into the reading on show (a new one when there is none), so they are
+            // kept with the data set. Each line holds tab-separated values for the columns from
+            // the current one on: point ID, easting, northing, level. Rows past the last point
+            // are added; a line whose coordinates are not numbers is left out.
+            if (ObsData.FileData.Count == 0)
+            {
+                ObsData.FileData.Add(new Readings { ReadingID = DateTime.Now.ToString("dddd, dd MMMM yyyy HH:mm:ss") });
+                PopulateSurveyList();
+            }
+            int index = Math.Max(0, Math.Min(SurveyList.SelectedIndex, ObsData.FileData.Count - 1));
+            IList<DTMPoint> points = ObsData.FileData[index].Data.Points;
+
+            foreach (string line in lines)
+            {
+                string[] items = line.TrimEnd('\r').Split('\t');
+                double[] values = new double[4];
+                bool valid = line.Trim().Length > 0;
+                for (int i = 0; valid && i < items.Length && columnind + i <= 3; i++)
+                {
+                    valid = columnind + i == 0 || double.TryParse(items[i].Trim(), out values[columnind + i]);
+                }
+                if (!valid) { continue; }
+
+                if (currentrow >= points.Count) { points.Add(new DTMPoint(0, 0, 0) { PointID = "" }); }
+                DTMPoint point = points[currentrow];
+                for (int i = 0; i < items.Length && columnind + i <= 3; i++)
+                {
+                    switch (columnind + i)
+                    {
+                        case 0: point.PointID = items[i].Trim(); break;
+                        case 1: point.X = values[1]; break;
+                        case 2: point.Y = values[2]; break;
+                        case 3: point.Z = values[3]; break;
+                    }
+                }
+                currentrow++;
+            }
+
+            ObsData.DataChanged = true;
+            SurveyData = new TBMDTM(ObsData.FileData[index].Data);
+            MatchData();
         }
 
         private void PasteClipboard()
@@ -539,8 +581,10 @@ namespace BELRORO.Forms
                             }
                         }
 
-                        ThisTransformation.AddControlPoint(point.ArbitraryX, point.ArbitraryY, point.ArbitraryZ,
-                           point.ControlX, point.ControlY, point.ControlZ);
+                        // From the machine's control point to its surveyed position, so the
+                        // machine's origin transforms to the head position on site.
+                        ThisTransformation.AddControlPoint(point.ControlX, point.ControlY, point.ControlZ,
+                           point.ArbitraryX, point.ArbitraryY, point.ArbitraryZ);
                     }
                     else
                     {
@@ -681,6 +725,12 @@ namespace BELRORO.Forms
         /// </summary>
         private void grid_KeyUp(object sender, KeyEventArgs e)
         {
+            if (e.Control && e.KeyCode == Keys.V)
+            {
+                PasteIntoGrid();
+                return;
+            }
+
             if (e.KeyCode == Keys.Down)
             {
                 if (CommonPoints == null) { return; }
@@ -1355,7 +1405,8 @@ namespace BELRORO.Forms
 
                 foreach (DataGridViewCell Cell in row.Cells)
                 {
-                    if (Cell != null)
+                    // Only the cells of visible columns, so each value sits under its header.
+                    if (Cell != null && Cell.OwningColumn.Visible)
                     {
                         if (Cell.Value != null)
                         {

@@ -6,7 +6,6 @@ using BELRORO.Services;
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.Tables;
 using PdfSharp.Drawing;
-using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using IniParser.Model;
 using IniParser.Parser;

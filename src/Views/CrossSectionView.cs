@@ -106,6 +106,7 @@ namespace BELRORO.Views
         public CrossSectionView()
         {
             InitializeComponent();
+            InitializeSectionTools();
             // The property and the designer field refer to the same control instance.
             SectionScene = sectionScene;
         }
@@ -169,8 +170,19 @@ namespace BELRORO.Views
         public void AddScene()
         {
         }
+        /// <summary>
+        /// Lists the taken sections in the chainage combo and shows the one selected before (the
+        /// first when there was none); with no taken sections the live section stays shown.
+        /// </summary>
         public void SetupMode()
         {
+            int index = comboChainage.SelectedIndex;
+            comboChainage.SelectedIndexChanged -= comboChainage_SelectedIndexChanged;
+            comboChainage.Items.Clear();
+            foreach (BELMETO.Models.CrossSection section in CrossSectionList) comboChainage.Items.Add(ChainageText(section));
+            comboChainage.SelectedIndexChanged += comboChainage_SelectedIndexChanged;
+            if (CrossSectionList.Count > 0) comboChainage.SelectedIndex = Math.Max(0, Math.Min(index, CrossSectionList.Count - 1));
+            else if (LiveSection != null) DrawSection(LiveSection);
         }
         private void CrossSectionForm_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -435,10 +447,12 @@ namespace BELRORO.Views
 
         private void buttonPrevSection_Click(object sender, EventArgs e)
         {
+            if (comboChainage.SelectedIndex > 0) comboChainage.SelectedIndex--;
         }
 
         private void buttonNextSection_Click(object sender, EventArgs e)
         {
+            if (comboChainage.SelectedIndex < comboChainage.Items.Count - 1) comboChainage.SelectedIndex++;
         }
 
         public void LoadForegroundModel(DTM model)
@@ -492,8 +506,62 @@ namespace BELRORO.Views
             }
         }
 
+        /// <summary>
+        /// Writes the points of the taken sections to a long section file (.lsc) in the
+        /// alignment's folder, on the layer named in the export dialog, in the order it chose:
+        /// by chainage (then along the section), by height, or radially about each section's
+        /// design centre (its alignment point when it has no design shape).
+        /// </summary>
         private void menuExportLongSection_Click(object sender, EventArgs e)
         {
+            if (!Program.GetCrossection())
+            {
+                BELMETOMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            List<BELMETO.Models.CrossSection> list = SectionsToUse().Where(s => s.Chainage != 1e+20 && s.OriginalPoints.Count > 0).ToList();
+            if (list.Count == 0 || Program.FileController.CurrentAlignment == null)
+            {
+                BELMETOMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            string layerName;
+            LongSectionSort sort;
+            using (ExportLongSection exportDialog = new ExportLongSection())
+            {
+                exportDialog.ShowDialog();
+                if (exportDialog.Cancelled) return;
+                layerName = exportDialog.LayerName;
+                sort = exportDialog.SortOption;
+            }
+            using (SaveFileDialog prompt = new SaveFileDialog())
+            {
+                prompt.Title = Program.Language["MB_0049"];
+                prompt.Filter = "Long Section File (*.lsc;) | *.lsc;";
+                prompt.InitialDirectory = Program.FileController.CurrentAlignment.Directory();
+                if (prompt.ShowDialog() != DialogResult.OK) return;
+
+                var points = list.SelectMany(section => section.OriginalPoints.Select(p => new { section, p }));
+                if (sort == LongSectionSort.CHAINAGE) points = points.OrderBy(a => a.section.Chainage).ThenBy(a => a.p.X);
+                else if (sort == LongSectionSort.HEIGHT) points = points.OrderBy(a => a.p.Y);
+                else points = points.OrderBy(a => a.section.Chainage).ThenBy(a =>
+                {
+                    Point2D centre = a.section.DesignShape != null ? a.section.DesignShape.ShapeCentre : a.section.StringCenter;
+                    return BELMETO.Maths.Trig.RPC(centre.X, centre.Y, a.p.X, a.p.Y);
+                });
+                using (StreamWriter writer = new StreamWriter(prompt.FileName))
+                {
+                    // The same layout as the section file: layers, then one line per point,
+                    // "layer",level,along,"",chainage+out-of-plane distance.
+                    writer.WriteLine(";Long Section File Version 1");
+                    writer.WriteLine("[layers]");
+                    writer.WriteLine(layerName + " =");
+                    writer.WriteLine("[points]");
+                    foreach (var a in points)
+                        writer.WriteLine("\"" + layerName + "\"," + a.p.Y.ToString() + "," + a.p.X.ToString() + ",\"\"," + (a.section.Chainage + a.p.Z).ToString());
+                }
+                BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
         }
 
         private void MenuSectionFile_Click(object sender, EventArgs e)
@@ -627,7 +695,8 @@ namespace BELRORO.Views
 
         private void comboChainage_SelectedIndexChanged(object sender, EventArgs e)
         {
-
+            int index = comboChainage.SelectedIndex;
+            if (index >= 0 && index < CrossSectionList.Count) DrawSection(CrossSectionList[index]);
         }
 
         private void buttonAddToChainages_Click(object sender, EventArgs e)
@@ -637,16 +706,20 @@ namespace BELRORO.Views
 
         private void MenuNew_Click(object sender, EventArgs e)
         {
-
+            RemoveAllChainageSections();
         }
 
         private void printSetupToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            using (PrintDialog dialog = new PrintDialog { PrinterSettings = printerSettings ?? new PrinterSettings(), UseEXDialog = true })
+            {
+                if (dialog.ShowDialog() == DialogResult.OK) printerSettings = dialog.PrinterSettings;
+            }
         }
 
         private void MenuPrintReport_Click(object sender, EventArgs e)
         {
+            PrintReport();
         }
 
         private void MenuPrintResults_Click(object sender, EventArgs e)
@@ -660,14 +733,38 @@ namespace BELRORO.Views
         }
         private void buttonReport_Click(object sender, EventArgs e)
         {
+            PrintReport();
         }
 
+        /// <summary>Prints the points of the sections: chainage, name, easting, northing, offset and level.</summary>
         private void MenuPrintColumns_Click(object sender, EventArgs e)
         {
+            List<string[]> rows = new List<string[]>();
+            foreach (BELMETO.Models.CrossSection section in SectionsToUse())
+            {
+                foreach (SectionPoint p in section.OriginalPoints)
+                {
+                    Point2D plan = BELMETO.Maths.Trig.PRC(section.SectionCenter.X, section.SectionCenter.Y, section.Bearing, p.X);
+                    rows.Add(new[] { ChainageText(section), section.Name, ApplicationSettings.Window.GetDecimalString(plan.X), ApplicationSettings.Window.GetDecimalString(plan.Y),
+                        ApplicationSettings.Window.GetDecimalString(p.X - section.StringCenter.X), ApplicationSettings.Window.GetDecimalString(p.Y) });
+                }
+            }
+            PrintTable(Program.Language["CS_0018"], new[] { Program.Language["CO_CHAINAGE"], ColName.Item1, Easting.Item1, Northing.Item1, Offset.Item1, Level.Item1 }, rows);
         }
 
+        /// <summary>The long section report: the best fit centre's dX and dY against chainage.</summary>
         private void MenuPrintLongSection_Click(object sender, EventArgs e)
         {
+            if (Program.FileController.CurrentAlignment == null)
+            {
+                BELMETOMessageBox.Show(Program.Language["MB_0063"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            using (LongSectionReport report = new LongSectionReport(SectionsToUse(), Program.FileController.CurrentAlignment))
+            {
+                report.SetupText();
+                report.ShowDialog();
+            }
         }
 
         private void collapseToolStripMenuItem_Click(object sender, EventArgs e)
@@ -694,18 +791,18 @@ namespace BELRORO.Views
         }
         public void RedrawSection()
         {
-
+            if (CurrentSection != null) DrawSection(CurrentSection);
         }
         public void GetCrossSection(BELMETOScene scene, MouseEventArgs e)
         {
         }
         public void CancelSection()
         {
-
+            (HostView as ICrossSection)?.CancelSection();
         }
         public void UpdateSection()
         {
-
+            sectionScene.Invalidate();
         }
         public void DrawSectionScale()
         {
@@ -717,11 +814,11 @@ namespace BELRORO.Views
 
         public void ManageSectionChainages()
         {
-
+            (HostView as ICrossSection)?.ManageSectionChainages();
         }
         public void AddSectionBounds(BELMETO.Models.CrossSection section)
         {
-
+            (HostView as ICrossSection)?.AddSectionBounds(section);
         }
         public void ClearBounds()
         {
@@ -733,6 +830,7 @@ namespace BELRORO.Views
         }
         public void ClearSectionBounds()
         {
+            (HostView as ICrossSection)?.ClearSectionBounds();
         }
         public void UpdateSectionClippingBox(BELMETO.Models.CrossSection section, BELMETOScene scene, MouseEventArgs e)
         {
@@ -744,9 +842,26 @@ namespace BELRORO.Views
             type = SectionScene;
             return type;
         }
+        /// <summary>
+        /// Adds a section to the taken chainages (replacing one at the same chainage), keeps them
+        /// in chainage order, marks the chainages unsaved, draws its bounds in the holding view
+        /// and shows it.
+        /// </summary>
         public void AddToChainages(BELMETO.Models.CrossSection section)
         {
-
+            if (section == null || section.Chainage == 1e+20)
+            {
+                BELMETOMessageBox.Show(Program.Language["MB_0063"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            CrossSectionList.RemoveAll(s => Math.Abs(s.Chainage - section.Chainage) < 1e-6);
+            AddSection(section);
+            CrossSectionList.Sort((a, b) => a.Chainage.CompareTo(b.Chainage));
+            SavedChainages = false;
+            if (HostView is ICrossSection host) host.SavedChainages = false;
+            AddSectionBounds(section);
+            SetupMode();
+            comboChainage.SelectedIndex = CrossSectionList.IndexOf(section);
         }
         #endregion
 
@@ -845,7 +960,7 @@ namespace BELRORO.Views
         {
             Bounds modelBounds = null;
 
-            DTM model = null;
+            DTM model = sectionScene.ModelList?.FirstOrDefault();
 
             // Update the view.
             if (model != null)
@@ -873,6 +988,8 @@ namespace BELRORO.Views
 
                         // Render the model.
                         model.RenderModel(null);
+                        sectionScene.InitializeBounds(modelBounds);
+                        sectionScene.Invalidate();
                     }
                 }
             } 
@@ -884,9 +1001,26 @@ namespace BELRORO.Views
 
         }
 
+        /// <summary>
+        /// Shows the section in the scene (its points, design shape, dynamic profile, rails and
+        /// best fit, zoomed to their extents) and lists its points in the grid.
+        /// </summary>
         public void DrawSection(BELMETO.Models.CrossSection section)
         {
-
+            if (section == null) return;
+            SetupScene();
+            CurrentSection = section;
+            DTM model = BuildSectionModel(section);
+            sectionScene.MakeSceneCurrent();
+            if (sectionScene.ModelList == null) sectionScene.ModelList = new ModelSet { null };
+            if (sectionScene.ModelList[0] != null) sectionScene.ModelList[0].DeleteModel();
+            sectionScene.ModelList[0] = model;
+            sectionScene.foregroundModelSectionTakenFrom = model;
+            model.RenderModel();
+            sectionScene.Type = SceneType.CROSSSECTION;
+            sectionScene.InitializeBounds(model.Bounds);
+            sectionScene.Invalidate();
+            LoadGrid();
         }
         public void UpdateSectionPointColor()
         {
@@ -898,15 +1032,31 @@ namespace BELRORO.Views
         }
         public void RemoveAllSections()
         {
-
+            LiveSection = null;
+            RemoveAllChainageSections();
         }
+        /// <summary>Drops the taken chainages and their bounds; the live section, if any, is shown again.</summary>
         public void RemoveAllChainageSections()
         {
-
+            CrossSectionList.Clear();
+            ClearSectionBounds();
+            SavedChainages = true;
+            if (HostView is ICrossSection host) host.SavedChainages = true;
+            CurrentSection = null;
+            if (sectionScene.ModelList != null && sectionScene.ModelList[0] != null)
+            {
+                sectionScene.ModelList[0].DeleteModel();
+                sectionScene.ModelList[0] = null;
+            }
+            SetupMode();
+            LoadGrid();
+            sectionScene.Invalidate();
         }
         public void AddSection(BELMETO.Models.CrossSection section)
         {
-
+            section.Print = true;
+            if (section.CurScaleX <= 0 || section.CurScaleY <= 0) UpdateSectionScaleTo(section);
+            CrossSectionList.Add(section);
         }
         public void RedrawShapes(Alignment alignment, Shape calculationShape, List<Shape> displayShapes)
         {
@@ -918,35 +1068,76 @@ namespace BELRORO.Views
 
         }
 
+        /// <summary>Works out the report scales of every section from the report settings.</summary>
         public void UpdateScaleTo()
         {
-
+            foreach (BELMETO.Models.CrossSection section in CrossSectionList) UpdateSectionScaleTo(section);
+            if (LiveSection != null) UpdateSectionScaleTo(LiveSection);
         }
         public void UpdateSectionScaleTo(BELMETO.Models.CrossSection section)
         {
-
+            double scaleX = 0, scaleY = 0;
+            ApplicationSettings.Report.GetScaleForSection(section.SectionBounds, ref scaleX, ref scaleY);
+            if (scaleX <= 0 || scaleY <= 0) return;
+            section.ScaleX = section.CurScaleX = scaleX;
+            section.ScaleY = section.CurScaleY = scaleY;
         }
+        /// <summary>
+        /// The section's results (with the fit it carries; the report re-fits before it asks),
+        /// keyed by the view's columns so that the report's result choices find them. Runs on
+        /// the section worker too, so it touches no control.
+        /// </summary>
         public void CalculateSectionResults(BELMETO.Models.CrossSection section, int bestFitMethod = -1)
         {
-
+            if (section == null) return;
+            section.CalculateResults();
+            Dictionary<string, (string, string)> columns = ResultColumns();
+            Dictionary<(string, string), string> results = new Dictionary<(string, string), string>();
+            foreach (KeyValuePair<(string, string), string> result in section.Results)
+                results[columns.TryGetValue(result.Key.Item2, out (string, string) column) ? column : result.Key] = result.Value;
+            section.Results = results;
         }
         public void CalculateSectionData(BELMETO.Models.CrossSection section, int bestFitMethod = -1)
         {
-
+            section?.CalculateData();
         }
-        public void PrintReport()
+        /// <summary>
+        /// Opens the section report on the given sections, or on the taken chainages (the live
+        /// section when none are taken). Sections without report scales get them first.
+        /// </summary>
+        public void PrintReport(List<BELMETO.Models.CrossSection> sections = null)
         {
-
+            if (!Program.GetCrossection())
+            {
+                BELMETOMessageBox.Show(Program.Language.SectionsLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            sections = sections ?? SectionsToUse();
+            if (sections.Count == 0)
+            {
+                BELMETOMessageBox.Show(Program.Language["MB_0048"], Program.Language.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            SetupScene();
+            foreach (BELMETO.Models.CrossSection section in sections)
+            {
+                if (section.CurScaleX <= 0 || section.CurScaleY <= 0) UpdateSectionScaleTo(section);
+            }
+            using (SectionReport report = new SectionReport(this, sections))
+            {
+                report.SetupMenu();
+                report.ShowDialog();
+            }
         }
 
         public void AddToChainage()
         {
-
+            AddToChainages(LiveSection ?? CurrentSection);
         }
 
         public void SelectPointInGrid(int index)
         {
-
+            if (index >= 0 && index < sectionGrid.Sheets[0].RowCount) sectionGrid.Sheets[0].ActiveRowIndex = index;
         }
         #endregion
 
@@ -958,16 +1149,51 @@ namespace BELRORO.Views
         {
 
         }
+        /// <summary>Saves the taken chainages as one comma-separated line (.csv/.txt), the form Take Sections reads.</summary>
         public void SaveChainages()
         {
-           
+            List<double> chainages = CrossSectionList.Where(s => s.Chainage != 1e+20).Select(s => s.Chainage).ToList();
+            if (chainages.Count <= 0)
+            {
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0170"], Program.Language["CO_CHAINAGES"]), Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Title = Program.Language["MB_0049"];
+                dialog.Filter = string.Format(Program.Language["MB_0167"], Program.Language["CO_CHAINAGE"]) + "(*.csv; *.txt;) | *.csv; *.txt;";
+                if (Program.FileController.CurrentAlignment != null) dialog.InitialDirectory = Program.FileController.CurrentAlignment.Directory();
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                File.WriteAllText(dialog.FileName, string.Join(",", chainages.Select(c => c.ToString())));
+                SavedChainages = true;
+                if (HostView is ICrossSection host) host.SavedChainages = true;
+            }
         }
 
         #region Methods from View Implementation
         // Do an action.
         public override void DoToolBarAction(Services.Action action)
         {
-
+            switch (action)
+            {
+                case Services.Action.ZoomExtents:
+                    ZoomExtents();
+                    break;
+                case Services.Action.ZoomWindow:
+                    buttonZoomWindow.Checked = true;
+                    buttonZoomWindow_MouseUp(buttonZoomWindow, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    break;
+                case Services.Action.PickPoint:
+                    CloseCurrentMovementMode(SceneType.CROSSSECTION);
+                    buttonPickPoint.Checked = true;
+                    break;
+                case Services.Action.TakeSections:
+                    ManageSectionChainages();
+                    break;
+                case Services.Action.Redraw:
+                    ReScale();
+                    break;
+            }
         }
         #endregion
 
@@ -975,7 +1201,8 @@ namespace BELRORO.Views
         private void UpdateMouseCoords(MouseEventArgs e)
         {
             // A null point, such as one off the section, shows NA for every axis. Z is always
-            // reported as N/A. ParentDTMView must be set before the first mouse move.
+            // reported as N/A. The coordinates go to the container of the DTM view, or of the
+            // view holding the section scene (a point cloud view has no DTM view).
             Point3D point = this.SectionScene.GetPointFromScreenPoint(e.X, e.Y);
             string strZ = "N/A";
 
@@ -986,7 +1213,7 @@ namespace BELRORO.Views
                                 strZ;
 }
 
-            ParentDTMView.ViewContainer.UpdateCoords(coords);
+            ((View)ParentDTMView ?? SectionScene.ParentView)?.ViewContainer?.UpdateCoords(coords);
         }
 
         private void Exit()
@@ -1007,22 +1234,62 @@ namespace BELRORO.Views
 
         private void Redraw()
         {
+            RedrawSection();
+            sectionScene.Invalidate();
         }
 
         private void ReScale()
         {
+            UpdateScaleTo();
+            Redraw();
         }
 
+        /// <summary>
+        /// Prints the tunnel (wriggle) results of the sections with a design shape: for each
+        /// chainage the best fit centre's offset from the design centre (dX, dY), the fitted
+        /// radius for a circle fit, and the best fit centre's E, N, L.
+        /// </summary>
         public void PrintWriggleResults()
         {
+            List<string[]> rows = new List<string[]>();
+            foreach (BELMETO.Models.CrossSection section in SectionsToUse().Where(s => s.DesignShape != null))
+            {
+                CalculateSectionResults(section);
+                bool circle = section.Results.ContainsKey(Radius);
+                rows.Add(new[] { ChainageText(section),
+                    ResultOf(section, circle ? CircleFitAxisOffsetX : BestFitDX), ResultOf(section, circle ? CircleFitAxisOffsetY : BestFitDY), ResultOf(section, Radius),
+                    ResultOf(section, circle ? CircleFitE : BestFitE), ResultOf(section, circle ? CircleFitN : BestFitN), ResultOf(section, circle ? CircleFitL : BestFitL) });
+            }
+            PrintTable(Program.Language["CS_0017"], new[] { Program.Language["CO_CHAINAGE"], DX.Item1, DY.Item1, Radius.Item1, BestFitE.Item1, BestFitN.Item1, BestFitL.Item1 }, rows);
         }
 
+        /// <summary>Prints the over- and underbreak areas and the least and greatest clearance of each section with a design shape, and the totals.</summary>
         public void PrintOverbreakResults()
         {
+            List<string[]> rows = new List<string[]>();
+            double over = 0, under = 0;
+            foreach (BELMETO.Models.CrossSection section in SectionsToUse().Where(s => s.DesignShape != null))
+            {
+                CalculateSectionResults(section);
+                over += section.Overbreak;
+                under += section.Underbreak;
+                rows.Add(new[] { ChainageText(section), ApplicationSettings.Window.GetDecimalString(section.Overbreak), ApplicationSettings.Window.GetDecimalString(section.Underbreak),
+                    ResultOf(section, MinClearance), ResultOf(section, MaxClearance) });
+            }
+            if (rows.Count > 0) rows.Add(new[] { TotalOverbreak.Item1 + " / " + TotalUnderbreak.Item1, ApplicationSettings.Window.GetDecimalString(over), ApplicationSettings.Window.GetDecimalString(under), "", "" });
+            PrintTable(Overbreak.Item1 + " / " + Underbreak.Item1, new[] { Program.Language["CO_CHAINAGE"], Overbreak.Item1, Underbreak.Item1, MinClearance.Item1, MaxClearance.Item1 }, rows);
         }
 
+        /// <summary>Prints each point's departure from the design shape (its clearance, positive outside) with its chainage, offset and level.</summary>
         public void PrintTunnelDepartures()
         {
+            List<string[]> rows = new List<string[]>();
+            foreach (BELMETO.Models.CrossSection section in SectionsToUse().Where(s => s.DesignShape != null))
+            {
+                foreach (Point3D c in section.Clearances)
+                    rows.Add(new[] { ChainageText(section), ApplicationSettings.Window.GetDecimalString(c.X - section.StringCenter.X), ApplicationSettings.Window.GetDecimalString(c.Y), ApplicationSettings.Window.GetDecimalString(c.Z) });
+            }
+            PrintTable(Clearance.Item1, new[] { Program.Language["CO_CHAINAGE"], Offset.Item1, Level.Item1, Clearance.Item1 }, rows);
         }
 
         #region Other stuff
@@ -1033,6 +1300,26 @@ namespace BELRORO.Views
             // Setting RowCount to zero removes all rows. Layout is suspended around it to avoid a
             // redraw per row.
             sectionGrid.Sheets[0].RowCount = 0;
+
+            // One row per point of the shown section (the points its results use): offset from
+            // the alignment, level and, on a tunnel section, the clearance to the design shape.
+            BELMETO.Models.CrossSection section = CurrentSection;
+            if (section != null)
+            {
+                List<SectionPoint> points = section.CalculationPoints.Count > 0 ? section.CalculationPoints : section.OriginalPoints;
+                bool clearances = section.Clearances.Count == points.Count && points.Count > 0;
+                sectionGrid.Sheets[0].ColumnCount = clearances ? 3 : 2;
+                sectionGrid.Sheets[0].ColumnHeader.Cells[0, 0].Text = Offset.Item1;
+                sectionGrid.Sheets[0].ColumnHeader.Cells[0, 1].Text = Level.Item1;
+                if (clearances) sectionGrid.Sheets[0].ColumnHeader.Cells[0, 2].Text = Clearance.Item1;
+                sectionGrid.Sheets[0].RowCount = points.Count;
+                for (int i = 0; i < points.Count; i++)
+                {
+                    sectionGrid.Sheets[0].SetText(i, 0, ApplicationSettings.Window.GetDecimalString(points[i].X - section.StringCenter.X));
+                    sectionGrid.Sheets[0].SetText(i, 1, ApplicationSettings.Window.GetDecimalString(points[i].Y));
+                    if (clearances) sectionGrid.Sheets[0].SetText(i, 2, ApplicationSettings.Window.GetDecimalString(section.Clearances[i].Z));
+                }
+            }
 
             sectionGrid.ResumeLayout();
         }

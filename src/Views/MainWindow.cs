@@ -180,7 +180,7 @@ namespace BELRORO.Views
             PointCloudView newTab = new PointCloudView();
             newTab.Dock = DockStyle.Fill;
             newTab.ViewContainer = this;
-            TabPage page = new TabPage();
+            Controls.BELMETOTabPage page = new Controls.BELMETOTabPage();
             page.Controls.Add(newTab);
             page.Text = Program.Language["MW_0057"];
             this.TabControlMain.TabPages.Add(page);
@@ -403,16 +403,146 @@ namespace BELRORO.Views
         #endregion
 
         #region Buffer and Dictionary Control
+        /// <summary>
+        /// Uploads vertices (x, y, z) and colours (r, g, b, or r, g, b, a with hasAlpha) into
+        /// vertex buffers of the scene's context and keeps them in buffers under name, as
+        /// { vertex array, vertex buffer, colour buffer, vertex count }. An entry already under
+        /// that name is released first. A scene without a window has no context and gets nothing.
+        /// </summary>
         public void LoadBufferToDictionary(Scene s, Dictionary<string, List<object>> buffers, string name, float[] vertices, float[] colors, bool hasAlpha = false)
         {
+            if (s == null || buffers == null || name == null) { return; }
+            // GL work runs on the UI thread, which owns the scenes' contexts.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => { LoadBufferToDictionary(s, buffers, name, vertices, colors, hasAlpha); }));
+                return;
+            }
+
+            UnloadBufferFromDictionary(s, buffers, name);
+            if (vertices == null || !s.IsHandleCreated) { return; }
+
+            lock (this.DrawLock)
+            {
+                try
+                {
+                    s.OpenGL.MakeCurrent();
+                    SharpGL.VertexBuffers.VertexBufferArray vertexArray = new SharpGL.VertexBuffers.VertexBufferArray();
+                    vertexArray.Create(s.OpenGL);
+                    vertexArray.Bind(s.OpenGL);
+
+                    SharpGL.VertexBuffers.VertexBuffer vertexBuffer = new SharpGL.VertexBuffers.VertexBuffer();
+                    vertexBuffer.Create(s.OpenGL);
+                    vertexBuffer.Bind(s.OpenGL);
+                    vertexBuffer.SetData(s.OpenGL, 0, vertices, false, 3);
+
+                    SharpGL.VertexBuffers.VertexBuffer colorBuffer = null;
+                    if (colors != null && colors.Length > 0)
+                    {
+                        colorBuffer = new SharpGL.VertexBuffers.VertexBuffer();
+                        colorBuffer.Create(s.OpenGL);
+                        colorBuffer.Bind(s.OpenGL);
+                        colorBuffer.SetData(s.OpenGL, 1, colors, false, hasAlpha ? 4 : 3);
+                    }
+                    vertexArray.Unbind(s.OpenGL);
+
+                    buffers[name] = new List<object> { vertexArray, vertexBuffer, colorBuffer, vertices.Length / 3 };
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
 
+        /// <summary>
+        /// Releases the GL objects kept under name and removes the entry. The entry is removed
+        /// even when the context is gone, so loops that unload until the dictionary is empty end.
+        /// </summary>
         public void UnloadBufferFromDictionary(Scene s, Dictionary<string, List<object>> buffers, string name)
         {
+            if (buffers == null || name == null) { return; }
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => { UnloadBufferFromDictionary(s, buffers, name); }));
+                return;
+            }
+
+            List<object> buffer;
+            if (!buffers.TryGetValue(name, out buffer)) { return; }
+            buffers.Remove(name);
+
+            if (s == null || buffer == null || !s.IsHandleCreated) { return; }
+            lock (this.DrawLock)
+            {
+                try
+                {
+                    s.OpenGL.MakeCurrent();
+                    (buffer.ElementAtOrDefault(1) as SharpGL.VertexBuffers.VertexBuffer)?.Delete(s.OpenGL);
+                    (buffer.ElementAtOrDefault(2) as SharpGL.VertexBuffers.VertexBuffer)?.Delete(s.OpenGL);
+                    (buffer.ElementAtOrDefault(0) as SharpGL.VertexBuffers.VertexBufferArray)?.Delete(s.OpenGL);
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
 
+        /// <summary>
+        /// Replaces the vertices and/or the colours of the entry under name (a flag chooses which
+        /// array is taken). Without an entry, one is loaded from the arrays given.
+        /// </summary>
         public void UpdateBufferInDictionary(Scene s, Dictionary<string, List<object>> buffers, string name, float[] vertices = null, bool updateVertices = false, float[] colors = null, bool updateColors = false, bool hasAlpha = false)
         {
+            if (s == null || buffers == null || name == null) { return; }
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => { UpdateBufferInDictionary(s, buffers, name, vertices, updateVertices, colors, updateColors, hasAlpha); }));
+                return;
+            }
+
+            List<object> buffer;
+            if (!buffers.TryGetValue(name, out buffer) || buffer == null || buffer.Count < 4)
+            {
+                if (updateVertices && vertices != null)
+                {
+                    LoadBufferToDictionary(s, buffers, name, vertices, updateColors ? colors : null, hasAlpha);
+                }
+                return;
+            }
+            if (!s.IsHandleCreated) { return; }
+
+            lock (this.DrawLock)
+            {
+                try
+                {
+                    s.OpenGL.MakeCurrent();
+                    SharpGL.VertexBuffers.VertexBufferArray vertexArray = buffer[0] as SharpGL.VertexBuffers.VertexBufferArray;
+                    if (vertexArray == null) { return; }
+                    vertexArray.Bind(s.OpenGL);
+                    if (updateVertices && vertices != null && buffer[1] is SharpGL.VertexBuffers.VertexBuffer vertexBuffer)
+                    {
+                        vertexBuffer.Bind(s.OpenGL);
+                        vertexBuffer.SetData(s.OpenGL, 0, vertices, false, 3);
+                        buffer[3] = vertices.Length / 3;
+                    }
+                    if (updateColors && colors != null)
+                    {
+                        SharpGL.VertexBuffers.VertexBuffer colorBuffer = buffer[2] as SharpGL.VertexBuffers.VertexBuffer;
+                        if (colorBuffer == null)
+                        {
+                            colorBuffer = new SharpGL.VertexBuffers.VertexBuffer();
+                            colorBuffer.Create(s.OpenGL);
+                            buffer[2] = colorBuffer;
+                        }
+                        colorBuffer.Bind(s.OpenGL);
+                        colorBuffer.SetData(s.OpenGL, 1, colors, false, hasAlpha ? 4 : 3);
+                    }
+                    vertexArray.Unbind(s.OpenGL);
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
         #endregion
 

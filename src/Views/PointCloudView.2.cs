@@ -353,9 +353,9 @@ namespace BELRORO.Views
             // The backup timer is disposed before the backup file is deleted, and both happen only
             // after every prompt has passed.
             backupTimer?.Dispose();
-            if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\BELMETO Surveys\\" + "CloudExBkp.backup"))
+            if (File.Exists(ApplicationSettings.Window.BackupPath))
             {
-                File.Delete(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\BELMETO Surveys\\" + "CloudExBkp.backup");
+                File.Delete(ApplicationSettings.Window.BackupPath);
             }
             ApplicationSettings.Window.CloudPath = null;
             CurrentOctree = null;

@@ -235,11 +235,113 @@ namespace BELRORO.Views
                 }
             }
             // With no points and no lines this still reports (0,0,0), black, with an empty code.
-            UpdateCurrentPoint(x, y, z, r, g, b, isOriginalPoint: true, description, showPopup);
+            UpdateCurrentPoint(x, y, z, r, g, b, hascode: true, description, showPopup);
         }
 
+        /// <summary>
+        /// Cuts every user line where it crosses the break line in plan. The height at a cut is
+        /// taken along the cut segment, and each piece keeps the line's code, colour and
+        /// thickness. A closed line cut once or more opens into pieces, its closing edge joining
+        /// the last piece to the first.
+        /// </summary>
         public void DoBreakLines(Line breakLine)
         {
+            if (breakLine == null || breakLine.Points == null || breakLine.Points.Count < 2)
+            {
+                return;
+            }
+
+            // Where segment a-b crosses segment c-d, as the fraction t along a-b.
+            bool Crossing(Point3D a, Point3D b, Point3D c, Point3D d, out double t)
+            {
+                t = 0;
+                double rX = b.X - a.X, rY = b.Y - a.Y;
+                double sX = d.X - c.X, sY = d.Y - c.Y;
+                double denominator = rX * sY - rY * sX;
+                if (Math.Abs(denominator) < 1e-12)
+                {
+                    return false;
+                }
+                t = ((c.X - a.X) * sY - (c.Y - a.Y) * sX) / denominator;
+                double u = ((c.X - a.X) * rY - (c.Y - a.Y) * rX) / denominator;
+                return t > 0 && t < 1 && u >= 0 && u <= 1;
+            }
+
+            List<Line> lines = new List<Line>();
+            bool cut = false;
+            foreach (Line line in Geometry.Lines)
+            {
+                if (line.Points == null || line.Points.Count < 2)
+                {
+                    lines.Add(line);
+                    continue;
+                }
+                List<Point3D> points = new List<Point3D>(line.Points);
+                if (line.IsPoly)
+                {
+                    points.Add(points[0]);
+                }
+
+                List<List<Point3D>> pieces = new List<List<Point3D>>();
+                List<Point3D> piece = new List<Point3D> { points[0] };
+                for (int i = 1; i < points.Count; i++)
+                {
+                    Point3D a = points[i - 1];
+                    Point3D b = points[i];
+                    List<double> cuts = new List<double>();
+                    for (int j = 1; j < breakLine.Points.Count; j++)
+                    {
+                        if (Crossing(a, b, breakLine.Points[j - 1], breakLine.Points[j], out double t))
+                        {
+                            cuts.Add(t);
+                        }
+                    }
+                    cuts.Sort();
+                    foreach (double t in cuts)
+                    {
+                        Point3D cutPoint = new Point3D(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t, a.Z + (b.Z - a.Z) * t);
+                        piece.Add(cutPoint);
+                        pieces.Add(piece);
+                        piece = new List<Point3D> { new Point3D(cutPoint.X, cutPoint.Y, cutPoint.Z) };
+                    }
+                    piece.Add(b);
+                }
+                pieces.Add(piece);
+
+                if (pieces.Count == 1)
+                {
+                    lines.Add(line);
+                    continue;
+                }
+                cut = true;
+                if (line.IsPoly)
+                {
+                    // The last piece ends where the first begins.
+                    List<Point3D> last = pieces[pieces.Count - 1];
+                    last.AddRange(pieces[0].GetRange(1, pieces[0].Count - 1));
+                    pieces[0] = last;
+                    pieces.RemoveAt(pieces.Count - 1);
+                }
+                foreach (List<Point3D> part in pieces)
+                {
+                    Line newLine = line.Copy();
+                    newLine.Points = part;
+                    newLine.IsPoly = false;
+                    lines.Add(newLine);
+                }
+            }
+
+            if (!cut)
+            {
+                return;
+            }
+            Geometry.Lines = lines;
+            for (int i = 0; i < Geometry.Lines.Count; i++)
+            {
+                Geometry.Lines[i].SetID(i);
+            }
+            base.SavedUserData = false;
+            RedrawLines();
         }
 
         public void LoadFromBackup()
@@ -264,7 +366,7 @@ namespace BELRORO.Views
                     return;
                 }
                 _ = Path.GetFileNameWithoutExtension(binReader.PointCloudFile);
-                Program.MainForm.StartProgressBar(Program.Language["MB_0153"], showMarquee: true);
+                Program.MainForm.StartProgressBar(Program.Language["MB_0153"], marqueeProgress: true);
                 CurrentOctree = new Octree(binReader.PointCloudFile);
                 CurrentOctree.IntensityConverter = ApplicationSettings.PointCloud.IntensityConverter;
                 WorkerPool.ProjectWorkerDoWork = delegate
@@ -554,8 +656,10 @@ namespace BELRORO.Views
                     binWriter.WriteFilteredPoints(selectedDataControl.FilteredPoints);
                 }
                 binWriter.Close();
-                // The data is marked saved only after Close returns without throwing.
+                // The data is marked saved only after Close returns without throwing, and the
+                // file becomes the one a plain save writes to.
                 base.SavedUserData = true;
+                ApplicationSettings.Window.UserDataFile = text;
                 BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch
@@ -590,7 +694,7 @@ namespace BELRORO.Views
             {
                 return;
             }
-            UpdateCurrentPoint(x, y, z, r, g, b, isOriginalPoint: false, "", false);
+            UpdateCurrentPoint(x, y, z, r, g, b, hascode: false, "", false);
             CloudPoint cloudPoint = new CloudPoint(x, y, z, r, g, b, intensity);
             if (selectedDataControl.SelectedPoints == null)
             {
@@ -641,10 +745,10 @@ namespace BELRORO.Views
                     RemoveFilter();
                     break;
                 case Action.ClearLines:
-                    RemoveLines(showMessages: true);
+                    RemoveLines(showWarning: true);
                     break;
                 case Action.ClearPoints:
-                    RemovePoints(showMessages: true);
+                    RemovePoints(showWarning: true);
                     break;
                 case Action.DeselectAll:
                     DeselectAll();
@@ -784,8 +888,8 @@ namespace BELRORO.Views
                 {
                     CurrentControlMode.CloseMode(null, true);
                 }
-                selectedDataControl.RedrawFilteredPoints(useThreads: true);
-                selectedDataControl.RedrawSelectedPoints(useThreads: true);
+                selectedDataControl.RedrawFilteredPoints(countPoints: true);
+                selectedDataControl.RedrawSelectedPoints(countPoints: true);
                 selectedDataControl.Invalidate();
                 selectedDataControl.Invalidate();
                 // The sentinels survive when the search finds no point. In that case the current Z
@@ -807,7 +911,7 @@ namespace BELRORO.Views
                     Application.DoEvents();
                     WorkerPool.FilterWorker.CancelAsync();
                 }
-                Program.MainForm.StartProgressBar(Program.Language["MB_0152"], showMarquee: true);
+                Program.MainForm.StartProgressBar(Program.Language["MB_0152"], marqueeProgress: true);
                 WorkerPool.FilterWorkerDoWork = delegate (object sender, DoWorkEventArgs args)
                 {
                     if (isSelectAll)
@@ -905,8 +1009,8 @@ namespace BELRORO.Views
 
         public void ClearUserData()
         {
-            RemoveLines(showMessages: false);
-            RemovePoints(showMessages: false);
+            RemoveLines(showWarning: false);
+            RemovePoints(showWarning: false);
             DeselectAll();
             // After everything is cleared there is nothing unsaved.
             base.SavedUserData = true;

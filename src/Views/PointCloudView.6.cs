@@ -186,8 +186,40 @@ namespace BELRORO.Views
 
         #region 3D events
 
+        /// <summary>
+        /// Picks the cloud point under the cursor (in the selection scene, only among selected
+        /// points) and shows it as the current point; a right click also shows the point popup.
+        /// Without a cloud, or when the ray meets no point, the nearest user point or line
+        /// vertex in plan is taken instead.
+        /// </summary>
         public void SelectClosestPoint(MouseEventArgs e)
         {
+            PCScene scene = GetCurrentScene();
+            bool showPopup = e.Button == MouseButtons.Right;
+            double x = 0, y = 0, z = 0;
+            byte r = 0, g = 0, b = 0;
+            ushort intensity = 0;
+            bool found = false;
+            if (CurrentOctree != null)
+            {
+                Ray ray = scene.GetRayFromScreenPoint(e.X, e.Y);
+                if (scene.Type == SceneType.SELECTION)
+                {
+                    found = OctreeInterop.FindClosePointFromSelection(ray, scene.FilteredPoints, scene.SelectedPoints, Geometry.SelectionZones, Geometry.DeselectionZones, CurrentOctree, ref x, ref y, ref z, ref r, ref g, ref b, ref intensity);
+                }
+                else
+                {
+                    found = OctreeInterop.FindClosestPoint(ray, CurrentOctree, ref x, ref y, ref z, ref r, ref g, ref b, ref intensity);
+                }
+            }
+            if (found)
+            {
+                UpdateCurrentPoint(x, y, z, r, g, b, false, "", showPopup);
+            }
+            else if (Geometry.Points.Count > 0 || Geometry.Lines.Count > 0)
+            {
+                GetClosestPoint(scene.GetPointFromScreenPoint(e.X, e.Y), showPopup);
+            }
         }
 
 
@@ -369,8 +401,86 @@ namespace BELRORO.Views
             }
         }
 
+        /// <summary>
+        /// Opens a converted cloud (.nrgpc) into this view: any cloud already open is closed first
+        /// (its prompts may cancel), the project header and node hierarchy are read on the project
+        /// worker, and then both scenes are set up on the cloud with empty selected and filtered
+        /// point lists.
+        /// </summary>
         public void OpenProjectFile(string filepath, bool isRecent = false)
         {
+            if (!File.Exists(filepath))
+            {
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0005"], filepath), Program.Language["MB_0004"]);
+                return;
+            }
+            if (WorkerPool.ProjectWorker.IsBusy)
+            {
+                BELMETOMessageBox.Show(Program.Language["MB_0034"], "BELRORO", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (CurrentOctree != null && !CloseCurrentProject())
+            {
+                return;
+            }
+
+            Cursor = Cursors.WaitCursor;
+            Program.MainForm.StartProgressBar(Program.Language["MB_0153"], marqueeProgress: true);
+            Octree octree = new Octree(filepath);
+            octree.IntensityConverter = ApplicationSettings.PointCloud.IntensityConverter;
+            WorkerPool.ProjectWorkerDoWork = delegate
+            {
+                octree.LoadStateFromDisk();
+            };
+            WorkerPool.ProjectWorkerCompleted = delegate (object sender, RunWorkerCompletedEventArgs args)
+            {
+                WorkerPool.ProjectWorker.DoWork -= WorkerPool.ProjectWorkerDoWork;
+                WorkerPool.ProjectWorker.RunWorkerCompleted -= WorkerPool.ProjectWorkerCompleted;
+                lock (Program.MainForm.CloseLock)
+                {
+                    if (Program.MainForm.IsClosed)
+                    {
+                        return;
+                    }
+                    Cursor = Cursors.Default;
+                    Program.MainForm.EndProgressBar();
+                    if (args.Error != null || octree.Root == null)
+                    {
+                        BELMETOMessageBox.Show(Program.Language["MB_0035"], Program.Language["MB_0036"], MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        return;
+                    }
+
+                    CurrentOctree = octree;
+                    B = CurrentOctree.TightBounds;
+                    selectedDataControl.SelectedPoints = new List<CloudPoint>();
+                    selectedDataControl.FilteredPoints = new List<CloudPoint>();
+                    originalDataControl.PointsCount = CurrentOctree.NumAccepted;
+                    selectedDataControl.PointsCount = 0;
+                    settings.originalPoints = originalDataControl.PointsCount;
+                    settings.selectedPoints = 0;
+                    propertyMainScene.SelectedObject = settings;
+                    ApplicationSettings.Window.CloudPath = CurrentOctree.WorkDir;
+                    ApplicationSettings.Window.UserDataFile = "";
+                    if (Parent != null)
+                    {
+                        Parent.Text = CurrentOctree.Name;
+                    }
+                    Program.MainForm.SetupTitle(CurrentOctree.Name);
+
+                    // The original scene loads the cloud; the selection scene waits for a
+                    // selection. The mouse handlers are taken off first, so a reopened view has
+                    // them once.
+                    SetDownOriginalDataScene();
+                    SetUpOriginalDataScene();
+                    SavedUserData = true;
+                    SavedChainages = true;
+                    backupTimer?.Dispose();
+                    backupTimer = new System.Threading.Timer(RunBackup, null, TimeSpan.FromMinutes(5.0), TimeSpan.FromMinutes(5.0));
+                }
+            };
+            WorkerPool.ProjectWorker.DoWork += WorkerPool.ProjectWorkerDoWork;
+            WorkerPool.ProjectWorker.RunWorkerCompleted += WorkerPool.ProjectWorkerCompleted;
+            WorkerPool.ProjectWorker.RunWorkerAsync();
         }
 
         public void ClearScene(BELRORO.Controls.PCScene s)
@@ -803,7 +913,7 @@ namespace BELRORO.Views
                 }
                 // The backup goes to a temporary file first, so a failure while writing leaves the
                 // previous backup in place.
-                var tempPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Northwind Mapping\\CloudExBkp.temp";
+                var tempPath = Path.ChangeExtension(ApplicationSettings.Window.BackupPath, ".temp");
                 var writer = new BinWriter(tempPath, CurrentOctree.FilePath);
                 if (Geometry.Lines.Count > 0)
                     writer.WriteLines(Geometry.Lines);

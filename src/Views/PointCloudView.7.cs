@@ -287,7 +287,7 @@ namespace BELRORO.Views
 
             OpenFileDialog fileBrowserDialog = new OpenFileDialog();
             fileBrowserDialog.Multiselect = true;
-            fileBrowserDialog.Title = Program.Language["MB_01177"];
+            fileBrowserDialog.Title = Program.Language["MB_0117"];
 
             switch (fileFormat)
             {

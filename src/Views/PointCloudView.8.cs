@@ -610,6 +610,7 @@ namespace BELRORO.Views
                 }
 
                 UncheckLastMovementMode(true);
+                CurrentMovementMode = new OrbitMode(GetCurrentScene());
 
                 Program.MainForm.UpdateHelpText(CurrentMovementMode.HelpText);
             }
@@ -753,6 +754,10 @@ namespace BELRORO.Views
                 poly.Points.Add(new Point3D((float)B.Max.X, (float)B.Min.Y, 0));
                 poly.CalculateBounds(B);
                 poly.SetID(0);
+                // As the prompt says, the whole-cloud zone replaces every selection and
+                // deselection zone.
+                Geometry.SelectionZones.Clear();
+                Geometry.DeselectionZones.Clear();
                 Geometry.SelectionZones.Add(poly);
 
                 SavedUserData = false;
@@ -808,6 +813,9 @@ namespace BELRORO.Views
                 selectedDataControl.UnloadRenderItem(RenderItemType.FilteredPoints);
                 selectedDataControl.FilteredPoints.Clear();
 
+                // As the prompt says, every selection and deselection zone goes.
+                Geometry.SelectionZones.Clear();
+                Geometry.DeselectionZones.Clear();
                 selectedDataControl.UnloadModelFromScene(CurrentOctree);
                 selectedDataControl.PointsCount = 0;
                 settings.selectedPoints = 0;

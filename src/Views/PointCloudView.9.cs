@@ -812,7 +812,11 @@ namespace BELRORO.Views {
 		
 		#region buttonPrintSection_Click
 		private void buttonPrintSection_Click(object sender,MouseEventArgs e) {
-			
+			// The strip's print button reports the section the strip shows.
+			if(crossSectionDataControl.CurrentSection != null && crossSectionDataControl.CurrentSection.OriginalPoints.Count > 0)
+				SectionView?.PrintReport(new List<CrossSection> { crossSectionDataControl.CurrentSection });
+			else
+				SectionView?.PrintReport();
 		}
 		#endregion
 		#endregion

@@ -219,7 +219,7 @@ namespace BELRORO.Views
             if (((BELMETOToolStripToggleButton)sender).BELMETOToggleButtonControl.Checked)
                 DeleteArea();
             else
-                CloseCurrentInterfaceMode(BELMETO.Models.SceneType.ORIGINAL, BELRORO.Modes.InterfaceModes.BreakLine);
+                CloseCurrentInterfaceMode(BELMETO.Models.SceneType.ORIGINAL, BELRORO.Modes.InterfaceModes.DeleteArea);
         }
 
         private void originalDataControl_Load(object sender, System.EventArgs e)

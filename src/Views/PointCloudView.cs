@@ -12,7 +12,6 @@ using BELRORO.Properties;
 using BELRORO.ShapeClasses;
 using OpenTK;
 using SharpGL;
-using SharpGL.Enumerations;
 using Font = System.Drawing.Font;
 using BELMETO.Models;
 using Point2 = System.Drawing.Point;
@@ -134,6 +133,8 @@ namespace BELRORO.Views
             this.selectedDataControl.Type = SceneType.SELECTION;
             this.selectedDataControl.InitializeShaders(this);
             this.selectedDataControl.InitializeBounds(new Bounds());
+            this.selectedDataControl.SelectedPoints = new List<CloudPoint>();
+            this.selectedDataControl.FilteredPoints = new List<CloudPoint>();
 
             //Cross Sections Control
             this.crossSectionDataControl.ParentView = this;

@@ -75,7 +75,7 @@ namespace BELRORO.Views
             MenuPCZoomExtents.Text = Program.Language["MW_0035"];
             MenuPCPan.Text = Program.Language["MW_0036"];
             MenuPCRotate.Text = Program.Language["MW_0037"];
-            MenuPCCenterOnChainageAndOffset.Text = Program.Language["MW_061"];
+            MenuPCCenterOnChainageAndOffset.Text = Program.Language["MW_0061"];
             MenuPCFeatureFile.Text = Program.Language["MW_0038"];
 
             MenuPCView.Text = Program.Language["MN_VIEW"];
@@ -184,6 +184,8 @@ namespace BELRORO.Views
             }
             else if (CurrentView is IPointCloudView)
             {
+                // The designer leaves the point-cloud strip disabled; a point-cloud view enables it.
+                MenuPC.Enabled = true;
                 MenuPC.Visible = true;
                 MenuDTM.Visible = false;
             }
@@ -399,6 +401,7 @@ namespace BELRORO.Views
                 }));
                 return;
             }
+            StatusWarningLabel.Text = helpText;
         }
 
         public void StartProgressBar(string message, bool marqueeProgress = true)
@@ -579,6 +582,7 @@ namespace BELRORO.Views
             {
                 return;
             }
+            ApplicationSettings.Window.FeaturesPath = hd.FeaturesPath;
 
             BELMETO.Models.Feature pfeature = null;
             BELMETO.Models.Feature lfeature = null;
@@ -595,8 +599,7 @@ namespace BELRORO.Views
                 lfeature = ApplicationSettings.Feature.LastLineFeature.Copy();
             }
 
-            // The new settings are built from the path held in the window settings, not from the
-            // dialog's own property.
+            // The new settings are built from the path chosen in the dialog.
             ApplicationSettings.Feature = new Settings.FeatureSettings(ApplicationSettings.Window.FeaturesPath);
 
             // They are copied again on the way back in, so the new settings do not share instances
@@ -619,8 +622,100 @@ namespace BELRORO.Views
             }
         }
 
+        /// <summary>
+        /// Opens the display settings in the given mode. After OK the dialog's Update/Redraw
+        /// flags say what changed, and the current view (and its section view) redraws that.
+        /// </summary>
         public void UpdateDefaultDisplaySettings(Services.SettingsMode mode)
         {
+            Forms.DefaultDisplaySettings dialog = new Forms.DefaultDisplaySettings(mode, CurrentView);
+            if (dialog.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+
+            // The language is built again as at start: the built-in English, then the chosen file.
+            if (dialog.UpdateLanguage)
+            {
+                Program.Language = new Settings.Language();
+                Program.Language.Setup();
+                if (ApplicationSettings.Window.LanguageFile != "Default")
+                {
+                    Program.Language.ReadLanguageFile(ApplicationSettings.Window.SupportPath + "BELRORO\\Languages\\" + ApplicationSettings.Window.LanguageFile + ".ini");
+                }
+                SetupText();
+                (CurrentView as ISetup)?.SetupText();
+            }
+
+            // The controls read the theme when they paint.
+            if (dialog.UpdateTheme)
+            {
+                InvalidateControls(this);
+            }
+
+            if (CurrentView is IPointCloudView pointCloudView)
+            {
+                if (dialog.UpdateDecimals)
+                {
+                    pointCloudView.UpdateDecimals();
+                }
+                if (dialog.RedrawLines)
+                {
+                    pointCloudView.RedrawLines();
+                }
+                if (dialog.RedrawPoints)
+                {
+                    pointCloudView.RedrawPoints();
+                }
+                if (dialog.RedrawDriveThrough)
+                {
+                    pointCloudView.RedrawDriveThrough();
+                }
+                if (dialog.RedrawOri || dialog.RedrawSel || dialog.RedrawString || dialog.UpdateIndicator)
+                {
+                    (CurrentView as PointCloudView)?.Redraw();
+                }
+            }
+
+            if (CurrentView is ITunnel tunnel)
+            {
+                if (dialog.UpdateShapeColor)
+                {
+                    tunnel.UpdateShapeColor();
+                }
+                if (dialog.UpdateIntervalColor)
+                {
+                    tunnel.UpdateShapeInterval();
+                }
+                if (dialog.RedrawShape || dialog.Redraw || dialog.UpdateRailColor)
+                {
+                    tunnel.RedrawShape();
+                }
+            }
+
+            if (CurrentView is ICrossSection crossSection && crossSection.SectionView != null)
+            {
+                if (dialog.UpdateSectionShape || dialog.RedrawShading)
+                {
+                    crossSection.SectionView.UpdateSectionShapes();
+                }
+                if (dialog.UpdateSectionBestFit)
+                {
+                    crossSection.SectionView.UpdateSectionBestFit();
+                }
+                if (dialog.UpdateSectionPoints)
+                {
+                    crossSection.SectionView.UpdateSectionPointColor();
+                }
+                if (dialog.UpdateSectionClosestPoint)
+                {
+                    crossSection.SectionView.UpdateSectionClosestPointColor();
+                }
+                if (dialog.RedrawSection)
+                {
+                    crossSection.RedrawSection();
+                }
+            }
         }
 
         #region Control
@@ -646,6 +741,23 @@ namespace BELRORO.Views
 
         public void UpdateAlignmentString(string alignmentName)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(() => { UpdateAlignmentString(alignmentName); }));
+                return;
+            }
+
+            // Both menus' combos show the alignment. The alignment is already current, so the
+            // selection handler this raises finds nothing changed and loads nothing.
+            ComboBox[] combos = { MenuDTMComboString.BELMETOComboBoxControl, MenuPCComboString.BELMETOComboBoxControl };
+            foreach (ComboBox combo in combos)
+            {
+                if (!combo.Items.Contains(alignmentName))
+                {
+                    combo.Items.Add(alignmentName);
+                }
+                combo.SelectedItem = alignmentName;
+            }
         }
 
         public void SetupTitle(string name)
@@ -683,13 +795,14 @@ namespace BELRORO.Views
                 title = title + Program.ProjectController.CurrentProject.ProjectPath + @"\" + Program.ProjectController.CurrentProject.Name;
             }
 
-            // A name that is null, empty or under a Local\Temp path is not appended to the title.
-            if (name != null && name != "" && !name.Contains(@"Local\Temp"))
+            // A name that is null, empty, under a Local\Temp path or the temp folder itself (the
+            // path of a model never saved) is not appended to the title.
+            if (name != null && name != "" && !name.Contains(@"Local\Temp") && name != System.IO.Path.GetTempPath())
             {
                 title = title + " - " + name;
             }
 
-            Text = "NRG";
+            Text = title;
         }
 
         public void CenterScreen()
@@ -712,7 +825,14 @@ namespace BELRORO.Views
 
         internal virtual void FileOpenPointCloud()
         {
-
+            // A point-cloud view opens the cloud in place (closing its own first); from any other
+            // view the cloud opens in a new point-cloud tab.
+            IPointCloudView view = CurrentView as IPointCloudView;
+            if (view == null)
+            {
+                view = Program.MainForm.CreateNewPointCloudView();
+            }
+            view.OpenPointCloud();
         }
 
         internal virtual void FileLoadBackgroundModel()
@@ -768,10 +888,7 @@ namespace BELRORO.Views
         {
             if (CurrentView is IPointCloudView)
             {
-                if (((IPointCloudView)CurrentView).MergePointCloud(PointCloudFileFormat.ALL))
-                {
-                    return;
-                }
+                ((IPointCloudView)CurrentView).MergePointCloud(PointCloudFileFormat.ALL);
             }
         }
 

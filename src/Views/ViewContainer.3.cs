@@ -104,7 +104,8 @@ namespace BELRORO.Views
         }
 
         /// <summary>
-        /// Opens the Installation folder in Windows Explorer.
+        /// Opens the Installation folder in Windows Explorer. Each folder is opened through the
+        /// shell, which is Explorer on Windows and the desktop's folder opener elsewhere.
         /// </summary>
         internal virtual void InstallationFolder()
         {
@@ -115,7 +116,7 @@ namespace BELRORO.Views
                 BELMETOMessageBox.Show(Program.Language["MB_0020"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Process.Start("explorer", ApplicationSettings.Window.InstallationPath);
+            Process.Start(ApplicationSettings.Window.InstallationPath);
         }
 
         /// <summary>
@@ -131,7 +132,7 @@ namespace BELRORO.Views
             }
             // The project folder is the project path joined with the project name. GetAlignments
             // uses the same layout as the root of its Alignment Strings folder.
-            Process.Start("explorer", Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name);
+            Process.Start(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name);
         }
 
         /// <summary>
@@ -146,7 +147,7 @@ namespace BELRORO.Views
                 BELMETOMessageBox.Show(Program.Language["MB_0021"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Process.Start("explorer", ApplicationSettings.Window.SupportPath);
+            Process.Start(ApplicationSettings.Window.SupportPath);
         }
 
         /// <summary>
@@ -632,7 +633,8 @@ namespace BELRORO.Views
 
         private void MenuPCPrintSection_Click(object sender, EventArgs e)
         {
-
+            if (CurrentView is ICrossSection view)
+                view.SectionView?.PrintReport();
         }
 
         private void MenuPCExportTunnel_Click(object sender, EventArgs e)
@@ -945,10 +947,9 @@ namespace BELRORO.Views
                 // failed load never replaces the current one here.
                 Program.FileController.UpdateAlignment(alignment);
 
-                var view = (DTMView)this.CurrentView;
                 // Grid values are regenerated after the alignment changes, so the visible cells
-                // reflect it.
-                view.GenerateGridValuesForVisibleCells();
+                // reflect it. A point-cloud view has no grid.
+                (this.CurrentView as DTMView)?.GenerateGridValuesForVisibleCells();
             }
             catch
             {

@@ -216,6 +216,10 @@ namespace BELRORO.Views
 
         private void backgroundModelList_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // The chosen model becomes the primary background: SetBackgroundModels puts
+            // PrimaryModel() first among the models behind the current foreground.
+            Program.FileController.SetBackgroundModels((CurrentView as IFileControl)?.GetForeGroundModel());
+            CurrentView?.DoToolBarAction(BELRORO.Services.Action.Redraw);
         }
 
         private void TabControlMain_SelectedIndexChanged(object sender, EventArgs e)
@@ -223,13 +227,21 @@ namespace BELRORO.Views
 
             // Forms of every open view are closed, not just the view being left, before the new
             // tab's title and tree view are set up.
-            foreach(DTMView view in Program.FileController.CurrentViews)
+            foreach(var view in Program.FileController.CurrentViews)
             {
-                view.CloseAllForms();
+                (view as DTMView)?.CloseAllForms();
             }
 
-            // Expects the selected tab to hold a DTMView with a foreground model. Its file path
-            // becomes the window title.
+            // The menu strip follows the kind of view in the selected tab.
+            SetupMenu();
+
+            // A DTMView with a foreground model gives the window title (its file path); a
+            // point-cloud tab is titled by its cloud.
+            if (CurrentView is IPointCloudView pointCloudView)
+            {
+                Program.MainForm.SetupTitle(pointCloudView.CurrentOctree?.Name ?? "");
+                return;
+            }
             DTMView v = (DTMView)CurrentView;
 
             DTM model = v.ForegroundModel;
@@ -279,6 +291,8 @@ namespace BELRORO.Views
         private void projectManagerToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             Program.FileController.OpenProjectManager();
+            // The title names the current project, which the manager may have changed.
+            SetupTitle((CurrentView as IFileControl)?.GetForeGroundModel()?.FilePath ?? (CurrentView as IPointCloudView)?.CurrentOctree?.Name);
         }
 
         private void lineFeaturesManagerToolStripMenuItem_Click(object sender, EventArgs e)

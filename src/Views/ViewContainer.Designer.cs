@@ -117,7 +117,7 @@ namespace BELRORO.Views
             MenuPCSupportFolder = new System.Windows.Forms.ToolStripMenuItem();
             toolStripSeparator14 = new System.Windows.Forms.ToolStripSeparator();
             MenuPCAbout = new System.Windows.Forms.ToolStripMenuItem();
-            MenuPCComboString = new System.Windows.Forms.ToolStripComboBox();
+            MenuPCComboString = new Controls.BELMETOToolStripComboBox();
             MenuDTM = new System.Windows.Forms.MenuStrip();
             MenuDTMFile = new System.Windows.Forms.ToolStripMenuItem();
             MenuDTMNew = new System.Windows.Forms.ToolStripMenuItem();
@@ -630,13 +630,13 @@ namespace BELRORO.Views
             MenuPCAbout.Text = "About BELRORO...";
             MenuPCAbout.Click += MenuPCAbout_Click;
             MenuPCComboString.BackColor = Properties.Settings.Default.BackgroundColor;
-            MenuPCComboString.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            MenuPCComboString.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
+            MenuPCComboString.BELMETOComboBoxControl.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            MenuPCComboString.BELMETOComboBoxControl.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
             MenuPCComboString.ForeColor = Properties.Settings.Default.TextColor;
             MenuPCComboString.Name = "MenuPCComboString";
             MenuPCComboString.Size = new System.Drawing.Size(121, 23);
-            MenuPCComboString.DropDown += ComboString_DropDown;
-            MenuPCComboString.SelectedIndexChanged += ComboString_SelectedIndexChanged;
+            MenuPCComboString.BELMETOComboBoxControl.DropDown += ComboString_DropDown;
+            MenuPCComboString.BELMETOComboBoxControl.SelectedIndexChanged += ComboString_SelectedIndexChanged;
             MenuDTM.ImageScalingSize = new System.Drawing.Size(20, 20);
             MenuDTM.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { MenuDTMFile, MenuDTMEdit, MenuDTMDisplay, MenuDTMView, MenuDTMSettings, MenuDTMHelp, MenuTrial, backgroundModelList, MenuDTMComboString });
             MenuDTM.Location = new System.Drawing.Point(0, 0);

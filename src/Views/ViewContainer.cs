@@ -180,7 +180,7 @@ namespace BELRORO.Views
         private ToolStripMenuItem MenuDTMOptions;
         internal BELRORO.Controls.BELMETOTabControl TabControlMain;
         internal BELRORO.Controls.BELMETOToolStripComboBox MenuDTMComboString;
-        internal ToolStripComboBox MenuPCComboString;
+        internal BELRORO.Controls.BELMETOToolStripComboBox MenuPCComboString;
         internal MenuStrip MenuPC;
         internal MenuStrip MenuDTM;
         private ToolStripMenuItem MenuDTMImportPointCloud;
@@ -283,6 +283,7 @@ namespace BELRORO.Views
             // the list does not reach them. The second constructor never attaches them.
             MenuDTMComboString.BELMETOComboBoxControl.DropDown += ComboString_DropDown;
             MenuDTMComboString.BELMETOComboBoxControl.SelectedIndexChanged += ComboString_SelectedIndexChanged;
+            backgroundModelList.BELMETOComboBoxControl.SelectedIndexChanged += backgroundModelList_SelectedIndexChanged;
         }
 
         /// <summary>

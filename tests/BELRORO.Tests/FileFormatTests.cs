@@ -249,6 +249,30 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void LandXmlSpiralFollowsItsCurveNotItsChord()
+        {
+            // Clothoid from straight to radius 100 over 50 m, turning right from due north.
+            double x = 0, y = 0;
+            const int n = 10000;
+            for (int i = 0; i < n; i++)
+            {
+                double s = (i + 0.5) * 50.0 / n;
+                double b = s * s / (2 * 100.0 * 50.0);
+                x += 50.0 / n * Math.Sin(b);
+                y += 50.0 / n * Math.Cos(b);
+            }
+            var path = Write("spiral.xml", string.Format(CultureInfo.InvariantCulture,
+                "<LandXML><Alignments><Alignment name=\"S\" staStart=\"0\"><CoordGeom>" +
+                "<Spiral length=\"50\" radiusStart=\"INF\" radiusEnd=\"100\" rot=\"cw\" spiType=\"clothoid\"><Start>0 0</Start><PI>30 0</PI><End>{0} {1}</End></Spiral>" +
+                "</CoordGeom></Alignment></Alignments></LandXML>", y, x));
+
+            var alignment = Assert.Single(LandXMLImport.Import(path).Geometry);
+
+            Assert.Equal(50.0, alignment.Horizontal.MaxChainage, 1);
+            Assert.Equal(0.25, alignment.Horizontal.Elements.Last().Bearing, 1);
+        }
+
+        [Fact]
         public void LandXmlOfAnotherKindIsRefused()
         {
             var path = Write("other.xml", "<Project><Name>x</Name></Project>");
@@ -477,6 +501,54 @@ namespace BELRORO.Tests
             Assert.True(ring.IsClosed);
             Assert.Equal(3, ring.Nodes.Count);
             Assert.Equal("parcels", ring.Layer);
+        }
+
+        // ---- DXF ----
+
+        [Fact]
+        public void DxfEntitiesBecomePointsTrianglesStringsAndLines()
+        {
+            var doc = new netDxf.DxfDocument();
+            doc.AddEntity(new netDxf.Entities.Point(new netDxf.Vector3(5, 5, 1)) { Layer = new netDxf.Tables.Layer("Spots") });
+            doc.AddEntity(new netDxf.Entities.Face3d
+            {
+                Layer = new netDxf.Tables.Layer("TriangleSurface_3_Road"),
+                FirstVertex = new netDxf.Vector3(0, 0, 0),
+                SecondVertex = new netDxf.Vector3(10, 0, 1),
+                ThirdVertex = new netDxf.Vector3(10, 10, 2),
+                FourthVertex = new netDxf.Vector3(0, 0, 0)
+            });
+            var kerb = new netDxf.Entities.Polyline { Layer = new netDxf.Tables.Layer("Lines"), Linetype = new netDxf.Tables.Linetype("KB1") };
+            kerb.Vertexes.Add(new netDxf.Entities.PolylineVertex(0, 0, 0));
+            kerb.Vertexes.Add(new netDxf.Entities.PolylineVertex(10, 10, 2));
+            doc.AddEntity(kerb);
+            var fence = new netDxf.Entities.Polyline { Layer = new netDxf.Tables.Layer("Fences") };
+            fence.Vertexes.Add(new netDxf.Entities.PolylineVertex(20, 0, 0));
+            fence.Vertexes.Add(new netDxf.Entities.PolylineVertex(20, 10, 0));
+            doc.AddEntity(fence);
+            doc.AddEntity(new netDxf.Entities.Line(new netDxf.Vector3(30, 0, 0), new netDxf.Vector3(30, 10, 0)) { Layer = new netDxf.Tables.Layer("Fences") });
+            var path = PathOf("drawing.dxf");
+            Assert.True(doc.Save(path));
+
+            var import = new DXFImport(path);
+            Assert.NotNull(import.DXFFile);
+            var dtm = import.ExtractDTM();
+
+            Assert.Equal(8, dtm.Points.Count);
+            var triangle = Assert.Single(dtm.Triangles);
+            Assert.Equal(3, triangle.Surface.ID);
+            Assert.Equal("Road", triangle.Surface.Name);
+            Assert.Equal(new[] { "KB:KB1:False:0.000,0.000,0.000;10.000,10.000,2.000" }, StringKeys(dtm));
+            Assert.Equal("Fences", dtm.GetPolyLines().Single().Layer);
+            Assert.Equal("30.000,10.000,0.000", Key(dtm.GetStandardLines().Single().EndPoint));
+            Assert.Equal("Spots", dtm.Points.Single(p => p.X == 5).Layers);
+        }
+
+        [Fact]
+        public void DxfThatCannotBeReadLeavesNoDocument()
+        {
+            var path = Write("broken.dxf", "this is\nnot a drawing\n");
+            Assert.Null(new DXFImport(path).DXFFile);
         }
     }
 }

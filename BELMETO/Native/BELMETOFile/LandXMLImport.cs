@@ -18,7 +18,7 @@ namespace BELMETO.Native.BELMETOFile
     ///   "standard" = breakline; a closed string repeats its first point);
     /// - CgPoints/CgPoint (name, code) name and code the model point at the same position, or
     ///   become points of a separate model;
-    /// - each Alignment (CoordGeom Line, Curve, Spiral as its chord, IrregularLine;
+    /// - each Alignment (CoordGeom Line, Curve, Spiral as short straights along its curve, IrregularLine;
     ///   Profile/ProfAlign PVI, ParaCurve, CircCurve; Cant/CantStation) becomes an alignment string.
     /// A file that is not LandXML throws InvalidDataException.
     /// </summary>
@@ -198,8 +198,10 @@ namespace BELMETO.Native.BELMETOFile
                 {
                     switch (part.Name.LocalName)
                     {
-                        case "Line":
                         case "Spiral":
+                            AddSpiral(alignment.Horizontal, part);
+                            break;
+                        case "Line":
                         {
                             var s = PointOf(part, "Start");
                             var e = PointOf(part, "End");
@@ -263,6 +265,55 @@ namespace BELMETO.Native.BELMETOFile
 
             alignment.CalcDrawCoords(alignment.Coords, 0.1);
             return alignment;
+        }
+
+        /// <summary>
+        /// A transition spiral as 20 short straights: curvature changes evenly along its length
+        /// from 1/radiusStart to 1/radiusEnd (an infinite or missing radius is straight), starting
+        /// on the bearing from Start to PI; the last straight ends at End. Without a PI or length
+        /// it is its chord.
+        /// </summary>
+        private static void AddSpiral(HorizontalGeometry horizontal, XElement part)
+        {
+            var s = PointOf(part, "Start");
+            var e = PointOf(part, "End");
+            var piElement = Children(part, "PI").FirstOrDefault();
+            var pi = piElement == null ? new double[0] : Numbers(piElement.Value);
+            FileText.TryParseNum((string)part.Attribute("length"), out double length);
+            if (pi.Length < 2 || length <= 0)
+            {
+                horizontal.AddStraight(s[1], s[0], e[1], e[0]);
+                return;
+            }
+
+            double Curvature(string attribute)
+            {
+                var text = ((string)part.Attribute(attribute) ?? "").Trim();
+                return FileText.TryParseNum(text, out double r) && r != 0 && !double.IsInfinity(r) ? 1.0 / r : 0.0;
+            }
+            double sign = string.Equals((string)part.Attribute("rot"), "ccw", StringComparison.OrdinalIgnoreCase) ? -1.0 : 1.0;
+            double k0 = sign * Curvature("radiusStart");
+            double k1 = sign * Curvature("radiusEnd");
+
+            // Bearings clockwise from north: x grows with sin, y with cos.
+            double bearing = Math.Atan2(pi[1] - s[1], pi[0] - s[0]);
+            double x = s[1], y = s[0];
+            const int steps = 20;
+            double ds = length / steps;
+            for (int i = 0; i < steps; i++)
+            {
+                double mid = (i + 0.5) * ds;
+                double b = bearing + (k0 * mid + (k1 - k0) * mid * mid / (2 * length));
+                double nx = x + ds * Math.Sin(b), ny = y + ds * Math.Cos(b);
+                if (i == steps - 1)
+                {
+                    nx = e[1];
+                    ny = e[0];
+                }
+                horizontal.AddStraight(x, y, nx, ny);
+                x = nx;
+                y = ny;
+            }
         }
 
         /// <summary>"northing easting" of a child element such as Start, Center or End.</summary>

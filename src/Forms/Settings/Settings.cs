@@ -20,6 +20,22 @@ namespace BELRORO.Forms.Settings
         }
 
         /// <summary>
+        /// Saves the display settings this dialog starts with when none have been saved yet, so the
+        /// scenes, which read them with no default, draw with the values the dialog shows.
+        /// </summary>
+        public static void SaveDefaultDisplaySettings()
+        {
+            if (Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Point Size") != null)
+            {
+                return;
+            }
+            using (Settings settings = new Settings())
+            {
+                settings.SaveDisplaySettings();
+            }
+        }
+
+        /// <summary>
         /// Add all the nodes to their respective pages
         /// </summary>
         private void SetupAllNodes()

@@ -1,0 +1,906 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using BELMETO.Engines;
+using BELMETO.Export;
+using BELMETO.Models;
+using BELMETO.Tools;
+using BELRORO.Controls;
+using BELRORO.Forms;
+using BELRORO.Modes;
+using BELRORO.Views;
+using Xunit;
+using Action = BELRORO.Services.Action;
+using Timer = System.Windows.Forms.Timer;
+
+namespace BELRORO.Tests
+{
+    /// <summary>
+    /// The point-cloud jobs (JOBS.md section 5) run as a user runs them: on one UI thread that
+    /// owns the main window, with the program's dialogs answered the way a user answers them.
+    /// </summary>
+    [Collection("Desk")]
+    public class PointCloudJobTests : IDisposable
+    {
+        private readonly string dir;
+
+        public PointCloudJobTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "pcjobs" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Desk.Run(() =>
+            {
+                Desk.Start();
+                Desk.MessageAnswer = null;
+                Desk.Messages.Clear();
+                Desk.Dialogs.Clear();
+                for (int i = 0; i < Program.Permissions.Count; i++) Program.Permissions[i] = false;
+            });
+        }
+
+        public void Dispose()
+        {
+            Desk.Run(() =>
+            {
+                Desk.MessageAnswer = text => DialogResult.No;
+                foreach (PointCloudView view in Program.FileController.CurrentViews.OfType<PointCloudView>().ToList())
+                {
+                    view.CloseCurrentProject();
+                    Program.MainForm.RemoveView(view, true);
+                }
+                Desk.MessageAnswer = null;
+                for (int i = 0; i < Program.Permissions.Count; i++) Program.Permissions[i] = false;
+            });
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        #region Clouds
+
+        /// <summary>
+        /// A 60 x 40 m sloping ground with a mound, on a millimetre grid, coloured by height.
+        /// </summary>
+        private static List<CloudPoint> Ground(int count, int seed, double x0 = 1000, double y0 = 2000)
+        {
+            var rnd = new Random(seed);
+            var points = new List<CloudPoint>();
+            for (int i = 0; i < count; i++)
+            {
+                double x = rnd.Next(0, 60000) / 1000.0, y = rnd.Next(0, 40000) / 1000.0;
+                double r2 = (x - 30) * (x - 30) + (y - 20) * (y - 20);
+                double z = Math.Round(10 + 0.05 * x + 3 * Math.Exp(-r2 / 60), 3);
+                byte red = (byte)Math.Min(255, (z - 10) * 45), green = (byte)(x * 4), blue = (byte)(255 - y * 5);
+                points.Add(new CloudPoint(x0 + x, y0 + y, z, red, green, blue, (ushort)rnd.Next(1000)));
+            }
+            return points;
+        }
+
+        /// <summary>A LAS 1.2 file, point format 2 (RGB), scale 0.001.</summary>
+        private static void WriteLas(string path, List<CloudPoint> points)
+        {
+            const double scale = 0.001;
+            double ox = Math.Floor(points.Min(p => p.X)), oy = Math.Floor(points.Min(p => p.Y)), oz = Math.Floor(points.Min(p => p.Z));
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(Encoding.ASCII.GetBytes("LASF"));
+                w.Write((ushort)0); w.Write((ushort)0); w.Write(new byte[16]);
+                w.Write((byte)1); w.Write((byte)2);
+                w.Write(new byte[64]);
+                w.Write((ushort)1); w.Write((ushort)2020);
+                w.Write((ushort)227); w.Write((uint)227); w.Write((uint)0);
+                w.Write((byte)2); w.Write((ushort)26); w.Write((uint)points.Count);
+                w.Write(new byte[20]);
+                w.Write(scale); w.Write(scale); w.Write(scale);
+                w.Write(ox); w.Write(oy); w.Write(oz);
+                w.Write(points.Max(p => p.X)); w.Write(points.Min(p => p.X));
+                w.Write(points.Max(p => p.Y)); w.Write(points.Min(p => p.Y));
+                w.Write(points.Max(p => p.Z)); w.Write(points.Min(p => p.Z));
+                foreach (var p in points)
+                {
+                    w.Write((int)Math.Round((p.X - ox) / scale));
+                    w.Write((int)Math.Round((p.Y - oy) / scale));
+                    w.Write((int)Math.Round((p.Z - oz) / scale));
+                    w.Write(p.Intensity);
+                    w.Write(new byte[6]);
+                    w.Write((ushort)(p.R * 256)); w.Write((ushort)(p.G * 256)); w.Write((ushort)(p.B * 256));
+                }
+            }
+        }
+
+        /// <summary>"X Y Z I" lines under one header line.</summary>
+        private static void WriteXyz(string path, List<CloudPoint> points)
+        {
+            using (var w = new StreamWriter(path))
+            {
+                w.WriteLine("X Y Z I");
+                foreach (var p in points)
+                {
+                    w.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0:0.000} {1:0.000} {2:0.000} {3}", p.X, p.Y, p.Z, p.Intensity));
+                }
+            }
+        }
+
+        private string Las(string name, int count, int seed)
+        {
+            string path = Path.Combine(dir, name + ".las");
+            WriteLas(path, Ground(count, seed));
+            return path;
+        }
+
+        /// <summary>
+        /// A new point-cloud tab, made as File > Open > Point Cloud makes it, with the LAS file
+        /// converted into it.
+        /// </summary>
+        private static PointCloudView OpenCloud(string las)
+        {
+            PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+            string name = Path.GetFileNameWithoutExtension(las);
+            string folder = Path.GetDirectoryName(las);
+            view.ConvertPointCloud(new List<string> { las }, name, folder + "\\" + name + "\\", folder + "\\" + name + ".nrgpc");
+            WaitForCloud(view);
+            return view;
+        }
+
+        private static void WaitForCloud(PointCloudView view)
+        {
+            Desk.WaitFor(() => view.CurrentOctree != null);
+            Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.ProjectWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy);
+            Desk.Pump(200);
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        private static object Call(object owner, string name, params object[] args)
+        {
+            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            return method.Invoke(owner, args);
+        }
+
+        private static PCScene Original(PointCloudView view) => Field<PCScene>(view, "originalDataControl");
+
+        private static PCScene Selected(PointCloudView view) => Field<PCScene>(view, "selectedDataControl");
+
+        /// <summary>The screen position of a plan point in a scene (plan views map linearly).</summary>
+        private static System.Drawing.Point Screen(PCScene scene, double x, double y)
+        {
+            Point3D a = scene.GetPointFromScreenPoint(0, 0), b = scene.GetPointFromScreenPoint(100, 100);
+            return new System.Drawing.Point((int)Math.Round((x - a.X) / ((b.X - a.X) / 100)), (int)Math.Round((y - a.Y) / ((b.Y - a.Y) / 100)));
+        }
+
+        private static void Click(PCScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
+        {
+            System.Drawing.Point p = Screen(scene, x, y);
+            var args = new MouseEventArgs(button, 1, p.X, p.Y, 0);
+            Call(scene, "OnMouseDown", args);
+            Call(scene, "OnMouseUp", args);
+            Desk.Pump(50);
+        }
+
+        private static long CountInside(Octree octree, Func<CloudPoint, bool> inside)
+        {
+            var nodes = new List<OctreeNode>();
+            octree.Root.GetAllNodes(ref nodes);
+            return nodes.SelectMany(n => n.LoadIntoStore()).LongCount(inside);
+        }
+
+        #endregion
+
+        [Fact]
+        public void E1_ConvertingALasOpensItsCloudInANewPointCloudTabWithThePointCloudMenu()
+        {
+            string las = Las("site", 4000, 1);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Assert.Equal(4000L, (long)view.CurrentOctree.NumAccepted);
+                Assert.True(File.Exists(Path.Combine(dir, "site.nrgpc")));
+                Assert.Same(view, Program.MainForm.CurrentView);
+                Assert.True(Field<MenuStrip>(Program.MainForm, "MenuPC").Visible && Field<MenuStrip>(Program.MainForm, "MenuPC").Enabled);
+                Assert.False(Field<MenuStrip>(Program.MainForm, "MenuDTM").Visible);
+                Assert.Same(view.CurrentOctree, Original(view).ForegroundModel);
+                Assert.True(view.CurrentOctree.SceneNodes[Original(view)].Count > 0);
+            });
+        }
+
+        [Fact]
+        public void E1_FileOpenPointCloudFromTheTerrainTabOpensAConvertedProjectInAPointCloudTab()
+        {
+            string las = Las("again", 3000, 2);
+            Desk.Run(() =>
+            {
+                OpenCloud(las);
+                Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
+                Desk.Pump(100);
+                Assert.False(Program.MainForm.CurrentView is PointCloudView);
+                Desk.Dialogs.Enqueue(Desk.FileDialog(Path.Combine(dir, "again.nrgpc")));
+                Call(Program.MainForm, "MenuDTMOpenPC_Click", null, EventArgs.Empty);
+                PointCloudView view = Assert.IsType<PointCloudView>(Program.MainForm.CurrentView);
+                WaitForCloud(view);
+                Assert.Equal(3000L, (long)view.CurrentOctree.NumAccepted);
+                Assert.True(Field<MenuStrip>(Program.MainForm, "MenuPC").Visible && Field<MenuStrip>(Program.MainForm, "MenuPC").Enabled);
+            });
+        }
+
+        [Fact]
+        public void E2_ImportingAnXyzFileConvertsItWithTheColumnsChosenInTheAsciiDialog()
+        {
+            var points = Ground(2500, 3);
+            string xyz = Path.Combine(dir, "ascii.xyz");
+            WriteXyz(xyz, points);
+            Desk.Run(() =>
+            {
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                Desk.Dialogs.Enqueue(Desk.FileDialog(xyz));
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is AsciiImportDialog dialog)) return false;
+                    dialog.Formats[0] = new AsciiFormat { Delimiter = " ", SkipLines = 1, Format = "xyzi" };
+                    dialog.OffsetMode = 0;
+                    dialog.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                view.ImportPointCloud(PointCloudFileFormat.ALL);
+                WaitForCloud(view);
+                Assert.Equal(2500L, (long)view.CurrentOctree.NumAccepted);
+                Assert.Equal(points.Max(p => p.X), view.CurrentOctree.TightBounds.Max.X, 3);
+                Assert.False(Directory.GetFiles(dir, "*temp*.bin").Any());
+            });
+        }
+
+        [Fact]
+        public void E2_AsciiReaderFeedsEveryXyzPointToTheConverter()
+        {
+            var points = Ground(5000, 20);
+            string xyz = Path.Combine(dir, "scan.xyz");
+            WriteXyz(xyz, points);
+            var reader = new AsciiReader(xyz, new AsciiFormat { Delimiter = " ", SkipLines = 1, Format = "xyzi" }, new List<double>(), new List<double>());
+            string bin = Path.Combine(dir, "scantemp.bin");
+            var writer = new BinPointWriter(bin);
+            var bounds = new Bounds();
+            double x = 0, y = 0, z = 0;
+            byte r = 0, g = 0, b = 0;
+            ushort intensity = 0;
+            int read = 0;
+            while (reader.ReadNextPoint(ref x, ref y, ref z, ref r, ref g, ref b, ref intensity))
+            {
+                writer.Write(x, y, z, r, g, b, intensity);
+                bounds.Update(x, y, z);
+                read++;
+            }
+            reader.Close();
+            writer.WriteBounds(bounds);
+            writer.Close();
+            Assert.Equal(5000, read);
+
+            var args = new DoWorkEventArgs(null);
+            new Converter(Path.Combine(dir, "scan"), "scan.nrgpc", Path.Combine(dir, "scan.nrgpc"), new List<string> { bin }).Convert(new BackgroundWorker(), ref args);
+            var octree = new Octree(Path.Combine(dir, "scan.nrgpc"));
+            octree.LoadStateFromDisk();
+            Assert.Equal(5000, CountInside(octree, p => true));
+            Assert.Equal(points.Max(p => p.X), octree.TightBounds.Max.X, 3);
+        }
+
+        [Fact]
+        public void E3_MergingASecondCloudKeepsTheProjectNameAndHoldsBothClouds()
+        {
+            string first = Las("merge", 2000, 4);
+            string second = Path.Combine(dir, "extra.las");
+            WriteLas(second, Ground(1500, 5, 1070, 2000));
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(first);
+                Desk.Dialogs.Enqueue(Desk.FileDialog(second));
+                view.MergePointCloud(PointCloudFileFormat.ALL);
+                Desk.WaitFor(() => view.CurrentOctree.NumAccepted == 3500);
+                Assert.Equal(Path.Combine(dir, "merge.nrgpc").Replace('\\', '/'), view.CurrentOctree.FilePath.Replace('\\', '/'));
+                var reopened = new Octree(view.CurrentOctree.FilePath);
+                reopened.LoadStateFromDisk();
+                Assert.Equal(3500L, (long)reopened.NumAccepted);
+            });
+        }
+
+        [Fact]
+        public void E4_E13_DeletingAnAreaAndSavingRemovesExactlyThePointsInside()
+        {
+            string las = Las("cut", 4000, 6);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                var box = new ClippingBox();
+                box.Points = new List<Point2D> { new Point2D(1010, 2010), new Point2D(1010, 2020), new Point2D(1030, 2020), new Point2D(1030, 2010) };
+                box.Bounds = new Bounds(1010, 2010, -1000, 1030, 2020, 1000);
+                long inside = CountInside(view.CurrentOctree, p => p.X >= 1010 && p.X <= 1030 && p.Y >= 2010 && p.Y <= 2020);
+                Assert.True(inside > 0);
+
+                view.DeletePointsFromOctree(box);
+                string save = "";
+                Assert.True(view.CanSave(ref save));
+                view.SaveModel();
+
+                var reopened = new Octree(view.CurrentOctree.FilePath);
+                reopened.LoadStateFromDisk();
+                Assert.Equal(4000 - inside, CountInside(reopened, p => true));
+                Assert.Equal(0, CountInside(reopened, p => p.X > 1010.001 && p.X < 1029.999 && p.Y > 2010.001 && p.Y < 2019.999));
+            });
+        }
+
+        [Fact]
+        public void E5_ExportingTheSelectionWritesEveryPointToAGpf()
+        {
+            string las = Las("export", 3000, 7);
+            string gpf = Path.Combine(dir, "out.gpf");
+            Desk.Run(() =>
+            {
+                Program.Permissions[1] = true;
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.SelectAll);
+                WaitForCloud(view);
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is ExportMenu menu)) return false;
+                    Field<CheckBox>(menu, "checkExportSelectedPoints").Checked = true;
+                    Field<Button>(menu, "buttonExport").PerformClick();
+                    return true;
+                });
+                Desk.Dialogs.Enqueue(Desk.FileDialog(gpf));
+                view.Export(OutPutFormat.GPF);
+                Desk.WaitFor(() => !WorkerPool.ExportWorker.IsBusy && File.Exists(gpf));
+                Desk.Pump(300);
+                string[] lines = File.ReadAllLines(gpf).Where(l => l.Trim().Length > 0).ToArray();
+                Assert.True(lines.Length >= 3000, lines.Length + " lines");
+                Assert.True(lines.Length <= 3002, lines.Length + " lines");
+            });
+        }
+
+        [Fact]
+        public void E6_GeoReferencedPngComesWithAWorldFileOfThePlanView()
+        {
+            string las = Las("png", 2000, 8);
+            string png = Path.Combine(dir, "plan.png");
+            Desk.Run(() =>
+            {
+                Program.Permissions[1] = true;
+                PointCloudView view = OpenCloud(las);
+                Desk.Dialogs.Enqueue(Desk.FileDialog(png));
+                Call(Program.MainForm, "MenuPCExportGeoRefImage_Click", null, EventArgs.Empty);
+                Assert.True(File.Exists(png));
+                string[] world = File.ReadAllLines(Path.Combine(dir, "plan.wld"));
+                Assert.Equal(6, world.Length);
+                PCScene scene = Original(view);
+                Assert.Equal(scene.GetPointFromScreenPoint(0, 0).X, double.Parse(world[4]), 3);
+                Assert.True(double.Parse(world[0]) > 0 && double.Parse(world[3]) < 0);
+            });
+        }
+
+        [Fact]
+        public void E7_UserDataIsSavedClearedLoadedAndSavedAgainToTheSameFile()
+        {
+            string las = Las("user", 2000, 9);
+            string pcdat = Path.Combine(dir, "user.pcdat");
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                var line = new Line { Points = new List<Point3D> { new Point3D(1005, 2005, 11), new Point3D(1020, 2025, 12) }, Code = "KERB" };
+                view.Geometry.Lines.Add(line);
+                view.Geometry.Points.Add(new CodedPoint(1010, 2010, 11, 255, 0, 0, "TREE", 0.2f));
+                Desk.Dialogs.Enqueue(Desk.FileDialog(pcdat));
+                view.SaveUserData(true);
+                Assert.True(File.Exists(pcdat));
+
+                view.ClearUserData();
+                Assert.Empty(view.Geometry.Lines);
+                Assert.Empty(view.Geometry.Points);
+
+                Desk.Dialogs.Enqueue(Desk.FileDialog(pcdat));
+                view.LoadUserData();
+                Assert.Equal("KERB", view.Geometry.Lines.Single().Code);
+                Assert.Equal("TREE", view.Geometry.Points.Single().Code);
+
+                view.SaveUserData(false);
+                Assert.True(File.Exists(pcdat));
+                Assert.True(File.Exists(Path.Combine(dir, "user.backup")));
+            });
+        }
+
+        [Fact]
+        public void E8_ABackupWrittenWhileWorkingIsOfferedAndRestoredByTheNextView()
+        {
+            string las = Las("crash", 2000, 10);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.Geometry.Lines.Add(new Line { Points = new List<Point3D> { new Point3D(1001, 2001, 10), new Point3D(1002, 2002, 10) }, Code = "EDGE" });
+                Call(view, "RunBackup", new object[] { null });
+                Assert.True(File.Exists(ApplicationSettings.Window.BackupPath));
+
+                Desk.MessageAnswer = text => DialogResult.Yes;
+                PointCloudView restored = Program.MainForm.CreateNewPointCloudView();
+                WaitForCloud(restored);
+                Assert.Contains(Desk.Messages, m => m == Program.Language["MB_0064"]);
+                Assert.Equal("EDGE", restored.Geometry.Lines.Single().Code);
+                Assert.Equal(2000L, (long)restored.CurrentOctree.NumAccepted);
+
+                Desk.MessageAnswer = text => DialogResult.No;
+                restored.CloseCurrentProject();
+                Assert.False(File.Exists(ApplicationSettings.Window.BackupPath));
+            });
+        }
+
+        [Fact]
+        public void E9_SelectAllAndAPolygonSelectionCountTheSelectedPoints()
+        {
+            string las = Las("select", 3000, 11);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.SelectAll);
+                WaitForCloud(view);
+                Assert.Equal(3000L, Selected(view).PointsCount);
+                Assert.Single(view.Geometry.SelectionZones);
+
+                Desk.MessageAnswer = text => DialogResult.Yes;
+                view.DoToolBarAction(Action.DeselectAll);
+                Assert.Equal(0L, Selected(view).PointsCount);
+
+                view.DoToolBarAction(Action.SelectByPolygon);
+                PCScene scene = Original(view);
+                Click(scene, 1010, 2010);
+                Click(scene, 1010, 2030);
+                Click(scene, 1040, 2030);
+                Click(scene, 1040, 2010);
+                Click(scene, 1040, 2010, MouseButtons.Right);
+                WaitForCloud(view);
+                ZonePolygon zone = view.Geometry.SelectionZones.Last();
+                long inside = CountInside(view.CurrentOctree, p => zone.InPoly2D(p.X, p.Y));
+                Assert.True(inside > 500);
+                Assert.Equal(inside, Selected(view).PointsCount);
+                Assert.True(view.CurrentOctree.SelectedSceneNodes[Selected(view)].Count > 0);
+            });
+        }
+
+        [Fact]
+        public void E10_AFilterThinsTheSelectionAndRemovingItClearsTheFilteredPoints()
+        {
+            string las = Las("filter", 3000, 12);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.SelectAll);
+                WaitForCloud(view);
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (f.GetType().Name != "FilterByCoordinate") return false;
+                    Field<RadioButton>(f, "checkBox2DDistance").Checked = true;
+                    Field<TextBox>(f, "entry2DDistance").Text = "5";
+                    Field<Button>(f, "buttonOk").PerformClick();
+                    return true;
+                });
+                view.DoToolBarAction(Action.Filter);
+                Desk.WaitFor(() => Selected(view).FilteredPoints.Count > 0);
+                WaitForCloud(view);
+                int filtered = Selected(view).FilteredPoints.Count;
+                Assert.InRange(filtered, 20, 200);
+                Assert.All(view.Geometry.SelectionZones, z => Assert.True(z.Filtered));
+
+                Desk.MessageAnswer = text => DialogResult.Yes;
+                view.DoToolBarAction(Action.ClearFilter);
+                Assert.Empty(Selected(view).FilteredPoints);
+                Assert.All(view.Geometry.SelectionZones, z => Assert.False(z.Filtered));
+            });
+        }
+
+        [Fact]
+        public void E11_AddPointModePutsACodedPointOnTheCloudPointClicked()
+        {
+            string las = Las("coded", 3000, 13);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.AddPoint);
+                Assert.IsType<AddPointMode>(view.CurrentInterfaceMode);
+                Click(Original(view), 1030, 2020);
+                CodedPoint point = view.Geometry.Points.Single();
+                Assert.True(Math.Abs(point.X - 1030) < 1 && Math.Abs(point.Y - 2020) < 1);
+                Assert.InRange(point.Z, 10, 15);
+
+                Desk.MessageAnswer = text => DialogResult.Yes;
+                view.DoToolBarAction(Action.ClearPoints);
+                Assert.Empty(view.Geometry.Points);
+            });
+        }
+
+        [Fact]
+        public void E12_ABreakLineCutsTheUserLinesItCrosses()
+        {
+            string las = Las("breaks", 1000, 14);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.Geometry.Lines.Add(new Line { Code = "FENCE", Points = new List<Point3D> { new Point3D(1000, 2010, 10), new Point3D(1020, 2010, 12), new Point3D(1040, 2010, 14) } });
+                view.Geometry.Lines.Add(new Line { Code = "WALL", Points = new List<Point3D> { new Point3D(1000, 2030, 10), new Point3D(1005, 2030, 10) } });
+                view.DoBreakLines(new Line { Points = new List<Point3D> { new Point3D(1030, 2000, 0), new Point3D(1030, 2040, 0) } });
+                Assert.Equal(3, view.Geometry.Lines.Count);
+                Line left = view.Geometry.Lines[0], right = view.Geometry.Lines[1];
+                Assert.Equal("FENCE", right.Code);
+                Assert.Equal(1030, left.Points.Last().X, 6);
+                Assert.Equal(13, left.Points.Last().Z, 6);
+                Assert.Equal(1030, right.Points.First().X, 6);
+                Assert.Equal(new[] { 0, 1, 2 }, view.Geometry.Lines.Select(l => l.ID));
+                Assert.False(view.SavedUserData);
+            });
+        }
+
+        [Fact]
+        public void E14_RotateStartsAnOrbitAndPanAndZoomExtentsKeepTheView()
+        {
+            string las = Las("orbit", 1000, 15);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.Rotate);
+                Assert.IsType<OrbitMode>(view.CurrentMovementMode);
+                view.DoToolBarAction(Action.Pan);
+                Assert.IsType<PanMode>(view.CurrentMovementMode);
+                view.DoToolBarAction(Action.ZoomExtents);
+                Point3D centre = Original(view).GetPointFromScreenPoint(Original(view).Width / 2, Original(view).Height / 2);
+                Assert.Equal(view.CurrentOctree.TightBounds.Center.X, centre.X, 0);
+                Assert.Equal("Centre on Chainage and Offset", Field<ToolStripMenuItem>(Program.MainForm, "MenuPCCenterOnChainageAndOffset").Text);
+            });
+        }
+
+        [Fact]
+        public void E15_TheViewMenuSwitchesPartsOfEachScene()
+        {
+            Desk.Run(() =>
+            {
+                ToolStripMenuItem item = Field<ToolStripMenuItem>(Program.MainForm, "MenuPCSelPointCloud");
+                item.Checked = !ApplicationSettings.PointCloud.SelShowPointCloud;
+                Call(Program.MainForm, "UpdateShowMenu", item, EventArgs.Empty);
+                Assert.Equal(item.Checked, ApplicationSettings.PointCloud.SelShowPointCloud);
+                item.Checked = !item.Checked;
+                Call(Program.MainForm, "UpdateShowMenu", item, EventArgs.Empty);
+                Assert.Equal(item.Checked, ApplicationSettings.PointCloud.SelShowPointCloud);
+            });
+        }
+
+        [Fact]
+        public void E16_TheFeatureFileChosenIsTheOneRead()
+        {
+            string features = Path.Combine(dir, "mine.ini");
+            File.WriteAllText(features, "[Points]\r\nMYTREE=0,128,0,TREE,1\r\n[Break Lines]\r\n[Lines]\r\n");
+            Desk.Run(() =>
+            {
+                string before = ApplicationSettings.Window.FeaturesPath;
+                try
+                {
+                    Desk.Dialogs.Enqueue(f =>
+                    {
+                        if (!(f is FeaturesDialog dialog)) return false;
+                        typeof(FeaturesDialog).GetProperty("FeaturesPath").SetValue(dialog, features);
+                        typeof(FeaturesDialog).GetProperty("Cancelled").SetValue(dialog, false);
+                        dialog.DialogResult = DialogResult.OK;
+                        return true;
+                    });
+                    Program.MainForm.OpenFeaturesFile();
+                    Assert.Equal(features, ApplicationSettings.Window.FeaturesPath);
+                }
+                finally
+                {
+                    ApplicationSettings.Window.FeaturesPath = before;
+                    ApplicationSettings.Feature = File.Exists(before ?? "") ? new BELRORO.Settings.FeatureSettings(before) : new BELRORO.Settings.FeatureSettings();
+                }
+            });
+        }
+
+        [Fact]
+        public void E17_ClearingTheSectionStripReleasesEveryBuffer()
+        {
+            string las = Las("section", 1000, 16);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                SimpleSection strip = Field<SimpleSection>(view, "crossSectionDataControl");
+                Program.MainForm.LoadBufferToDictionary(strip, strip.PointBuffers, "a", new float[] { 0, 0, 0, 1, 1, 1 }, new float[] { 1, 0, 0, 0, 1, 0 });
+                Program.MainForm.LoadBufferToDictionary(strip, strip.PointBuffers, "b", new float[] { 0, 0, 0 }, new float[] { 1, 1, 1 });
+                Program.MainForm.LoadBufferToDictionary(strip, strip.OneTimeBuffers, "cPoint", new float[] { 0, 0, 0 }, new float[] { 1, 1, 1 });
+                Assert.Equal(2, (int)strip.PointBuffers["a"][3]);
+                view.ClearSection(strip);
+                Assert.Empty(strip.PointBuffers);
+                Assert.Empty(strip.OneTimeBuffers);
+            });
+        }
+
+        [Fact]
+        public void E19_PointToPointShowsTheDistancesBetweenTheTwoPointsPicked()
+        {
+            string las = Las("cogo", 1000, 17);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                PCScene scene = Original(view);
+                scene.TempLine = new Line { Points = new List<Point3D> { new Point3D(1000, 2000, 10), new Point3D(1003, 2004, 22) } };
+                view.UpdatePointToPointInfo(scene);
+                string text = Field<TextBox>(view, "entryCogoResult").Text;
+                Assert.Contains("5.000", text);
+                Assert.Contains("13.000", text);
+                Assert.Equal("5.00", Field<TextBox>(view, "entryDistance").Text);
+            });
+        }
+
+        [Fact]
+        public void E20_PickingShowsTheCloudPointUnderTheCursorInTheDataGrid()
+        {
+            string las = Las("pick", 3000, 18);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Assert.IsType<PickPointMode>(view.CurrentInterfaceMode);
+                Click(Original(view), 1020, 2015);
+                PointCloudViewSettings settings = Field<PointCloudViewSettings>(view, "settings");
+                Assert.True(Math.Abs(settings.lastPointX - 1020) < 1 && Math.Abs(settings.lastPointY - 2015) < 1, settings.lastPointX + "," + settings.lastPointY);
+                Assert.InRange(settings.lastPointZ, 10, 15);
+            });
+        }
+
+        /// <summary>
+        /// Turns a user line across the cloud into the alignment string named as the line's
+        /// code, through the LineToString button and the name prompt.
+        /// </summary>
+        private static Alignment MakeString(PointCloudView view, string name)
+        {
+            view.Geometry.Lines.Add(new Line { Code = name, Points = new List<Point3D> { new Point3D(1005, 2020, 11), new Point3D(1030, 2020, 12), new Point3D(1055, 2020, 13) } });
+            view.DoToolBarAction(Action.LineToString);
+            Assert.IsType<LineToStringMode>(view.CurrentInterfaceMode);
+            Desk.Dialogs.Enqueue(f =>
+            {
+                if (!(f is UserPrompt prompt)) return false;
+                Field<Button>(prompt, "buttonConformation").PerformClick();
+                return true;
+            });
+            Click(Original(view), 1030, 2020);
+            Desk.Pump(200);
+            return Program.FileController.CurrentAlignment;
+        }
+
+        [Fact]
+        public void E21_ALineBecomesTheCurrentAlignmentString()
+        {
+            string las = Las("string", 2000, 21);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Alignment alignment = MakeString(view, "CL" + Guid.NewGuid().ToString("N").Substring(0, 6));
+                Assert.NotNull(alignment);
+                Assert.Equal(view.Geometry.Lines.Last().Code, alignment.StringName);
+                Assert.Equal(50, alignment.Horizontal.MaxChainage - alignment.Horizontal.MinChainage, 3);
+            });
+        }
+
+        [Fact]
+        public void E18_SectionsAreTakenAtTheChainagesChosen()
+        {
+            string las = Las("sections", 4000, 22);
+            Desk.Run(() =>
+            {
+                Program.Permissions[2] = true;
+                PointCloudView view = OpenCloud(las);
+                Assert.NotNull(MakeString(view, "SX" + Guid.NewGuid().ToString("N").Substring(0, 6)));
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is TakeSections dialog)) return false;
+                    dialog.Chainages.Clear();
+                    dialog.Chainages.AddRange(new[] { 10.0, 25.0, 40.0 });
+                    Field<TextBox>(dialog, "entryOffMinimum").Text = "-10";
+                    Field<TextBox>(dialog, "entryOffMaximum").Text = "10";
+                    Field<TextBox>(dialog, "entrySweepDistance").Text = "0.5";
+                    Call(dialog, "buttonOk_Click", null, EventArgs.Empty);
+                    return true;
+                });
+                view.DoToolBarAction(Action.TakeSections);
+                Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
+                Desk.Pump(300);
+                List<CrossSection> sections = view.SectionView.CrossSectionList;
+                Assert.Equal(new[] { 10.0, 25.0, 40.0 }, sections.Select(c => c.Chainage));
+                Assert.All(sections, c => Assert.True(c.OriginalPoints.Count > 10));
+            });
+        }
+
+        [Fact]
+        public void Screenshot_OfTheOriginalAndSelectedScenes()
+        {
+            string las = Las("picture", 4000, 19);
+            string folder = Environment.GetEnvironmentVariable("PCJOBS_SHOTS");
+            if (string.IsNullOrEmpty(folder)) return;
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Program.MainForm.WindowState = FormWindowState.Normal;
+                Program.MainForm.Bounds = new System.Drawing.Rectangle(0, 0, 1200, 800);
+                Desk.Pump(500);
+                view.DoToolBarAction(Action.SelectByPolygon);
+                PCScene scene = Original(view);
+                Click(scene, 1015, 2008);
+                Click(scene, 1045, 2008);
+                Click(scene, 1045, 2032);
+                Click(scene, 1015, 2032);
+                Click(scene, 1015, 2032, MouseButtons.Right);
+                WaitForCloud(view);
+                Original(view).Invalidate();
+                Desk.Pump(1000);
+                Process.Start("import", "-window root " + Path.Combine(folder, "original.png")).WaitForExit();
+                Field<TabControl>(view, "tabControlMain").SelectedIndex = 1;
+                WaitForCloud(view);
+                Desk.Pump(1500);
+                Process.Start("import", "-window root " + Path.Combine(folder, "selected.png")).WaitForExit();
+            });
+        }
+    }
+
+    [CollectionDefinition("Desk", DisableParallelization = true)]
+    public class DeskCollection
+    {
+    }
+
+    /// <summary>
+    /// One UI thread for every test: it owns the main window, pumps messages while tests wait,
+    /// and answers modal dialogs: message boxes by MessageAnswer (Yes, else OK, by default) and
+    /// other dialogs by the answers queued in Dialogs, in order. A dialog nobody answers is
+    /// cancelled after three seconds.
+    /// </summary>
+    internal static class Desk
+    {
+        private static readonly BlockingCollection<System.Action> work = new BlockingCollection<System.Action>();
+        private static readonly object gate = new object();
+        private static Thread thread;
+        private static Timer timer;
+        private static readonly Dictionary<Form, Stopwatch> waiting = new Dictionary<Form, Stopwatch>();
+
+        public static Func<string, DialogResult?> MessageAnswer;
+        public static readonly List<string> Messages = new List<string>();
+        public static readonly Queue<Func<Form, bool>> Dialogs = new Queue<Func<Form, bool>>();
+
+        public static void Run(System.Action body)
+        {
+            lock (gate)
+            {
+                if (thread == null)
+                {
+                    thread = new Thread(() =>
+                    {
+                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                        foreach (System.Action action in work.GetConsumingEnumerable())
+                        {
+                            action();
+                        }
+                    }) { IsBackground = true };
+                    thread.SetApartmentState(ApartmentState.STA);
+                    thread.Start();
+                }
+            }
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            work.Add(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e; }
+                finally { done.Set(); }
+            });
+            if (!done.Wait(TimeSpan.FromMinutes(4))) throw new TimeoutException("The UI thread did not finish.");
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>The program's own start, without its message loop.</summary>
+        public static void Start()
+        {
+            if (Program.MainForm != null) return;
+            Program.Initialize(new string[0]);
+            if (File.Exists(ApplicationSettings.Window.BackupPath)) File.Delete(ApplicationSettings.Window.BackupPath);
+            timer = new Timer { Interval = 100 };
+            timer.Tick += Answer;
+            timer.Start();
+            Program.MainForm = new MainWindow();
+            Program.MainForm.Show();
+            Pump(500);
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        public static void WaitFor(Func<bool> condition, int milliseconds = 90000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.ElapsedMilliseconds > milliseconds) throw new TimeoutException("Still waiting after " + milliseconds + " ms; messages: " + string.Join(" | ", Messages));
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>Types a path into a file dialog's name box and presses Open or Save.</summary>
+        public static Func<Form, bool> FileDialog(string path)
+        {
+            return form =>
+            {
+                if (form.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm") return false;
+                List<ComboBox> boxes = form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToList();
+                Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open" || b.Text == "Save");
+                if (boxes.Count < 2 || button == null) return false;
+                boxes[1].Text = path;
+                button.PerformClick();
+                return true;
+            };
+        }
+
+        private static void Answer(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form == Program.MainForm || !form.Visible || !form.Modal || form.IsDisposed) continue;
+                if (!waiting.ContainsKey(form)) waiting[form] = Stopwatch.StartNew();
+                else if (waiting[form] == null) continue;
+                if (form is BELMETOMessageBox)
+                {
+                    waiting[form] = null;
+                    string text = string.Join(" ", form.Controls.OfType<Label>().Select(l => l.Text));
+                    Messages.Add(text);
+                    List<Button> buttons = form.Controls.OfType<Button>().ToList();
+                    DialogResult? wanted = MessageAnswer?.Invoke(text);
+                    Button pick = buttons.FirstOrDefault(b => wanted.HasValue && b.DialogResult == wanted.Value)
+                        ?? buttons.FirstOrDefault(b => b.DialogResult == DialogResult.Yes)
+                        ?? buttons.FirstOrDefault(b => b.DialogResult == DialogResult.OK)
+                        ?? buttons.First();
+                    form.DialogResult = pick.DialogResult;
+                    continue;
+                }
+                if (Dialogs.Count > 0)
+                {
+                    Func<Form, bool> answer = Dialogs.Peek();
+                    waiting[form] = null;
+                    bool answered;
+                    try { answered = answer(form); }
+                    finally { if (waiting.ContainsKey(form) && waiting[form] == null) waiting[form] = Stopwatch.StartNew(); }
+                    if (answered)
+                    {
+                        Dialogs.Dequeue();
+                        waiting[form] = null;
+                        continue;
+                    }
+                }
+                if (waiting[form] != null && waiting[form].ElapsedMilliseconds > 3000)
+                {
+                    waiting[form] = null;
+                    Messages.Add("cancelled " + form.GetType().Name + ": " + form.Text);
+                    Button cancel = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Cancel");
+                    if (cancel != null) cancel.PerformClick();
+                    else form.DialogResult = DialogResult.Cancel;
+                }
+            }
+        }
+    }
+}

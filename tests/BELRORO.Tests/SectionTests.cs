@@ -1,0 +1,356 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using BELMETO.Models;
+using BELMETO.Settings;
+using BELRORO.Views;
+using Xunit;
+
+namespace BELRORO.Tests
+{
+    /// <summary>
+    /// The section jobs as a user runs them: tunnel sections taken at chainages 20, 40 and 60
+    /// through a ring of points of radius 3.1 about a circular design of radius 3, shown in the
+    /// section view of a point cloud view, then reported, written to a section file and printed
+    /// as results. Modal dialogs are answered from inside their message loops.
+    /// </summary>
+    public class SectionTests
+    {
+        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "sections-" + Guid.NewGuid().ToString("N"));
+        private static PointCloudView view;
+
+        #region Harness
+
+        /// <summary>All window work runs on one STA thread, as in the program.</summary>
+        private static class SectionUi
+        {
+            private static readonly BlockingCollection<System.Action> work = new BlockingCollection<System.Action>();
+
+            static SectionUi()
+            {
+                Thread thread = new Thread(() => { foreach (System.Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+            }
+
+            public static void Run(System.Action action)
+            {
+                ExceptionDispatchInfo error = null;
+                ManualResetEventSlim done = new ManualResetEventSlim();
+                work.Add(() =>
+                {
+                    try { action(); }
+                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                    finally { done.Set(); }
+                });
+                if (!done.Wait(TimeSpan.FromMinutes(4))) throw new TimeoutException("window work did not finish");
+                error?.Throw();
+            }
+        }
+
+        /// <summary>Answers the dialogs that open, one step per dialog, in order.</summary>
+        private sealed class SectionDialogs : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 250 };
+            private readonly Queue<Func<Form, bool>> steps;
+            private Form current;
+            private bool handled;
+            public readonly List<string> Seen = new List<string>();
+
+            public SectionDialogs(params Func<Form, bool>[] steps)
+            {
+                this.steps = new Queue<Func<Form, bool>>(steps);
+                timer.Tick += (s, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    // A dialog is answered once each time it comes to the top.
+                    if (top != current)
+                    {
+                        current = top;
+                        handled = false;
+                    }
+                    if (top == null || handled || this.steps.Count == 0) return;
+                    if (this.steps.Peek()(top))
+                    {
+                        Seen.Add(top.Text);
+                        handled = true;
+                        this.steps.Dequeue();
+                    }
+                };
+                timer.Start();
+            }
+
+            public void Dispose() => timer.Dispose();
+
+            private static IEnumerable<Control> All(Control c)
+            {
+                foreach (Control k in c.Controls)
+                {
+                    yield return k;
+                    foreach (Control x in All(k)) yield return x;
+                }
+            }
+
+            private static void Click(Form form, Button button) => form.BeginInvoke(new System.Action(() => button.PerformClick()));
+
+            /// <summary>The file dialog: type the path and press Save.</summary>
+            public static Func<Form, bool> SaveAs(string path) => f =>
+            {
+                ComboBox name = f.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                Button save = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
+                if (name == null || save == null) return false;
+                name.Text = path;
+                Click(f, save);
+                return true;
+            };
+
+            /// <summary>Presses the button with this text (a message box answer, OK, Cancel).</summary>
+            public static Func<Form, bool> Press(string text) => f =>
+            {
+                Button button = All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == text);
+                if (button == null) return false;
+                Click(f, button);
+                return true;
+            };
+
+            /// <summary>Types into the dialog's text box, then presses its button.</summary>
+            public static Func<Form, bool> Type(string text) => f =>
+            {
+                TextBox box = All(f).OfType<TextBox>().FirstOrDefault();
+                Button button = All(f).OfType<Button>().FirstOrDefault();
+                if (box == null || button == null) return false;
+                box.Text = text;
+                Click(f, button);
+                return true;
+            };
+
+            /// <summary>The section report: Save As PDF chosen, then Print.</summary>
+            public static Func<Form, bool> ReportToPdf() => f =>
+            {
+                if (!(f is BELRORO.Forms.SectionReport)) return false;
+                ComboBox printers = Field<ComboBox>(f, "comboPrinters");
+                printers.SelectedIndex = 0;
+                Click(f, Field<Button>(f, "buttonPrint"));
+                return true;
+            };
+
+            /// <summary>The section report again, once the PDF is written: Cancel.</summary>
+            public static Func<Form, bool> CloseReport() => f =>
+            {
+                if (!(f is BELRORO.Forms.SectionReport)) return false;
+                Click(f, Field<Button>(f, "buttonCancel"));
+                return true;
+            };
+        }
+
+        private static T Field<T>(object o, string name) where T : class
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o) as T;
+            }
+            return null;
+        }
+
+        private static void Call(object o, string name) =>
+            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, new object[] { o, EventArgs.Empty });
+
+        #endregion
+
+        #region The model
+
+        /// <summary>
+        /// Once per run: the program's settings and main window, a point cloud view, and a
+        /// straight alignment north from (0,0) at level 0 with a circular design of radius 3
+        /// centred 3 m above it; three sections taken through a ring of radius 3.1.
+        /// </summary>
+        private static void Setup()
+        {
+            if (view != null) return;
+            Directory.CreateDirectory(Folder);
+            // Behind the gate: the section and tunnel jobs are licensed in this test process only.
+            Program.Permissions[2] = true;
+            Program.Permissions[3] = true;
+            Program.Initialize(new string[0]);
+            ApplicationSettings.Report.PlotsAcross = 1;
+            ApplicationSettings.Report.PlotsDown = 1;
+            Program.MainForm = new MainWindow();
+            Program.MainForm.Show();
+            view = Program.MainForm.CreateNewPointCloudView();
+            view.CurrentOctree = new Octree(Path.Combine(Folder, "Ring.bpc"));
+
+            Alignment made = new Alignment { StringName = "Tunnel" };
+            made.Horizontal.AddStraight(0, 0, 0, 100);
+            made.Vertical.AddPoint(0, 0, 0);
+            made.Vertical.AddPoint(100, 0, 0);
+            string nst = Path.Combine(Folder, "Tunnel", "Tunnel.nst");
+            Directory.CreateDirectory(Path.GetDirectoryName(nst));
+            made.SaveNST(nst);
+            Alignment alignment = new Alignment();
+            alignment.LoadNST(nst);
+            Program.FileController.UpdateAlignment(alignment);
+
+            Shape circle = new Shape();
+            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 0, EndX = 0, EndY = 6, Radius = 3 });
+            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 6, EndX = 0, EndY = 0, Radius = 3 });
+            ShapeControl control = new ShapeControl();
+            control.Shapes.Add("Circle.NRGSHP", circle);
+            control.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "Circle.NRGSHP" });
+
+            foreach (double chainage in new[] { 40.0, 20.0, 60.0 })
+            {
+                BELMETO.Models.CrossSection section = new BELMETO.Models.CrossSection { Chainage = chainage, Name = "Ring", Alignment = "Tunnel" };
+                section.GenerateBoundsFromLineAndSweepDistance(new Point2D(10, chainage), new Point2D(-10, chainage), 1.0);
+                for (int i = 0; i < 360; i += 2)
+                {
+                    double angle = i * Math.PI / 180;
+                    section.AddPoint(3.1 * Math.Sin(angle), chainage, 3 + 3.1 * Math.Cos(angle), 0, 0, 0);
+                }
+                section.CalculationPoints = section.OriginalPoints;
+                BackgroundWorker worker = null;
+                section.GetSectionShapes(alignment, control, new TunnelSettings(), ref worker);
+                view.SectionView.CalculateSectionResults(section, -1);
+                view.SectionView.AddToChainages(section);
+            }
+        }
+
+        private static string NewFile(string extension) => Path.Combine(Folder, Guid.NewGuid().ToString("N") + extension);
+
+        private static string PdfText(string pdf)
+        {
+            Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+
+        private static int PdfPages(string pdf)
+        {
+            return PdfSharpCore.Pdf.IO.PdfReader.Open(pdf, PdfSharpCore.Pdf.IO.PdfDocumentOpenMode.Import).PageCount;
+        }
+
+        #endregion
+
+        [Fact]
+        public void SectionsAreListedInChainageOrderAndStepped()
+        {
+            SectionUi.Run(() =>
+            {
+                Setup();
+                CrossSectionView sections = view.SectionView;
+                Assert.Equal(new[] { 20.0, 40.0, 60.0 }, sections.CrossSectionList.Select(s => s.Chainage));
+                Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 2;
+                Call(sections, "buttonPrevSection_Click");
+                Assert.Equal(40.0, sections.CurrentSection.Chainage);
+                Call(sections, "buttonPrevSection_Click");
+                Call(sections, "buttonPrevSection_Click");
+                Assert.Equal(20.0, sections.CurrentSection.Chainage);
+                Call(sections, "buttonNextSection_Click");
+                Assert.Equal(40.0, sections.CurrentSection.Chainage);
+            });
+        }
+
+        [Fact]
+        public void ShownSectionIsDrawnWithItsDesignAndListedInTheGrid()
+        {
+            SectionUi.Run(() =>
+            {
+                Setup();
+                CrossSectionView sections = view.SectionView;
+                Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 0;
+                DTM drawn = sections.SectionScene.ModelList[0];
+                Assert.Equal(180, drawn.Points.Count);
+                Assert.Contains(drawn.GetStandardLines(), l => l.Layer == "Design");
+                FarPoint.Win.Spread.FpSpread grid = Field<FarPoint.Win.Spread.FpSpread>(sections, "sectionGrid");
+                Assert.Equal(180, grid.Sheets[0].RowCount);
+                // The clearance of each point of the ring to the design circle is 0.1.
+                Assert.Equal(ApplicationSettings.Window.GetDecimalString(0.1), grid.Sheets[0].GetText(0, 2));
+            });
+        }
+
+        [Fact]
+        public void ReportPdfHasAPagePerSectionAndParses()
+        {
+            string pdf = NewFile(".pdf");
+            SectionUi.Run(() =>
+            {
+                Setup();
+                using (new SectionDialogs(SectionDialogs.ReportToPdf(), SectionDialogs.SaveAs(pdf), SectionDialogs.Press("No"), SectionDialogs.CloseReport()))
+                {
+                    Call(view.SectionView, "buttonReport_Click");
+                }
+            });
+            Assert.True(File.Exists(pdf));
+            Assert.Equal(3, PdfPages(pdf));
+        }
+
+        [Fact]
+        public void SectionFileHoldsEveryPointOnTheLayer()
+        {
+            string sec = NewFile(".SEC");
+            SectionUi.Run(() =>
+            {
+                Setup();
+                using (new SectionDialogs(SectionDialogs.SaveAs(sec), SectionDialogs.Type("L1"), SectionDialogs.Press("OK")))
+                {
+                    Call(view.SectionView, "MenuSectionFile_Click");
+                }
+            });
+            string[] lines = File.ReadAllLines(sec);
+            Assert.Equal(new[] { ";NRG Section File Version 2", "[layers]", "L1 =", "[points]" }, lines.Take(4));
+            Assert.Equal(3 * 180, lines.Length - 4);
+            // Each point: "layer",level,along,"",chainage + out of plane. The top of the ring at
+            // chainage 20 is level 6.1, on the alignment, in the plane.
+            List<double[]> points = lines.Skip(4).Select(l => l.Split(',')).Where(f => f[0] == "\"L1\"" && f[3] == "\"\"")
+                .Select(f => new[] { double.Parse(f[1]), double.Parse(f[2]), double.Parse(f[4]) }).ToList();
+            Assert.Equal(3 * 180, points.Count);
+            Assert.Contains(points, p => Math.Abs(p[0] - 6.1) < 1e-9 && Math.Abs(p[1]) < 1e-9 && Math.Abs(p[2] - 20) < 1e-9);
+        }
+
+        [Fact]
+        public void OverbreakResultsPrintTheAreasAndTotals()
+        {
+            string pdf = NewFile(".pdf");
+            SectionUi.Run(() =>
+            {
+                Setup();
+                using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
+                {
+                    view.SectionView.PrintOverbreakResults();
+                }
+            });
+            Assert.Equal(1, PdfPages(pdf));
+            string text = PdfText(pdf);
+            double ring = Math.PI * (3.1 * 3.1 - 3 * 3);
+            Assert.Contains(ApplicationSettings.Window.GetDecimalString(ring), text);
+            Assert.Contains(ApplicationSettings.Window.GetDecimalString(3 * ring), text);
+        }
+
+        [Fact]
+        public void DeparturesPrintEveryPointsClearance()
+        {
+            string pdf = NewFile(".pdf");
+            SectionUi.Run(() =>
+            {
+                Setup();
+                using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
+                {
+                    view.SectionView.PrintTunnelDepartures();
+                }
+            });
+            string text = PdfText(pdf);
+            Assert.True(PdfPages(pdf) >= 2);
+            int rows = text.Split('\n').Count(l => l.TrimEnd().EndsWith(ApplicationSettings.Window.GetDecimalString(0.1)));
+            Assert.Equal(3 * 180, rows);
+        }
+    }
+}
