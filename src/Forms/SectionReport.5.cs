@@ -421,8 +421,8 @@ namespace BELRORO.Forms
                 }
                 // The plot top moves down past the label band, so the divider at 396 and the
                 // drawing start below it.
-                plotTopLeft.Y += csize.Height + 3;
-                topRight.Y += csize.Height + 3;
+                plotTopLeft.Y += (float)(csize.Height + 3);
+                topRight.Y += (float)(csize.Height + 3);
             }
             else if (PictureBoxNotes[4] != "")
             {
@@ -432,8 +432,8 @@ namespace BELRORO.Forms
                 format.Alignment = XStringAlignment.Center;
                 format.LineAlignment = XLineAlignment.Center;
                 gfx.DrawString(customMessage, stringFont, stringBrush, new PointF(center.X, plotTopLeft.Y + ((float)(size.Height / 2) + 1.5f)), format);
-                plotTopLeft.Y += size.Height + 3;
-                topRight.Y += size.Height + 3;
+                plotTopLeft.Y += (float)(size.Height + 3);
+                topRight.Y += (float)(size.Height + 3);
             }
 
             if (checkScale.Checked)
@@ -444,8 +444,8 @@ namespace BELRORO.Forms
                 gfx.DrawString("Hz: 1:" + section.CurScaleX.ToString() + " V: 1:" + section.CurScaleY.ToString(), scaleFont, scaleBrush, new PointF(botLeft.X + 2, botLeft.Y - ((float)(scaSize.Height / 2) + 1.5f)), format);
                 // The bottom shrinks by the scale band, so the notes and the drawing sit above the
                 // scale text.
-                botLeft.Y -= scaSize.Height + 3;
-                plotBotRight.Y -= scaSize.Height + 3;
+                botLeft.Y -= (float)(scaSize.Height + 3);
+                plotBotRight.Y -= (float)(scaSize.Height + 3);
             }
 
             // These dividers are drawn after the label bands are removed, so they separate the
@@ -767,7 +767,7 @@ namespace BELRORO.Forms
                 // The height is always 8% of an A4 side, whatever the page size: the long side
                 // (842 pt, giving about 67.4 pt) in portrait, and the short side (595 pt, giving
                 // about 47.6 pt) in landscape.
-                if (settings.Orientation == PdfSharp.PageOrientation.Portrait)
+                if (settings.Orientation == ReportOrientation.Portrait)
                     image.Height = 0.08 * PdfSharp.PageSizeConverter.ToSize(PdfSharp.PageSize.A4).Height;
                 else
                     image.Height = 0.08 * PdfSharp.PageSizeConverter.ToSize(PdfSharp.PageSize.A4).Width;
