@@ -22,7 +22,7 @@ namespace BELMETO.Models
         {
         }
 
-        public Point3D(double x, double y, double z) : base(x, y)
+        public Point3D(double x, double y, double z = 0) : base(x, y)
         {
             Z = z;
         }

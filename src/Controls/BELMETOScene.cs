@@ -20,6 +20,8 @@ namespace BELRORO.Controls
     {
         #region Protected Fields
 
+        protected SceneWorkers WorkerPool { get; } = new SceneWorkers();
+
         /// <summary>
         /// Every scene starts in plan view, and the reset and end methods all return to it.
         /// </summary>
@@ -1619,7 +1621,7 @@ namespace BELRORO.Controls
                     GL.GenBuffers(1, temp);
                     item.VboXyz = temp[0];
                     GL.BindBuffer(BufferTarget.ArrayBuffer, item.VboXyz);
-                    GL.BufferData(BufferTarget.ArrayBuffer, vertices.Length * sizeof(float), vertices, BufferUsageHint.StaticDraw);
+                    GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(vertices.Length * sizeof(float)), vertices, BufferUsageHint.StaticDraw);
 
                     GL.VertexAttribPointer(0, 3, VertexAttribPointerType.Float, false, 0, IntPtr.Zero); //0: position data, 3: xyz data, false: normalized, 0: stride, & data.
                     GL.EnableVertexAttribArray(0);
@@ -1629,7 +1631,7 @@ namespace BELRORO.Controls
                         GL.GenBuffers(1, temp);
                         item.VboRgba = temp[0];
                         GL.BindBuffer(BufferTarget.ArrayBuffer, item.VboRgba);
-                        GL.BufferData(BufferTarget.ArrayBuffer, colors.Length * sizeof(float), colors, BufferUsageHint.StaticDraw);
+                        GL.BufferData(BufferTarget.ArrayBuffer, (IntPtr)(colors.Length * sizeof(float)), colors, BufferUsageHint.StaticDraw);
 
                         GL.VertexAttribPointer(1, 3, VertexAttribPointerType.Float, false, 0, IntPtr.Zero);
                         GL.EnableVertexAttribArray(1);
@@ -1885,7 +1887,7 @@ namespace BELRORO.Controls
             GLWin.Z = GLWin.Z * 2 - 1;
             GLWin.W = GLWin.W * 2 - 1;
 
-            var obj = invProjModel * GLWin;
+            var obj = Vector4.Transform(GLWin, Matrix4.Transpose(invProjModel));
 
             return new Vector3(obj / obj.W);
         }
@@ -1899,9 +1901,9 @@ namespace BELRORO.Controls
             Vector4 temp = new Vector4(obj, 1);
 
             //model and proj are 4x4 matrix inputs
-            temp = model * temp;
+            temp = Vector4.Transform(temp, Matrix4.Transpose(model));
 
-            temp = proj * temp;
+            temp = Vector4.Transform(temp, Matrix4.Transpose(proj));
             
             temp /= temp.W;
 

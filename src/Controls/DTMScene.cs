@@ -1355,7 +1355,7 @@ namespace BELRORO.Controls
                 }
 
                 // Update
-                this.ForegroundModel.UpdateModel(null, this.ForegroundModel.Surfaces, null);
+                this.ForegroundModel.UpdateModel(null, null, this.ForegroundModel.Surfaces);
             }
 
             UnloadRenderItem(RenderItemType.SelectionPolygon);
@@ -1386,7 +1386,7 @@ namespace BELRORO.Controls
                     }
                 }
                 // Update
-                this.ForegroundModel.UpdateModel(null, this.ForegroundModel.Surfaces, null);
+                this.ForegroundModel.UpdateModel(null, null, this.ForegroundModel.Surfaces);
             }
             UnloadRenderItem(RenderItemType.SelectionPolygon);
             this.SelectionPolygon = null;
@@ -1476,7 +1476,7 @@ namespace BELRORO.Controls
 					}
 				}
 				// Update
-				this.ForegroundModel.UpdateModel(null, this.ForegroundModel.Surfaces, null);
+				this.ForegroundModel.UpdateModel(null, null, this.ForegroundModel.Surfaces);
             }
             // Only the highlighted-points buffer is unloaded; HighlightedPointsList itself keeps
             // its contents.

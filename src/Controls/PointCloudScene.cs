@@ -2053,7 +2053,7 @@ namespace BELRORO.Controls
                 newPoint.Color = System.Drawing.Color.FromArgb(feature.R, feature.G, feature.B);
                 newPoint.Code = feature.Code;
             }
-            newPoint.Thickness = ApplicationSettings.Feature.CurrentPointWidth;
+            newPoint.Thickness = (float)ApplicationSettings.Feature.CurrentPointWidth;
             // The ID is the index the point will have in the list.
             newPoint.SetID(ParentView.Geometry.Points.Count);
             ParentView.Geometry.Points.Add(newPoint);

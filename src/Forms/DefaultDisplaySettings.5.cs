@@ -171,10 +171,10 @@ namespace BELRORO.Forms
           RedrawShape = true;
         }
 
-        // The list is replaced and SetupSegments is run on every save, even when no difference was
+        // The list is replaced and the segments are rebuilt on every save, even when no difference was
         // found above.
         sc.ShapeItems = scItems;
-        sc.SetupSegments();
+        sc.UpdateSegments();
       }
 
       // A failed TryParse leaves 0, so bad text is saved as 0 for tolerance and step size.

@@ -95,10 +95,10 @@ namespace BELRORO.Forms
             this.listBoxColumns.Items.Clear();
             for (int i = 0; i < this.columnsList.Count; i++)
             {
-                this.listBoxColumns.Items.Add(this.columnsList[i].name);
+                this.listBoxColumns.Items.Add(this.columnsList[i].Item1);
                 // Items are cleared before the loop, so index i in the list box matches index i in
                 // columnsList. The stored column ids decide which rows start selected.
-                this.listBoxColumns.SetSelected(i, this.settings.SelectedColumns.Contains(this.columnsList[i].id));
+                this.listBoxColumns.SetSelected(i, this.settings.SelectedColumns.Contains(this.columnsList[i].Item2));
             }
             if (this.radioShowTables.Checked)
             {
@@ -221,10 +221,10 @@ namespace BELRORO.Forms
             this.listBoxResults.Items.Clear();
             for (int i = 0; i < this.resultsList.Count; i++)
             {
-                this.listBoxResults.Items.Add(this.resultsList[i].name);
+                this.listBoxResults.Items.Add(this.resultsList[i].Item1);
                 // A result is preselected only if its id is among the saved results. Ids saved
                 // under a different best fit method that are absent from this list are not shown.
-                this.listBoxResults.SetSelected(i, this.settings.SelectedReportResults.Contains(this.resultsList[i].id));
+                this.listBoxResults.SetSelected(i, this.settings.SelectedReportResults.Contains(this.resultsList[i].Item2));
             }
             this.groupResults.Visible = true;
             // Data is calculated before results for every section, and both run before the layers
@@ -458,8 +458,8 @@ namespace BELRORO.Forms
             this.listBoxResults.Items.Clear();
             for (int i = 0; i < this.resultsList.Count; i++)
             {
-                this.listBoxResults.Items.Add(this.resultsList[i].name);
-                this.listBoxResults.SetSelected(i, this.settings.SelectedReportResults.Contains(this.resultsList[i].id));
+                this.listBoxResults.Items.Add(this.resultsList[i].Item1);
+                this.listBoxResults.SetSelected(i, this.settings.SelectedReportResults.Contains(this.resultsList[i].Item2));
             }
             this.listBoxResults.SelectedIndexChanged += this.listBoxResults_SelectedIndexChanged;
             this.groupResults.Visible = true;

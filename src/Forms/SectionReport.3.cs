@@ -837,8 +837,8 @@ namespace BELRORO.Forms
 					listBoxResults.Items.Clear();
 					for (int i = 0; i < resultsList.Count; i++)
 					{
-						listBoxResults.Items.Add(resultsList[i].language);
-						listBoxResults.SetSelected(i, settings.SelectedReportResults.Contains(resultsList[i].refName));
+						listBoxResults.Items.Add(resultsList[i].Item1);
+						listBoxResults.SetSelected(i, settings.SelectedReportResults.Contains(resultsList[i].Item2));
 					}
 					listBoxResults.SelectedIndexChanged += listBoxResults_SelectedIndexChanged;
 					// Tunnel layers are set up from the first section, or from null when there is
@@ -902,8 +902,8 @@ namespace BELRORO.Forms
 					listBoxResults.Items.Clear();
 					for (int i = 0; i < resultsList.Count; i++)
 					{
-						listBoxResults.Items.Add(resultsList[i].language);
-						listBoxResults.SetSelected(i, settings.SelectedReportResults.Contains(resultsList[i].refName));
+						listBoxResults.Items.Add(resultsList[i].Item1);
+						listBoxResults.SetSelected(i, settings.SelectedReportResults.Contains(resultsList[i].Item2));
 					}
 					listBoxResults.SelectedIndexChanged += listBoxResults_SelectedIndexChanged;
 					SetupTunnelLayers(crossSections.FirstOrDefault());

@@ -1473,8 +1473,13 @@ namespace BELRORO.Forms
             // A cancelled dialog leaves FileName empty, so nothing is saved or opened.
             if (currentName == "") { return; }
             PdfCreate.Save(currentName);
-            if (currentName != "" && currentName != null)
-            { System.Diagnostics.Process.Start(currentName); }
+            // With no program to show PDF files (Process.Start refuses), the saved file stays as it is.
+            try
+            {
+                if (currentName != "" && currentName != null)
+                { System.Diagnostics.Process.Start(currentName); }
+            }
+            catch (System.ComponentModel.Win32Exception) { }
 
         }
 

@@ -558,7 +558,7 @@ namespace BELRORO.Forms
             // index is cast to it.
             Services.IntervalMode intervalMode = (Services.IntervalMode)comboIntervalType.SelectedIndex;
             List<double> doneChainages = new List<double>();
-            if (intervalMode == Services.IntervalMode.Distance)
+            if (intervalMode == Services.IntervalMode.Horizontal)
             {
                 // The end is inclusive: start 0, interval 25 and end 100 give 0, 25, 50, 75, 100.
                 // Repeated floating-point addition can drift, so an end that is not reached

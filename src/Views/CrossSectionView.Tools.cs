@@ -142,7 +142,7 @@ namespace BELRORO.Views
             {
                 Point2D a = points[i];
                 Point2D b = points[(i + 1) % points.Count];
-                model.AddStandardLine(new StandardLine { StartPoint = new DTMPoint(a.X, a.Y, 0.0), EndPoint = new DTMPoint(b.X, b.Y, 0.0), Colour = colour, Layer = layer });
+                model.AddStandardLine(new BELMETO.Maths.StandardLine { StartPoint = new DTMPoint(a.X, a.Y, 0.0), EndPoint = new DTMPoint(b.X, b.Y, 0.0), Colour = colour, Layer = layer });
                 bounds.Update(a.X, a.Y, 0.0);
             }
         }

@@ -10,6 +10,7 @@ using static FarPoint.Win.Spread.KeyboardHandler;
 using BELRORO.Controls;
 using BELRORO.Modes;
 using BELMETO.Models;
+using BELMETO.Models.Rendering;
 using BELRORO.Services;
 using OpenTK.Graphics.OpenGL;
 using OpenTK;

@@ -11,6 +11,7 @@ using BELRORO.Controls;
 using BELRORO.Forms;
 using BELRORO.Modes;
 using BELRORO.Properties;
+using BELRORO.Services;
 using FarPoint.Win.Spread;
 using OpenTK.Graphics.OpenGL;
 using Action = BELRORO.Services.Action;
@@ -67,6 +68,12 @@ namespace BELRORO.Views
 
         private LiveSectionView liveSectionView;
         private bool updatingLists;
+
+        // Which of the optional panels show.
+        private bool tableShown;
+        private bool sectionShown;
+        private bool infoShown;
+        private bool stringsShown;
 
         #region Toolbar buttons
         private readonly BELMETOToolStripToggleButton buttonPickPoint = new BELMETOToolStripToggleButton();
@@ -183,10 +190,8 @@ namespace BELRORO.Views
 
             // Only the scene and the layer/show-settings lists show at first; the View menu
             // toggles the rest.
-            splitScene.Panel2Collapsed = true;
-            splitCentre.Panel2Collapsed = true;
-            splitBottom.Panel1Collapsed = true;
-            splitBottom.Panel2Collapsed = false;
+            ApplyInfoLayout();
+            ApplyBottomLayout();
 
             ResumeLayout(false);
         }
@@ -237,8 +242,6 @@ namespace BELRORO.Views
             dtmScene.MouseDown += DtmScene_MouseDown;
             dtmScene.MouseUp += DtmScene_MouseUp;
             dtmScene.MouseWheel += DtmScene_MouseWheel;
-            dtmScene.KeyDown += DoKeyDown;
-            dtmScene.KeyUp += DoKeyUp;
 
             showSettingsTree.AfterCheck += ShowSettingsTree_AfterCheck;
             layersList.ItemCheck += LayersList_ItemCheck;
@@ -269,7 +272,7 @@ namespace BELRORO.Views
                 sheet.Columns[ColumnX].Label = Program.Language["AI_0001"];
                 sheet.Columns[ColumnY].Label = Program.Language["AI_0002"];
                 sheet.Columns[ColumnZ].Label = Program.Language["AI_0003"];
-                sheet.Columns[ColumnLayers].Label = Program.Language["DM_0018"];
+                sheet.Columns[ColumnLayers].Label = "Layers";
                 sheet.Columns[ColumnChainage].Label = Program.Language["CO_CHAINAGE"];
                 sheet.Columns[ColumnOffset].Label = Program.Language["CO_OFFSET"];
             }
@@ -744,96 +747,96 @@ namespace BELRORO.Views
 
         public void ToggleEditingTable(bool show)
         {
-            splitBottom.Panel1Collapsed = !show;
-            UpdateBottomPanel();
+            tableShown = show;
+            ApplyBottomLayout();
             if (show) LoadEditingTable();
         }
 
         public void ToggleModelInfoWindow(bool show)
         {
-            ShowInfoPanel(splitInfo, show, true);
+            infoShown = show;
+            ApplyInfoLayout();
             if (show) LoadModelInfo();
         }
 
         public void ToggleStringList(bool show)
         {
-            ShowInfoPanel(splitInfo, show, false);
+            stringsShown = show;
+            ApplyInfoLayout();
             if (show) LoadStringList();
         }
 
         /// <summary>
-        /// Shows or hides one half of the right-hand panel, hiding the panel itself when neither
-        /// half is shown.
+        /// Right of the scene: the model info window above the string list, either alone, or
+        /// nothing when neither is shown.
         /// </summary>
-        private void ShowInfoPanel(SplitContainer split, bool show, bool first)
+        private void ApplyInfoLayout()
         {
-            bool otherShown = first ? !split.Panel2Collapsed && !splitScene.Panel2Collapsed : !split.Panel1Collapsed && !splitScene.Panel2Collapsed;
-            if (show)
+            if (!infoShown && !stringsShown)
             {
-                splitScene.Panel2Collapsed = false;
-                if (first) split.Panel1Collapsed = false; else split.Panel2Collapsed = false;
-                if (!otherShown)
-                {
-                    if (first) split.Panel2Collapsed = true; else split.Panel1Collapsed = true;
-                }
-                SetSplit(splitScene, splitScene.Width - 260);
+                splitScene.Panel2Collapsed = true;
+                return;
+            }
+            bool wasHidden = splitScene.Panel2Collapsed;
+            splitScene.Panel2Collapsed = false;
+            if (infoShown && stringsShown)
+            {
+                splitInfo.Panel1Collapsed = false;
+                splitInfo.Panel2Collapsed = false;
+                SetSplit(splitInfo, splitInfo.Height / 2);
+            }
+            else if (infoShown)
+            {
+                splitInfo.Panel1Collapsed = false;
+                splitInfo.Panel2Collapsed = true;
             }
             else
             {
-                if (!otherShown)
-                {
-                    splitScene.Panel2Collapsed = true;
-                }
-                else if (first)
-                {
-                    split.Panel1Collapsed = true;
-                }
-                else
-                {
-                    split.Panel2Collapsed = true;
-                }
+                splitInfo.Panel2Collapsed = false;
+                splitInfo.Panel1Collapsed = true;
             }
+            if (wasHidden) SetSplit(splitScene, splitScene.Width - 260);
         }
 
         /// <summary>
-        /// The area below the scene shows while the editing table or the live section is shown.
+        /// Below the scene: the editing table beside the live section, either alone, or nothing
+        /// when neither is shown.
         /// </summary>
-        private void UpdateBottomPanel()
+        private void ApplyBottomLayout()
         {
-            bool sectionShown = SectionView != null && !splitBottom.Panel2Collapsed && sectionHost.Controls.Count > 0;
-            bool tableShown = !splitBottom.Panel1Collapsed;
-            if (!sectionShown && tableShown)
-            {
-                splitBottom.Panel2Collapsed = true;
-            }
-            splitCentre.Panel2Collapsed = !(sectionShown || tableShown);
-            if (!splitCentre.Panel2Collapsed)
-            {
-                SetSplit(splitCentre, splitCentre.Height - 220);
-            }
-        }
-
-        /// <summary>
-        /// Shows the live section panel below the scene, beside the editing table if it is shown.
-        /// </summary>
-        private void ShowSectionPanel(bool show)
-        {
-            if (show)
-            {
-                splitBottom.Panel2Collapsed = false;
-            }
-            else if (!splitBottom.Panel1Collapsed)
-            {
-                splitBottom.Panel2Collapsed = true;
-            }
-            else
+            if (!tableShown && !sectionShown)
             {
                 splitCentre.Panel2Collapsed = true;
                 return;
             }
-            splitCentre.Panel2Collapsed = splitBottom.Panel1Collapsed && splitBottom.Panel2Collapsed;
-            if (!splitCentre.Panel2Collapsed) SetSplit(splitCentre, splitCentre.Height - 240);
-            if (show && !splitBottom.Panel1Collapsed) SetSplit(splitBottom, splitBottom.Width / 2);
+            bool wasHidden = splitCentre.Panel2Collapsed;
+            splitCentre.Panel2Collapsed = false;
+            if (tableShown && sectionShown)
+            {
+                splitBottom.Panel1Collapsed = false;
+                splitBottom.Panel2Collapsed = false;
+                SetSplit(splitBottom, splitBottom.Width / 2);
+            }
+            else if (tableShown)
+            {
+                splitBottom.Panel1Collapsed = false;
+                splitBottom.Panel2Collapsed = true;
+            }
+            else
+            {
+                splitBottom.Panel2Collapsed = false;
+                splitBottom.Panel1Collapsed = true;
+            }
+            if (wasHidden) SetSplit(splitCentre, splitCentre.Height - 240);
+        }
+
+        /// <summary>
+        /// Shows or hides the live section under the scene.
+        /// </summary>
+        private void ShowSectionPanel(bool show)
+        {
+            sectionShown = show;
+            ApplyBottomLayout();
         }
 
         /// <summary>
@@ -1026,14 +1029,30 @@ namespace BELRORO.Views
             }
         }
 
+        /// <summary>
+        /// Opens the surface settings of the foreground model beside the view; it edits the
+        /// surfaces as the user works, and the model is drawn again with them when it closes. It
+        /// closes with the tab (CloseAllForms).
+        /// </summary>
         private void OpenSurfaceSettings()
         {
             if (ForegroundModel == null) return;
+            Form open = openForms.FirstOrDefault(f => f is SurfaceSettings && !f.IsDisposed);
+            if (open != null)
+            {
+                open.Activate();
+                return;
+            }
             var form = new SurfaceSettings();
-            form.ShowDialog();
-            ForegroundModel.RenderModel();
-            fillSurfaceList();
-            dtmScene.Invalidate();
+            TrackForm(form);
+            form.FormClosed += (s, e) =>
+            {
+                if (IsDisposed || ForegroundModel == null) return;
+                ForegroundModel.RenderModel();
+                fillSurfaceList();
+                dtmScene.Invalidate();
+            };
+            form.Show(ViewContainer);
         }
 
         /// <summary>
@@ -1157,15 +1176,15 @@ namespace BELRORO.Views
 
         /// <summary>
         /// Lists the foreground model's points, one row each in model order, while the table is
-        /// shown. Chainage and offset come from the current alignment.
+        /// shown (or always, for an export). Chainage and offset come from the current alignment.
         /// </summary>
-        private void LoadEditingTable()
+        private void LoadEditingTable(bool evenWhenHidden = false)
         {
             rowOfPoint.Clear();
-            if (splitBottom.Panel1Collapsed || ForegroundModel == null) return;
+            if ((!tableShown && !evenWhenHidden) || ForegroundModel == null) return;
             SheetView sheet = editingTable.Sheets[0];
             FillPointRows(sheet);
-            GenerateGridValuesForVisibleCells();
+            FillChainageColumns();
             RefreshGridRowColours();
         }
 
@@ -1191,7 +1210,13 @@ namespace BELRORO.Views
         /// </summary>
         public void GenerateGridValuesForVisibleCells()
         {
-            if (splitBottom.Panel1Collapsed || ForegroundModel == null) return;
+            if (!tableShown) return;
+            FillChainageColumns();
+        }
+
+        private void FillChainageColumns()
+        {
+            if (ForegroundModel == null) return;
             SheetView sheet = editingTable.Sheets[0];
             Alignment alignment = Program.FileController.CurrentAlignment;
             int rows = Math.Min(sheet.RowCount, ForegroundModel.Points.Count);
@@ -1218,7 +1243,7 @@ namespace BELRORO.Views
         /// </summary>
         public void RefreshGridRowColours()
         {
-            if (splitBottom.Panel1Collapsed) return;
+            if (!tableShown) return;
             SheetView sheet = editingTable.Sheets[0];
             sheet.ClearSelection();
             if (dtmScene.SelectedPointsList == null) return;
@@ -1242,7 +1267,7 @@ namespace BELRORO.Views
 
         private void SelectRowOfPoint(DTMPoint point)
         {
-            if (splitBottom.Panel1Collapsed || point == null) return;
+            if (!tableShown || point == null) return;
             if (rowOfPoint.TryGetValue(point, out int row))
             {
                 editingTable.Sheets[0].ActiveRowIndex = row;

@@ -75,8 +75,10 @@ namespace BELRORO.Views
             };
             // Each side centre is the midpoint of a box edge: left from corners 3 and 2, right
             // from 0 and 1. Corners (0,0) and (0,10) give (0,5).
-            newSection.SectionCenterLeft = (newSection.ClippingBox.Points[3] + newSection.ClippingBox.Points[2]) / 2;
-            newSection.SectionCenterRight = (newSection.ClippingBox.Points[0] + newSection.ClippingBox.Points[1]) / 2;
+            Point2D left = (newSection.ClippingBox.Points[3] + newSection.ClippingBox.Points[2]) / 2;
+            Point2D right = (newSection.ClippingBox.Points[0] + newSection.ClippingBox.Points[1]) / 2;
+            newSection.SectionCenterLeft = new Point3D(left.X, left.Y, 0);
+            newSection.SectionCenterRight = new Point3D(right.X, right.Y, 0);
             newSection.SectionCenter = (newSection.SectionCenterLeft + newSection.SectionCenterRight) / 2;
             // The bearing runs from the left centre to the right centre.
             newSection.Bearing = Trig.RPC(newSection.SectionCenterLeft.X,

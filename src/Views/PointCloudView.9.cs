@@ -787,7 +787,7 @@ namespace BELRORO.Views {
 
 					// Thickness is set after the constructor, so the current point width setting
 					// always replaces the constructor's width.
-					coded.Thickness = ApplicationSettings.Feature.CurrentPointWidth;
+					coded.Thickness = (float)ApplicationSettings.Feature.CurrentPointWidth;
 					// The ID is set before Add, so it equals the index the point gets in the list.
 					coded.SetID(Geometry.Points.Count);
 					Geometry.Points.Add(coded);
