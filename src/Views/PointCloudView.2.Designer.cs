@@ -534,14 +534,11 @@ namespace BELRORO.Views
             // 
             this.propertyMainScene.BackColor = global::BELRORO.Properties.Settings.Default.BackgroundColor;
             this.propertyMainScene.CategoryForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
-            this.propertyMainScene.CategorySplitterColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(104)))), ((int)(((byte)(104)))));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("ViewBackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("ViewForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("DisabledItemForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("CategoryForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("LineColor", global::BELRORO.Properties.Settings.Default, "LineColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.propertyMainScene.DisabledItemForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
             this.propertyMainScene.Dock = System.Windows.Forms.DockStyle.Fill;
             this.propertyMainScene.HelpBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(223)))), ((int)(((byte)(223)))), ((int)(((byte)(223)))));
             this.propertyMainScene.HelpVisible = false;
@@ -550,12 +547,10 @@ namespace BELRORO.Views
             this.propertyMainScene.Margin = new System.Windows.Forms.Padding(0);
             this.propertyMainScene.Name = "propertyMainScene";
             this.propertyMainScene.PropertySort = System.Windows.Forms.PropertySort.Alphabetical;
-            this.propertyMainScene.SelectedItemWithFocusBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(132)))), ((int)(((byte)(132)))), ((int)(((byte)(132)))));
             this.propertyMainScene.Size = new System.Drawing.Size(226, 672);
             this.propertyMainScene.TabIndex = 1;
             this.propertyMainScene.ToolbarVisible = false;
             this.propertyMainScene.ViewBackColor = global::BELRORO.Properties.Settings.Default.BackgroundColor;
-            this.propertyMainScene.ViewBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(104)))), ((int)(((byte)(104)))));
             this.propertyMainScene.ViewForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
             // 
             // TabCoGoPage

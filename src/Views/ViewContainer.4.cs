@@ -245,7 +245,8 @@ namespace BELRORO.Views
             DTMView v = (DTMView)CurrentView;
 
             DTM model = v.ForegroundModel;
-
+            // Mono raises this event when the first page is added, before the view has its model.
+            if (model == null) return;
           
             Program.MainForm.SetupTitle(model.FilePath);
             v.SetupShowSettingsTreeView();

@@ -18,6 +18,7 @@ using BELMETO.Tools;
 using BELRORO.Controls;
 using BELRORO.Forms;
 using BELRORO.Modes;
+using BELRORO.ShapeClasses;
 using BELRORO.Views;
 using Xunit;
 using Action = BELRORO.Services.Action;
@@ -629,19 +630,18 @@ namespace BELRORO.Tests
         }
 
         [Fact]
-        public void E19_PointToPointShowsTheDistancesBetweenTheTwoPointsPicked()
+        public void E19_PointToPointShowsTheDistanceBetweenTheTwoPointsClicked()
         {
             string las = Las("cogo", 1000, 17);
             Desk.Run(() =>
             {
                 PointCloudView view = OpenCloud(las);
-                PCScene scene = Original(view);
-                scene.TempLine = new Line { Points = new List<Point3D> { new Point3D(1000, 2000, 10), new Point3D(1003, 2004, 22) } };
-                view.UpdatePointToPointInfo(scene);
-                string text = Field<TextBox>(view, "entryCogoResult").Text;
-                Assert.Contains("5.000", text);
-                Assert.Contains("13.000", text);
-                Assert.Equal("5.00", Field<TextBox>(view, "entryDistance").Text);
+                view.DoToolBarAction(Action.PointToPoint);
+                Assert.IsType<PointToPointMode>(view.CurrentInterfaceMode);
+                Click(Original(view), 1010, 2010);
+                Click(Original(view), 1022, 2015);
+                Assert.Contains("13.0", Field<TextBox>(view, "entryCogoResult").Text);
+                Assert.Equal(13.0, double.Parse(Field<TextBox>(view, "entryDistance").Text, CultureInfo.InvariantCulture), 1);
             });
         }
 

@@ -25,7 +25,8 @@ namespace BELRORO.Tests
     public class SectionTests
     {
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "sections-" + Guid.NewGuid().ToString("N"));
-        private static PointCloudView view;
+        private static CrossSectionView sectionView;
+        private static Alignment alignment;
 
         #region Harness
 
@@ -169,13 +170,14 @@ namespace BELRORO.Tests
         #region The model
 
         /// <summary>
-        /// Once per run: the program's settings and main window, a point cloud view, and a
-        /// straight alignment north from (0,0) at level 0 with a circular design of radius 3
-        /// centred 3 m above it; three sections taken through a ring of radius 3.1.
+        /// Once per run: the program's settings and main window, a straight alignment north
+        /// from (0,0) at level 0 with a circular design of radius 3 centred 3 m above it, and
+        /// three sections taken through a ring of radius 3.1, added to a section view popped out
+        /// in its own window.
         /// </summary>
         private static void Setup()
         {
-            if (view != null) return;
+            if (sectionView != null) return;
             Directory.CreateDirectory(Folder);
             // Behind the gate: the section and tunnel jobs are licensed in this test process only.
             Program.Permissions[2] = true;
@@ -185,8 +187,6 @@ namespace BELRORO.Tests
             ApplicationSettings.Report.PlotsDown = 1;
             Program.MainForm = new MainWindow();
             Program.MainForm.Show();
-            view = Program.MainForm.CreateNewPointCloudView();
-            view.CurrentOctree = new Octree(Path.Combine(Folder, "Ring.bpc"));
 
             Alignment made = new Alignment { StringName = "Tunnel" };
             made.Horizontal.AddStraight(0, 0, 0, 100);
@@ -195,9 +195,8 @@ namespace BELRORO.Tests
             string nst = Path.Combine(Folder, "Tunnel", "Tunnel.nst");
             Directory.CreateDirectory(Path.GetDirectoryName(nst));
             made.SaveNST(nst);
-            Alignment alignment = new Alignment();
+            alignment = new Alignment();
             alignment.LoadNST(nst);
-            Program.FileController.UpdateAlignment(alignment);
 
             Shape circle = new Shape();
             circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 0, EndX = 0, EndY = 6, Radius = 3 });
@@ -206,6 +205,10 @@ namespace BELRORO.Tests
             control.Shapes.Add("Circle.NRGSHP", circle);
             control.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "Circle.NRGSHP" });
 
+            sectionView = new CrossSectionView { Dock = DockStyle.Fill };
+            Form window = new Form { Width = 1000, Height = 500 };
+            window.Controls.Add(sectionView);
+            window.Show();
             foreach (double chainage in new[] { 40.0, 20.0, 60.0 })
             {
                 BELMETO.Models.CrossSection section = new BELMETO.Models.CrossSection { Chainage = chainage, Name = "Ring", Alignment = "Tunnel" };
@@ -218,8 +221,8 @@ namespace BELRORO.Tests
                 section.CalculationPoints = section.OriginalPoints;
                 BackgroundWorker worker = null;
                 section.GetSectionShapes(alignment, control, new TunnelSettings(), ref worker);
-                view.SectionView.CalculateSectionResults(section, -1);
-                view.SectionView.AddToChainages(section);
+                sectionView.CalculateSectionResults(section, -1);
+                sectionView.AddToChainages(section);
             }
         }
 
@@ -246,7 +249,7 @@ namespace BELRORO.Tests
             SectionUi.Run(() =>
             {
                 Setup();
-                CrossSectionView sections = view.SectionView;
+                CrossSectionView sections = sectionView;
                 Assert.Equal(new[] { 20.0, 40.0, 60.0 }, sections.CrossSectionList.Select(s => s.Chainage));
                 Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 2;
                 Call(sections, "buttonPrevSection_Click");
@@ -265,7 +268,7 @@ namespace BELRORO.Tests
             SectionUi.Run(() =>
             {
                 Setup();
-                CrossSectionView sections = view.SectionView;
+                CrossSectionView sections = sectionView;
                 Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 0;
                 DTM drawn = sections.SectionScene.ModelList[0];
                 Assert.Equal(180, drawn.Points.Count);
@@ -286,7 +289,7 @@ namespace BELRORO.Tests
                 Setup();
                 using (new SectionDialogs(SectionDialogs.ReportToPdf(), SectionDialogs.SaveAs(pdf), SectionDialogs.Press("No"), SectionDialogs.CloseReport()))
                 {
-                    Call(view.SectionView, "buttonReport_Click");
+                    Call(sectionView, "buttonReport_Click");
                 }
             });
             Assert.True(File.Exists(pdf));
@@ -300,6 +303,12 @@ namespace BELRORO.Tests
             SectionUi.Run(() =>
             {
                 Setup();
+                // The section file is written from the section view of a point cloud view with a cloud open.
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                view.CurrentOctree = new Octree(Path.Combine(Folder, "Ring.bpc"));
+                Program.FileController.UpdateAlignment(alignment);
+                view.SectionView.CrossSectionList.AddRange(sectionView.CrossSectionList);
+                view.SectionView.SetupMode();
                 using (new SectionDialogs(SectionDialogs.SaveAs(sec), SectionDialogs.Type("L1"), SectionDialogs.Press("OK")))
                 {
                     Call(view.SectionView, "MenuSectionFile_Click");
@@ -325,7 +334,7 @@ namespace BELRORO.Tests
                 Setup();
                 using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
                 {
-                    view.SectionView.PrintOverbreakResults();
+                    sectionView.PrintOverbreakResults();
                 }
             });
             Assert.Equal(1, PdfPages(pdf));
@@ -344,7 +353,7 @@ namespace BELRORO.Tests
                 Setup();
                 using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
                 {
-                    view.SectionView.PrintTunnelDepartures();
+                    sectionView.PrintTunnelDepartures();
                 }
             });
             string text = PdfText(pdf);
