@@ -85,9 +85,7 @@ namespace BELRORO.Views
             this.toolStripContainer1.SuspendLayout();
             this.tabControlMain.SuspendLayout();
             this.originalTabPage.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.originalDataControl)).BeginInit();
             this.selectedTabPage.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.selectedDataControl)).BeginInit();
             this.menuLeft.SuspendLayout();
             this.menuTop.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
@@ -714,9 +712,7 @@ namespace BELRORO.Views
             this.toolStripContainer1.PerformLayout();
             this.tabControlMain.ResumeLayout(false);
             this.originalTabPage.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.originalDataControl)).EndInit();
             this.selectedTabPage.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.selectedDataControl)).EndInit();
             this.menuLeft.ResumeLayout(false);
             this.menuLeft.PerformLayout();
             this.menuTop.ResumeLayout(false);

@@ -287,6 +287,10 @@ namespace BELRORO.Tests
             SectionUi.Run(() =>
             {
                 Setup();
+                // The tunnel section report, with the overbreak among its results.
+                ApplicationSettings.Report.ReportType = BELRORO.Services.ReportType.TunnelSection;
+                ApplicationSettings.Report.ShowResults = true;
+                ApplicationSettings.Report.SelectedReportResults = new List<string> { sectionView.Overbreak.Item2 };
                 using (new SectionDialogs(SectionDialogs.ReportToPdf(), SectionDialogs.SaveAs(pdf), SectionDialogs.Press("No"), SectionDialogs.CloseReport()))
                 {
                     Call(sectionView, "buttonReport_Click");
@@ -294,6 +298,7 @@ namespace BELRORO.Tests
             });
             Assert.True(File.Exists(pdf));
             Assert.Equal(3, PdfPages(pdf));
+            Assert.Contains(ApplicationSettings.Window.GetDecimalString(Math.PI * (3.1 * 3.1 - 3 * 3)), PdfText(pdf));
         }
 
         [Fact]
