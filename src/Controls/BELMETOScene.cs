@@ -1033,9 +1033,15 @@ namespace BELRORO.Controls
             }
         }
 
+        /// <summary>
+        /// End of a pan drag: the camera's plan position becomes the pan position that later
+        /// zooms and rotations start from, and the scene is drawn there.
+        /// </summary>
         public virtual void PanFinal()
         {
-
+            LastX = CameraPosition.X;
+            LastY = CameraPosition.Y;
+            Invalidate();
         }
         
         /// <summary>

@@ -1846,6 +1846,53 @@ namespace BELRORO.Controls
             this.ForegroundModel.RenderModel(null);//Just renders triangles
             (ParentView as IDTMView)?.HighlightPoint(newPoint);
         }
+
+        /// <summary>
+        /// Deletes the visible foreground point nearest the click (in plan, or along the ray in
+        /// 3D): the hole it leaves in the triangles is filled again from the points around it,
+        /// and it leaves the strings, lines and point features that hold it, the selection and
+        /// the model.
+        /// </summary>
+        public void DeletePoint(MouseEventArgs e)
+        {
+            if (ForegroundModel == null) return;
+            DTMPoint point = Is2D
+                ? ForegroundModel.GetClosestPoint(GetPointFromScreenPoint(e.X, e.Y))
+                : ForegroundModel.GetClosestPoint(GetRayFromScreenPoint(e.X, e.Y));
+            if (point == null) return;
+
+            ForegroundModel.RemovePointFromTriangleModel(point);
+            foreach (var collection in ForegroundModel.LineFeatures.Values)
+            {
+                foreach (var items in collection.FeatureItems.Values)
+                {
+                    foreach (var item in items) item.Points.Remove(point);
+                    items.RemoveAll(item => item.Points.Count == 0);
+                }
+                foreach (var items in collection.CADFeatureItems.Values)
+                {
+                    items.RemoveAll(item => item.StartLine == point || item.EndLine == point);
+                }
+            }
+            foreach (var collection in ForegroundModel.PointFeatures.Values)
+            {
+                collection.Points.Remove(point);
+            }
+            foreach (var line in ForegroundModel.GetPolyLines())
+            {
+                line.Nodes.Remove(point);
+            }
+            ForegroundModel.GetPolyLines().RemoveAll(line => line.Nodes.Count < 2);
+            ForegroundModel.GetStandardLines().RemoveAll(line => line.StartPoint == point || line.EndPoint == point);
+            ForegroundModel.Points.Remove(point);
+            SelectedPointsList?.Remove(point);
+            HighlightedPointsList?.Remove(point);
+
+            ForegroundModel.SaveRequired = true;
+            ForegroundModel.RenderModel(null);
+            RedrawSelectedPoints();
+            (ParentView as Views.DTMView)?.UpdateView();
+        }
         #endregion
 
         #region dispose

@@ -582,8 +582,75 @@ namespace BELRORO.Controls
             Program.MainForm.Cursor = Cursors.Default;
         }
 
+		/// <summary>
+		/// The section form of the polygon volume: the cut and fill areas, inside the drawn
+		/// polygon, between the section of the foreground model (the section model's first line)
+		/// and the section of the first background model (its second line). Fill is where the
+		/// foreground lies above, cut where it lies below; both are shown as the plan job shows
+		/// its volumes.
+		/// </summary>
 		public override void FinalizePolygonVolume()
-        {
+		{
+			base.FinalizePolygonVolume();
+			Program.MainForm.Cursor = Cursors.WaitCursor;
+			List<PolyLine> lines = ModelList?[0]?.GetPolyLines();
+			if (lines != null && lines.Count >= 2 && SelectionPolygon?.Points != null && SelectionPolygon.Points.Count >= 3)
+			{
+				List<DTMPoint> top = lines[0].Nodes.OrderBy(p => p.X).ToList();
+				List<DTMPoint> bottom = lines[1].Nodes.OrderBy(p => p.X).ToList();
+				List<double> breaks = top.Select(p => p.X).Concat(bottom.Select(p => p.X)).Distinct().OrderBy(x => x).ToList();
+				double cut = 0, fill = 0;
+				for (int i = 0; i + 1 < breaks.Count; i++)
+				{
+					double x0 = breaks[i], x1 = breaks[i + 1];
+					double? top0 = LevelAt(top, x0), top1 = LevelAt(top, x1), bottom0 = LevelAt(bottom, x0), bottom1 = LevelAt(bottom, x1);
+					if (top0 == null || top1 == null || bottom0 == null || bottom1 == null) continue;
+					double d0 = top0.Value - bottom0.Value, d1 = top1.Value - bottom1.Value;
+					// A strip where the lines cross is split at the crossing, so each part is all
+					// cut or all fill.
+					var parts = new List<(double a, double b, double da, double db)>();
+					if (d0 * d1 < 0)
+					{
+						double xz = x0 + (x1 - x0) * d0 / (d0 - d1);
+						parts.Add((x0, xz, d0, 0));
+						parts.Add((xz, x1, 0, d1));
+					}
+					else
+					{
+						parts.Add((x0, x1, d0, d1));
+					}
+					foreach (var part in parts)
+					{
+						double xm = (part.a + part.b) / 2;
+						double middle = (LevelAt(top, xm).Value + LevelAt(bottom, xm).Value) / 2;
+						if (!SelectionPolygon.InPoly2D(xm, middle)) continue;
+						double area = (part.b - part.a) * (part.da + part.db) / 2;
+						if (area > 0) fill += area;
+						else cut -= area;
+					}
+				}
+				Program.MainForm.Cursor = Cursors.Default;
+				MessageBox.Show("Cut: " + ApplicationSettings.Window.GetDecimalString(cut) + "\n" + "Fill:  " + ApplicationSettings.Window.GetDecimalString(fill));
+			}
+			UnloadRenderItem(RenderItemType.SelectionPolygon);
+			SelectionPolygon = null;
+			Invalidate();
+			Program.MainForm.Cursor = Cursors.Default;
+		}
+
+		/// <summary>
+		/// Level of a section line (points in distance order) at a distance along it; null
+		/// outside the line.
+		/// </summary>
+		private static double? LevelAt(List<DTMPoint> line, double x)
+		{
+			for (int i = 0; i + 1 < line.Count; i++)
+			{
+				DTMPoint a = line[i], b = line[i + 1];
+				if (x < a.X || x > b.X) continue;
+				return b.X - a.X < 1e-12 ? a.Y : a.Y + (b.Y - a.Y) * (x - a.X) / (b.X - a.X);
+			}
+			return line.Count == 1 && Math.Abs(line[0].X - x) < 1e-12 ? line[0].Y : (double?)null;
 		}
 
 		public override void FinalizeChangeSurfaceByLine(int newIndex = 0)

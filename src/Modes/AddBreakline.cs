@@ -29,7 +29,7 @@ namespace BELRORO.Modes
         /// </summary>
         public AddBreakline(BELMETOScene scene)
         {
-            Mode = InterfaceModes.ChangeSurfaceByLine;
+            Mode = InterfaceModes.AddBreakline;
             HelpText = Program.Language["MD_0020"];
             Program.MainForm.UpdateHelpText(HelpText);
             Scene = scene;

@@ -17,7 +17,7 @@ namespace BELRORO.Modes
     {
         public ChangeSurfaceByLine(Controls.BELMETOScene scene)
         {
-            Mode = InterfaceModes.AddBreakline;
+            Mode = InterfaceModes.ChangeSurfaceByLine;
             HelpText = Program.Language["MD_0020"];
             Program.MainForm.UpdateHelpText(HelpText);
             Scene = scene;

@@ -54,6 +54,13 @@ namespace BELRORO.Modes
             }
             else if (e.Button == MouseButtons.Left)
             {
+                // In a terrain model view the click deletes the model point nearest to it.
+                if (Scene is DTMScene dtmScene)
+                {
+                    dtmScene.DeletePoint(e);
+                    return;
+                }
+
                 // Starting at MaxValue makes the first candidate always win. With no lines and no
                 // points nothing is selected, so nothing is deleted.
                 double closestDistance = double.MaxValue;

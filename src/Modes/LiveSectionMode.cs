@@ -413,6 +413,8 @@ namespace BELRORO.Modes
                 Scene.AddDirectionTriangle(Scene.TempLine.Points[0], Scene.TempLine.Points[Scene.TempLine.Points.Count - 1]);
                 DTMscene = (DTMScene)Scene;
                 SectionScene.GenerateCrossSection(DTMscene.ForegroundModel, Scene.TempLine.Points[0], Scene.TempLine.Points[Scene.TempLine.Points.Count - 1]);
+                UpdateSectionBorders();
+                UpdateSectionPanels(hookID);
             }
             Scene.Invalidate();
         }
@@ -434,9 +436,14 @@ namespace BELRORO.Modes
             }
         }
 
+        /// <summary>
+        /// After the section settings changed (lock to alignment, intersections): the help panel
+        /// shows them and the section is taken again along the drawn line with them.
+        /// </summary>
         public override void UpdatePanel()
         {
-
+            base.UpdatePanel();
+            UpdateCrossSection(null, Scene);
         }
 
         /// <summary>
@@ -508,16 +515,88 @@ namespace BELRORO.Modes
             }
         }
 
+        /// <summary>
+        /// Takes the section again along the drawn line of the scene. Locked to the current
+        /// alignment, the line is first squared to it through the point under the mouse (through
+        /// the line's middle without one), as a drag on the alignment does.
+        /// </summary>
         private void UpdateCrossSection(MouseEventArgs e, BELMETOScene scene)
         {
+            DTMScene dtmScene = scene as DTMScene;
+            if (dtmScene?.ForegroundModel == null || SectionScene == null || scene.TempLine?.Points == null || scene.TempLine.Points.Count < 2)
+            {
+                return;
+            }
+            Point3D start = scene.TempLine.Points[0];
+            Point3D end = scene.TempLine.Points[scene.TempLine.Points.Count - 1];
+            Alignment alignment = Program.FileController.CurrentAlignment;
+            if (SectionScene.showSectionOnAlignment && alignment != null)
+            {
+                Point3D through = e != null ? scene.GetPointFromScreenPoint(e.X, e.Y) : (start + end) / 2;
+                if (alignment.Horizontal.GetSectionExtents(through, out Point3D squaredStart, out Point3D squaredEnd))
+                {
+                    start = squaredStart;
+                    end = squaredEnd;
+                    scene.TempLine = new Line();
+                    scene.AddLinePoint(start, -1);
+                    scene.AddLinePoint(end, -1);
+                }
+            }
+            SectionScene.GenerateCrossSection(dtmScene.ForegroundModel, start, end);
+            UpdateSectionBorders();
+            UpdateSectionPanels(hookID);
+            scene.Invalidate();
         }
 
+        /// <summary>
+        /// Refreshes what shows the section beside the plan: the help panel (its text and lock
+        /// box) and the section view's scale. While a handle is dragged (highlightedFace 0 start,
+        /// 1 end, 2 middle) the section scene marks where that handle lies along the section
+        /// with a vertical line; otherwise the mark is removed.
+        /// </summary>
         private void UpdateSectionPanels(int highlightedFace = 0)
         {
+            (HelpPanel as ISetup)?.SetupMenu();
+            (Scene.ParentView as ICrossSection)?.DrawSectionScale();
+            if (SectionScene == null || Scene.TempLine?.Points == null || Scene.TempLine.Points.Count < 2)
+            {
+                return;
+            }
+            if (dragging && highlightedFace >= 0 && highlightedFace <= 2)
+            {
+                Point3D start = Scene.TempLine.Points[0];
+                Point3D end = Scene.TempLine.Points[Scene.TempLine.Points.Count - 1];
+                double length = Vector.FnDistance(start.X, start.Y, end.X, end.Y);
+                double along = highlightedFace == 0 ? 0 : highlightedFace == 1 ? length : length / 2;
+                SectionScene.DrawVerticalPositionLine(along);
+            }
+            else if (SectionScene.VerticalSectionLine != null)
+            {
+                SectionScene.VerticalSectionLine = null;
+                SectionScene.UnloadRenderItem(RenderItemType.VerticalSectionLine);
+                SectionScene.Invalidate();
+            }
         }
 
+        /// <summary>
+        /// Marks the ends and the middle of the drawn section line, the handles a click can pick,
+        /// in the scene's section markers, and draws the direction marker between the ends. With
+        /// no complete line both are cleared.
+        /// </summary>
         private void UpdateSectionBorders()
         {
+            Scene.SectionMarkerList.Clear();
+            if (Scene.TempLine?.Points == null || Scene.TempLine.Points.Count < 2)
+            {
+                Scene.UnloadRenderItem(RenderItemType.SectionDirectionTriangle);
+                return;
+            }
+            Point3D start = Scene.TempLine.Points[0];
+            Point3D end = Scene.TempLine.Points[Scene.TempLine.Points.Count - 1];
+            Scene.SectionMarkerList.Add(start);
+            Scene.SectionMarkerList.Add((start + end) / 2);
+            Scene.SectionMarkerList.Add(end);
+            Scene.AddDirectionTriangle(start, end);
         }
         #endregion
 

@@ -68,6 +68,8 @@ namespace BELRORO.Modes
             {
                 mode.SectionScene.showSectionOnAlignment = locked;
             }
+            // A line already drawn is squared to the alignment and its section taken again.
+            mode?.UpdatePanel();
         }
     }
 }

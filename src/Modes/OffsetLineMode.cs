@@ -18,7 +18,7 @@ namespace BELRORO.Modes
         {
             // Reports InterfaceModes.LineSelector, the same value LineSelectorMode uses, to
             // CloseCurrentInterfaceMode.
-            Mode = InterfaceModes.LineSelector;
+            Mode = InterfaceModes.OffsetLine;
             // Lines selected before entry are cleared next, so an offset acts only on a line
             // clicked in this mode.
             Scene = scene;

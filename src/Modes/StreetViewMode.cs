@@ -8,8 +8,8 @@ using BELRORO.Controls;
 namespace BELRORO.Modes
 {
     /// <summary>
-    /// Street view of a point cloud scene: a left click puts the eye at the picked place, eye
-    /// height above the cloud point there, looking level. A left drag then turns the view, Ctrl +
+    /// Street view of a point cloud or terrain model scene: a left click puts the eye at the
+    /// picked place, eye height above the cloud point or the model surface there, looking level. A left drag then turns the view, Ctrl +
     /// left click moves to another place, W/Up and S/Down walk forwards and back, PageUp/PageDown
     /// raise and lower the eye, and Escape returns to the plan view. X, Y and Z are the eye.
     /// </summary>
@@ -33,7 +33,7 @@ namespace BELRORO.Modes
 
         public double Z { get; set; }
 
-        public StreetViewMode(PCScene scene)
+        public StreetViewMode(BELMETOScene scene)
         {
             Mode = ControlModes.StreetView;
             this.scene = scene;
@@ -57,11 +57,20 @@ namespace BELRORO.Modes
         }
 
         /// <summary>
-        /// The place under the mouse: the cloud point hit by the mouse ray, or the plan position
-        /// at the bottom of the cloud when the ray meets none.
+        /// The place under the mouse: the cloud point hit by the mouse ray (in a terrain model
+        /// scene, where the ray meets the foreground model), or the plan position at the bottom of
+        /// the scene when the ray meets none.
         /// </summary>
         private Point3D PickPlace(MouseEventArgs e)
         {
+            if (scene is DTMScene dtmScene && dtmScene.ForegroundModel != null && dtmScene.ForegroundModel.Triangles.Count > 0)
+            {
+                Point3D hit = dtmScene.ForegroundModel.GetModelIntersection(scene.GetRayFromScreenPoint(e.X, e.Y), out _);
+                if (hit != null)
+                {
+                    return hit;
+                }
+            }
             double x = 0, y = 0, z = 0;
             byte r = 0, g = 0, b = 0;
             ushort intensity = 0;

@@ -69,8 +69,21 @@ namespace BELRORO.Modes
             }
         }
 
+        /// <summary>
+        /// Dragging up zooms in and dragging down zooms out: every four pixels of vertical drag
+        /// are one wheel notch. The pixels used are taken off the start point, so a slow drag
+        /// still adds up.
+        /// </summary>
         private void DoRealTimeZoom(MouseEventArgs e)
         {
+            int notches = (int)((e.Y - Scene.MouseStartY) / 4);
+            if (notches == 0)
+            {
+                return;
+            }
+            Scene.MouseStartY += notches * 4;
+            Scene.MouseStartX = e.X;
+            Scene.Zoom(new MouseEventArgs(MouseButtons.None, 0, e.X, e.Y, -notches * SystemInformation.MouseWheelScrollDelta));
         }
     }
 }

@@ -138,9 +138,10 @@ namespace BELRORO.Services
             if (string.IsNullOrWhiteSpace(filePath)) return false;
 
             BELMETOWrite writer = new BELMETOWrite();
-            StreamWriter sw = new StreamWriter(filePath);
-
-            writer.WriteFeaturesLibrary(featureDict, sw);
+            using (StreamWriter sw = new StreamWriter(filePath))
+            {
+                writer.WriteFeaturesLibrary(featureDict, sw);
+            }
 
             // Registration happens only after writing, so a template entry always refers to a file
             // that existed at save time.

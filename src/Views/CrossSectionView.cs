@@ -355,6 +355,7 @@ namespace BELRORO.Views
                 scene.TempLine = new Line();
                 scene.AddLinePoint(start);
                 scene.AddLinePoint(end);
+                SectionScene.GenerateCrossSection(ParentDTMView.ForegroundModel, start, end);
 
                 scene.Invalidate();
             }
@@ -383,9 +384,9 @@ namespace BELRORO.Views
                 SectionScene.getLineIntersections = false;
             }
 
-            // Refresh.
+            // The section is taken again with the new setting.
             SectionScene.ResetZoomToExtents(true, false);
-            SectionScene.Update();
+            ParentDTMView.UpdateSection();
         }
         private void ShowModelIntersectionsToggleButton_Click(object sender, EventArgs e)
         {
@@ -406,9 +407,9 @@ namespace BELRORO.Views
                 SectionScene.getModelIntersections = false;
             }
 
-            // Refresh.
+            // The section is taken again with the new setting.
             SectionScene.ResetZoomToExtents(true, false);
-            SectionScene.Update();
+            ParentDTMView.UpdateSection();
         }
 
         private void buttonPickPoint_MouseUp(object sender, MouseEventArgs e)

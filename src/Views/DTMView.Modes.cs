@@ -259,6 +259,36 @@ namespace BELRORO.Views
         }
 
         /// <summary>
+        /// Street view: the next left click puts the eye on the model surface there, a drag turns
+        /// it, W/S walk and Escape returns to the plan. Modes the street view bans are ended and
+        /// their buttons disabled until it ends.
+        /// </summary>
+        private void StreetView()
+        {
+            UncheckLastControlMode();
+            CurrentControlMode = new StreetViewMode(dtmScene);
+            CheckModeButton(ControlModes.StreetView, true);
+            Program.MainForm.UpdateHelpText(CurrentControlMode.HelpText);
+            if (CurrentMovementMode != null && CurrentControlMode.BannedMovementModes.Contains(CurrentMovementMode.Mode))
+            {
+                UncheckLastMovementMode();
+            }
+            if (CurrentInterfaceMode != null && CurrentControlMode.BannedInterfaceModes.Contains(CurrentInterfaceMode.Mode))
+            {
+                SetDefaultInterfaceMode();
+            }
+            foreach (InterfaceModes banned in CurrentControlMode.BannedInterfaceModes)
+            {
+                EnableDisableButton(banned, false);
+            }
+            foreach (MovementModes banned in CurrentControlMode.BannedMovementModes)
+            {
+                EnableDisableButton(banned, false);
+            }
+            dtmScene.Focus();
+        }
+
+        /// <summary>
         /// Builds the triangles of the foreground model again from its points and breaklines,
         /// keeping the surfaces of the old triangles.
         /// </summary>
@@ -608,6 +638,10 @@ namespace BELRORO.Views
             {
                 buttonDriveThrough.BELMETOToggleButtonControl.Checked = isChecked;
             }
+            else if (mode == ControlModes.StreetView)
+            {
+                buttonStreetView.BELMETOToggleButtonControl.Checked = isChecked;
+            }
         }
 
         public void EnableDisableButton(ControlModes mode, bool enabled)
@@ -616,6 +650,9 @@ namespace BELRORO.Views
             {
                 case ControlModes.DriveThrough:
                     buttonDriveThrough.Enabled = enabled;
+                    break;
+                case ControlModes.StreetView:
+                    buttonStreetView.Enabled = enabled;
                     break;
                 case ControlModes.PlanView:
                     buttonPlanView.Enabled = enabled;
@@ -673,6 +710,10 @@ namespace BELRORO.Views
                 case Action.DriveThrough:
                     CheckModeButton(ControlModes.DriveThrough, true);
                     DriveThrough();
+                    break;
+                case Action.StreetView:
+                    CheckModeButton(ControlModes.StreetView, true);
+                    StreetView();
                     break;
                 case Action.LiveSection:
                     LiveSection();

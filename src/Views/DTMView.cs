@@ -103,6 +103,7 @@ namespace BELRORO.Views
         private readonly BELMETOToolStripToggleButton buttonLineSelector = new BELMETOToolStripToggleButton();
         private readonly BELMETOToolStripToggleButton buttonLiveSection = new BELMETOToolStripToggleButton();
         private readonly BELMETOToolStripToggleButton buttonDriveThrough = new BELMETOToolStripToggleButton();
+        private readonly BELMETOToolStripToggleButton buttonStreetView = new BELMETOToolStripToggleButton();
         #endregion
 
         public DTMView()
@@ -132,7 +133,7 @@ namespace BELRORO.Views
                 buttonSurfaceByLine, buttonSurfaceInPoly, buttonSurfaceLeftOfLine, buttonSurfaceRightOfLine,
                 buttonSurfaceAttachedToLine, surfaceCombo, buttonSurfaceSettings,
                 new ToolStripSeparator(),
-                buttonOffsetLine, buttonLineSelector, buttonLiveSection, buttonDriveThrough
+                buttonOffsetLine, buttonLineSelector, buttonLiveSection, buttonDriveThrough, buttonStreetView
             });
             foreach (ToolStripItem item in menuTop.Items)
             {
@@ -258,6 +259,9 @@ namespace BELRORO.Views
 
             SetDefaultInterfaceMode();
             SetDefaultControlMode();
+            var dbgTimer = new Timer { Interval = 8000 };
+            dbgTimer.Tick += (s, e) => { dbgTimer.Stop(); Console.WriteLine("DBGTIMER"); dtmScene.Invalidate(); };
+            dbgTimer.Start();
         }
 
         /// <summary>
@@ -340,6 +344,11 @@ namespace BELRORO.Views
                 if (buttonDriveThrough.BELMETOToggleButtonControl.Checked) DriveThrough();
                 else if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.DriveThrough) CurrentControlMode.CloseMode(CurrentInterfaceMode, true);
             });
+            SetupButton(buttonStreetView, Resources.StreetView, "Street View", true, (s, e) =>
+            {
+                if (buttonStreetView.BELMETOToggleButtonControl.Checked) StreetView();
+                else if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.StreetView) CurrentControlMode.CloseMode(CurrentInterfaceMode, true);
+            });
         }
 
         private void SetupButton(BELMETOToolStripToggleButton button, Image image, string tooltip, bool checkOnClick, MouseEventHandler handler)
@@ -376,6 +385,21 @@ namespace BELRORO.Views
         private void DtmScene_Paint(object sender, PaintEventArgs e)
         {
             // The viewport follows the control's size on every frame.
+            Console.WriteLine("DBGPAINT " + dtmScene.ClientSize + " " + dtmScene.Is2D + " bg=" + Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Background Colour", null));
+            if (Environment.GetEnvironmentVariable("DBGRED") != null)
+            {
+                try
+                {
+                    dtmScene.MakeCurrent();
+                    GL.Viewport(0, 0, dtmScene.ClientSize.Width, dtmScene.ClientSize.Height);
+                    GL.ClearColor(1f, 0f, 0f, 1f);
+                    GL.Clear(ClearBufferMask.ColorBufferBit);
+                    dtmScene.SwapBuffers();
+                    Console.WriteLine("DBGRED done " + GL.GetError() + " " + GL.GetString(StringName.Renderer));
+                }
+                catch (Exception ex) { Console.WriteLine("DBGRED " + ex); }
+                return;
+            }
             try
             {
                 lock (Program.MainForm.DrawLock)

@@ -22,134 +22,67 @@ namespace BELRORO.Tests
     /// section view of a point cloud view, then reported, written to a section file and printed
     /// as results. Modal dialogs are answered from inside their message loops.
     /// </summary>
+    [Collection("Desk")]
     public class SectionTests
     {
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "sections-" + Guid.NewGuid().ToString("N"));
         private static CrossSectionView sectionView;
         private static Alignment alignment;
 
-        #region Harness
+        #region Harness (the shared UI thread, Desk, answers the dialogs)
 
-        /// <summary>All window work runs on one STA thread, as in the program.</summary>
-        private static class SectionUi
+        private static IEnumerable<Control> All(Control c)
         {
-            private static readonly BlockingCollection<System.Action> work = new BlockingCollection<System.Action>();
-
-            static SectionUi()
+            foreach (Control k in c.Controls)
             {
-                Thread thread = new Thread(() => { foreach (System.Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
-            }
-
-            public static void Run(System.Action action)
-            {
-                ExceptionDispatchInfo error = null;
-                ManualResetEventSlim done = new ManualResetEventSlim();
-                work.Add(() =>
-                {
-                    try { action(); }
-                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
-                    finally { done.Set(); }
-                });
-                if (!done.Wait(TimeSpan.FromMinutes(4))) throw new TimeoutException("window work did not finish");
-                error?.Throw();
+                yield return k;
+                foreach (Control x in All(k)) yield return x;
             }
         }
 
-        /// <summary>Answers the dialogs that open, one step per dialog, in order.</summary>
-        private sealed class SectionDialogs : IDisposable
+        /// <summary>Types into the dialog's text box, then presses the button with this text.</summary>
+        private static Func<Form, bool> Type(string text, string buttonText) => f =>
         {
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 250 };
-            private readonly Queue<Func<Form, bool>> steps;
-            private Form current;
-            private bool handled;
-            public readonly List<string> Seen = new List<string>();
+            TextBox box = All(f).OfType<TextBox>().FirstOrDefault();
+            Button button = All(f).OfType<Button>().FirstOrDefault(b => b.Text == buttonText);
+            if (box == null || button == null) return false;
+            box.Text = text;
+            f.BeginInvoke(new System.Action(() => button.PerformClick()));
+            return true;
+        };
 
-            public SectionDialogs(params Func<Form, bool>[] steps)
+        /// <summary>The section report: Save As PDF chosen, Print pressed, then the report closed.</summary>
+        private static Func<Form, bool> ReportToPdf() => f =>
+        {
+            if (!(f is BELRORO.Forms.SectionReport)) return false;
+            Field<ComboBox>(f, "comboPrinters").SelectedIndex = 0;
+            f.BeginInvoke(new System.Action(() =>
             {
-                this.steps = new Queue<Func<Form, bool>>(steps);
-                timer.Tick += (s, e) =>
-                {
-                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
-                    // A dialog is answered once each time it comes to the top.
-                    if (top != current)
-                    {
-                        current = top;
-                        handled = false;
-                    }
-                    if (top == null || handled || this.steps.Count == 0) return;
-                    if (this.steps.Peek()(top))
-                    {
-                        Seen.Add(top.Text);
-                        handled = true;
-                        this.steps.Dequeue();
-                    }
-                };
-                timer.Start();
-            }
+                Field<Button>(f, "buttonPrint").PerformClick();
+                Field<Button>(f, "buttonCancel").PerformClick();
+            }));
+            return true;
+        };
 
-            public void Dispose() => timer.Dispose();
-
-            private static IEnumerable<Control> All(Control c)
+        /// <summary>Runs a job on the UI thread with these dialog answers; "open the saved report?" is answered No.</summary>
+        private static void Job(System.Action job, params Func<Form, bool>[] dialogs)
+        {
+            Desk.Run(() =>
             {
-                foreach (Control k in c.Controls)
+                Desk.Start();
+                Setup();
+                Desk.MessageAnswer = text => text.Contains(Program.Language["MB_0086"]) ? DialogResult.No : (DialogResult?)null;
+                foreach (Func<Form, bool> dialog in dialogs) Desk.Dialogs.Enqueue(dialog);
+                try
                 {
-                    yield return k;
-                    foreach (Control x in All(k)) yield return x;
+                    job();
                 }
-            }
-
-            private static void Click(Form form, Button button) => form.BeginInvoke(new System.Action(() => button.PerformClick()));
-
-            /// <summary>The file dialog: type the path and press Save.</summary>
-            public static Func<Form, bool> SaveAs(string path) => f =>
-            {
-                ComboBox name = f.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                Button save = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
-                if (name == null || save == null) return false;
-                name.Text = path;
-                Click(f, save);
-                return true;
-            };
-
-            /// <summary>Presses the button with this text (a message box answer, OK, Cancel).</summary>
-            public static Func<Form, bool> Press(string text) => f =>
-            {
-                Button button = All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == text);
-                if (button == null) return false;
-                Click(f, button);
-                return true;
-            };
-
-            /// <summary>Types into the dialog's text box, then presses its button.</summary>
-            public static Func<Form, bool> Type(string text) => f =>
-            {
-                TextBox box = All(f).OfType<TextBox>().FirstOrDefault();
-                Button button = All(f).OfType<Button>().FirstOrDefault();
-                if (box == null || button == null) return false;
-                box.Text = text;
-                Click(f, button);
-                return true;
-            };
-
-            /// <summary>The section report: Save As PDF chosen, then Print.</summary>
-            public static Func<Form, bool> ReportToPdf() => f =>
-            {
-                if (!(f is BELRORO.Forms.SectionReport)) return false;
-                ComboBox printers = Field<ComboBox>(f, "comboPrinters");
-                printers.SelectedIndex = 0;
-                Click(f, Field<Button>(f, "buttonPrint"));
-                return true;
-            };
-
-            /// <summary>The section report again, once the PDF is written: Cancel.</summary>
-            public static Func<Form, bool> CloseReport() => f =>
-            {
-                if (!(f is BELRORO.Forms.SectionReport)) return false;
-                Click(f, Field<Button>(f, "buttonCancel"));
-                return true;
-            };
+                finally
+                {
+                    Desk.MessageAnswer = null;
+                    Desk.Dialogs.Clear();
+                }
+            });
         }
 
         private static T Field<T>(object o, string name) where T : class
@@ -182,11 +115,8 @@ namespace BELRORO.Tests
             // Behind the gate: the section and tunnel jobs are licensed in this test process only.
             Program.Permissions[2] = true;
             Program.Permissions[3] = true;
-            Program.Initialize(new string[0]);
             ApplicationSettings.Report.PlotsAcross = 1;
             ApplicationSettings.Report.PlotsDown = 1;
-            Program.MainForm = new MainWindow();
-            Program.MainForm.Show();
 
             Alignment made = new Alignment { StringName = "Tunnel" };
             made.Horizontal.AddStraight(0, 0, 0, 100);
@@ -246,9 +176,8 @@ namespace BELRORO.Tests
         [Fact]
         public void SectionsAreListedInChainageOrderAndStepped()
         {
-            SectionUi.Run(() =>
+            Job(() =>
             {
-                Setup();
                 CrossSectionView sections = sectionView;
                 Assert.Equal(new[] { 20.0, 40.0, 60.0 }, sections.CrossSectionList.Select(s => s.Chainage));
                 Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 2;
@@ -265,9 +194,8 @@ namespace BELRORO.Tests
         [Fact]
         public void ShownSectionIsDrawnWithItsDesignAndListedInTheGrid()
         {
-            SectionUi.Run(() =>
+            Job(() =>
             {
-                Setup();
                 CrossSectionView sections = sectionView;
                 Field<ToolStripComboBox>(sections, "comboChainage").SelectedIndex = 0;
                 DTM drawn = sections.SectionScene.ModelList[0];
@@ -284,64 +212,82 @@ namespace BELRORO.Tests
         public void ReportPdfHasAPagePerSectionAndParses()
         {
             string pdf = NewFile(".pdf");
-            SectionUi.Run(() =>
+            Job(() =>
             {
-                Setup();
                 // The tunnel section report, with the overbreak among its results.
                 ApplicationSettings.Report.ReportType = BELRORO.Services.ReportType.TunnelSection;
                 ApplicationSettings.Report.ShowResults = true;
                 ApplicationSettings.Report.SelectedReportResults = new List<string> { sectionView.Overbreak.Item2 };
-                using (new SectionDialogs(SectionDialogs.ReportToPdf(), SectionDialogs.SaveAs(pdf), SectionDialogs.Press("No"), SectionDialogs.CloseReport()))
-                {
-                    Call(sectionView, "buttonReport_Click");
-                }
-            });
+                Call(sectionView, "buttonReport_Click");
+            }, ReportToPdf(), Desk.FileDialog(pdf));
             Assert.True(File.Exists(pdf));
             Assert.Equal(3, PdfPages(pdf));
-            Assert.Contains(ApplicationSettings.Window.GetDecimalString(Math.PI * (3.1 * 3.1 - 3 * 3)), PdfText(pdf));
+            // The results are printed to three decimals.
+            Assert.Contains((Math.PI * (3.1 * 3.1 - 3 * 3)).ToString("0.000"), PdfText(pdf));
         }
 
         [Fact]
         public void SectionFileHoldsEveryPointOnTheLayer()
         {
             string sec = NewFile(".SEC");
-            SectionUi.Run(() =>
+            Job(() =>
             {
-                Setup();
                 // The section file is written from the section view of a point cloud view with a cloud open.
                 PointCloudView view = Program.MainForm.CreateNewPointCloudView();
                 view.CurrentOctree = new Octree(Path.Combine(Folder, "Ring.bpc"));
                 Program.FileController.UpdateAlignment(alignment);
                 view.SectionView.CrossSectionList.AddRange(sectionView.CrossSectionList);
                 view.SectionView.SetupMode();
-                using (new SectionDialogs(SectionDialogs.SaveAs(sec), SectionDialogs.Type("L1"), SectionDialogs.Press("OK")))
-                {
-                    Call(view.SectionView, "MenuSectionFile_Click");
-                }
-            });
+                Call(view.SectionView, "MenuSectionFile_Click");
+            }, Desk.FileDialog(sec), Type("L1", "OK"));
             string[] lines = File.ReadAllLines(sec);
             Assert.Equal(new[] { ";NRG Section File Version 2", "[layers]", "L1 =", "[points]" }, lines.Take(4));
-            Assert.Equal(3 * 180, lines.Length - 4);
             // Each point: "layer",level,along,"",chainage + out of plane. The top of the ring at
             // chainage 20 is level 6.1, on the alignment, in the plane.
             List<double[]> points = lines.Skip(4).Select(l => l.Split(',')).Where(f => f[0] == "\"L1\"" && f[3] == "\"\"")
                 .Select(f => new[] { double.Parse(f[1]), double.Parse(f[2]), double.Parse(f[4]) }).ToList();
+            Assert.Equal(3 * 180, lines.Length - 4);
             Assert.Equal(3 * 180, points.Count);
             Assert.Contains(points, p => Math.Abs(p[0] - 6.1) < 1e-9 && Math.Abs(p[1]) < 1e-9 && Math.Abs(p[2] - 20) < 1e-9);
+        }
+
+        [Fact]
+        public void LongSectionFileListsThePointsInChainageOrder()
+        {
+            string lsc = NewFile(".lsc");
+            Job(() =>
+            {
+                Program.FileController.UpdateAlignment(alignment);
+                Call(sectionView, "menuExportLongSection_Click");
+            }, Type("LS", Program.Language["MW_0008"]), Desk.FileDialog(lsc));
+            string[] lines = File.ReadAllLines(lsc);
+            Assert.Equal(new[] { "[layers]", "LS =", "[points]" }, lines.Skip(1).Take(3));
+            List<double> chainages = lines.Skip(4).Select(l => double.Parse(l.Split(',')[4])).ToList();
+            Assert.Equal(3 * 180, chainages.Count);
+            Assert.Equal(chainages.OrderBy(c => c), chainages);
+        }
+
+        [Fact]
+        public void TunnelResultsPrintTheFittedCircle()
+        {
+            string pdf = NewFile(".pdf");
+            Job(() =>
+            {
+                foreach (BELMETO.Models.CrossSection section in sectionView.CrossSectionList)
+                    section.CalculateBestFit(ApplicationSettings.Tunnel, true, (int)BELMETO.Converters.BestFitEquationType.Circle);
+                sectionView.PrintWriggleResults();
+            }, Desk.FileDialog(pdf));
+            // The ring's circle: radius 3.1, centred on the design centre.
+            string[] rows = PdfText(pdf).Split('\n').Where(l => l.Contains("3.100")).ToArray();
+            Assert.Equal(3, rows.Length);
+            Assert.All(rows, r => Assert.Contains("0.000", r));
         }
 
         [Fact]
         public void OverbreakResultsPrintTheAreasAndTotals()
         {
             string pdf = NewFile(".pdf");
-            SectionUi.Run(() =>
-            {
-                Setup();
-                using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
-                {
-                    sectionView.PrintOverbreakResults();
-                }
-            });
+            Job(() => sectionView.PrintOverbreakResults(), Desk.FileDialog(pdf));
             Assert.Equal(1, PdfPages(pdf));
             string text = PdfText(pdf);
             double ring = Math.PI * (3.1 * 3.1 - 3 * 3);
@@ -353,14 +299,7 @@ namespace BELRORO.Tests
         public void DeparturesPrintEveryPointsClearance()
         {
             string pdf = NewFile(".pdf");
-            SectionUi.Run(() =>
-            {
-                Setup();
-                using (new SectionDialogs(SectionDialogs.SaveAs(pdf), SectionDialogs.Press("OK")))
-                {
-                    sectionView.PrintTunnelDepartures();
-                }
-            });
+            Job(() => sectionView.PrintTunnelDepartures(), Desk.FileDialog(pdf));
             string text = PdfText(pdf);
             Assert.True(PdfPages(pdf) >= 2);
             int rows = text.Split('\n').Count(l => l.TrimEnd().EndsWith(ApplicationSettings.Window.GetDecimalString(0.1)));
