@@ -240,6 +240,8 @@ namespace BELRORO.Controls
                         GL.Enable(EnableCap.DepthTest);
                         GL.BindVertexArray(0);
                         GL.UseProgram(0);
+                        // The finished frame is shown.
+                        SwapBuffers();
                     }
                 }
             }
@@ -912,6 +914,24 @@ namespace BELRORO.Controls
         }
 
         #region The view's cloud
+
+        /// <summary>
+        /// Every repaint of the control draws the scene over the whole control.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            try
+            {
+                MakeCurrent();
+                GL.Viewport(0, 0, Math.Max(Width, 1), Math.Max(Height, 1));
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            Draw();
+        }
 
         /// <summary>
         /// Restarted by each zoom or pan, so the cloud is reloaded once the view has settled.

@@ -135,6 +135,9 @@ namespace BELRORO.Views
             this.selectedDataControl.InitializeBounds(new Bounds());
             this.selectedDataControl.SelectedPoints = new List<CloudPoint>();
             this.selectedDataControl.FilteredPoints = new List<CloudPoint>();
+            // The designer leaves the line being drawn null; the modes add to it.
+            this.originalDataControl.TempLine = new Line();
+            this.selectedDataControl.TempLine = new Line();
 
             //Cross Sections Control
             this.crossSectionDataControl.ParentView = this;
@@ -427,7 +430,7 @@ namespace BELRORO.Views
         {
             if (this.CurrentInterfaceMode != null)
             {
-                this.CurrentInterfaceMode.CloseMode();
+                this.CurrentInterfaceMode.CloseMode(false);
                 this.CloseCurrentInterfaceMode(SceneType.ORIGINAL, this.CurrentInterfaceMode.Mode);
             }
         }
@@ -452,7 +455,7 @@ namespace BELRORO.Views
                 {
                     this.tableLayoutPanel1.Controls.Remove(this.CurrentInterfaceMode.HelpPanel);
                 }
-                this.CurrentInterfaceMode.CloseMode();
+                this.CurrentInterfaceMode.CloseMode(false);
                 this.CurrentInterfaceMode = new PickPointMode(this.GetCurrentScene());
                 this.buttonPickPoint.BELMETOToggleButtonControl.Checked = true;
                 // A running movement mode owns the help text, so the pick point text only shows

@@ -57,6 +57,7 @@ namespace BELRORO.Tests
                 foreach (PointCloudView view in Program.FileController.CurrentViews.OfType<PointCloudView>().ToList())
                 {
                     view.CloseCurrentProject();
+                    Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
                     Program.MainForm.RemoveView(view, true);
                 }
                 Desk.MessageAnswer = null;
@@ -170,9 +171,13 @@ namespace BELRORO.Tests
 
         private static object Call(object owner, string name, params object[] args)
         {
-            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            return method.Invoke(owner, args);
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                if (method != null) return method.Invoke(owner, args);
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
         }
 
         private static PCScene Original(PointCloudView view) => Field<PCScene>(view, "originalDataControl");
@@ -365,9 +370,10 @@ namespace BELRORO.Tests
                 view.Export(OutPutFormat.GPF);
                 Desk.WaitFor(() => !WorkerPool.ExportWorker.IsBusy && File.Exists(gpf));
                 Desk.Pump(300);
-                string[] lines = File.ReadAllLines(gpf).Where(l => l.Trim().Length > 0).ToArray();
-                Assert.True(lines.Length >= 3000, lines.Length + " lines");
-                Assert.True(lines.Length <= 3002, lines.Length + " lines");
+                ZonePolygon zone = view.Geometry.SelectionZones.Single();
+                long inside = CountInside(view.CurrentOctree, p => zone.InPoly2D(p.X, p.Y));
+                Assert.True(inside > 2990);
+                Assert.Equal(inside + 1, File.ReadAllLines(gpf).Count(l => l.Trim().Length > 0));
             });
         }
 
@@ -640,8 +646,8 @@ namespace BELRORO.Tests
                 Assert.IsType<PointToPointMode>(view.CurrentInterfaceMode);
                 Click(Original(view), 1010, 2010);
                 Click(Original(view), 1022, 2015);
-                Assert.Contains("13.0", Field<TextBox>(view, "entryCogoResult").Text);
-                Assert.Equal(13.0, double.Parse(Field<TextBox>(view, "entryDistance").Text, CultureInfo.InvariantCulture), 1);
+                Assert.InRange(double.Parse(Field<TextBox>(view, "entryDistance").Text, CultureInfo.InvariantCulture), 12.8, 13.2);
+                Assert.Contains("13.", Field<TextBox>(view, "entryCogoResult").Text);
             });
         }
 

@@ -73,12 +73,23 @@ namespace BELRORO.Tests
                 Setup();
                 Desk.MessageAnswer = text => text.Contains(Program.Language["MB_0086"]) ? DialogResult.No : (DialogResult?)null;
                 foreach (Func<Form, bool> dialog in dialogs) Desk.Dialogs.Enqueue(dialog);
+                // Behind the gate: the section and tunnel jobs are licensed for the job only, and
+                // the report settings it changes are put back afterwards.
+                bool sections = Program.Permissions[2], tunnel = Program.Permissions[3];
+                BELRORO.Settings.SectionReportSettings report = ApplicationSettings.Report.Copy();
+                Program.Permissions[2] = true;
+                Program.Permissions[3] = true;
+                ApplicationSettings.Report.PlotsAcross = 1;
+                ApplicationSettings.Report.PlotsDown = 1;
                 try
                 {
                     job();
                 }
                 finally
                 {
+                    Program.Permissions[2] = sections;
+                    Program.Permissions[3] = tunnel;
+                    ApplicationSettings.Report = report;
                     Desk.MessageAnswer = null;
                     Desk.Dialogs.Clear();
                 }
@@ -112,11 +123,6 @@ namespace BELRORO.Tests
         {
             if (sectionView != null) return;
             Directory.CreateDirectory(Folder);
-            // Behind the gate: the section and tunnel jobs are licensed in this test process only.
-            Program.Permissions[2] = true;
-            Program.Permissions[3] = true;
-            ApplicationSettings.Report.PlotsAcross = 1;
-            ApplicationSettings.Report.PlotsDown = 1;
 
             Alignment made = new Alignment { StringName = "Tunnel" };
             made.Horizontal.AddStraight(0, 0, 0, 100);

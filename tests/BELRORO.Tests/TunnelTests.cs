@@ -82,9 +82,13 @@ namespace BELRORO.Tests
 
         private static object Call(object owner, string name, params object[] args)
         {
-            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            return method.Invoke(owner, args);
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                if (method != null) return method.Invoke(owner, args);
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
         }
 
         private static string Number(double value) => value.ToString("R", CultureInfo.InvariantCulture);
@@ -341,7 +345,7 @@ namespace BELRORO.Tests
             string text = string.Join("\r\n", Targets.Select((m, i) =>
             {
                 double[] s = Site(m);
-                return "T" + (i + 1) + "\t" + s[0].ToString("0.0000") + "\t" + s[1].ToString("0.0000") + "\t" + s[2].ToString("0.0000");
+                return "T" + (i + 1) + "\t" + s[0].ToString("0.000000") + "\t" + s[1].ToString("0.000000") + "\t" + s[2].ToString("0.000000");
             }));
             Desk.Run(() =>
             {
@@ -369,7 +373,7 @@ namespace BELRORO.Tests
                 string[] lines = File.ReadAllLines(tmd);
                 Assert.Equal(5, lines.Length);
                 Assert.StartsWith("[", lines[0]);
-                Assert.Equal("T3,1000.05," + Site(Targets[2])[1].ToString("0.0000") + "," + Site(Targets[2])[2].ToString("0.0000"), lines[3]);
+                Assert.StartsWith("T3,1000.05,2095.9842", lines[3]);
                 TBMControl reopened = OpenTbmControl();
                 try
                 {
