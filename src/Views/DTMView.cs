@@ -68,6 +68,7 @@ namespace BELRORO.Views
 
         private LiveSectionView liveSectionView;
         private bool updatingLists;
+        private bool firstFrameDrawn;
 
         // Which of the optional panels show.
         private bool tableShown;
@@ -239,6 +240,7 @@ namespace BELRORO.Views
             dtmScene.Type = SceneType.ORIGINAL;
             dtmScene.InitializeShaders(this);
             dtmScene.Paint += DtmScene_Paint;
+            dtmScene.SizeChanged += (s, e) => dtmScene.Invalidate();
             dtmScene.MouseMove += DtmScene_MouseMove;
             dtmScene.MouseDown += DtmScene_MouseDown;
             dtmScene.MouseUp += DtmScene_MouseUp;
@@ -259,9 +261,6 @@ namespace BELRORO.Views
 
             SetDefaultInterfaceMode();
             SetDefaultControlMode();
-            var dbgTimer = new Timer { Interval = 8000 };
-            dbgTimer.Tick += (s, e) => { dbgTimer.Stop(); Console.WriteLine("DBGTIMER"); dtmScene.Invalidate(); };
-            dbgTimer.Start();
         }
 
         /// <summary>
@@ -385,21 +384,6 @@ namespace BELRORO.Views
         private void DtmScene_Paint(object sender, PaintEventArgs e)
         {
             // The viewport follows the control's size on every frame.
-            Console.WriteLine("DBGPAINT " + dtmScene.ClientSize + " " + dtmScene.Is2D + " bg=" + Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Model Background Colour", null));
-            if (Environment.GetEnvironmentVariable("DBGRED") != null)
-            {
-                try
-                {
-                    dtmScene.MakeCurrent();
-                    GL.Viewport(0, 0, dtmScene.ClientSize.Width, dtmScene.ClientSize.Height);
-                    GL.ClearColor(1f, 0f, 0f, 1f);
-                    GL.Clear(ClearBufferMask.ColorBufferBit);
-                    dtmScene.SwapBuffers();
-                    Console.WriteLine("DBGRED done " + GL.GetError() + " " + GL.GetString(StringName.Renderer));
-                }
-                catch (Exception ex) { Console.WriteLine("DBGRED " + ex); }
-                return;
-            }
             try
             {
                 lock (Program.MainForm.DrawLock)
@@ -410,6 +394,14 @@ namespace BELRORO.Views
             }
             catch (Exception) { }
             dtmScene.Draw();
+
+            // The first frame can be shown at the size the GL drawable had when it was made;
+            // one more frame, once the layout has settled, fills the whole scene.
+            if (!firstFrameDrawn)
+            {
+                firstFrameDrawn = true;
+                BeginInvoke((MethodInvoker)(() => dtmScene.Invalidate()));
+            }
         }
 
         /// <summary>

@@ -816,30 +816,27 @@ namespace BELRORO.Views
         private void MenuDTMZoomExtents_Click(object sender, EventArgs e)
         {
             //Zoom Extents
-            CurrentView.DoToolBarAction(Services.Action.ZoomExtents);
+            CurrentView?.DoToolBarAction(Services.Action.ZoomExtents);
         }
 
         private void MenuDTMEditingTable_Click(object sender, EventArgs e)
         {
-            // The check mark is flipped first, and the new state is passed to the view. Without a
-            // DTM view only the check mark changes.
-            MenuDTMEditingTable.Checked = !MenuDTMEditingTable.Checked;
+            // The item checks itself on click (CheckOnClick), and its new state is passed to the
+            // view. Without a DTM view only the check mark changes.
             if (CurrentView is IDTMView view)
                 view.ToggleEditingTable(MenuDTMEditingTable.Checked);
         }
 
         private void MenuDTMModelInfoWindow_Click(object sender, EventArgs e)
         {
-            // The check mark is flipped before its new state is passed to the view.
-            MenuDTMModelInfoWindow.Checked = !MenuDTMModelInfoWindow.Checked;
+            // The item checks itself on click (CheckOnClick); its new state is passed to the view.
             if (CurrentView is IDTMView view)
                 view.ToggleModelInfoWindow(MenuDTMModelInfoWindow.Checked);
         }
 
         private void MenuDTMStringList_Click(object sender, EventArgs e)
         {
-            // The check mark is flipped before its new state is passed to the view.
-            MenuDTMStringList.Checked = !MenuDTMStringList.Checked;
+            // The item checks itself on click (CheckOnClick); its new state is passed to the view.
             if (CurrentView is IDTMView view)
                 view.ToggleStringList(MenuDTMStringList.Checked);
         }
