@@ -509,9 +509,8 @@ namespace BELRORO.Modes
             {
                 HelpText = Program.Language["MD_0015"];
                 Program.MainForm.UpdateHelpText(HelpText);
-                Point3D start = (Point3D)scene.TempLine.Points.First();
-                Point3D end = (Point3D)scene.TempLine.Points.Last();
-                Point3D middle = new Point3D((start.X + end.X) / 2, (start.Y + end.Y) / 2, 0);
+                // The ends and the middle become the handles a later click can pick.
+                UpdateSectionBorders();
             }
         }
 

@@ -148,7 +148,7 @@ namespace BELRORO.Views
 
             // Left: the show-settings tree above the layer list.
             showSettingsTree = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true, HideSelection = false };
-            layersList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
+            layersList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false, ForeColor = Color.Black, BackColor = Color.White };
             splitSideLists = NewSplit(Orientation.Horizontal);
             splitSideLists.Panel1.Controls.Add(showSettingsTree);
             splitSideLists.Panel2.Controls.Add(layersList);
@@ -261,6 +261,32 @@ namespace BELRORO.Views
 
             SetDefaultInterfaceMode();
             SetDefaultControlMode();
+            if (Environment.GetEnvironmentVariable("DBGPANELS") != null)
+            {
+                var t = new Timer { Interval = 4000 };
+                t.Tick += (s, e) =>
+                {
+                    t.Stop();
+                    try
+                    {
+                        var m = ForegroundModel;
+                        var rnd = new Random(1);
+                        for (int i = 0; i < 60; i++) m.Points.Add(new DTMPoint(rnd.NextDouble() * 100, rnd.NextDouble() * 50, rnd.NextDouble() * 5) { PointID = (i + 1).ToString() });
+                        m.Bounds = new Bounds(); foreach (var p in m.Points) m.Bounds.Update(p);
+                        m.ModelOffset = m.Bounds.Center;
+                        m.TriangulateModel(false);
+                        m.RenderModel();
+                        LoadForegroundModel(m);
+                        ToggleEditingTable(true); ToggleModelInfoWindow(true); ToggleStringList(true);
+                        buttonLiveSection.BELMETOToggleButtonControl.Checked = true;
+                        LiveSection();
+                        GetCurrentSectionScene().GenerateCrossSection(m, new Point3D(0, 25, 0), new Point3D(100, 25, 0));
+                        Console.WriteLine("DBGPANELS ok " + CurrentInterfaceMode?.Mode);
+                    }
+                    catch (Exception ex) { Console.WriteLine("DBGPANELS " + ex); }
+                };
+                t.Start();
+            }
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace BELRORO.Views
             // item.
             if (recents == null) return;
 
-            // Each entry is read as a string array in the order name, timestamp, path.
+            // Each entry is read as a string array in the order it is stored: timestamp, size, path.
             List<string[]> recentFilesList = Program.FileController.GetRecentFiles();
 
             //if we have Recent Files list and it is more than 0 then setup the recent menu otherwise disable it
@@ -36,9 +36,9 @@ namespace BELRORO.Views
                 for (int i = 0; i < recentFilesList.Count; i++)
                 {
                     string[] strings = recentFilesList[i];
-                    string name = strings[0];
-                    string timestamp = strings[1];
+                    string timestamp = strings[0];
                     string filePath = strings[2];
+                    string name = Path.GetFileName(filePath);
                     // The caption has two lines: name and timestamp on the first, full path on the
                     // second.
                     ToolStripMenuItem item = new ToolStripMenuItem(name + " - " + timestamp + "\n" + filePath);
@@ -776,7 +776,10 @@ namespace BELRORO.Views
             //we have Recent Files list and it is more than 0 then setup the recent menu otherwise disable it
             if (recentFilesList != null && recentFilesList.Count > 0)
             {
+                // As in the point-cloud menu, one placeholder gives the submenu a drop-down, so
+                // MenuDTMRecent_DropDownOpening fires and SetupRecents replaces it.
                 MenuDTMRecent.DropDownItems.Clear();
+                MenuDTMRecent.DropDownItems.Add("temp");
                 MenuDTMRecent.Enabled = true;
             }
             else

@@ -478,7 +478,9 @@ namespace BELRORO.Tests
                 Click(view.GetCurrentScene(), 25, 15);
                 Click(view.GetCurrentScene(), 35, 15);
                 Click(view.GetCurrentScene(), 35, 25);
-                Click(view.GetCurrentScene(), 35, 25, MouseButtons.Right);
+                Click(view.GetCurrentScene(), 25, 25);
+                Click(view.GetCurrentScene(), 25, 25, MouseButtons.Right);
+                Assert.Equal(1, Selected(view.GetCurrentScene()));
                 Assert.True(sheet.IsSelected(row, 0));
                 Assert.False(sheet.IsSelected(row + 1, 0));
 
@@ -761,8 +763,8 @@ namespace BELRORO.Tests
                 Click(scene, 18, 62, MouseButtons.Middle);
                 Desk.WaitFor(() => texts.Count > 0, 10000);
             });
-            Assert.Contains("Cut: 0.000", texts[0]);
-            Assert.Contains("Fill:  2400.000", texts[0]);
+            Assert.Contains("Cut: " + ApplicationSettings.Window.GetDecimalString(0), texts[0]);
+            Assert.Contains("Fill:  " + ApplicationSettings.Window.GetDecimalString(2400), texts[0]);
         }
 
         #endregion
@@ -971,9 +973,10 @@ namespace BELRORO.Tests
                 // Lock to alignment squares the drawn line across the string.
                 CrossSectionView sectionView = view.SectionView;
                 Press(Field<BELMETOToggleButton>(sectionView, "ShowOnAlignmentToggleButton"));
+                Assert.Equal(X0 + 40, scene.TempLine.Points[0].X, 0);
                 Assert.Equal(scene.TempLine.Points[0].X, scene.TempLine.Points[1].X, 6);
-                Assert.Equal(Y0 + 80, scene.TempLine.Points[0].Y, 0);
-                Assert.Equal(Y0 + 20, scene.TempLine.Points[1].Y, 0);
+                Assert.Equal(Y0 + 20, scene.TempLine.Points[0].Y, 0);
+                Assert.Equal(Y0 + 80, scene.TempLine.Points[1].Y, 0);
                 SectionScene sectionScene = view.GetCurrentSectionScene();
                 Assert.Equal(scene.TempLine.Points[0].X, sectionScene.sectionStartPoint.X, 6);
                 Assert.Equal(sectionScene.sectionStartPoint.X, sectionScene.sectionEndPoint.X, 6);

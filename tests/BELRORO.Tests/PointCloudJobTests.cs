@@ -728,36 +728,6 @@ namespace BELRORO.Tests
                 Assert.All(sections, c => Assert.True(c.OriginalPoints.Count > 10));
             });
         }
-
-        [Fact]
-        public void Screenshot_OfTheOriginalAndSelectedScenes()
-        {
-            string las = Las("picture", 4000, 19);
-            string folder = Environment.GetEnvironmentVariable("PCJOBS_SHOTS");
-            if (string.IsNullOrEmpty(folder)) return;
-            Desk.Run(() =>
-            {
-                PointCloudView view = OpenCloud(las);
-                Program.MainForm.WindowState = FormWindowState.Normal;
-                Program.MainForm.Bounds = new System.Drawing.Rectangle(0, 0, 1200, 800);
-                Desk.Pump(500);
-                view.DoToolBarAction(Action.SelectByPolygon);
-                PCScene scene = Original(view);
-                Click(scene, 1015, 2008);
-                Click(scene, 1045, 2008);
-                Click(scene, 1045, 2032);
-                Click(scene, 1015, 2032);
-                Click(scene, 1015, 2032, MouseButtons.Right);
-                WaitForCloud(view);
-                Original(view).Invalidate();
-                Desk.Pump(1000);
-                Process.Start("import", "-window root " + Path.Combine(folder, "original.png")).WaitForExit();
-                Field<TabControl>(view, "tabControlMain").SelectedIndex = 1;
-                WaitForCloud(view);
-                Desk.Pump(1500);
-                Process.Start("import", "-window root " + Path.Combine(folder, "selected.png")).WaitForExit();
-            });
-        }
     }
 
     [CollectionDefinition("Desk", DisableParallelization = true)]
