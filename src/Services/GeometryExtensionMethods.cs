@@ -518,7 +518,7 @@ namespace BELRORO.Services
       if (sf.ShowDialog() == DialogResult.OK)
       {
         var fileName = sf.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "MX GENIO", Program.ProjectController.CurrentProject.Name + " - Export Path", fileName, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "MX GENIO", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileName), null);
 
         BELMETO.File_IO.Export.MXExport.WriteMXFile(dtm, fileName, alignments);
       }
@@ -536,7 +536,7 @@ namespace BELRORO.Services
       if (sf.ShowDialog() == DialogResult.OK)
       {
         string fileName = sf.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "Land XML", Program.ProjectController.CurrentProject.Name + " - Export Path", fileName, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "Land XML", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileName), null);
 
         BELMETO.File_IO.Export.XMLExport.CreateLandXMLFile(dtm, projecName, fileName, alignments);
       }
@@ -560,7 +560,7 @@ namespace BELRORO.Services
       if (sd.ShowDialog() == DialogResult.OK)
       {
         fileStr = sd.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "DXF", Program.ProjectController.CurrentProject.Name + " - Export Path", fileStr, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "DXF", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileStr), null);
 
         foreach (var p in dtm.Points)
         {
@@ -725,7 +725,7 @@ namespace BELRORO.Services
       if (sd.ShowDialog() == DialogResult.OK)
       {
         fileStr = sd.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "GPF", Program.ProjectController.CurrentProject.Name + " - Export Path", fileStr, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "GPF", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileStr), null);
 
         var folder = Path.GetDirectoryName(fileStr);
         var baseFile = Path.GetFileNameWithoutExtension(fileStr);
@@ -768,7 +768,7 @@ namespace BELRORO.Services
       if (sd.ShowDialog() == DialogResult.OK)
       {
         fileStr = sd.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "CSV", Program.ProjectController.CurrentProject.Name + " - Export Path", fileStr, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "CSV", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileStr), null);
 
         var folder = Path.GetDirectoryName(fileStr);
         var baseFile = Path.GetFileNameWithoutExtension(fileStr);
@@ -809,13 +809,13 @@ namespace BELRORO.Services
       if (sd.ShowDialog() == DialogResult.OK)
       {
         fileStr = sd.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "TSV", Program.ProjectController.CurrentProject.Name + " - Export Path", fileStr, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "TSV", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileStr), null);
 
         var folder = Path.GetDirectoryName(fileStr);
         var baseFile = Path.GetFileNameWithoutExtension(fileStr);
         var otherFile = folder + "\\" + baseFile;
-        // Same as the CSV export, except for the column delimiter string.
-        if (!grid.ActiveSheet.SaveTextFile(fileStr, FarPoint.Win.Spread.TextFileFlags.Unformatted, FarPoint.Win.Spread.Model.IncludeHeaders.None, "", "    ", ""))
+        // Same as the CSV export, except that the columns are tab delimited.
+        if (!grid.ActiveSheet.SaveTextFile(fileStr, FarPoint.Win.Spread.TextFileFlags.Unformatted, FarPoint.Win.Spread.Model.IncludeHeaders.None, "", "\t", ""))
         {
           BELMETOMessageBox.Show(Program.Language["MB_0045"], Program.Language["MB_0049"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
           return false;
@@ -848,7 +848,7 @@ namespace BELRORO.Services
       if (sd.ShowDialog() == DialogResult.OK)
       {
         fileStr = sd.FileName;
-        Program.RegistryController.AddRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject.Name + " - Export Path", fileStr, null);
+        Program.RegistryController.AddRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject.Name + " - Export Path", Path.GetDirectoryName(fileStr), null);
 
         var folder = Path.GetDirectoryName(fileStr);
         var baseFile = Path.GetFileNameWithoutExtension(fileStr);

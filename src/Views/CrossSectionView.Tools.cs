@@ -98,7 +98,8 @@ namespace BELRORO.Views
                 IntPtr handle = sectionScene.Handle;
                 Initialize();
             }
-            if (host != null && sectionScene.ParentView != host)
+            // A live section view keeps its scene: the scene fills the live view's own grid.
+            if (host != null && sectionScene.ParentView != host && !(this is LiveSectionView))
             {
                 sectionScene.ParentView = host;
                 Type = host is IPointCloudView ? CrossSectionType.PointCloudSection : CrossSectionType.Section;

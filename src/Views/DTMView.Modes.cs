@@ -29,11 +29,13 @@ namespace BELRORO.Views
             {
                 start();
             }
-            else if (CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == mode)
+            else if (CurrentInterfaceMode != null && !(CurrentInterfaceMode is PickPointMode))
             {
+                // Starting a tool releases every other tool's button, so a released button is the
+                // running tool's.
                 InterfaceMode closing = CurrentInterfaceMode;
                 closing.CloseMode(false);
-                CloseCurrentInterfaceMode(SceneType.ORIGINAL, mode);
+                CloseCurrentInterfaceMode(SceneType.ORIGINAL, closing.Mode);
             }
         }
 
@@ -145,10 +147,11 @@ namespace BELRORO.Views
             {
                 StartInterfaceMode(InterfaceModes.ChangeSurfaceAttachedToLine, () => new ChangeSurfaceAttachedToLine(dtmScene, side), false, side);
             }
-            else if (CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.ChangeSurfaceAttachedToLine)
+            else if (CurrentInterfaceMode != null && !(CurrentInterfaceMode is PickPointMode))
             {
-                CurrentInterfaceMode.CloseMode(false);
-                CloseCurrentInterfaceMode(SceneType.ORIGINAL, InterfaceModes.ChangeSurfaceAttachedToLine);
+                InterfaceMode closing = CurrentInterfaceMode;
+                closing.CloseMode(false);
+                CloseCurrentInterfaceMode(SceneType.ORIGINAL, closing.Mode);
             }
         }
 
@@ -259,9 +262,8 @@ namespace BELRORO.Views
         }
 
         /// <summary>
-        /// Street view: the next left click puts the eye on the model surface there, a drag turns
-        /// it, W/S walk and Escape returns to the plan. Modes the street view bans are ended and
-        /// their buttons disabled until it ends.
+        /// Street view: the next click on the model puts the eye there. The modes it bans are
+        /// ended and their buttons disabled until it ends.
         /// </summary>
         private void StreetView()
         {

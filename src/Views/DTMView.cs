@@ -261,32 +261,6 @@ namespace BELRORO.Views
 
             SetDefaultInterfaceMode();
             SetDefaultControlMode();
-            if (Environment.GetEnvironmentVariable("DBGPANELS") != null)
-            {
-                var t = new Timer { Interval = 4000 };
-                t.Tick += (s, e) =>
-                {
-                    t.Stop();
-                    try
-                    {
-                        var m = ForegroundModel;
-                        var rnd = new Random(1);
-                        for (int i = 0; i < 60; i++) m.Points.Add(new DTMPoint(rnd.NextDouble() * 100, rnd.NextDouble() * 50, rnd.NextDouble() * 5) { PointID = (i + 1).ToString() });
-                        m.Bounds = new Bounds(); foreach (var p in m.Points) m.Bounds.Update(p);
-                        m.ModelOffset = m.Bounds.Center;
-                        m.TriangulateModel(false);
-                        m.RenderModel();
-                        LoadForegroundModel(m);
-                        ToggleEditingTable(true); ToggleModelInfoWindow(true); ToggleStringList(true);
-                        buttonLiveSection.BELMETOToggleButtonControl.Checked = true;
-                        LiveSection();
-                        GetCurrentSectionScene().GenerateCrossSection(m, new Point3D(0, 25, 0), new Point3D(100, 25, 0));
-                        Console.WriteLine("DBGPANELS ok " + CurrentInterfaceMode?.Mode);
-                    }
-                    catch (Exception ex) { Console.WriteLine("DBGPANELS " + ex); }
-                };
-                t.Start();
-            }
         }
 
         /// <summary>
@@ -369,7 +343,7 @@ namespace BELRORO.Views
                 if (buttonDriveThrough.BELMETOToggleButtonControl.Checked) DriveThrough();
                 else if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.DriveThrough) CurrentControlMode.CloseMode(CurrentInterfaceMode, true);
             });
-            SetupButton(buttonStreetView, Resources.StreetView, "Street View", true, (s, e) =>
+            SetupButton(buttonStreetView, Resources.StreetView, Program.Language["TT_0020"], true, (s, e) =>
             {
                 if (buttonStreetView.BELMETOToggleButtonControl.Checked) StreetView();
                 else if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.StreetView) CurrentControlMode.CloseMode(CurrentInterfaceMode, true);

@@ -377,16 +377,16 @@ namespace BELRORO.Views
                             loadFileLocation.Click += new EventHandler((object s, EventArgs args) =>
                             {
                                 DTMView view = this.CurrentView as DTMView;
-                                // Explorer is started only for a model whose file exists on disk.
-                                // The folder path is quoted so that spaces survive as one
-                                // argument.
+                                // The folder is opened only for a model whose file exists on disk,
+                                // through the shell: Explorer on Windows, the desktop's folder
+                                // opener elsewhere (there is no explorer program there).
                                 if (view != null &&
                                     view.ForegroundModel != null &&
                                     view.ForegroundModel.FilePath != null &&
                                     view.ForegroundModel.FilePath != "" &&
                                     System.IO.File.Exists(view.ForegroundModel.FilePath))
                                 {
-                                    System.Diagnostics.Process.Start("explorer", "\"" + System.IO.Path.GetDirectoryName(view.ForegroundModel.FilePath) + "\"");
+                                    System.Diagnostics.Process.Start(System.IO.Path.GetDirectoryName(view.ForegroundModel.FilePath));
                                 }
                             });
                             menu.Items.Add(loadFileLocation);

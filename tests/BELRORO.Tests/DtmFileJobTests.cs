@@ -737,7 +737,7 @@ namespace BELRORO.Tests
             string path = Native("north", 1000, 2000);
             string bin = Path.Combine(dir, "bin"), log = Path.Combine(dir, "opened.txt");
             Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" > '" + log + "'\n");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + log + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
             string oldPath = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", bin + ":" + oldPath);
@@ -747,9 +747,9 @@ namespace BELRORO.Tests
                 {
                     Open(path);
                     Pick(TabMenu(), "Open File Location");
-                    Desk.WaitFor(() => File.Exists(log) && new FileInfo(log).Length > 0, 10000);
+                    Desk.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(dir), 10000);
                 });
-                Assert.Equal(dir, File.ReadAllText(log).Trim());
+                Assert.Contains(File.ReadAllLines(log), line => line.Trim().Trim('"') == dir);
             }
             finally
             {

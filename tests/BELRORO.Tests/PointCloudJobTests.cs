@@ -747,7 +747,8 @@ namespace BELRORO.Tests
         private static readonly object gate = new object();
         private static Thread thread;
         private static Timer timer;
-        private static readonly Dictionary<Form, Stopwatch> waiting = new Dictionary<Form, Stopwatch>();
+        private static readonly Dictionary<Form, Stopwatch> seen = new Dictionary<Form, Stopwatch>();
+        private static readonly HashSet<Form> handled = new HashSet<Form>();
 
         public static Func<string, DialogResult?> MessageAnswer;
         public static readonly List<string> Messages = new List<string>();
@@ -837,12 +838,13 @@ namespace BELRORO.Tests
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (form == Program.MainForm || !form.Visible || !form.Modal || form.IsDisposed) continue;
-                if (!waiting.ContainsKey(form)) waiting[form] = Stopwatch.StartNew();
-                else if (waiting[form] == null) continue;
+                if (form == Program.MainForm || !form.Visible || !form.Modal || form.IsDisposed || handled.Contains(form)) continue;
+                if (!seen.ContainsKey(form)) seen[form] = Stopwatch.StartNew();
+                // A form being answered is marked first, so a dialog its answer opens is answered
+                // in a nested tick without this form being taken again.
+                handled.Add(form);
                 if (form is BELMETOMessageBox)
                 {
-                    waiting[form] = null;
                     string text = string.Join(" ", form.Controls.OfType<Label>().Select(l => l.Text));
                     Messages.Add(text);
                     List<Button> buttons = form.Controls.OfType<Button>().ToList();
@@ -854,28 +856,25 @@ namespace BELRORO.Tests
                     form.DialogResult = pick.DialogResult;
                     continue;
                 }
-                if (Dialogs.Count > 0)
+                bool answered = false;
+                try
                 {
-                    Func<Form, bool> answer = Dialogs.Peek();
-                    waiting[form] = null;
-                    bool answered;
-                    try { answered = answer(form); }
-                    finally { if (waiting.ContainsKey(form) && waiting[form] == null) waiting[form] = Stopwatch.StartNew(); }
-                    if (answered)
-                    {
-                        Dialogs.Dequeue();
-                        waiting[form] = null;
-                        continue;
-                    }
+                    answered = Dialogs.Count > 0 && Dialogs.Peek()(form);
                 }
-                if (waiting[form] != null && waiting[form].ElapsedMilliseconds > 3000)
+                finally
                 {
-                    waiting[form] = null;
+                    if (answered) Dialogs.Dequeue();
+                }
+                if (answered) continue;
+                if (seen[form].ElapsedMilliseconds > 3000)
+                {
                     Messages.Add("cancelled " + form.GetType().Name + ": " + form.Text);
                     Button cancel = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Cancel");
-                    if (cancel != null) cancel.PerformClick();
-                    else form.DialogResult = DialogResult.Cancel;
+                    cancel?.PerformClick();
+                    if (!form.IsDisposed && form.Visible) form.DialogResult = DialogResult.Cancel;
+                    continue;
                 }
+                handled.Remove(form);
             }
         }
     }

@@ -222,15 +222,9 @@ namespace BELRORO.Tests
                         if (!(form is ShapeCoordEditor)) return false;
                         form.BeginInvoke(new System.Action(() =>
                         {
-                            try {
-                            File.AppendAllText("/tmp/tunnel-trace.txt", "a\n");
                             Call(form, "MenuAddCircle_Click", null, EventArgs.Empty);
-                            File.AppendAllText("/tmp/tunnel-trace.txt", "b\n");
                             Call(form, "saveAsToolStripMenuItem_Click", null, EventArgs.Empty);
-                            File.AppendAllText("/tmp/tunnel-trace.txt", "c\n");
                             form.Close();
-                            File.AppendAllText("/tmp/tunnel-trace.txt", "d " + form.Visible + string.Join("|", Desk.Messages) + "\n");
-                            } catch (Exception ex) { File.AppendAllText("/tmp/tunnel-trace.txt", ex.ToString()); }
                         }));
                         return true;
                     });

@@ -181,6 +181,9 @@ namespace BELRORO.Forms.Tunnel
             radiusCol.DefaultCellStyle.Format = "N3";
             this.ShapeGrid.Columns.Add(radiusCol);
 
+            // The grid is unbound first, so it binds again to the rebuilt columns even when the
+            // element list is the same one.
+            this.ShapeGrid.DataSource = null;
             this.ShapeGrid.DataSource = this.CurrentShape.Elements;
             this.ShapeGrid.ClearSelection();
 
@@ -414,6 +417,8 @@ namespace BELRORO.Forms.Tunnel
                         newElement.Layer = lastElement.Layer;
                     }
 
+                    // Unbound while the list grows; BindGrid binds the grid again.
+                    this.ShapeGrid.DataSource = null;
                     this.CurrentShape.Elements.Add(newElement);
                     this.BindGrid();
 
@@ -1084,6 +1089,10 @@ namespace BELRORO.Forms.Tunnel
                 Double xPos = frm.Xoffset;
                 Double yPos = frm.Yoffset;
                 Double radius = frm.Radius;
+
+                // The grid lets go of the element list while it is emptied and refilled;
+                // SetCurrentShape binds it again below.
+                this.ShapeGrid.DataSource = null;
 
                 // Clear the default row
                 if (this.CurrentShape.Elements.Count == 1)
