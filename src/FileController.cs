@@ -809,14 +809,13 @@ namespace BELRORO
             var datetimestring = datetime.ToString(culture);
 
             var newRecord = new string[] { datetimestring, datasource.FileSize, datasource.FilePath };
-            recentFiles.Add(newRecord);
+            recentFiles.Insert(0, newRecord);
 
             // Dates are written and parsed with the en-GB culture (day/month/year), so sorting
-            // gives the same order whatever the user's regional settings. OrderBy is stable and
-            // the new record is added last, so after Reverse it comes first even when another
-            // entry has the same timestamp.
-            recentFiles = recentFiles.OrderBy(x => DateTime.Parse(x[0], culture)).ToList();
-            recentFiles.Reverse();
+            // gives the same order whatever the user's regional settings. The sort is stable and
+            // the list is already newest first with the new record at its head, so entries of
+            // the same second keep their order and the new one comes first.
+            recentFiles = recentFiles.OrderByDescending(x => DateTime.Parse(x[0], culture)).ToList();
 
             for (int i = 0; i < recentFiles.Count; i++)
             {
@@ -849,9 +848,10 @@ namespace BELRORO
                 }
             }
 
+            // Newest first; keys are stored newest first, and the stable sort keeps that order
+            // for entries of the same second.
             CultureInfo culture = CultureInfo.CreateSpecificCulture("en-GB");
-            recentFiles = recentFiles.OrderBy(x => DateTime.Parse(x[0], culture)).ToList();
-            recentFiles.Reverse();
+            recentFiles = recentFiles.OrderByDescending(x => DateTime.Parse(x[0], culture)).ToList();
 
             return recentFiles;
         }

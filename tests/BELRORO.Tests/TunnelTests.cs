@@ -52,6 +52,8 @@ namespace BELRORO.Tests
                 Program.ProjectController.AddProject(new Project(project) { ProjectPath = dir });
                 Program.ProjectController.SetCurrentProject(project);
             });
+            // Shapes are kept in the project's Pictures folder, where the shape dialogs open.
+            Directory.CreateDirectory(Pictures);
         }
 
         public void Dispose()
@@ -69,6 +71,8 @@ namespace BELRORO.Tests
         #region Helpers
 
         private string ProjectFolder => Path.Combine(dir, project);
+
+        private string Pictures => Path.Combine(ProjectFolder, "Pictures");
 
         private static T Field<T>(object owner, string name)
         {
@@ -211,7 +215,7 @@ namespace BELRORO.Tests
         [Fact]
         public void F2_EditShapesSavesANewCircleShapeAndHandsItToTheTunnelView()
         {
-            string file = Path.Combine(dir, "circle.NRGSHP");
+            string file = Path.Combine(Pictures, "circle.NRGSHP");
             Desk.Run(() =>
             {
                 PointCloudView view = Program.MainForm.CreateNewPointCloudView();
@@ -256,8 +260,8 @@ namespace BELRORO.Tests
         [Fact]
         public void F2_EditShapesSaveAsUnderANewNameMovesTheViewsReferences()
         {
-            string oldFile = Path.Combine(dir, "design.NRGSHP");
-            string newFile = Path.Combine(dir, "shifted.NRGSHP");
+            string oldFile = Path.Combine(Pictures, "design.NRGSHP");
+            string newFile = Path.Combine(Pictures, "shifted.NRGSHP");
             File.WriteAllText(oldFile, string.Join(Environment.NewLine, ";BELMETO Shape File Version 2", "[settings]", "layer=", "[elements]",
                 "0,0,0,4,2,", "0,4,0,0,2,"));
             Desk.Run(() =>
