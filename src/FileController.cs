@@ -872,8 +872,9 @@ namespace BELRORO
         {
             var currentProjectPath = Program.ProjectController.CurrentProject.ProjectPath + @"\" + Program.ProjectController.CurrentProject.Name + @"\Alignment Strings";
             // The extension is what remains of the file name once the base name is removed,
-            // upper-cased: "survey.gpf" gives ".GPF".
-            var fileExtension = Path.GetFileName(filePath).Replace(Path.GetFileNameWithoutExtension(filePath), "").ToUpper();
+            // upper-cased: "survey.gpf" gives ".GPF". A model copied from Inputmodel may come
+            // without a path, and then has no extension.
+            var fileExtension = filePath == null ? "" : Path.GetFileName(filePath).Replace(Path.GetFileNameWithoutExtension(filePath), "").ToUpper();
             var surveyModel = new DTM();
             if (Inputmodel != null)
             {

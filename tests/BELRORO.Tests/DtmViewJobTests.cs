@@ -9,6 +9,7 @@ using BELMETO.Maths;
 using BELMETO.Models;
 using BELRORO.Controls;
 using BELRORO.Modes;
+using BELRORO.Services;
 using BELRORO.Views;
 using Xunit;
 using Triangle = BELMETO.Models.Triangle;
@@ -56,7 +57,7 @@ namespace BELRORO.Tests
         #region Model and view
 
         /// <summary>
-        /// An 11 x 11 grid, 10 m apart, rising 1 m in 20 m to the east and 1 m in 50 m to the
+        /// A surveyed ground model: an 11 x 11 grid, 10 m apart, rising 1 m in 20 m to the east and 1 m in 50 m to the
         /// north, with a kerb string ("KB") along y = 45 from x = 15 to x = 85.
         /// </summary>
         private static DTM Ground(bool withKerb = true, bool triangulate = true, double raise = 0)
@@ -87,8 +88,8 @@ namespace BELRORO.Tests
                 model.GeneratePointLayerStrings();
             }
             if (triangulate) model.TriangulateModel(false);
-            model.Bounds = new Bounds();
-            foreach (DTMPoint p in model.Points) model.Bounds.Update(p);
+            // As the file readers leave a model: bounds, drawing offset, features and drawing.
+            model.InitModel();
             return model;
         }
 
@@ -1085,6 +1086,56 @@ namespace BELRORO.Tests
                 node.Nodes[3].Checked = true;
                 Assert.True(model.ShowTriangles);
             });
+        }
+
+        #endregion
+
+        #region Drawing
+
+        /// <summary>
+        /// The scene draws the model for real: after a selection the frame holds the triangles
+        /// and the selected points, not only the background. A screenshot of the screen is left
+        /// in the temp folder (dtmview.png).
+        /// </summary>
+        [Fact]
+        public void TheSceneDrawsTheModelAndTheSelection()
+        {
+            Desk.Run(() =>
+            {
+                DTM model = Ground();
+                DTMView view = Open(model);
+                DTMScene scene = view.GetCurrentScene();
+                Dictionary<int, int> before = FrameColours(scene);
+                Menu("MenuDTMSelectByPolygon");
+                Click(scene, 15, 12);
+                Click(scene, 65, 12);
+                Click(scene, 65, 62);
+                Click(scene, 65, 62, MouseButtons.Right);
+                Desk.Pump(500);
+                Dictionary<int, int> after = FrameColours(scene);
+                Process.Start("import", "-window root " + Path.Combine(Path.GetTempPath(), "dtmview.png")).WaitForExit();
+
+                Assert.True(before.Count > 2, "colours drawn: " + before.Count);
+                Assert.Contains(after.Keys, colour => !before.ContainsKey(colour));
+            });
+        }
+
+        /// <summary>The colours of the scene's last frame, with their pixel counts.</summary>
+        private static Dictionary<int, int> FrameColours(DTMScene scene)
+        {
+            scene.Draw();
+            int w = scene.ClientSize.Width, h = scene.ClientSize.Height;
+            var pixels = new byte[w * h * 4];
+            scene.MakeCurrent();
+            OpenTK.Graphics.OpenGL.GL.ReadBuffer(OpenTK.Graphics.OpenGL.ReadBufferMode.Front);
+            OpenTK.Graphics.OpenGL.GL.ReadPixels(0, 0, w, h, OpenTK.Graphics.OpenGL.PixelFormat.Rgba, OpenTK.Graphics.OpenGL.PixelType.UnsignedByte, pixels);
+            var colours = new Dictionary<int, int>();
+            for (int i = 0; i < pixels.Length; i += 4)
+            {
+                int colour = (pixels[i] << 16) | (pixels[i + 1] << 8) | pixels[i + 2];
+                colours[colour] = colours.TryGetValue(colour, out int count) ? count + 1 : 1;
+            }
+            return colours;
         }
 
         #endregion
