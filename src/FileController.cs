@@ -1071,7 +1071,7 @@ namespace BELRORO
                     var importer = new MXGENIOImporter();
                     var importerTmp = new MXGENIOImporter.ModelImport();
                     importerTmp = importer.ImportGENIO(filepath);
-                    if (importerV == null || (importerV.Models == null && importerV.Geometry == null))
+                    if (importerTmp == null || (importerTmp.Models == null && importerTmp.Geometry == null))
                     {
                         return null;
                     }
@@ -1101,10 +1101,14 @@ namespace BELRORO
                     }
                 }
                 
-                var modelOffset = importerV.Models[0].ModelOffset; //this ModelOffet is a work around the problem of a tiny distance to floating point so we can maintain precision on render
-                foreach (DTM m in importerV.Models)
+                // A file of strings only has no model to take the offset from.
+                if (importerV.Models.Count > 0)
                 {
-                    m.RenderModel(modelOffset);
+                    var modelOffset = importerV.Models[0].ModelOffset; //this ModelOffet is a work around the problem of a tiny distance to floating point so we can maintain precision on render
+                    foreach (DTM m in importerV.Models)
+                    {
+                        m.RenderModel(modelOffset);
+                    }
                 }
 
                 var form = new ModelSelector(importerV.Models, importerV.Geometry);
@@ -1161,8 +1165,13 @@ namespace BELRORO
                 }
                 surveyModel = null;
             }
-            else if (fileExtension == ".ASC" && filelist != null)
+            else if (fileExtension == ".ASC")
             {
+                // A dropped or recent tile comes without a file list and is read on its own.
+                if (filelist == null)
+                {
+                    filelist = new List<string> { filePath };
+                }
                 DTM appendModel = null;
                 // Clipping to the foreground is offered only when it already has points; otherwise
                 // every point is imported.
@@ -1182,10 +1191,14 @@ namespace BELRORO
                 surveyModel = m;
                 surveyModel.Name = "ASC Import";
             }
+            else
+            {
+                // No reader for this kind of file: FileOpen reports that it can't be loaded
+                // rather than placing an empty model as if it were the file.
+                throw new InvalidDataException("There is no reader for " + fileExtension + " files.");
+            }
 
-            // Unrecognised extensions, and .ASC without a file list, return the empty model
-            // created at the start rather than null. Imports that open their own views, or whose
-            // dialog is cancelled, return null.
+            // Imports that open their own views, or whose dialog is cancelled, return null.
             return surveyModel;
         }
         #endregion

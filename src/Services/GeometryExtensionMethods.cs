@@ -888,7 +888,11 @@ namespace BELRORO.Services
       if (dtm.FilePath is null || !dtm.FilePath.ToUpper().EndsWith(".BELMETO") ||
         !Directory.Exists(Path.GetDirectoryName(dtm.FilePath)))
       {
-        dtm.ExportToBELMETO();
+        // A cancelled or failed Save As leaves the model unsaved, which the caller must hear.
+        if (!dtm.ExportToBELMETO())
+        {
+          return false;
+        }
       }
       else
       {
@@ -904,7 +908,7 @@ namespace BELRORO.Services
         dtm.SaveRequired = false;
         BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
-      // The model is added to the recent files after either branch.
+      // The model is added to the recent files after either branch has saved it.
       Program.FileController.AddFileToRecents(dtm);
 
       return true;

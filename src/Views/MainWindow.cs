@@ -377,16 +377,17 @@ namespace BELRORO.Views
                             loadFileLocation.Click += new EventHandler((object s, EventArgs args) =>
                             {
                                 DTMView view = this.CurrentView as DTMView;
-                                // The folder is opened only for a model whose file exists on disk,
-                                // through the shell: Explorer on Windows, the desktop's folder
-                                // opener elsewhere (there is no explorer program there).
+                                // The folder is opened only for a model whose file exists on disk:
+                                // by Explorer on Windows, elsewhere by the desktop's folder opener
+                                // (there is no explorer program there). The folder path is quoted
+                                // so that spaces survive as one argument.
                                 if (view != null &&
                                     view.ForegroundModel != null &&
                                     view.ForegroundModel.FilePath != null &&
                                     view.ForegroundModel.FilePath != "" &&
                                     System.IO.File.Exists(view.ForegroundModel.FilePath))
                                 {
-                                    System.Diagnostics.Process.Start(System.IO.Path.GetDirectoryName(view.ForegroundModel.FilePath));
+                                    System.Diagnostics.Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer" : "xdg-open", "\"" + System.IO.Path.GetDirectoryName(view.ForegroundModel.FilePath) + "\"");
                                 }
                             });
                             menu.Items.Add(loadFileLocation);

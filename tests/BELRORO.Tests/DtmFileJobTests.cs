@@ -301,6 +301,19 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C2_ADroppedFileOfAKindNoReaderKnowsShowsUnableToLoad()
+        {
+            string notes = Write("notes.doc", "minutes of the site meeting\n");
+            Desk.Run(() =>
+            {
+                DTM before = Current.ForegroundModel;
+                Drop(notes);
+                Assert.Contains(Desk.Messages, m => m.Contains("Unable to load the selected file."));
+                Assert.Same(before, Current.ForegroundModel);
+            });
+        }
+
+        [Fact]
         public void C3_TheRecentMenuListsOpenedFilesAndOpensTheOneClicked()
         {
             string north = Native("north", 1000, 2000), south = Native("south", 1000, 1900);
@@ -356,6 +369,29 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C4_ClosingANewModelWhoseSaveAsIsCancelledKeepsIt()
+        {
+            Desk.Run(() =>
+            {
+                Program.Permissions[0] = true;
+                DTMView view = Current;
+                DTM model = view.ForegroundModel;
+                model.Points.Add(new DTMPoint(1, 2, 3));
+                model.SaveRequired = true;
+                Desk.Dialogs.Enqueue(form =>
+                {
+                    if (form.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm") return false;
+                    form.Controls.OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+                    return true;
+                });
+                Assert.False(view.CloseFile());
+                Assert.Same(model, view.ForegroundModel);
+                Assert.True(model.SaveRequired);
+                Assert.Contains(model, Program.FileController.DTMFiles);
+            });
+        }
+
+        [Fact]
         public void C5_SaveAsWritesANewBelmetoAndTheModelTakesItsName()
         {
             string path = Native("north", 1000, 2000);
@@ -388,13 +424,20 @@ namespace BELRORO.Tests
                 "  <Definition surfType=\"TIN\"><Pnts><P id=\"1\">0 0 1</P><P id=\"2\">0 10 2</P><P id=\"3\">10 10 3</P><P id=\"4\">10 0 4</P></Pnts>\n" +
                 "   <Faces><F>1 2 3</F><F>1 3 4</F></Faces></Definition>\n" +
                 " </Surface></Surfaces>\n" +
+                " <Alignments><Alignment name=\"ML\" staStart=\"100\"><CoordGeom>\n" +
+                "  <Line><Start>0 0</Start><End>100 0</End></Line>\n" +
+                " </CoordGeom></Alignment></Alignments>\n" +
                 "</LandXML>");
             Desk.Run(() =>
             {
+                var project = Program.ProjectController.CurrentProject;
+                string nst = Path.Combine(project.ProjectPath, project.Name, "Alignment Strings", "ML", "ML.nst");
+                if (File.Exists(nst)) File.Delete(nst);
                 Desk.Dialogs.Enqueue(Desk.FileDialog(xml));
                 Desk.Dialogs.Enqueue(Press<ModelSelector>("OK"));
                 Menu("MenuDTMImportLandXML_Click");
                 DTM model = Current.ForegroundModel;
+                Assert.True(File.Exists(nst));
                 Assert.Equal("site.xml", model.Name);
                 Assert.Equal(new[] { "0.000,0.000,1.000", "0.000,10.000,4.000", "10.000,0.000,2.000", "10.000,10.000,3.000" }, Keys(model));
                 Assert.Equal(2, model.Triangles.Count);
@@ -495,6 +538,47 @@ namespace BELRORO.Tests
                 Assert.Equal("ASC Import", model.Name);
                 Assert.Equal(8, model.Points.Count);
                 Assert.Equal(6, model.Triangles.Count);
+            });
+        }
+
+        [Fact]
+        public void C9_ADroppedAscTileIsReadOnItsOwn()
+        {
+            string tile = Write("tile.asc", "ncols 3\nnrows 2\nxllcorner 100\nyllcorner 200\ncellsize 10\nNODATA_value -9999\n1 2 3\n4 -9999 6\n");
+            Desk.Run(() =>
+            {
+                Drop(tile);
+                DTM model = Current.ForegroundModel;
+                Assert.Equal("ASC Import", model.Name);
+                Assert.Equal(new[] { "105.000,205.000,4.000", "105.000,215.000,1.000", "115.000,215.000,2.000", "125.000,205.000,6.000", "125.000,215.000,3.000" }, Keys(model));
+            });
+        }
+
+        [Fact]
+        public void C9_ImportAscOverAModelWithPointsKeepsOnlyTheCellsInsideItOnYes()
+        {
+            string north = Native("north", 1000, 2000);
+            // 5 x 5 cells of 10 m from (985, 1985): centres 990 ... 1030; the model covers 1000 ... 1020.
+            string tile = Write("wide.asc", "ncols 5\nnrows 5\nxllcorner 985\nyllcorner 1985\ncellsize 10\n" + string.Concat(Enumerable.Repeat("7 7 7 7 7\n", 5)));
+            Desk.Run(() =>
+            {
+                DTMView first = Open(north);
+                Desk.Dialogs.Enqueue(Desk.FileDialog(tile));
+                Desk.Dialogs.Enqueue(form =>
+                {
+                    if (form.GetType().Name != "MessageBoxForm") return false;
+                    Desk.Messages.Add(form.Text);
+                    form.DialogResult = DialogResult.Yes;
+                    return true;
+                });
+                Desk.Dialogs.Enqueue(Press<BELMETOAppendToCurrentModel>("New Tab"));
+                Menu("MENU_DTM_ImportASC_Click");
+                Assert.Contains("ASC Import", Desk.Messages);
+                DTM model = Current.ForegroundModel;
+                Assert.NotSame(first, Current);
+                Assert.Equal("ASC Import", model.Name);
+                Assert.Equal(9, model.Points.Count);
+                Assert.All(model.Points, p => Assert.InRange(p.X, 1000, 1020));
             });
         }
 
@@ -734,7 +818,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact]
+        [Fact(Skip = "This machine has no desktop folder opener for Process.Start; see issue #11")]
         public void C21_OpenFileLocationOpensTheModelsFolder()
         {
             string path = Native("north", 1000, 2000);
