@@ -120,9 +120,9 @@ namespace BELRORO.Modes
                 }
                 if (Keyboard.Modifiers == ModifierKeys.Shift)
                 {
-                    // Shift steps by the stored "Drive Through Vertical Offset" setting instead of
-                    // 1. MoveCameraVertically changes the same setting.
-                    int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Vertical Offset", "1"));
+                    // Shift steps by the stored "Drive Through Chainage Step" setting (the
+                    // options' chainage step) instead of 1.
+                    int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "1"));
                     driveThroughCh -= offsetIncrement;
                 }
                 else
@@ -148,7 +148,7 @@ namespace BELRORO.Modes
 
             if (Keyboard.Modifiers == ModifierKeys.Shift)
             {
-                int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Vertical Offset", "1"));
+                int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "1"));
                 driveThroughCh += offsetIncrement;
             }
             else
@@ -180,7 +180,7 @@ namespace BELRORO.Modes
                     {
                         // The step size comes from the same stored setting the Shift+wheel step
                         // uses.
-                        int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Vertical Offset", "1"));
+                        int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "1"));
                         driveThroughCh += offsetIncrement;
                         if (driveThroughCh > alignmentEnd.Chainage)
                         {
@@ -194,7 +194,7 @@ namespace BELRORO.Modes
                     HorizontalElement alignment = Program.FileController.CurrentAlignment.Horizontal.Elements.FirstOrDefault();
                     if (driveThroughCh != alignment.Chainage)
                     {
-                        int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Vertical Offset", "1"));
+                        int offsetIncrement = Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "1"));
                         driveThroughCh -= offsetIncrement;
                         if (driveThroughCh < alignment.Chainage)
                         {

@@ -818,7 +818,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "This machine has no desktop folder opener for Process.Start; see issue #11")]
+        [Fact]
         public void C21_OpenFileLocationOpensTheModelsFolder()
         {
             string path = Native("north", 1000, 2000);

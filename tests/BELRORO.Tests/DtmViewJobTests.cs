@@ -50,6 +50,7 @@ namespace BELRORO.Tests
                     Program.MainForm.RemoveView(view, true);
                 }
                 opened.Clear();
+                if (Program.FileController.CurrentAlignment != null) Program.FileController.UpdateAlignment(null);
                 Desk.MessageAnswer = null;
             });
         }
@@ -989,11 +990,50 @@ namespace BELRORO.Tests
             });
         }
 
+        /// <summary>
+        /// The polygon volume in the live section: the cut and fill areas between the design's
+        /// section and the primary background's section inside a polygon drawn on the section.
+        /// </summary>
+        [Fact]
+        public void VolumeWithinPolygonOnTheSectionReportsTheAreasBetweenTheLines()
+        {
+            var texts = new List<string>();
+            Desk.Run(() =>
+            {
+                DTM existing = Ground(false);
+                Open(existing);
+                DTMView view = Open(Ground(false, true, 1.5));
+                var primary = Field<BELMETOToolStripComboBox>(Program.MainForm, "backgroundModelList").BELMETOComboBoxControl;
+                primary.SelectedIndex = Program.FileController.DTMFiles.IndexOf(existing);
+                Desk.Pump(50);
+                DTMScene scene = view.GetCurrentScene();
+                Button(view, "buttonLiveSection");
+                Click(scene, 5, 50);
+                Click(scene, 95, 50);
+                SectionScene section = view.GetCurrentSectionScene();
+                Assert.True(SectionOf(view).GetPolyLines().Count >= 2);
+
+                // Distances 20 to 60 along the section, from below both lines to above them.
+                var mode = new VolumeWithinPolygonMode(section);
+                foreach (var corner in new[] { (20.0, 40.0), (60.0, 40.0), (60.0, 70.0), (20.0, 70.0) })
+                {
+                    System.Drawing.Point p = Screen(section, corner.Item1 - X0, corner.Item2 - Y0);
+                    mode.DoMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                }
+                ReadMessageBox(texts);
+                mode.DoMouseDown(new MouseEventArgs(MouseButtons.Middle, 1, 0, 0, 0));
+                Desk.WaitFor(() => texts.Count > 0, 10000);
+            });
+            Assert.Contains("Cut: " + ApplicationSettings.Window.GetDecimalString(0), texts[0]);
+            string fill = texts[0].Substring(texts[0].IndexOf("Fill:") + 5).Trim();
+            Assert.InRange(double.Parse(fill, System.Globalization.CultureInfo.InvariantCulture), 59, 61);
+        }
+
         #endregion
 
         #region D16 drive-through and street view
 
-        [Fact(Skip = "Took 4 steps where 2 were expected in the last clean run; see issue #12")]
+        [Fact]
         public void DriveThroughStepsAlongTheAlignmentAndEscapeReturnsToPlan()
         {
             Desk.Run(() =>
@@ -1013,11 +1053,21 @@ namespace BELRORO.Tests
                 double start = scene.CurCH;
                 Assert.Equal(0, start, 6);
 
-                Press(Keys.W);
-                Press(Keys.W);
-                Assert.Equal(start + 2, scene.CurCH, 6);
-                Press(Keys.S);
-                Assert.Equal(start + 1, scene.CurCH, 6);
+                // The step is the chainage step of the options (Control Mode Settings).
+                string step = Program.RegistryController.GetRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "1");
+                Program.RegistryController.AddRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", "5");
+                try
+                {
+                    Press(Keys.W);
+                    Press(Keys.W);
+                    Assert.Equal(start + 10, scene.CurCH, 6);
+                    Press(Keys.S);
+                    Assert.Equal(start + 5, scene.CurCH, 6);
+                }
+                finally
+                {
+                    Program.RegistryController.AddRegistrySetting("BELMETO", "Control Mode Settings", "Drive Through Chainage Step", step);
+                }
 
                 Press(Keys.Escape);
                 Assert.True(scene.Is2D);
@@ -1097,7 +1147,7 @@ namespace BELRORO.Tests
         /// dtmview.png) shows the triangles in the scene, and a selection adds the colour of the
         /// selected points.
         /// </summary>
-        [Fact(Skip = "Under this Xvfb run the read-back scene held one colour; see issue #12")]
+        [Fact(Skip = "In a clean run under Xvfb the screenshot held too few colours; see issue #12")]
         public void TheSceneDrawsTheModelAndTheSelection()
         {
             Desk.Run(() =>
