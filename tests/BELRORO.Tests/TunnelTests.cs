@@ -1,0 +1,430 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BELMETO.Maths;
+using BELMETO.Models;
+using BELMETO.Settings;
+using BELRORO.Forms;
+using BELRORO.Forms.Tunnel;
+using BELRORO.Views;
+using Xunit;
+
+namespace BELRORO.Tests
+{
+    /// <summary>
+    /// The tunnel jobs (JOBS.md F1, F2, F7 and H1) run as a user runs them, behind the licence
+    /// gate: each test grants the tunnel module in its own process first.
+    /// </summary>
+    [Collection("Desk")]
+    public class TunnelTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string project;
+        private string previousProject;
+
+        // A machine 8 m long, its four targets in machine coordinates (X across, Y along from the
+        // cutting head, Z up), set on site with its head at E 1000.050, N 2100.000, L 51.030,
+        // heading north and pitched nose up by 0.01 rad (10 mm/m).
+        private const double Pitch = 0.01;
+        private static readonly double[][] Targets =
+        {
+            new[] { 1.2, -1.5, 0.8 }, new[] { -1.2, -1.5, 0.8 }, new[] { 0.0, -4.0, 1.6 }, new[] { 0.9, -6.5, -0.4 }
+        };
+
+        public TunnelTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "tunnel" + Guid.NewGuid().ToString("N"));
+            project = "Tunnel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Directory.CreateDirectory(dir);
+            Desk.Run(() =>
+            {
+                Desk.Start();
+                Desk.MessageAnswer = null;
+                Desk.Messages.Clear();
+                Desk.Dialogs.Clear();
+                for (int i = 0; i < Program.Permissions.Count; i++) Program.Permissions[i] = false;
+                Program.Permissions[3] = true;
+                previousProject = Program.ProjectController.CurrentProject?.Name;
+                Program.ProjectController.AddProject(new Project(project) { ProjectPath = dir });
+                Program.ProjectController.SetCurrentProject(project);
+            });
+            // Shapes are kept in the project's Pictures folder, where the shape dialogs open. The
+            // other file dialogs start in the export folder, which is unset here, and so on the
+            // desktop, which a fresh home lacks.
+            Directory.CreateDirectory(Pictures);
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Desktop"));
+        }
+
+        public void Dispose()
+        {
+            Desk.Run(() =>
+            {
+                Program.FileController.UpdateAlignment((Alignment)null);
+                Program.RegistryController.DeleteRegistrySetting("NRG", "Project", project);
+                Program.ProjectController.SetCurrentProject(previousProject);
+                for (int i = 0; i < Program.Permissions.Count; i++) Program.Permissions[i] = false;
+            });
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        #region Helpers
+
+        private string ProjectFolder => Path.Combine(dir, project);
+
+        private string Pictures => Path.Combine(ProjectFolder, "Pictures");
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        private static object Call(object owner, string name, params object[] args)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                if (method != null) return method.Invoke(owner, args);
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
+        }
+
+        private static string Number(double value) => value.ToString("R", CultureInfo.InvariantCulture);
+
+        /// <summary>A target's site position: the head plus the machine coordinates turned by the pitch.</summary>
+        private static double[] Site(double[] m)
+        {
+            return new[]
+            {
+                1000.05 + m[0],
+                2100.0 + m[1] * Math.Cos(Pitch) - m[2] * Math.Sin(Pitch),
+                51.03 + m[1] * Math.Sin(Pitch) + m[2] * Math.Cos(Pitch)
+            };
+        }
+
+        /// <summary>
+        /// The project's machine template and a straight alignment "Main" running north from
+        /// (1000, 2000) at level 50 rising 1 in 100, both where TBM Control looks for them.
+        /// </summary>
+        private void WriteMachineAndAlignment()
+        {
+            var machines = new TunnelMachines(ProjectFolder);
+            var machine = new TBMControlPoints { TBMID = "TBM1", ShieldRadius = 3.1, TBMLength = 8, StartChainage = 40 };
+            for (int i = 0; i < Targets.Length; i++)
+            {
+                machine.Points.Add(new DTMPoint(Targets[i][0], Targets[i][1], Targets[i][2]) { PointID = "T" + (i + 1) });
+            }
+            machines.MachineCoordinateSets.Add(machine);
+            machines.CurrentMachine = "TBM1";
+            machines.WriteFile();
+
+            var alignment = new Alignment();
+            alignment.LineToString(new List<Point3D> { new Point3D(1000, 2000, 50), new Point3D(1000, 2200, 52) }, "Main.nst");
+            alignment.SaveNST(Path.Combine(ProjectFolder, "Alignment Strings", "Main", "Main.nst"));
+        }
+
+        /// <summary>TBM Control as the Tunnel menu makes it, shown, with the alignment "Main" picked.</summary>
+        private static TBMControl OpenTbmControl()
+        {
+            var form = new TBMControl();
+            form.Show();
+            Desk.Pump(200);
+            var strings = Field<ComboBox>(form, "stringList");
+            Call(form, "stringList_DropDown", strings, EventArgs.Empty);
+            strings.SelectedItem = "Main";
+            Assert.Equal("Main", Program.FileController.CurrentAlignment?.StringName);
+            return form;
+        }
+
+        /// <summary>The head and rear figures that the survey of the machine set out above gives.</summary>
+        private static void AssertMachinePosition(TBMControl form)
+        {
+            string Label(string name) => Field<Label>(form, name).Text;
+            Assert.Equal("1000.050", Label("HeadEastLabel"));
+            Assert.Equal("2100.000", Label("HeadNorthLabel"));
+            Assert.Equal("51.030", Label("HeadLevelLabel"));
+            Assert.Equal("100.000", Label("HeadCHLabel"));
+            Assert.Equal("0.050", Label("HeadOffsetLabel"));
+            Assert.Equal("60.000", Label("HeadTunnelCHLabel"));
+            // Design level at chainage 100 is 51.000, so the head is 30 mm high and 50 mm right.
+            Assert.Equal("0.050", Label("FrontHzLabel"));
+            Assert.Equal("0.030", Label("FrontVertLabel"));
+            Assert.Equal("10.0 mm/m", Label("PitchResultLabel"));
+            Assert.Equal("1.000000", Label("ScaleResultLabel"));
+            // The rear, 8 m back along the pitched axis: chainage 92.000, level 51.030 - 0.080.
+            Assert.Equal("92.000", Label("RearChLabel"));
+            Assert.Equal("50.950", Label("RearLevelLabel"));
+            Assert.Equal("0.030", Label("RearVertLabel"));
+            Assert.Equal("0.050", Label("RearHzLabel"));
+        }
+
+        #endregion
+
+        [Fact]
+        public void F1_TunnelSettingsOkAppliesAndSaveSettingsWritesCloudExIni()
+        {
+            string ini = Path.Combine(dir, "cloudEx.ini");
+            Desk.Run(() =>
+            {
+                string settingsPath = ApplicationSettings.Window.SettingsPath;
+                double interval = ApplicationSettings.Tunnel.ChainageInterval;
+                ApplicationSettings.Window.SettingsPath = ini;
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is DefaultDisplaySettings)) return false;
+                        Field<TextBox>(form, "entryChainageInterval").Text = "7.5";
+                        Field<Button>(form, "buttonOk").PerformClick();
+                        return true;
+                    });
+                    Call(Program.MainForm, "MenuPCTunnelSettings_Click", null, EventArgs.Empty);
+                    Assert.Equal(7.5, ApplicationSettings.Tunnel.ChainageInterval);
+                    Assert.False(File.Exists(ini));
+
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is DefaultDisplaySettings)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Field<Button>(form, "buttonSaveSettings").PerformClick();
+                            Field<Button>(form, "buttonCancel").PerformClick();
+                        }));
+                        return true;
+                    });
+                    Call(Program.MainForm, "MenuPCTunnelSettings_Click", null, EventArgs.Empty);
+
+                    string text = File.ReadAllText(ini);
+                    string tunnel = text.Substring(text.IndexOf("[Tunnel]", StringComparison.Ordinal));
+                    Assert.Contains("ChainageInterval=7.5", tunnel.Replace(" ", ""));
+                }
+                finally
+                {
+                    ApplicationSettings.Window.SettingsPath = settingsPath;
+                    ApplicationSettings.Tunnel.ChainageInterval = interval;
+                }
+            });
+        }
+
+        [Fact]
+        public void F2_EditShapesSavesANewCircleShapeAndHandsItToTheTunnelView()
+        {
+            string file = Path.Combine(Pictures, "circle.NRGSHP");
+            Desk.Run(() =>
+            {
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeCoordEditor)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Call(form, "MenuAddCircle_Click", null, EventArgs.Empty);
+                            Call(form, "saveAsToolStripMenuItem_Click", null, EventArgs.Empty);
+                            form.Close();
+                        }));
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeUtility)) return false;
+                        Field<TextBox>(form, "XBox").Text = "2";
+                        Field<TextBox>(form, "YBox").Text = "3";
+                        Field<TextBox>(form, "RadBox").Text = "1.5";
+                        Field<Button>(form, "OKButton").PerformClick();
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(file));
+                    Call(Program.MainForm, "MenuPCEditShapes_Click", null, EventArgs.Empty);
+
+                    // The circle of radius 1.5 about (2, 3): two arcs, bottom to top and back.
+                    string[] elements = File.ReadAllLines(file).SkipWhile(l => l.Trim() != "[elements]").Skip(1).ToArray();
+                    Assert.Equal(new[] { "2,1.5,2,4.5,1.5,", "2,4.5,2,1.5,1.5," }, elements);
+                    Assert.True(view.Geometry.ShapeControl.Shapes.ContainsKey("circle.NRGSHP"));
+                    Assert.Equal(2, view.Geometry.ShapeControl.Shapes["circle.NRGSHP"].Elements.Count);
+                }
+                finally
+                {
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        [Fact]
+        public void F2_EditShapesSaveAsUnderANewNameMovesTheViewsReferences()
+        {
+            string oldFile = Path.Combine(Pictures, "design.NRGSHP");
+            string newFile = Path.Combine(Pictures, "shifted.NRGSHP");
+            File.WriteAllText(oldFile, string.Join(Environment.NewLine, ";BELMETO Shape File Version 2", "[settings]", "layer=", "[elements]",
+                "0,0,0,4,2,", "0,4,0,0,2,"));
+            Desk.Run(() =>
+            {
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    view.Geometry.ShapeControl.Shapes["design.NRGSHP"] = new Shape();
+                    view.Geometry.ShapeControl.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "design.NRGSHP", DynamicProfile = "None" });
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeCoordEditor)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Call(form, "openToolStripMenuItem_Click", null, EventArgs.Empty);
+                            Call(form, "MenuShift_Click", null, EventArgs.Empty);
+                            Call(form, "saveAsToolStripMenuItem_Click", null, EventArgs.Empty);
+                            form.Close();
+                        }));
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(oldFile));
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeUtility)) return false;
+                        Field<TextBox>(form, "XBox").Text = "1";
+                        Field<TextBox>(form, "YBox").Text = "-2";
+                        Field<Button>(form, "OKButton").PerformClick();
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(newFile));
+                    Call(Program.MainForm, "MenuPCEditShapes_Click", null, EventArgs.Empty);
+
+                    string[] elements = File.ReadAllLines(newFile).SkipWhile(l => l.Trim() != "[elements]").Skip(1).ToArray();
+                    Assert.Equal(new[] { "1,-2,1,2,2,", "1,2,1,-2,2," }, elements);
+                    Assert.False(view.Geometry.ShapeControl.Shapes.ContainsKey("design.NRGSHP"));
+                    Assert.True(view.Geometry.ShapeControl.Shapes.ContainsKey("shifted.NRGSHP"));
+                    Assert.Equal("shifted.NRGSHP", view.Geometry.ShapeControl.ShapeItems[0].Design);
+                }
+                finally
+                {
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_ImportedSurveyOfTheTargetsGivesTheMachinesPositionAndDeviation()
+        {
+            WriteMachineAndAlignment();
+            string survey = Path.Combine(dir, "survey.pdf");
+            File.WriteAllLines(survey, Targets.Select((m, i) =>
+            {
+                double[] s = Site(m);
+                return "T" + (i + 1) + "," + Number(s[0]) + "," + Number(s[1]) + "," + Number(s[2]);
+            }));
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
+                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Desk.Pump(200);
+
+                    AssertMachinePosition(form);
+                    DataGridView grid = Field<DataGridView>(form, "grid");
+                    foreach (DataGridViewRow row in grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow))
+                    {
+                        Assert.True(Math.Abs(Convert.ToDouble(row.Cells["ResZCol"].Value)) < 0.0005);
+                    }
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_RowsPastedIntoTheGridAreFittedAndSavedAsADataSet()
+        {
+            WriteMachineAndAlignment();
+            string tmd = Path.Combine(dir, "shift.tmd");
+            string text = string.Join("\r\n", Targets.Select((m, i) =>
+            {
+                double[] s = Site(m);
+                return "T" + (i + 1) + "\t" + s[0].ToString("0.000000") + "\t" + s[1].ToString("0.000000") + "\t" + s[2].ToString("0.000000");
+            }));
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Clipboard.SetText(text);
+                    DataGridView grid = Field<DataGridView>(form, "grid");
+                    Call(form, "grid_KeyUp", grid, new KeyEventArgs(Keys.Control | Keys.V));
+                    Desk.Pump(200);
+
+                    Assert.Equal(new[] { "T1", "T2", "T3", "T4" },
+                        grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["IDCol"].Value?.ToString()).ToArray());
+                    AssertMachinePosition(form);
+
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(tmd));
+                    Call(form, "saveAsToolStripMenuItem_Click", null, EventArgs.Empty);
+                }
+                finally
+                {
+                    form.Close();
+                }
+
+                // The data set opens again in a new TBM Control and gives the same position.
+                string[] lines = File.ReadAllLines(tmd);
+                Assert.Equal(5, lines.Length);
+                Assert.StartsWith("[", lines[0]);
+                Assert.StartsWith("T3,1000.05,2095.9842", lines[3]);
+                TBMControl reopened = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(tmd));
+                    Call(reopened, "Menu_Open_Click", null, EventArgs.Empty);
+                    Desk.Pump(200);
+                    AssertMachinePosition(reopened);
+                }
+                finally
+                {
+                    reopened.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_CreatePdfSavesTheReportOfTheFit()
+        {
+            WriteMachineAndAlignment();
+            string survey = Path.Combine(dir, "survey.pdf");
+            File.WriteAllLines(survey, Targets.Select((m, i) =>
+            {
+                double[] s = Site(m);
+                return "T" + (i + 1) + "," + Number(s[0]) + "," + Number(s[1]) + "," + Number(s[2]);
+            }));
+            string report = Path.Combine(dir, "report.pdf");
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
+                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Desk.Pump(200);
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(report));
+                    Call(form, "nrgButton1_Click", null, EventArgs.Empty);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
+            byte[] pdf = File.ReadAllBytes(report);
+            Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+        }
+    }
+}
