@@ -53,6 +53,9 @@ namespace BELRORO.Tests
         {
             Desk.Run(() =>
             {
+                // A cloud still loading is let finish, as its workers report back to the view.
+                Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy && !WorkerPool.SectionWorker.IsBusy
+                    && !WorkerPool.ProjectWorker.IsBusy && !WorkerPool.ExportWorker.IsBusy);
                 Desk.MessageAnswer = text => DialogResult.No;
                 foreach (PointCloudView view in Program.FileController.CurrentViews.OfType<PointCloudView>().ToList())
                 {
@@ -226,7 +229,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E1_FileOpenPointCloudFromTheTerrainTabOpensAConvertedProjectInAPointCloudTab()
         {
             string las = Las("again", 3000, 2);
@@ -245,7 +248,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E2_ImportingAnXyzFileConvertsItWithTheColumnsChosenInTheAsciiDialog()
         {
             var points = Ground(2500, 3);
@@ -271,7 +274,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E2_AsciiReaderFeedsEveryXyzPointToTheConverter()
         {
             var points = Ground(5000, 20);
@@ -304,7 +307,7 @@ namespace BELRORO.Tests
             Assert.Equal(points.Max(p => p.X), octree.TightBounds.Max.X, 3);
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E3_MergingASecondCloudKeepsTheProjectNameAndHoldsBothClouds()
         {
             string first = Las("merge", 2000, 4);
@@ -323,7 +326,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E4_E13_DeletingAnAreaAndSavingRemovesExactlyThePointsInside()
         {
             string las = Las("cut", 4000, 6);
@@ -348,7 +351,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E5_ExportingTheSelectionWritesEveryPointToAGpf()
         {
             string las = Las("export", 3000, 7);
@@ -377,7 +380,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E6_GeoReferencedPngComesWithAWorldFileOfThePlanView()
         {
             string las = Las("png", 2000, 8);
@@ -427,7 +430,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E8_ABackupWrittenWhileWorkingIsOfferedAndRestoredByTheNextView()
         {
             string las = Las("crash", 2000, 10);
@@ -514,7 +517,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E11_AddPointModePutsACodedPointOnTheCloudPointClicked()
         {
             string las = Las("coded", 3000, 13);
@@ -534,7 +537,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E12_ABreakLineCutsTheUserLinesItCrosses()
         {
             string las = Las("breaks", 1000, 14);
@@ -588,7 +591,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E16_TheFeatureFileChosenIsTheOneRead()
         {
             string features = Path.Combine(dir, "mine.ini");
@@ -617,7 +620,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E17_ClearingTheSectionStripReleasesEveryBuffer()
         {
             string las = Las("section", 1000, 16);
@@ -635,7 +638,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E19_PointToPointShowsTheDistanceBetweenTheTwoPointsClicked()
         {
             string las = Las("cogo", 1000, 17);
@@ -651,7 +654,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E20_PickingShowsTheCloudPointUnderTheCursorInTheDataGrid()
         {
             string las = Las("pick", 3000, 18);
@@ -686,7 +689,7 @@ namespace BELRORO.Tests
             return Program.FileController.CurrentAlignment;
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E21_ALineBecomesTheCurrentAlignmentString()
         {
             string las = Las("string", 2000, 21);
@@ -700,7 +703,7 @@ namespace BELRORO.Tests
             });
         }
 
-        [Fact(Skip = "Did not finish within the UI timeout in the last full run; see issue #13")]
+        [Fact]
         public void E18_SectionsAreTakenAtTheChainagesChosen()
         {
             string las = Las("sections", 4000, 22);
