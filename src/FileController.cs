@@ -392,8 +392,22 @@ namespace BELRORO
             }
         }
 
+        /// <summary>
+        /// Node colours are built when the nodes load, so each point-cloud view's scene of this
+        /// type drops its nodes and loads them again (with that scene's colour type), as clearing
+        /// a filter does. Each reload is let finish, so the next one does not cancel it.
+        /// </summary>
         public void UpdatePointCloudColor(SceneType type)
         {
+            foreach (PointCloudView view in CurrentViews.OfType<PointCloudView>())
+            {
+                view.GetScene(type).UnloadModelFromScene(view.CurrentOctree);
+                view.GetScene(type).UpdatePointClouds();
+                while (WorkerPool.RenderWorker.IsBusy)
+                {
+                    Application.DoEvents();
+                }
+            }
         }
 
         /// <summary>

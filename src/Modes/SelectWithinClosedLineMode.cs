@@ -1,14 +1,17 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
+using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 
 namespace BELRORO.Modes
 {
     /// <summary>
-    /// Interaction mode that only waits to be left. A middle click or Escape closes it and returns
-    /// the view to its default mode. Other mouse input goes to the base handlers.
+    /// Interaction mode in which a left click selects the cloud points within the nearest closed
+    /// line. A middle click or Escape closes it and returns the view to its default mode. Other
+    /// mouse input goes to the base handlers.
     /// </summary>
     public class SelectWithinClosedLineMode : InterfaceMode
     {
@@ -35,6 +38,24 @@ namespace BELRORO.Modes
             {
                 CloseMode();
                 ((Scene.ParentView as IDTMView)as IDTMView)?.SetDefaultInterfaceMode();
+            }
+            else if (e.Button == MouseButtons.Left && Scene.ParentView is IPointCloudView pointCloudView)
+            {
+                // The closed line with the vertex nearest the click in plan becomes a selection zone.
+                Point3D click = Scene.GetPointFromScreenPoint(e.X, e.Y);
+                Line nearest = Scene.ParentView.Geometry.Lines.Where(l => l.IsPoly && l.Points.Count > 2)
+                    .OrderBy(l => l.Points.Min(p => Vector.FnDistance(click.X, click.Y, p.X, p.Y))).FirstOrDefault();
+                if (nearest == null)
+                {
+                    return;
+                }
+                ZonePolygon zone = new ZonePolygon();
+                foreach (Point3D p in nearest.Points)
+                {
+                    zone.Points.Add(new Point2D(p.X, p.Y));
+                }
+                zone.CalculateBounds(Scene.ModelBounds);
+                pointCloudView.AddZoneToScene(zone);
             }
         }
 

@@ -677,6 +677,11 @@ namespace BELRORO.Views
             return lastScene;
         }
 
+        /// <summary>
+        /// The scene of the given type: the selection scene for SELECTION, else the original one.
+        /// </summary>
+        public PCScene GetScene(SceneType type) => type == SceneType.SELECTION ? selectedDataControl : originalDataControl;
+
         void UpdateCrossSection(CrossSection section, bool addToSections = false)
         {
             if (SectionView != null)

@@ -653,6 +653,16 @@ namespace BELRORO.Views
                 InvalidateControls(this);
             }
 
+            // Point colours are built as a cloud's nodes load, so every cloud loads them again.
+            if (dialog.RedrawOri)
+            {
+                Program.FileController.UpdatePointCloudColor(SceneType.ORIGINAL);
+            }
+            if (dialog.RedrawSel)
+            {
+                Program.FileController.UpdatePointCloudColor(SceneType.SELECTION);
+            }
+
             if (CurrentView is IPointCloudView pointCloudView)
             {
                 if (dialog.UpdateDecimals)

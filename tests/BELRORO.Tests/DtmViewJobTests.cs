@@ -1147,7 +1147,7 @@ namespace BELRORO.Tests
         /// dtmview.png) shows the triangles in the scene, and a selection adds the colour of the
         /// selected points.
         /// </summary>
-        [Fact(Skip = "In a clean run under Xvfb the screenshot held too few colours; see issue #12")]
+        [Fact]
         public void TheSceneDrawsTheModelAndTheSelection()
         {
             Desk.Run(() =>
@@ -1179,10 +1179,14 @@ namespace BELRORO.Tests
         /// <summary>The colours the screen shows in the scene, with their pixel counts.</summary>
         private static Dictionary<int, int> SceneColours(DTMScene scene)
         {
+            // Windows other tests left open may stand over the main window.
+            Program.MainForm.TopMost = true;
+            Program.MainForm.BringToFront();
             scene.Invalidate();
             Desk.Pump(500);
             string shot = Path.Combine(Path.GetTempPath(), "dtmview.png");
             Process.Start("import", "-window root " + shot).WaitForExit();
+            Program.MainForm.TopMost = false;
             var colours = new Dictionary<int, int>();
             System.Drawing.Point corner = scene.PointToScreen(System.Drawing.Point.Empty);
             using (var image = new System.Drawing.Bitmap(shot))

@@ -20,6 +20,7 @@ using BELRORO.Forms;
 using BELRORO.Modes;
 using BELRORO.ShapeClasses;
 using BELRORO.Views;
+using OpenTK.Graphics.OpenGL;
 using Xunit;
 using Action = BELRORO.Services.Action;
 using Timer = System.Windows.Forms.Timer;
@@ -487,6 +488,26 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E9_SelectWithinClosedLineSelectsThePointsInsideTheNearestClosedLine()
+        {
+            string las = Las("within", 3000, 23);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.Geometry.Lines.Add(new Line { Code = "OPEN", Points = new List<Point3D> { new Point3D(1001, 2001, 10), new Point3D(1050, 2001, 10), new Point3D(1050, 2039, 10) } });
+                view.Geometry.Lines.Add(new Line { Code = "PLOT", IsPoly = true, Points = new List<Point3D> { new Point3D(1010, 2010, 10), new Point3D(1030, 2010, 10), new Point3D(1030, 2030, 10), new Point3D(1010, 2030, 10) } });
+                view.DoToolBarAction(Action.SelectWithinClosedLine);
+                Assert.IsType<SelectWithinClosedLineMode>(view.CurrentInterfaceMode);
+                Click(Original(view), 1028, 2012);
+                WaitForCloud(view);
+                ZonePolygon zone = view.Geometry.SelectionZones.Single();
+                Assert.Equal(4, zone.Points.Count);
+                long inside = CountInside(view.CurrentOctree, p => p.X > 1010 && p.X < 1030 && p.Y > 2010 && p.Y < 2030);
+                Assert.Equal(inside, Selected(view).PointsCount);
+            });
+        }
+
+        [Fact]
         public void E10_AFilterThinsTheSelectionAndRemovingItClearsTheFilteredPoints()
         {
             string las = Las("filter", 3000, 12);
@@ -588,6 +609,44 @@ namespace BELRORO.Tests
                 item.Checked = !item.Checked;
                 Call(Program.MainForm, "UpdateShowMenu", item, EventArgs.Empty);
                 Assert.Equal(item.Checked, ApplicationSettings.PointCloud.SelShowPointCloud);
+            });
+        }
+
+        [Fact]
+        public void H1_APointColourChosenInOptionsRecoloursTheOpenCloud()
+        {
+            string las = Las("recolour", 1000, 24);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                ColorType before = ApplicationSettings.PointCloud.OriPointColor;
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is DefaultDisplaySettings)) return false;
+                        Field<ComboBox>(form, "comboOriPointColor").SelectedIndex = (int)ColorType.HeightMap;
+                        Field<Button>(form, "buttonOk").PerformClick();
+                        return true;
+                    });
+                    Call(Program.MainForm, "MenuPCOptions_Click", null, EventArgs.Empty);
+                    WaitForCloud(view);
+
+                    // The colours the scene draws are read back from the node's GL colour buffer.
+                    OctreeNode node = view.CurrentOctree.SceneNodes[Original(view)].First(n => n.RenderItem != null);
+                    BELRORO.Services.GeometryExtensionMethods.LoadVertices(node, ColorType.HeightMap);
+                    float[] expected = node.Colors, shown = new float[expected.Length];
+                    node.Vertices = node.Colors = null;
+                    Program.MainForm.VertexBufferStore.MakeCurrent();
+                    GL.BindBuffer(BufferTarget.ArrayBuffer, node.RenderItem.VboRgba);
+                    GL.GetBufferSubData(BufferTarget.ArrayBuffer, IntPtr.Zero, (IntPtr)(shown.Length * sizeof(float)), shown);
+                    GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
+                    Assert.Equal(expected, shown);
+                }
+                finally
+                {
+                    ApplicationSettings.PointCloud.OriPointColor = before;
+                }
             });
         }
 
