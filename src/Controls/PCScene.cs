@@ -171,6 +171,34 @@ namespace BELRORO.Controls
                                     GL.DrawArrays(PrimitiveType.LineStrip, 0, Program.FileController.CurrentAlignment.RenderItem.Count.FirstOrDefault());
                             }
                         }
+                        // The tunnel shape: its rings when intervals are shown, then its mesh
+                        // blended in the shape colour at the shape opacity (100, 75, 50 or 25
+                        // percent), without writing depth so the far side shows through.
+                        if (ApplicationSettings.PointCloud.GetShowShape(Type))
+                        {
+                            GL.UseProgram(shaderUniformColor);
+                            GL.Uniform3(shaderUniformOffsetLoc, 0.0f, 0.0f, 0.0f);
+                            Color intervalColor = ApplicationSettings.Tunnel.IntervalColor;
+                            Color shapeColor = ApplicationSettings.Tunnel.ShapeColor;
+                            if (ApplicationSettings.Tunnel.ShowIntervals && RenderItems.TryGetValue(RenderItemType.TunnelShapeIntervals, out RenderItem rings))
+                            {
+                                GL.Uniform4(shaderUniformColorLoc, intervalColor.R / (float)byte.MaxValue, intervalColor.G / (float)byte.MaxValue, intervalColor.B / (float)byte.MaxValue, 1f);
+                                GL.LineWidth(2f);
+                                GL.BindVertexArray(rings.Vao);
+                                GL.DrawArrays(PrimitiveType.Lines, 0, rings.Count);
+                            }
+                            if (RenderItems.TryGetValue(RenderItemType.TunnelShape, out RenderItem mesh))
+                            {
+                                GL.Uniform4(shaderUniformColorLoc, shapeColor.R / (float)byte.MaxValue, shapeColor.G / (float)byte.MaxValue, shapeColor.B / (float)byte.MaxValue, (float)(1 - 0.25 * (int)ApplicationSettings.Tunnel.ShapeOpacity));
+                                GL.Enable(EnableCap.Blend);
+                                GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
+                                GL.DepthMask(false);
+                                GL.BindVertexArray(mesh.Vao);
+                                GL.DrawArrays(PrimitiveType.Triangles, 0, mesh.Count);
+                                GL.DepthMask(true);
+                                GL.Disable(EnableCap.Blend);
+                            }
+                        }
                         if (SelectionPolygon != null && RenderItems.TryGetValue(RenderItemType.SelectionPolygon, out RenderItem renderItem1))
                         {
                             GL.UseProgram(shaderUniformColor);

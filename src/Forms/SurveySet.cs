@@ -175,7 +175,16 @@ namespace BELRORO.Forms
             if (FileName != "" && File.Exists(FileName))
             {
                 Coordinates = new TBMDTM();
-               Coordinates = SurveyFileReader.ImportNRGGPF(FileName);
+                // A file the reader can't make out is reported, and nothing is taken from it.
+                try
+                {
+                    Coordinates = SurveyFileReader.ImportNRGGPF(FileName);
+                }
+                catch (InvalidDataException)
+                {
+                    BELMETOMessageBox.Show(Program.Language["MB_0035"], Program.Language["MB_0036"], MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    return false;
+                }
 
             }
             return true;

@@ -628,7 +628,7 @@ namespace BELRORO.Forms
                 // The rotation is scaled by 1000 for display, e.g. 0.0012 shows as "1.2 mm/m".
                 PitchResultLabel.Text = (ThisTransformation.ResultOmega() * 1000).ToString("0.0") + " mm/m";
                 RollResultLabel.Text = (ThisTransformation.ResultPhi() * 1000).ToString("0.0") + " mm/m";
-                YawResultLabel.Text = (ThisTransformation.ResultKappa()).ToString("0.0") + " mm/m"; ;
+                YawResultLabel.Text = (ThisTransformation.ResultKappa() * 1000).ToString("0.0") + " mm/m";
                 ScaleResultLabel.Text = ThisTransformation.ResultScale().ToString("0.000000");
 
                 OmegaResultLabel.Text = ThisTransformation.ResultOmega().ToString("0.000000");
@@ -873,10 +873,24 @@ namespace BELRORO.Forms
         }
 
         /// <summary>
-        /// Any committed cell edit recomputes the match and the fit.
+        /// Any committed cell edit recomputes the match and the fit. The row's ID and survey
+        /// coordinates go into the reading on show first, as a paste does, so the fit and a saved
+        /// data set use them.
         /// </summary>
         private void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
+            int index = SurveyList.SelectedIndex;
+            if (index >= 0 && index < ObsData.FileData.Count && e.RowIndex < ObsData.FileData[index].Data.Points.Count && e.RowIndex < SurveyData.TransformationData.Count)
+            {
+                BoundTBM row = SurveyData.TransformationData[e.RowIndex];
+                DTMPoint point = ObsData.FileData[index].Data.Points[e.RowIndex];
+                point.PointID = row.PointID;
+                point.X = row.SurveyX;
+                point.Y = row.SurveyY;
+                point.Z = row.SurveyZ;
+                ObsData.DataChanged = true;
+                SurveyData = new TBMDTM(ObsData.FileData[index].Data);
+            }
             MatchData();
         }
 
@@ -1627,7 +1641,8 @@ namespace BELRORO.Forms
                 SaveOB.Title = "Save observation data";
                 SaveOB.InitialDirectory = ApplicationSettings.Window.ExportPath;
                 SaveOB.Filter = "TBM Monitoring Data (*.TMD) | *.tmd";
-                SaveOB.ShowDialog();
+                // A cancelled dialog writes nothing, not even the file already open.
+                if (SaveOB.ShowDialog() != DialogResult.OK) { return; }
 
                 string currentName = SaveOB.FileName;
                 ObsData.WriteData(currentName);

@@ -153,7 +153,8 @@ namespace BELRORO.Views
 
 			public void RedrawShape()
 			{
-				
+				UpdateShapeTriangles();
+				UpdateShapeInterval();
 			}
 			
 			public void UpdateShapeColor()
@@ -163,12 +164,110 @@ namespace BELRORO.Views
 			
 			public void UpdateShapeTriangles()
 			{
-				
+				// The shape mesh: two triangles for each piece of outline between consecutive rings of a
+				// segment. The scenes draw it blended in the shape colour at the shape opacity.
+				List<Point3D> triangles = new List<Point3D>();
+				foreach(List<List<Point3D>> rings in ShapeSegmentRings())
+				{
+					for(int r = 1; r < rings.Count; r++)
+					{
+						List<Point3D> a = rings[r - 1], b = rings[r];
+						int n = Math.Min(a.Count, b.Count);
+						for(int j = 0; j < n; j++)
+						{
+							triangles.AddRange(new[]{ a[j], b[j], b[(j + 1) % n], a[j], b[(j + 1) % n], a[(j + 1) % n] });
+						}
+					}
+				}
+				LoadShapeItem(RenderItemType.TunnelShape, triangles);
 			}
 			
 			public void UpdateShapeInterval()
 			{
+				// Every ring (each segment's start and end and every chainage interval) as pairs of line
+				// ends, drawn in the interval colour when intervals are shown.
+				List<Point3D> lines = new List<Point3D>();
+				foreach(List<Point3D> ring in ShapeSegmentRings().SelectMany(rings => rings))
+				{
+					for(int j = 0; j < ring.Count; j++)
+					{
+						lines.Add(ring[j]);
+						lines.Add(ring[(j + 1) % ring.Count]);
+					}
+				}
+				LoadShapeItem(RenderItemType.TunnelShapeIntervals, lines);
+			}
+			
+			/// <summary>
+			/// The design shape rings of each shape control segment along the current alignment, in world
+			/// coordinates: at the segment's start, at each multiple of the chainage interval within it
+			/// and at its end. A ring is empty where no shape applies.
+			/// </summary>
+			List<List<List<Point3D>>> ShapeSegmentRings()
+			{
+				List<List<List<Point3D>>> segments = new List<List<List<Point3D>>>();
+				Alignment alignment = Program.FileController.CurrentAlignment;
+				if(alignment == null || alignment.Horizontal.Elements.Count < 2)
+				{
+					return segments;
+				}
 				
+				Geometry.ShapeControl.UpdateSegments();
+				double step = ApplicationSettings.Tunnel.ChainageInterval > 0 ? ApplicationSettings.Tunnel.ChainageInterval : double.MaxValue;
+				
+				foreach(ShapeControlSegment seg in Geometry.ShapeControl.DesignShapeSegments)
+				{
+					double start = Math.Max(seg.StartChainage, alignment.Horizontal.MinChainage);
+					double end = Math.Min(seg.EndChainage, alignment.Horizontal.MaxChainage);
+					if(end <= start)
+					{
+						continue;
+					}
+				
+					List<double> chainages = new List<double>{ start };
+					for(double ch = (Math.Floor(start / step) + 1) * step; ch < end - 1e-6; ch += step)
+					{
+						chainages.Add(ch);
+					}
+					chainages.Add(end);
+				
+					// The end ring is taken just inside the segment, so it has this segment's shape and
+					// not the next one's. The placed shape gives offsets across the alignment (X) and
+					// levels (Y).
+					segments.Add(chainages.Select(c => Math.Min(c, end - 1e-6)).Select(ch =>
+					{
+						double level = alignment.Vertical.GradeLevel(ch, out double grade);
+						Shape shape = Geometry.ShapeControl.GetShape(ch, alignment, level, alignment.GetCantAtChainage(ch), grade, ShapeType.Design);
+				
+						return shape == null ? new List<Point3D>() : shape.ExplodeShape(0, 0, ApplicationSettings.Tunnel.StepSize).Select(p =>
+						{
+							Point2D xy = alignment.Horizontal.CoordsAtChAndOffset(ch, p.X);
+							return new Point3D(xy.X, xy.Y, p.Y);
+						}).ToList();
+					}).ToList());
+				}
+				
+				return segments;
+			}
+			
+			/// <summary>
+			/// Loads the points as the render item of both scenes, X and Y relative to the centre of B
+			/// (the clouds' origin in both scenes) and Z as it is. No points unloads the item.
+			/// </summary>
+			void LoadShapeItem(RenderItemType type, List<Point3D> points)
+			{
+				Point3D centre = B.Center;
+				float[] vertices = points.SelectMany(p => new[]{ (float)(p.X - centre.X), (float)(p.Y - centre.Y), (float)p.Z }).ToArray();
+				
+				foreach(PCScene scene in new PCScene[]{ originalDataControl, selectedDataControl })
+				{
+					scene.UnloadRenderItem(type);
+					if(points.Count > 0)
+					{
+						scene.LoadRenderItem(type, points.Count, vertices);
+					}
+					scene.Invalidate();
+				}
 			}
 			
 			public void UpdateShapeFile(Shape newShape)

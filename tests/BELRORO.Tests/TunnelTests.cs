@@ -312,6 +312,80 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void F2_RedrawShapeDrawsTheDesignShapeAlongTheAlignmentWithRingsEveryInterval()
+        {
+            // A tunnel of points 3.2 m about a level alignment running 60 m north from (1000, 2000)
+            // at level 50, and a circular design shape of radius 3 about the alignment from chainage 0.
+            var rnd = new Random(5);
+            List<CloudPoint> points = Enumerable.Range(0, 6000).Select(i =>
+            {
+                double a = rnd.NextDouble() * 2 * Math.PI;
+                return new CloudPoint(1000 + 3.2 * Math.Cos(a), 2000 + rnd.NextDouble() * 60, 50 + 3.2 * Math.Sin(a), (byte)(130 + 120 * Math.Cos(a)), 90, (byte)(130 + 120 * Math.Sin(a)), 100);
+            }).ToList();
+            string las = Path.Combine(dir, "tube.las");
+            MethodInfo Job(string name) => typeof(PointCloudJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+            Job("WriteLas").Invoke(null, new object[] { las, points });
+            var shape = new Shape();
+            shape.Elements.Add(new ShapeElement { StartX = 0, StartY = -3, EndX = 0, EndY = 3, Radius = 3 });
+            shape.Elements.Add(new ShapeElement { StartX = 0, StartY = 3, EndX = 0, EndY = -3, Radius = 3 });
+            Desk.Run(() =>
+            {
+                double interval = ApplicationSettings.Tunnel.ChainageInterval;
+                var view = (PointCloudView)Job("OpenCloud").Invoke(null, new object[] { las });
+                var scene = Field<BELRORO.Controls.PCScene>(view, "originalDataControl");
+                // The world positions of a render item's vertices, read back from the scene.
+                Point3D[] Vertices(BELMETO.Models.Rendering.RenderItemType type)
+                {
+                    var item = scene.RenderItems[type];
+                    var data = new float[item.Count * 3];
+                    scene.MakeCurrent();
+                    OpenTK.Graphics.OpenGL.GL.BindBuffer(OpenTK.Graphics.OpenGL.BufferTarget.ArrayBuffer, item.VboXyz);
+                    OpenTK.Graphics.OpenGL.GL.GetBufferSubData(OpenTK.Graphics.OpenGL.BufferTarget.ArrayBuffer, IntPtr.Zero, (IntPtr)(data.Length * sizeof(float)), data);
+                    return Enumerable.Range(0, item.Count).Select(i => new Point3D(data[3 * i] + view.B.Center.X, data[3 * i + 1] + view.B.Center.Y, data[3 * i + 2])).ToArray();
+                }
+                void AssertRings(Point3D[] vertices, params double[] chainages)
+                {
+                    Assert.All(vertices, v => Assert.Equal(3.0, Math.Sqrt((v.X - 1000) * (v.X - 1000) + (v.Z - 50) * (v.Z - 50)), 3));
+                    Assert.Equal(chainages, vertices.Select(v => Math.Round(v.Y - 2000, 3)).Distinct().OrderBy(c => c).ToArray());
+                }
+                try
+                {
+                    var alignment = new Alignment();
+                    alignment.LineToString(new List<Point3D> { new Point3D(1000, 2000, 50), new Point3D(1000, 2060, 50) }, "Tube.nst");
+                    Program.FileController.UpdateAlignment(alignment);
+                    view.Geometry.ShapeControl.Shapes["tube.NRGSHP"] = shape;
+                    view.Geometry.ShapeControl.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "tube.NRGSHP" });
+                    int n = shape.ExplodeShape(0, 0, ApplicationSettings.Tunnel.StepSize).Count;
+
+                    // Slices every 20 m: three bands of two triangles for each of the n pieces of outline.
+                    ApplicationSettings.Tunnel.ChainageInterval = 20;
+                    view.RedrawShape();
+                    Point3D[] mesh = Vertices(BELMETO.Models.Rendering.RenderItemType.TunnelShape);
+                    Assert.Equal(3 * n * 6, mesh.Length);
+                    AssertRings(mesh, 0, 20, 40, 60);
+
+                    // Rings every 15 m: five rings of n line pieces.
+                    ApplicationSettings.Tunnel.ChainageInterval = 15;
+                    view.UpdateShapeInterval();
+                    Point3D[] rings = Vertices(BELMETO.Models.Rendering.RenderItemType.TunnelShapeIntervals);
+                    Assert.Equal(5 * n * 2, rings.Length);
+                    AssertRings(rings, 0, 15, 30, 45, 60);
+                }
+                finally
+                {
+                    ApplicationSettings.Tunnel.ChainageInterval = interval;
+                    Program.FileController.UpdateAlignment((Alignment)null);
+                    Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy && !WorkerPool.ProjectWorker.IsBusy);
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    view.CloseCurrentProject();
+                    Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
+                    Program.MainForm.RemoveView(view, true);
+                    Desk.MessageAnswer = null;
+                }
+            });
+        }
+
+        [Fact]
         public void F7_ImportedSurveyOfTheTargetsGivesTheMachinesPositionAndDeviation()
         {
             WriteMachineAndAlignment();
@@ -425,6 +499,116 @@ namespace BELRORO.Tests
             });
             byte[] pdf = File.ReadAllBytes(report);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+        }
+
+        [Fact]
+        public void F7_CorrectingASurveyedEastingInTheGridRefitsTheMachine()
+        {
+            WriteMachineAndAlignment();
+            // T1's easting is keyed 0.2 m out; typing the right one into its cell gives the true fit.
+            string survey = Path.Combine(dir, "survey.pdf");
+            double[][] site = Targets.Select(Site).ToArray();
+            File.WriteAllLines(survey, site.Select((s, i) => "T" + (i + 1) + "," + Number(s[0] + (i == 0 ? 0.2 : 0)) + "," + Number(s[1]) + "," + Number(s[2])));
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
+                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Desk.Pump(200);
+                    Assert.NotEqual("1000.050", Field<Label>(form, "HeadEastLabel").Text);
+
+                    DataGridView grid = Field<DataGridView>(form, "grid");
+                    grid.CurrentCell = grid["WorldXCol", 0];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = site[0][0].ToString("0.000000");
+                    grid.EndEdit();
+                    Desk.Pump(200);
+
+                    AssertMachinePosition(form);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_YawIsShownInMillimetresPerMetre()
+        {
+            WriteMachineAndAlignment();
+            // The machine turned 5 mm/m (0.005 rad) to the left about its head, not pitched.
+            const double yaw = 0.005;
+            string survey = Path.Combine(dir, "survey.pdf");
+            File.WriteAllLines(survey, Targets.Select((m, i) => "T" + (i + 1) + "," +
+                Number(1000.05 + m[0] * Math.Cos(yaw) - m[1] * Math.Sin(yaw)) + "," +
+                Number(2100.0 + m[0] * Math.Sin(yaw) + m[1] * Math.Cos(yaw)) + "," + Number(51.03 + m[2])));
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
+                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Desk.Pump(200);
+                    Assert.Equal("5.0 mm/m", Field<Label>(form, "YawResultLabel").Text);
+                    Assert.Equal("0.0 mm/m", Field<Label>(form, "PitchResultLabel").Text);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_CancellingSaveAsLeavesTheOpenDataSetUntouched()
+        {
+            WriteMachineAndAlignment();
+            // Written with trailing zeros, which a rewrite would drop.
+            string tmd = Path.Combine(dir, "set.tmd");
+            File.WriteAllLines(tmd, new[] { "[first]", "T1,1000.050,2100.000,51.030" });
+            byte[] before = File.ReadAllBytes(tmd);
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(tmd));
+                    Call(form, "Menu_Open_Click", null, EventArgs.Empty);
+                    // No answer is queued, so the Save As dialog is cancelled.
+                    Call(form, "saveAsToolStripMenuItem_Click", null, EventArgs.Empty);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
+            Assert.Equal(before, File.ReadAllBytes(tmd));
+        }
+
+        [Fact]
+        public void F7_ImportingABadSurveyFileSaysItCouldNotBeLoaded()
+        {
+            WriteMachineAndAlignment();
+            string survey = Path.Combine(dir, "bad.pdf");
+            File.WriteAllLines(survey, new[] { "T1,east,2100.000,51.030" });
+            Desk.Run(() =>
+            {
+                TBMControl form = OpenTbmControl();
+                try
+                {
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
+                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Assert.Contains(Program.Language["MB_0035"], string.Join(" | ", Desk.Messages));
+                }
+                finally
+                {
+                    form.Close();
+                }
+            });
         }
     }
 }

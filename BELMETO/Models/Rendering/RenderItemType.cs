@@ -24,6 +24,10 @@ namespace BELMETO.Models.Rendering
         HighlightedLineFeatureItems,
         SectionDirectionTriangle,
         SectionMarkerPoint,
-        VerticalSectionLine
+        VerticalSectionLine,
+        /// <summary>The tunnel shape along the alignment, as triangles.</summary>
+        TunnelShape,
+        /// <summary>The tunnel shape's rings along the alignment, as line pairs.</summary>
+        TunnelShapeIntervals
     }
 }
