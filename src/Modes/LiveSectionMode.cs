@@ -229,10 +229,10 @@ namespace BELRORO.Modes
                             }
                             else
                             {
-                                // This direct cast requires the scene to be a DTMScene. Free
-                                // points are added only when the model has at least two points.
-                                DTMScene DTMscene = (DTMScene)Scene;
-                                if (DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
+                                // On a terrain model, free points are added only when the
+                                // model has at least two points.
+                                DTMScene DTMscene = Scene as DTMScene;
+                                if (DTMscene == null || DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
                                 {
                                     AddLinePoint(e, Scene);
                                 }
@@ -240,8 +240,8 @@ namespace BELRORO.Modes
                         }
                         else
                         {
-                            DTMScene DTMscene = (DTMScene)Scene;
-                            if (DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
+                            DTMScene DTMscene = Scene as DTMScene;
+                            if (DTMscene == null || DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
                             {
                                 AddLinePoint(e, Scene);
                             }
@@ -249,8 +249,8 @@ namespace BELRORO.Modes
                     }
                     else
                     {
-                        DTMScene DTMscene = (DTMScene)Scene;
-                        if (DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
+                        DTMScene DTMscene = Scene as DTMScene;
+                        if (DTMscene == null || DTMscene.ForegroundModel.Points != null && DTMscene.ForegroundModel.Points.Count >= 2)
                         {
                             AddLinePoint(e, Scene);
                         }
@@ -259,6 +259,11 @@ namespace BELRORO.Modes
                     // drag ends keep the previous values.
                     Scene.MouseStartX = e.X;
                     Scene.MouseStartY = e.Y;
+                    // A point-cloud view takes its section once the line is complete.
+                    if (!(Scene is DTMScene) && Scene.TempLine?.Points.Count == 2)
+                    {
+                        (Scene.ParentView as ICrossSection)?.GetCrossSection(Scene, e);
+                    }
                 }
             }
             else if (e.Button == MouseButtons.Middle)
@@ -312,10 +317,13 @@ namespace BELRORO.Modes
                 }
                 Scene.AddLineRubberBand(endPoint);
                 Scene.AddDirectionTriangle(startPoint, endPoint);
-                // Section generation needs a DTMScene even in 2D, so this cast applies in both
-                // views.
-                DTMscene = (DTMScene)Scene;
-                SectionScene.GenerateCrossSection(DTMscene.ForegroundModel, startPoint, endPoint);
+                // The model's section follows the cursor; a point-cloud view takes its section
+                // once the line is complete.
+                DTMscene = Scene as DTMScene;
+                if (DTMscene != null)
+                {
+                    SectionScene.GenerateCrossSection(DTMscene.ForegroundModel, startPoint, endPoint);
+                }
             }
             else if (Scene.TempLine != null && Scene.TempLine.Points.Count >= 2 && dragging && hookFound)
             {
@@ -354,7 +362,7 @@ namespace BELRORO.Modes
                         // When the section is shown on the alignment, the dragged end is not moved
                         // directly. The line is rebuilt from the alignment's section extents at
                         // the cursor, which become its only two points.
-                        if (SectionScene.showSectionOnAlignment)
+                        if (SectionScene?.showSectionOnAlignment == true)
                         {
                             Program.FileController.CurrentAlignment.Horizontal.GetSectionExtents(point, out old1, out old2);
                             Scene.TempLine = new Line();
@@ -367,7 +375,7 @@ namespace BELRORO.Modes
                         }
                         break;
                     case 1:
-                        if (SectionScene.showSectionOnAlignment)
+                        if (SectionScene?.showSectionOnAlignment == true)
                         {
                             Program.FileController.CurrentAlignment.Horizontal.GetSectionExtents(point, out old1, out old2);
                             Scene.TempLine = new Line();
@@ -381,7 +389,7 @@ namespace BELRORO.Modes
                         break;
                     case 2:
                         {
-                            if (SectionScene.showSectionOnAlignment)
+                            if (SectionScene?.showSectionOnAlignment == true)
                             {
                                 // Middle dragging is disabled on the alignment; returning here
                                 // also skips the Invalidate.
@@ -411,8 +419,15 @@ namespace BELRORO.Modes
                 // After any handle move, the direction marker and section use the first and last
                 // points.
                 Scene.AddDirectionTriangle(Scene.TempLine.Points[0], Scene.TempLine.Points[Scene.TempLine.Points.Count - 1]);
-                DTMscene = (DTMScene)Scene;
-                SectionScene.GenerateCrossSection(DTMscene.ForegroundModel, Scene.TempLine.Points[0], Scene.TempLine.Points[Scene.TempLine.Points.Count - 1]);
+                DTMscene = Scene as DTMScene;
+                if (DTMscene != null)
+                {
+                    SectionScene.GenerateCrossSection(DTMscene.ForegroundModel, Scene.TempLine.Points[0], Scene.TempLine.Points[Scene.TempLine.Points.Count - 1]);
+                }
+                else
+                {
+                    (Scene.ParentView as ICrossSection)?.GetCrossSection(Scene, e);
+                }
                 UpdateSectionBorders();
                 UpdateSectionPanels(hookID);
             }
@@ -483,8 +498,8 @@ namespace BELRORO.Modes
             }
             else
             {
-                DTMScene DTMscene = (DTMScene)scene;
-                if (DTMscene.ForegroundModel.Triangles != null && DTMscene.ForegroundModel.Triangles.Count > 0)
+                DTMScene DTMscene = scene as DTMScene;
+                if (DTMscene != null && DTMscene.ForegroundModel.Triangles != null && DTMscene.ForegroundModel.Triangles.Count > 0)
                 {
                     Ray ray = DTMscene.GetRayFromScreenPoint(e.X, e.Y);
                     Triangle intersectedTriangle = new Triangle();

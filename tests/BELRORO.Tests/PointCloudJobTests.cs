@@ -680,6 +680,36 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E17_ALiveSectionDrawnOnTheCloudShowsThePointsWithinItsSweep()
+        {
+            string las = Las("live", 4000, 24);
+            Desk.Run(() =>
+            {
+                double sweep = ApplicationSettings.Section.SweepDistance;
+                try
+                {
+                    ApplicationSettings.Section.SweepDistance = 1;
+                    PointCloudView view = OpenCloud(las);
+                    view.DoToolBarAction(Action.LiveSection);
+                    Assert.IsType<LiveSectionMode>(view.CurrentInterfaceMode);
+                    Click(Original(view), 1010, 2020);
+                    Click(Original(view), 1050, 2020);
+                    Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
+                    Desk.Pump(300);
+                    CrossSection section = view.SectionView.LiveSection;
+                    long inner = CountInside(view.CurrentOctree, p => p.X > 1010.2 && p.X < 1049.8 && Math.Abs(p.Y - 2020) < 0.45);
+                    long outer = CountInside(view.CurrentOctree, p => p.X > 1009.8 && p.X < 1050.2 && Math.Abs(p.Y - 2020) < 0.55);
+                    Assert.InRange(section.OriginalPoints.Count, inner, outer);
+                    Assert.True(inner > 20);
+                }
+                finally
+                {
+                    ApplicationSettings.Section.SweepDistance = sweep;
+                }
+            });
+        }
+
+        [Fact]
         public void E17_ClearingTheSectionStripReleasesEveryBuffer()
         {
             string las = Las("section", 1000, 16);
