@@ -152,6 +152,13 @@ namespace BELRORO.Controls
                             GL.UniformMatrix4(shaderRGBAMatrixLoc, 1, false, array);
                         }
                         GL.UseProgram(0);
+                        // A background terrain model goes first, so in plan the cloud shows over it.
+                        if (shaderRGB != 0U && RenderItems.TryGetValue(RenderItemType.BackgroundModel, out RenderItem terrain))
+                        {
+                            GL.UseProgram(shaderRGB);
+                            GL.BindVertexArray(terrain.Vao);
+                            GL.DrawArrays(PrimitiveType.Triangles, 0, terrain.Count);
+                        }
                         RenderForeground();
                         if (ApplicationSettings.PointCloud.GetShowString(Type) && Program.FileController.CurrentAlignment != null && Program.FileController.CurrentAlignment.RenderItem != null)
                         {

@@ -793,7 +793,7 @@ namespace BELRORO.Views
 			
 			public void RedrawSection()
 			{
-				
+				SectionView?.RedrawSection();
 			}
 
 			public void ManageSectionChainages()

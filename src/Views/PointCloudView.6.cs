@@ -247,8 +247,27 @@ namespace BELRORO.Views
         {
         }
 
+        /// <summary>
+        /// Draws a terrain model's filled (contourable) surface triangles in both scenes, in their
+        /// surface colours, X and Y relative to the centre of B and Z as it is. The model's own
+        /// Show flags decide, as in the terrain scenes (ShowSettings carries no option).
+        /// </summary>
         public void LoadBackgroundModel(Datasource model, BELMETO.Models.Rendering.ShowSettings showSettings)
         {
+            DTM dtm = model as DTM;
+            if (dtm == null)
+                return;
+            Point3D centre = B.Center;
+            var triangles = (dtm.ShowSettingsEnabled && dtm.ShowSurfaces ? dtm.Surfaces : new List<TriangleSurface>()).Where(s => s.Contour).SelectMany(s => s.Triangles).ToList();
+            float[] vertices = triangles.SelectMany(t => new[] { t.Point1, t.Point2, t.Point3 }).SelectMany(p => new[] { (float)(p.X - centre.X), (float)(p.Y - centre.Y), (float)p.Z }).ToArray();
+            float[] colors = triangles.SelectMany(t => Enumerable.Repeat(new[] { t.Surface.R / 255f, t.Surface.G / 255f, t.Surface.B / 255f }, 3).SelectMany(c => c)).ToArray();
+            foreach (PCScene scene in new PCScene[] { originalDataControl, selectedDataControl })
+            {
+                scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.BackgroundModel);
+                if (triangles.Count > 0)
+                    scene.LoadRenderItem(BELMETO.Models.Rendering.RenderItemType.BackgroundModel, triangles.Count * 3, vertices, colors);
+                scene.Invalidate();
+            }
         }
 
         public void UnloadModel(DTM model)

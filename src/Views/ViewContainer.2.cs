@@ -845,9 +845,23 @@ namespace BELRORO.Views
             view.OpenPointCloud();
         }
 
+        /// <summary>
+        /// Reads a model chosen as File > Open chooses one and hands it to the point-cloud view to
+        /// draw behind its cloud; a file that cannot be read gets Open's message.
+        /// </summary>
         internal virtual void FileLoadBackgroundModel()
         {
-
+            OpenFileDialog openFile = new OpenFileDialog { Title = Program.Language["MB_0117"], Filter = "BELMETO File (*.belmeto;) | *.belmeto; " };
+            if (openFile.ShowDialog() != DialogResult.OK)
+                return;
+            try
+            {
+                (CurrentView as PointCloudView)?.LoadBackgroundModel(FileController.LoadFile(openFile.FileName), new BELMETO.Models.Rendering.ShowSettings());
+            }
+            catch (Exception)
+            {
+                Forms.BELMETOMessageBox.Show(Program.Language["MB_0035"], Program.Language["MB_0036"], MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
 
         /// <summary>

@@ -250,6 +250,39 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E1_LoadBackgroundModelDrawsTheModelsTrianglesUnderTheCloud()
+        {
+            string las = Las("terrain", 3000, 4);
+            // Two triangles over the cloud's 60 x 40 m, written by the program's own writer.
+            var model = new DTM { Name = "under" };
+            DTMPoint[] p = { new DTMPoint(1000, 2000, 10), new DTMPoint(1060, 2000, 13), new DTMPoint(1060, 2040, 13), new DTMPoint(1000, 2040, 10) };
+            for (int i = 0; i < p.Length; i++)
+            {
+                p[i].PointID = "u" + (i + 1);
+                model.Points.Add(p[i]);
+            }
+            model.Triangles.Add(new Triangle(model.GetSurface(1), p[0], p[1], p[2]));
+            model.Triangles.Add(new Triangle(model.GetSurface(1), p[0], p[2], p[3]));
+            string path = Path.Combine(dir, "under.belmeto");
+            Assert.True(new BELMETO.Native.BELMETOFile.BELMETOWrite().WriteFile(model, path, "Test"));
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Desk.Dialogs.Enqueue(Desk.FileDialog(path));
+                Call(Program.MainForm, "MenuPCLoadBackgroundModel_Click", null, EventArgs.Empty);
+                var item = Original(view).RenderItems[BELMETO.Models.Rendering.RenderItemType.BackgroundModel];
+                var data = new float[item.Count * 3];
+                Original(view).MakeCurrent();
+                GL.BindBuffer(BufferTarget.ArrayBuffer, item.VboXyz);
+                GL.GetBufferSubData(BufferTarget.ArrayBuffer, IntPtr.Zero, (IntPtr)(data.Length * sizeof(float)), data);
+                Point3D centre = view.B.Center;
+                var expected = new[] { 0, 1, 2, 0, 2, 3 }.Select(i => $"{p[i].X:0.000} {p[i].Y:0.000} {p[i].Z:0.000}");
+                var drawn = Enumerable.Range(0, item.Count).Select(i => $"{data[3 * i] + centre.X:0.000} {data[3 * i + 1] + centre.Y:0.000} {data[3 * i + 2]:0.000}");
+                Assert.Equal(expected, drawn);
+            });
+        }
+
+        [Fact]
         public void E2_ImportingAnXyzFileConvertsItWithTheColumnsChosenInTheAsciiDialog()
         {
             var points = Ground(2500, 3);

@@ -28,6 +28,8 @@ namespace BELMETO.Models.Rendering
         /// <summary>The tunnel shape along the alignment, as triangles.</summary>
         TunnelShape,
         /// <summary>The tunnel shape's rings along the alignment, as line pairs.</summary>
-        TunnelShapeIntervals
+        TunnelShapeIntervals,
+        /// <summary>A background terrain model's triangles, coloured per vertex.</summary>
+        BackgroundModel
     }
 }
