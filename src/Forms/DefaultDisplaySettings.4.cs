@@ -124,9 +124,9 @@ namespace BELRORO.Forms
                 }
 
                 exportShapeControl.LayerName = specifyLayer.Value;
-                // The layer name is also written back to the current geometry's control, and it
-                // stays there even if the save dialog below is cancelled.
-                currentControl.LayerName = specifyLayer.Value;
+                // The layer name is also written back to the current geometry's control and to
+                // the dialog's field that OK saves, even if the save dialog below is cancelled.
+                layerName = currentControl.LayerName = specifyLayer.Value;
             }
 
             foreach (DataGridViewRow row in dataGridShapeControl.Rows)

@@ -102,8 +102,8 @@ namespace BELRORO.Forms
 
               var design = (string)row.Cells[colDesign.Name].Value;
               var dynamic = (string)row.Cells[colDynamic.Name].Value;
-              // Morphing is on only when the cell text is exactly "Yes".
-              var morph = row.Cells[colMorph.Name].Value?.ToString() == "Yes";
+              // Morphing is on only when the cell shows the localised "yes" label.
+              var morph = row.Cells[colMorph.Name].Value?.ToString() == Program.Language["MB_YES"];
 
               var item = new ShapeControlItem { Chainage = chainage };
 

@@ -216,6 +216,102 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void F1_ShapeControlGridExportedToAnShcAndImportedBackIsHandedToTheView()
+        {
+            string shc = Path.Combine(dir, "control.SHC");
+            foreach (string name in new[] { "design.NRGSHP", "profile.NRGSHP" })
+            {
+                File.WriteAllText(Path.Combine(Pictures, name), string.Join(Environment.NewLine, ";BELMETO Shape File Version 2", "[settings]", "layer=", "[elements]",
+                    "0,0,0,4,2,", "0,4,0,0,2,"));
+            }
+            Desk.Run(() =>
+            {
+                bool single = ApplicationSettings.Tunnel.IsSingleShape;
+                string yes = Program.Language["MB_YES"], no = Program.Language["MB_NO"];
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    // The grid's multiple-shape page, under a language file whose yes and no are Ja and Nein.
+                    ApplicationSettings.Tunnel.IsSingleShape = false;
+                    Program.Language["MB_YES"] = "Ja";
+                    Program.Language["MB_NO"] = "Nein";
+                    ShapeControl control = view.Geometry.ShapeControl;
+                    control.LayerName = "Tunnel";
+                    control.ShapeItems.Add(new ShapeControlItem { Chainage = 10, Design = "design.NRGSHP", DynamicProfile = "profile.NRGSHP", MorphShape = true });
+                    control.ShapeItems.Add(new ShapeControlItem { Chainage = 40.5, Design = "profile.NRGSHP", DynamicProfile = "None" });
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is DefaultDisplaySettings)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Call(form, "buttonExportControl_Click", null, EventArgs.Empty);
+                            Call(form, "buttonClearControl_Click", null, EventArgs.Empty);
+                            Call(form, "buttonImportControl_Click", null, EventArgs.Empty);
+                            Call(form, "buttonOk_Click", null, EventArgs.Empty);
+                        }));
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(shc));
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(shc));
+                    Call(Program.MainForm, "MenuPCTunnelSettings_Click", null, EventArgs.Empty);
+
+                    string[] rows = File.ReadAllLines(shc).SkipWhile(l => l.Trim() != "[items]").Skip(1).ToArray();
+                    Assert.Equal(new[] { "10,design.NRGSHP,profile.NRGSHP,1", "40.5,profile.NRGSHP,None,0" }, rows);
+                    Assert.Equal(new[] { "10|design.NRGSHP|profile.NRGSHP|True", "40.5|profile.NRGSHP|None|False" },
+                        view.Geometry.ShapeControl.ShapeItems.Select(i => Number(i.Chainage) + "|" + i.Design + "|" + i.DynamicProfile + "|" + i.MorphShape).ToArray());
+                    Assert.True(view.Geometry.ShapeControl.Shapes.ContainsKey("profile.NRGSHP"));
+                }
+                finally
+                {
+                    ApplicationSettings.Tunnel.IsSingleShape = single;
+                    Program.Language["MB_YES"] = yes;
+                    Program.Language["MB_NO"] = no;
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        [Fact]
+        public void F1_ExportingAShapeControlWithoutALayerAsksForOneAndOkKeepsItOnTheView()
+        {
+            string shc = Path.Combine(dir, "control.SHC");
+            Desk.Run(() =>
+            {
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    Assert.Equal("", view.Geometry.ShapeControl.LayerName);
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is DefaultDisplaySettings)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Call(form, "buttonExportControl_Click", null, EventArgs.Empty);
+                            Call(form, "buttonOk_Click", null, EventArgs.Empty);
+                        }));
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is UserPrompt)) return false;
+                        Field<TextBox>(form, "textBox").Text = "Lining";
+                        Call(form, "buttonConformation_Click", null, EventArgs.Empty);
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(shc));
+                    Call(Program.MainForm, "MenuPCTunnelSettings_Click", null, EventArgs.Empty);
+
+                    Assert.Contains("layer=Lining", File.ReadAllLines(shc));
+                    Assert.Equal("Lining", view.Geometry.ShapeControl.LayerName);
+                }
+                finally
+                {
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        [Fact]
         public void F2_EditShapesSavesANewCircleShapeAndHandsItToTheTunnelView()
         {
             string file = Path.Combine(Pictures, "circle.NRGSHP");
