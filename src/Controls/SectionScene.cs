@@ -176,6 +176,15 @@ namespace BELRORO.Controls
 
 					//Load everything in batches by shader
 					RenderSection();
+					// The section's closest point, over its points, in its own colour.
+					if (shaderOffsetRGB != 0 && RenderItems.TryGetValue(RenderItemType.SectionMarkerPoint, out RenderItem closest))
+					{
+						GL.UseProgram(shaderOffsetRGB);
+						GL.Uniform3(shaderOffsetRGBOffsetLoc, 0f, 0f, 0f);
+						GL.PointSize((float)ApplicationSettings.Section.ClosestPointSize);
+						GL.BindVertexArray(closest.Vao);
+						GL.DrawArrays(PrimitiveType.Points, 0, closest.Count);
+					}
 					if (ApplicationSettings.DTM.ShowPoints && RenderItems.TryGetValue(RenderItemType.SelectedPoints, out RenderItem selectedPts))
                     {
 						GL.UseProgram(shaderUniformColor);
@@ -452,9 +461,20 @@ namespace BELRORO.Controls
 					//Render points
 					if (model.ShowPoints && model.AllPointsRenderItem != null && BindOrCreateVAO(model.AllPointsRenderItem))
 					{
-						Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Colour")));
-						GL.Uniform4(shaderUniformColorLoc, (float)c.R / 255f, (float)c.G / 255f, (float)c.B / 255f, 1f);
-						GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Size")));
+						// Points that carry their own colours (a section view's section) are drawn
+						// in them at the section point size.
+						if (model.AllPointsRenderItem.Type != VertexBufferType.XYZ && shaderOffsetRGB != 0)
+						{
+							GL.UseProgram(shaderOffsetRGB);
+							GL.Uniform3(shaderOffsetRGBOffsetLoc, 0f, 0f, 0f);
+							GL.PointSize((float)ApplicationSettings.Section.PointSize);
+						}
+						else
+						{
+							Color c = Color.FromArgb(Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Colour")));
+							GL.Uniform4(shaderUniformColorLoc, (float)c.R / 255f, (float)c.G / 255f, (float)c.B / 255f, 1f);
+							GL.PointSize((float)Convert.ToInt32(Program.RegistryController.GetRegistrySetting("BELMETO", "Display Settings", "Live Section Point Size")));
+						}
 						GL.DrawArrays(PrimitiveType.Points, 0, model.AllPointsRenderItem.Count[0]);
 					}
 				}

@@ -107,16 +107,19 @@ namespace BELRORO.Views
         }
 
         /// <summary>
-        /// The section as a model of the section scene: its points at (along, level), and the
-        /// design shape, dynamic profile, rails and best fit as lines on their own layers.
+        /// The section as a model of the section scene: its points at (along, level), in their
+        /// original colours or the section point colour, and the design shape, dynamic profile,
+        /// rails and best fit as lines on their own layers.
         /// </summary>
         private DTM BuildSectionModel(BELMETO.Models.CrossSection section)
         {
             DTM model = new DTM { Name = section.Name };
             Bounds bounds = new Bounds();
+            Color pointColour = ApplicationSettings.Section.PointColor;
+            bool original = ApplicationSettings.Section.UsePointColor;
             foreach (SectionPoint p in section.OriginalPoints)
             {
-                model.Points.Add(new DTMPoint(p.X, p.Y, 0.0) { R = p.R, G = p.G, B = p.B });
+                model.Points.Add(new DTMPoint(p.X, p.Y, 0.0) { R = original ? p.R : pointColour.R, G = original ? p.G : pointColour.G, B = original ? p.B : pointColour.B });
                 bounds.Update(p.X, p.Y, 0.0);
             }
             Color shape = ApplicationSettings.Tunnel.ShapeColor;
@@ -134,6 +137,28 @@ namespace BELRORO.Views
             model.ModelOffset = bounds.Center;
             model.UpdateBounds = false;
             return model;
+        }
+
+        /// <summary>
+        /// Loads the drawn model's points with their colours (the scene draws them at the section
+        /// point size) and, when shown, marks the section's closest point (the cloud point nearest
+        /// the cursor when the section was taken) in its original colour or the closest point colour.
+        /// </summary>
+        private void RenderSectionPoints(DTM model, BELMETO.Models.CrossSection section)
+        {
+            Point3D offset = model.ModelOffset;
+            Program.MainForm.DeleteSharedRenderItem(model.AllPointsRenderItem);
+            model.AllPointsRenderItem = new BELMETO.Models.Rendering.SharedRenderItem();
+            Program.MainForm.CreateSharedRenderItem(model.AllPointsRenderItem, new List<int> { model.Points.Count },
+                model.Points.SelectMany(p => new[] { (float)(p.X - offset.X), (float)(p.Y - offset.Y), (float)p.Z }).ToArray(),
+                model.Points.SelectMany(p => new[] { p.R / 255f, p.G / 255f, p.B / 255f }).ToArray());
+            sectionScene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.SectionMarkerPoint);
+            CloudPoint closest = section.ClosestPoint;
+            if (closest == null || !ApplicationSettings.Section.ShowClosest) return;
+            BELMETO.Maths.Trig.DistanceAndOffsetFromLine(section.SectionCenter.X, section.SectionCenter.Y, section.Bearing, closest.X, closest.Y, out double along, out double _);
+            Color colour = ApplicationSettings.Section.UseClosestPointColor ? Color.FromArgb(closest.R, closest.G, closest.B) : ApplicationSettings.Section.ClosestPointColor;
+            sectionScene.LoadRenderItem(BELMETO.Models.Rendering.RenderItemType.SectionMarkerPoint, 1,
+                new[] { (float)(along - offset.X), (float)(closest.Z - offset.Y), 0f }, new[] { colour.R / 255f, colour.G / 255f, colour.B / 255f });
         }
 
         private static void AddSectionLines(DTM model, Bounds bounds, List<Point2D> points, string layer, Color colour, bool closed)

@@ -990,6 +990,7 @@ namespace BELRORO.Views
 
                         // Render the model.
                         model.RenderModel(null);
+                        if (CurrentSection != null) RenderSectionPoints(model, CurrentSection);
                         sectionScene.InitializeBounds(modelBounds);
                         sectionScene.Invalidate();
                     }
@@ -1019,18 +1020,21 @@ namespace BELRORO.Views
             sectionScene.ModelList[0] = model;
             sectionScene.foregroundModelSectionTakenFrom = model;
             model.RenderModel();
+            RenderSectionPoints(model, section);
             sectionScene.Type = SceneType.CROSSSECTION;
             sectionScene.InitializeBounds(model.Bounds);
             sectionScene.Invalidate();
             LoadGrid();
         }
+        /// <summary>Draws the shown section again in the section point colours now set.</summary>
         public void UpdateSectionPointColor()
         {
-
+            RedrawSection();
         }
+        /// <summary>Draws the shown section again with its closest point in the colour now set.</summary>
         public void UpdateSectionClosestPointColor()
         {
-
+            RedrawSection();
         }
         public void RemoveAllSections()
         {
@@ -1143,13 +1147,43 @@ namespace BELRORO.Views
         }
         #endregion
 
+        /// <summary>
+        /// The taken sections and the live section placed on the alignment take their design and
+        /// dynamic shapes again from the current alignment and the shape control, with the tunnel
+        /// settings now set; the shown section is drawn again.
+        /// </summary>
         public void UpdateSectionShapes()
         {
-
+            if (!Program.GetTunnel()) return;
+            System.ComponentModel.BackgroundWorker worker = null;
+            foreach (BELMETO.Models.CrossSection section in AlignmentSections())
+            {
+                section.GetSectionShapes(Program.FileController.CurrentAlignment, (SectionScene.ParentView ?? this).Geometry.ShapeControl, ApplicationSettings.Tunnel, ref worker);
+                CalculateSectionResults(section, -1);
+            }
+            RedrawSection();
         }
+        /// <summary>
+        /// The sections with a design shape are fitted again by the best fit method now set (and
+        /// hold vertical), their fitted shapes, data and results worked out again; the shown
+        /// section is drawn again.
+        /// </summary>
         public void UpdateSectionBestFit()
         {
-
+            if (!Program.GetTunnel()) return;
+            foreach (BELMETO.Models.CrossSection section in AlignmentSections().Where(s => s.DesignShape != null))
+            {
+                section.CalculateBestFit(ApplicationSettings.Tunnel, true, ApplicationSettings.Tunnel.BestFitMethod);
+                section.CalculateFittedShapes(Program.FileController.CurrentAlignment, (SectionScene.ParentView ?? this).Geometry.ShapeControl, ApplicationSettings.Tunnel);
+                CalculateSectionData(section, -1);
+                CalculateSectionResults(section, ApplicationSettings.Tunnel.BestFitMethod);
+            }
+            RedrawSection();
+        }
+        /// <summary>The taken sections and the live section that have a chainage on the alignment.</summary>
+        private IEnumerable<BELMETO.Models.CrossSection> AlignmentSections()
+        {
+            return CrossSectionList.Concat(new[] { LiveSection }).Where(s => s != null && s.Chainage != 1e20).Distinct().ToList();
         }
         /// <summary>Saves the taken chainages as one comma-separated line (.csv/.txt), the form Take Sections reads.</summary>
         public void SaveChainages()

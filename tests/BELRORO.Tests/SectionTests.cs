@@ -134,32 +134,78 @@ namespace BELRORO.Tests
             alignment = new Alignment();
             alignment.LoadNST(nst);
 
-            Shape circle = new Shape();
-            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 0, EndX = 0, EndY = 6, Radius = 3 });
-            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 6, EndX = 0, EndY = 0, Radius = 3 });
-            ShapeControl control = new ShapeControl();
-            control.Shapes.Add("Circle.NRGSHP", circle);
-            control.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "Circle.NRGSHP" });
-
             sectionView = new CrossSectionView { Dock = DockStyle.Fill };
             Form window = new Form { Width = 1000, Height = 500 };
             window.Controls.Add(sectionView);
             window.Show();
             foreach (double chainage in new[] { 40.0, 20.0, 60.0 })
+                sectionView.AddToChainages(Ring(sectionView, chainage, 0, Design(3)));
+        }
+
+        /// <summary>A shape control with a circular design of this radius centred 3 m above the alignment, from chainage 0.</summary>
+        private static ShapeControl Design(double radius)
+        {
+            Shape circle = new Shape();
+            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 3 - radius, EndX = 0, EndY = 3 + radius, Radius = radius });
+            circle.Elements.Add(new ShapeElement { StartX = 0, StartY = 3 + radius, EndX = 0, EndY = 3 - radius, Radius = radius });
+            ShapeControl control = new ShapeControl();
+            control.Shapes.Add("Circle.NRGSHP", circle);
+            control.ShapeItems.Add(new ShapeControlItem { Chainage = 0, Design = "Circle.NRGSHP" });
+            return control;
+        }
+
+        /// <summary>
+        /// A section at the chainage through a ring of points of radius 3.1 about (x, 3) across the
+        /// alignment, in the given colour, with its shapes from the control and its results.
+        /// </summary>
+        private static BELMETO.Models.CrossSection Ring(CrossSectionView view, double chainage, double x, ShapeControl control, byte r = 0, byte g = 0, byte b = 0)
+        {
+            BELMETO.Models.CrossSection section = new BELMETO.Models.CrossSection { Chainage = chainage, Name = "Ring", Alignment = "Tunnel" };
+            section.GenerateBoundsFromLineAndSweepDistance(new Point2D(10, chainage), new Point2D(-10, chainage), 1.0);
+            for (int i = 0; i < 360; i += 2)
             {
-                BELMETO.Models.CrossSection section = new BELMETO.Models.CrossSection { Chainage = chainage, Name = "Ring", Alignment = "Tunnel" };
-                section.GenerateBoundsFromLineAndSweepDistance(new Point2D(10, chainage), new Point2D(-10, chainage), 1.0);
-                for (int i = 0; i < 360; i += 2)
-                {
-                    double angle = i * Math.PI / 180;
-                    section.AddPoint(3.1 * Math.Sin(angle), chainage, 3 + 3.1 * Math.Cos(angle), 0, 0, 0);
-                }
-                section.CalculationPoints = section.OriginalPoints;
-                BackgroundWorker worker = null;
-                section.GetSectionShapes(alignment, control, new TunnelSettings(), ref worker);
-                sectionView.CalculateSectionResults(section, -1);
-                sectionView.AddToChainages(section);
+                double angle = i * Math.PI / 180;
+                section.AddPoint(x + 3.1 * Math.Sin(angle), chainage, 3 + 3.1 * Math.Cos(angle), r, g, b);
             }
+            section.CalculationPoints = section.OriginalPoints;
+            BackgroundWorker worker = null;
+            section.GetSectionShapes(alignment, control, new TunnelSettings(), ref worker);
+            view.CalculateSectionResults(section, -1);
+            return section;
+        }
+
+        /// <summary>
+        /// Runs a test on a section view of its own in its own window (closed afterwards), with
+        /// the section display settings put back after it.
+        /// </summary>
+        private static void OwnView(Action<CrossSectionView> test)
+        {
+            BELRORO.Settings.SectionSettings settings = ApplicationSettings.Section;
+            ApplicationSettings.Section = settings.Copy();
+            CrossSectionView view = new CrossSectionView { Dock = DockStyle.Fill };
+            try
+            {
+                using (Form window = new Form { Width = 800, Height = 400 })
+                {
+                    window.Controls.Add(view);
+                    window.Show();
+                    test(view);
+                }
+            }
+            finally
+            {
+                ApplicationSettings.Section = settings;
+            }
+        }
+
+        /// <summary>The colours of the vertices of a buffer of the view's scene, as the scene draws them.</summary>
+        private static System.Drawing.Color[] Colours(CrossSectionView view, uint buffer, int count)
+        {
+            float[] data = new float[3 * count];
+            view.SectionScene.MakeCurrent();
+            OpenTK.Graphics.OpenGL.GL.BindBuffer(OpenTK.Graphics.OpenGL.BufferTarget.ArrayBuffer, buffer);
+            OpenTK.Graphics.OpenGL.GL.GetBufferSubData(OpenTK.Graphics.OpenGL.BufferTarget.ArrayBuffer, IntPtr.Zero, (IntPtr)(data.Length * sizeof(float)), data);
+            return Enumerable.Range(0, count).Select(i => System.Drawing.Color.FromArgb((int)Math.Round(data[3 * i] * 255), (int)Math.Round(data[3 * i + 1] * 255), (int)Math.Round(data[3 * i + 2] * 255))).ToArray();
         }
 
         private static string NewFile(string extension) => Path.Combine(Folder, Guid.NewGuid().ToString("N") + extension);
@@ -310,6 +356,95 @@ namespace BELRORO.Tests
             Assert.True(PdfPages(pdf) >= 2);
             int rows = text.Split('\n').Count(l => l.TrimEnd().EndsWith(ApplicationSettings.Window.GetDecimalString(0.1)));
             Assert.Equal(3 * 180, rows);
+        }
+
+        [Fact]
+        public void ChangedShapeControlGivesTheSectionsTheirNewDesign()
+        {
+            Job(() => OwnView(view =>
+            {
+                view.AddToChainages(Ring(view, 30, 0, Design(3)));
+                Program.FileController.UpdateAlignment(alignment);
+                // The shape control now holds a design of radius 3.05: what Settings > Tunnel asks for.
+                view.Geometry.ShapeControl = Design(3.05);
+                view.UpdateSectionShapes();
+                Assert.All(view.CrossSectionList[0].Clearances, c => Assert.Equal(0.05, c.Z, 4));
+                List<BELMETO.Maths.StandardLine> design = view.SectionScene.ModelList[0].GetStandardLines().Where(l => l.Layer == "Design").ToList();
+                Assert.NotEmpty(design);
+                Assert.All(design, l => Assert.Equal(3.05, Math.Sqrt(l.StartPoint.X * l.StartPoint.X + (l.StartPoint.Y - 3) * (l.StartPoint.Y - 3)), 3));
+            }));
+        }
+
+        [Fact]
+        public void ChangedBestFitMethodGivesTheSectionsThatMethodsResults()
+        {
+            int method = ApplicationSettings.Tunnel.BestFitMethod;
+            Job(() => OwnView(view =>
+            {
+                // A ring 0.2 m right of the design's centre.
+                BELMETO.Models.CrossSection section = Ring(view, 30, 0.2, Design(3));
+                view.AddToChainages(section);
+                try
+                {
+                    ApplicationSettings.Tunnel.BestFitMethod = (int)BELMETO.Converters.BestFitEquationType.Circle;
+                    view.UpdateSectionBestFit();
+                    Assert.Equal(3.1.ToString("0.000"), section.Results[view.Radius]);
+                    Assert.Equal(0.2.ToString("0.000"), section.Results[view.CircleFitAxisOffsetX]);
+                    ApplicationSettings.Tunnel.BestFitMethod = (int)BELMETO.Converters.BestFitEquationType.Matrix;
+                    view.UpdateSectionBestFit();
+                    Assert.Equal(0.2.ToString("0.000"), section.Results[view.BestFitDX]);
+                    Assert.False(section.Results.ContainsKey(view.Radius));
+                }
+                finally
+                {
+                    ApplicationSettings.Tunnel.BestFitMethod = method;
+                }
+            }));
+        }
+
+        [Fact]
+        public void ChangedSectionPointColourRecoloursTheDrawnPoints()
+        {
+            Job(() => OwnView(view =>
+            {
+                view.AddToChainages(Ring(view, 30, 0, Design(3), 0, 200, 0));
+                System.Drawing.Color[] Drawn()
+                {
+                    var item = view.SectionScene.ModelList[0].AllPointsRenderItem;
+                    return Colours(view, item.VboRgba, item.Count[0]);
+                }
+                ApplicationSettings.Section.UsePointColor = false;
+                ApplicationSettings.Section.PointColor = System.Drawing.Color.FromArgb(255, 0, 0);
+                view.UpdateSectionPointColor();
+                Assert.Equal(180, Drawn().Length);
+                Assert.All(Drawn(), c => Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), c));
+                // Back to the points' original colours.
+                ApplicationSettings.Section.UsePointColor = true;
+                view.UpdateSectionPointColor();
+                Assert.All(Drawn(), c => Assert.Equal(System.Drawing.Color.FromArgb(0, 200, 0), c));
+            }));
+        }
+
+        [Fact]
+        public void ChangedClosestPointColourRecoloursTheMarkedPoint()
+        {
+            Job(() => OwnView(view =>
+            {
+                // The section taken with the cursor nearest the top of the ring.
+                BELMETO.Models.CrossSection section = Ring(view, 30, 0, Design(3), 0, 200, 0);
+                section.ClosestPoint = new CloudPoint(0, 30, 6.1, 0, 200, 0, 0);
+                view.AddToChainages(section);
+                BELMETO.Models.Rendering.RenderItem Marker() => view.SectionScene.RenderItems[BELMETO.Models.Rendering.RenderItemType.SectionMarkerPoint];
+                ApplicationSettings.Section.ShowClosest = true;
+                ApplicationSettings.Section.UseClosestPointColor = false;
+                ApplicationSettings.Section.ClosestPointColor = System.Drawing.Color.FromArgb(0, 0, 255);
+                view.UpdateSectionClosestPointColor();
+                Assert.Equal(new[] { System.Drawing.Color.FromArgb(0, 0, 255) }, Colours(view, Marker().VboRgba, Marker().Count));
+                // In its own colour.
+                ApplicationSettings.Section.UseClosestPointColor = true;
+                view.UpdateSectionClosestPointColor();
+                Assert.Equal(new[] { System.Drawing.Color.FromArgb(0, 200, 0) }, Colours(view, Marker().VboRgba, Marker().Count));
+            }));
         }
     }
 }
