@@ -118,7 +118,7 @@ namespace BELRORO
 
             if(this.BackgroundModels != null && this.BackgroundModels.Contains(dtmToRemove) == true)
             {
-                this.BackgroundModels.RemoveAt(removeIDX);
+                this.BackgroundModels.Remove(dtmToRemove);
             }
 
             dtmToRemove.DeleteModel();
@@ -587,7 +587,7 @@ namespace BELRORO
 
                 var view = Program.MainForm.CurrentView as DTMView;
 
-                var inputDTM = LoadFile(filePath, filelist, view.ForegroundModel, ThisModel);
+                var inputDTM = LoadFile(filePath, filelist, view?.ForegroundModel, ThisModel);
                 // A model built from a copy has no file of its own, so it is flagged as needing a
                 // save.
                 if (ThisModel != null)
@@ -699,7 +699,7 @@ namespace BELRORO
                 Program.MainForm.PopulateModelList();
                 Program.MainForm.EndProgressBar();
                 Program.MainForm.Cursor = Cursors.Default;
-                foreach (DTMView nextView in Program.FileController.CurrentViews)
+                foreach (DTMView nextView in Program.FileController.CurrentViews.OfType<DTMView>())
                 {
                     nextView.SetupShowSettingsTreeView();
                     nextView.LoadLayersList();
@@ -885,10 +885,9 @@ namespace BELRORO
         public static DTM LoadFile(String filePath, List<string> filelist = null, DTM WithinModel = null, DTM Inputmodel = null)
         {
             var currentProjectPath = Program.ProjectController.CurrentProject.ProjectPath + @"\" + Program.ProjectController.CurrentProject.Name + @"\Alignment Strings";
-            // The extension is what remains of the file name once the base name is removed,
-            // upper-cased: "survey.gpf" gives ".GPF". A model copied from Inputmodel may come
-            // without a path, and then has no extension.
-            var fileExtension = filePath == null ? "" : Path.GetFileName(filePath).Replace(Path.GetFileNameWithoutExtension(filePath), "").ToUpper();
+            // The extension, upper-cased: "survey.gpf" gives ".GPF". A model copied from
+            // Inputmodel may come without a path, and then has no extension.
+            var fileExtension = filePath == null ? "" : Path.GetExtension(filePath).ToUpper();
             var surveyModel = new DTM();
             if (Inputmodel != null)
             {

@@ -206,6 +206,14 @@ namespace BELRORO.Controls
                                 GL.Disable(EnableCap.Blend);
                             }
                         }
+                        // The outlines of the sections taken at chainages, in plan only.
+                        if (Is2D && shaderRGB != 0U && ApplicationSettings.PointCloud.GetShowSectionMarkers(Type) && RenderItems.TryGetValue(RenderItemType.SectionBounds, out RenderItem markers))
+                        {
+                            GL.UseProgram(shaderRGB);
+                            GL.LineWidth(1f);
+                            GL.BindVertexArray(markers.Vao);
+                            GL.DrawArrays(PrimitiveType.Lines, 0, markers.Count);
+                        }
                         if (SelectionPolygon != null && RenderItems.TryGetValue(RenderItemType.SelectionPolygon, out RenderItem renderItem1))
                         {
                             GL.UseProgram(shaderUniformColor);

@@ -1356,6 +1356,21 @@ namespace BELRORO.Views
                     if (clearances) sectionGrid.Sheets[0].SetText(i, 2, ApplicationSettings.Window.GetDecimalString(section.Clearances[i].Z));
                 }
             }
+            else if (ParentDTMView != null && sectionScene.ModelList != null && sectionScene.ModelList.Count > 0 && sectionScene.ModelList[0] != null)
+            {
+                // A DTM's live section: one row per point of the foreground model's section, its
+                // distance along the section line and its level.
+                System.ComponentModel.BindingList<DTMPoint> points = sectionScene.ModelList[0].Points;
+                sectionGrid.Sheets[0].ColumnCount = 2;
+                sectionGrid.Sheets[0].ColumnHeader.Cells[0, 0].Text = Program.Language["PC_0007"];
+                sectionGrid.Sheets[0].ColumnHeader.Cells[0, 1].Text = Level.Item1;
+                sectionGrid.Sheets[0].RowCount = points.Count;
+                for (int i = 0; i < points.Count; i++)
+                {
+                    sectionGrid.Sheets[0].SetText(i, 0, ApplicationSettings.Window.GetDecimalString(points[i].X));
+                    sectionGrid.Sheets[0].SetText(i, 1, ApplicationSettings.Window.GetDecimalString(points[i].Y));
+                }
+            }
 
             sectionGrid.ResumeLayout();
         }

@@ -871,6 +871,7 @@ namespace BELRORO.Views
 								// Existing sections are cleared on the worker thread before the
 								// new set is built.
 								SectionView.CrossSectionList.Clear();
+								ClearSectionBounds();
 
 								int i = 0;
 								
@@ -1054,10 +1055,52 @@ namespace BELRORO.Views
 				double modelY = modelCenter.Y;
 				
 				section.ClippingBox.SetBoundsBorders(ref color, ref normals, modelX, modelY, 0.0, 1f, 0.953f, 0.0588f);
+				
+				lock(sectionBounds)
+				{
+					sectionBounds[section] = (color, normals);
+				}
+				LoadSectionBounds();
 			}
 			
 			public void ClearSectionBounds()
 			{
+				lock(sectionBounds)
+				{
+					sectionBounds.Clear();
+				}
+				LoadSectionBounds();
+			}
+			
+			/// <summary>The plan outline (colours, vertices) of each section taken at a chainage.</summary>
+			readonly Dictionary<CrossSection, (float[], float[])> sectionBounds = new Dictionary<CrossSection, (float[], float[])>();
+			
+			/// <summary>
+			/// Hands every section outline to both scenes as one set of coloured lines, which the
+			/// scenes draw in plan when their section markers are shown.
+			/// </summary>
+			void LoadSectionBounds()
+			{
+				if(InvokeRequired)
+				{
+					Invoke(new MethodInvoker(LoadSectionBounds));
+					return;
+				}
+				float[] colors, vertices;
+				lock(sectionBounds)
+				{
+					colors = sectionBounds.Values.SelectMany(b => b.Item1).ToArray();
+					vertices = sectionBounds.Values.SelectMany(b => b.Item2).ToArray();
+				}
+				foreach(PCScene scene in new PCScene[]{ originalDataControl, selectedDataControl })
+				{
+					scene.UnloadRenderItem(RenderItemType.SectionBounds);
+					if(vertices.Length > 0)
+					{
+						scene.LoadRenderItem(RenderItemType.SectionBounds, vertices.Length / 3, vertices, colors);
+					}
+					scene.Invalidate();
+				}
 			}
 			
 			public void UpdateSectionBoundsColor(CrossSection section)
@@ -1077,7 +1120,14 @@ namespace BELRORO.Views
 				
 				section.ClippingBox.SetBoundsBorders(ref color, ref normals, modelX, modelY, 0.0, 1f, 0.953f, 0.0588f);
 				
-				originalDataControl.Invalidate();
+				lock(sectionBounds)
+				{
+					if(sectionBounds.ContainsKey(section))
+					{
+						sectionBounds[section] = (color, normals);
+					}
+				}
+				LoadSectionBounds();
 			}
 			
 			#endregion

@@ -116,7 +116,7 @@ namespace BELRORO.Views
                 BELMETOMessageBox.Show(Program.Language["MB_0020"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Process.Start(ApplicationSettings.Window.InstallationPath);
+            OpenFolder(ApplicationSettings.Window.InstallationPath);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace BELRORO.Views
             }
             // The project folder is the project path joined with the project name. GetAlignments
             // uses the same layout as the root of its Alignment Strings folder.
-            Process.Start(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name);
+            OpenFolder(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name);
         }
 
         /// <summary>
@@ -147,7 +147,18 @@ namespace BELRORO.Views
                 BELMETOMessageBox.Show(Program.Language["MB_0021"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Process.Start(ApplicationSettings.Window.SupportPath);
+            OpenFolder(ApplicationSettings.Window.SupportPath);
+        }
+
+        /// <summary>
+        /// Opens a folder in Explorer on Windows and elsewhere in the desktop's folder opener, which
+        /// needs the path with this system's separators. A bare folder path is no program, and
+        /// Mono cannot start it.
+        /// </summary>
+        private static void OpenFolder(string folder)
+        {
+            folder = folder.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer" : "xdg-open", "\"" + folder + "\"");
         }
 
         /// <summary>

@@ -314,6 +314,42 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C2_AFileWhoseNameIsPartOfItsExtensionOpens()
+        {
+            string path = Native("to", 1000, 2000);
+            Desk.Run(() =>
+            {
+                DTMView view = Open(path);
+                Assert.Empty(Desk.Messages);
+                Assert.Equal(9, view.ForegroundModel.Points.Count);
+            });
+        }
+
+        [Fact]
+        public void C2_OpeningBesideAPointCloudTabPlacesTheModelWithoutAnError()
+        {
+            string path = Native("north", 1000, 2000);
+            Desk.Run(() =>
+            {
+                PointCloudView cloud = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    Fresh();
+                    DTMView view = Open(path);
+                    Assert.Empty(Desk.Messages);
+                    Assert.Equal(path, view.ForegroundModel.FilePath);
+                }
+                finally
+                {
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    cloud.CloseCurrentProject();
+                    Program.MainForm.RemoveView(cloud, true);
+                    Desk.MessageAnswer = null;
+                }
+            });
+        }
+
+        [Fact]
         public void C3_TheRecentMenuListsOpenedFilesAndOpensTheOneClicked()
         {
             string north = Native("north", 1000, 2000), south = Native("south", 1000, 1900);
@@ -815,6 +851,22 @@ namespace BELRORO.Tests
                 Assert.Equal(tabs - 1, Tabs.TabCount);
                 Assert.DoesNotContain(view, Program.FileController.CurrentViews);
                 Assert.DoesNotContain(view.ForegroundModel, Program.FileController.DTMFiles);
+            });
+        }
+
+        [Fact]
+        public void C21_RemovingAModelTakesThatModelOutOfTheBackgrounds()
+        {
+            Desk.Run(() =>
+            {
+                var files = new FileController();
+                DTM a = files.CreateNewModel(), b = files.CreateNewModel(), c = files.CreateNewModel();
+                files.AddFile(a);
+                files.AddFile(b);
+                files.AddFile(c);
+                files.SetBackgroundModels(a);
+                files.RemoveFile(b);
+                Assert.Equal(new[] { c }, files.BackgroundModels);
             });
         }
 

@@ -959,6 +959,26 @@ namespace BELRORO.Tests
             });
         }
 
+        /// <summary>The live section view's grid lists the section's points: distance along and level.</summary>
+        [Fact]
+        public void LiveSectionListsItsPointsInTheGrid()
+        {
+            Desk.Run(() =>
+            {
+                DTMView view = Open(Ground(false));
+                DTMScene scene = view.GetCurrentScene();
+                Button(view, "buttonLiveSection");
+                Click(scene, 5, 50);
+                Click(scene, 95, 50);
+                DTM section = SectionOf(view);
+                FarPoint.Win.Spread.SheetView sheet = Field<FarPoint.Win.Spread.FpSpread>(view.SectionView, "sectionGrid").Sheets[0];
+                Assert.True(section.Points.Count >= 10);
+                Assert.Equal(section.Points.Count, sheet.RowCount);
+                Assert.Equal(ApplicationSettings.Window.GetDecimalString(section.Points[3].X), sheet.GetText(3, 0));
+                Assert.Equal(ApplicationSettings.Window.GetDecimalString(section.Points[3].Y), sheet.GetText(3, 1));
+            });
+        }
+
         [Fact]
         public void LiveSectionLockedToTheAlignmentIsSquareToItAndShowsTheStringsItCrosses()
         {

@@ -684,6 +684,34 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E23_OpenDtmFromThePointCloudMenuOpensTheModelInANewTerrainTab()
+        {
+            string las = Las("beside", 1000, 25);
+            string file = Path.Combine(dir, "beside.belmeto");
+            var model = new DTM { Name = "beside" };
+            foreach (var p in new[] { new DTMPoint(1000, 2000, 10), new DTMPoint(1010, 2000, 11), new DTMPoint(1000, 2010, 12) }) model.Points.Add(p);
+            new BELMETO.Native.BELMETOFile.BELMETOWrite().WriteFile(model, file, "Test");
+            Desk.Run(() =>
+            {
+                OpenCloud(las);
+                int tabs = Field<TabControl>(Program.MainForm, "TabControlMain").TabCount;
+                Desk.Dialogs.Enqueue(Desk.FileDialog(file));
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is BELMETO.Native.BELMETOFile.BELMETOAppendToCurrentModel)) return false;
+                    f.Controls.OfType<Button>().First(b => b.Text == "New Tab").PerformClick();
+                    return true;
+                });
+                Call(Program.MainForm, "MenuPCOpenDTM_Click", null, EventArgs.Empty);
+                Desk.Pump(300);
+                Assert.DoesNotContain(Desk.Messages, m => m.Contains(Program.Language["MB_0035"]));
+                Assert.Equal(tabs + 1, Field<TabControl>(Program.MainForm, "TabControlMain").TabCount);
+                DTMView view = Assert.IsType<DTMView>(Program.MainForm.CurrentView);
+                Assert.Equal(3, view.ForegroundModel.Points.Count);
+            });
+        }
+
+        [Fact]
         public void E16_TheFeatureFileChosenIsTheOneRead()
         {
             string features = Path.Combine(dir, "mine.ini");
@@ -826,7 +854,7 @@ namespace BELRORO.Tests
         }
 
         [Fact]
-        public void E18_SectionsAreTakenAtTheChainagesChosen()
+        public void E18_SectionsAreTakenAtTheChainagesChosenAndOutlinedOnThePlan()
         {
             string las = Las("sections", 4000, 22);
             Desk.Run(() =>
@@ -851,6 +879,11 @@ namespace BELRORO.Tests
                 List<CrossSection> sections = view.SectionView.CrossSectionList;
                 Assert.Equal(new[] { 10.0, 25.0, 40.0 }, sections.Select(c => c.Chainage));
                 Assert.All(sections, c => Assert.True(c.OriginalPoints.Count > 10));
+                // Each section's four-sided outline is drawn on the plan as four line pairs, and
+                // goes with the sections.
+                Assert.Equal(3 * 8, Original(view).RenderItems[BELMETO.Models.Rendering.RenderItemType.SectionBounds].Count);
+                view.SectionView.RemoveAllChainageSections();
+                Assert.False(Original(view).RenderItems.ContainsKey(BELMETO.Models.Rendering.RenderItemType.SectionBounds));
             });
         }
     }

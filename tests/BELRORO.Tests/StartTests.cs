@@ -260,6 +260,31 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void ShowProjectFolderOpensTheCurrentProjectsFolder()
+        {
+            string bin = Path.Combine(dir, "bin"), log = Path.Combine(dir, "opened.txt");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + log + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string oldPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + oldPath);
+            try
+            {
+                Desk.Run(() =>
+                {
+                    CurrentTestProject("Shown Project");
+                    Call(Program.MainForm, "MenuDTMProjectFolder_Click", null, EventArgs.Empty);
+                    Desk.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(dir), 10000);
+                });
+                Assert.Equal(Path.Combine(dir, "Shown Project"), File.ReadAllText(log).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", oldPath);
+            }
+        }
+
+        [Fact]
         public void DisplaySettingsNeverSavedStartAsTheOptionsDefaults()
         {
             Desk.Run(() =>

@@ -30,6 +30,8 @@ namespace BELMETO.Models.Rendering
         /// <summary>The tunnel shape's rings along the alignment, as line pairs.</summary>
         TunnelShapeIntervals,
         /// <summary>A background terrain model's triangles, coloured per vertex.</summary>
-        BackgroundModel
+        BackgroundModel,
+        /// <summary>The plan outlines of the sections taken at chainages, as line pairs coloured per vertex.</summary>
+        SectionBounds
     }
 }
