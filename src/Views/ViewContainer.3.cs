@@ -397,8 +397,8 @@ namespace BELRORO.Views
                     }
                 }
             }
-            //show the recent menu if we have one.
-            if (ApplicationSettings.Window.RecentFiles != null && ApplicationSettings.Window.RecentFiles.Count > 0)
+            //show the recent menu if we have one (the list SetupRecents fills it from).
+            if (Program.FileController.GetRecentFiles()?.Count > 0)
             {
                 // Old items are cleared so that exactly one placeholder remains. The placeholder
                 // gives the submenu a drop-down, which lets MenuPCRecent_DropDownOpening fire, and

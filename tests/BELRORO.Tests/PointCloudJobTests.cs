@@ -684,7 +684,7 @@ namespace BELRORO.Tests
         }
 
         [Fact]
-        public void E23_OpenDtmFromThePointCloudMenuOpensTheModelInANewTerrainTab()
+        public void E23_OpenDtmFromThePointCloudMenuOpensTheModelInANewTerrainTabAndItsRecentList()
         {
             string las = Las("beside", 1000, 25);
             string file = Path.Combine(dir, "beside.belmeto");
@@ -693,7 +693,7 @@ namespace BELRORO.Tests
             new BELMETO.Native.BELMETOFile.BELMETOWrite().WriteFile(model, file, "Test");
             Desk.Run(() =>
             {
-                OpenCloud(las);
+                PointCloudView cloud = OpenCloud(las);
                 int tabs = Field<TabControl>(Program.MainForm, "TabControlMain").TabCount;
                 Desk.Dialogs.Enqueue(Desk.FileDialog(file));
                 Desk.Dialogs.Enqueue(f =>
@@ -708,6 +708,14 @@ namespace BELRORO.Tests
                 Assert.Equal(tabs + 1, Field<TabControl>(Program.MainForm, "TabControlMain").TabCount);
                 DTMView view = Assert.IsType<DTMView>(Program.MainForm.CurrentView);
                 Assert.Equal(3, view.ForegroundModel.Points.Count);
+
+                // Back on the cloud's tab, File > Recent offers the model just opened.
+                Program.MainForm.MakeViewActive(cloud);
+                ToolStripMenuItem recent = Field<ToolStripMenuItem>(Program.MainForm, "MenuPCRecent");
+                Call(Program.MainForm, "MenuPCFile_DropDownOpening", null, EventArgs.Empty);
+                Assert.True(recent.Enabled);
+                Call(Program.MainForm, "MenuPCRecent_DropDownOpening", recent, EventArgs.Empty);
+                Assert.Contains(recent.DropDownItems.Cast<ToolStripItem>(), i => i.Text.Contains(file.Replace('/', '\\')) || i.Text.Contains(file));
             });
         }
 
