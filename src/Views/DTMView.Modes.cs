@@ -235,12 +235,28 @@ namespace BELRORO.Views
                 return;
             }
 
-            UncheckLastControlMode();
-            CurrentControlMode = new DriveThroughMode(dtmScene, start);
-            CheckModeButton(ControlModes.DriveThrough, true);
-            Program.MainForm.UpdateHelpText(CurrentControlMode.HelpText);
+            StartControlMode(ControlModes.DriveThrough, () => new DriveThroughMode(dtmScene, start));
+        }
 
-            // Modes the drive bans are ended and their buttons disabled until it ends.
+        /// <summary>
+        /// Street view: the next click on the model puts the eye there. The modes it bans are
+        /// ended and their buttons disabled until it ends.
+        /// </summary>
+        private void StreetView()
+        {
+            StartControlMode(ControlModes.StreetView, () => new StreetViewMode(dtmScene));
+        }
+
+        /// <summary>
+        /// Ends the last control mode and makes the new one current. The modes it bans are ended
+        /// and their buttons disabled until it ends.
+        /// </summary>
+        private void StartControlMode(ControlModes mode, Func<ControlMode> create)
+        {
+            UncheckLastControlMode();
+            CurrentControlMode = create();
+            CheckModeButton(mode, true);
+            Program.MainForm.UpdateHelpText(CurrentControlMode.HelpText);
             if (CurrentMovementMode != null && CurrentControlMode.BannedMovementModes.Contains(CurrentMovementMode.Mode))
             {
                 UncheckLastMovementMode();
@@ -258,35 +274,6 @@ namespace BELRORO.Views
                 EnableDisableButton(banned, false);
             }
             dtmScene.Invalidate();
-            dtmScene.Focus();
-        }
-
-        /// <summary>
-        /// Street view: the next click on the model puts the eye there. The modes it bans are
-        /// ended and their buttons disabled until it ends.
-        /// </summary>
-        private void StreetView()
-        {
-            UncheckLastControlMode();
-            CurrentControlMode = new StreetViewMode(dtmScene);
-            CheckModeButton(ControlModes.StreetView, true);
-            Program.MainForm.UpdateHelpText(CurrentControlMode.HelpText);
-            if (CurrentMovementMode != null && CurrentControlMode.BannedMovementModes.Contains(CurrentMovementMode.Mode))
-            {
-                UncheckLastMovementMode();
-            }
-            if (CurrentInterfaceMode != null && CurrentControlMode.BannedInterfaceModes.Contains(CurrentInterfaceMode.Mode))
-            {
-                SetDefaultInterfaceMode();
-            }
-            foreach (InterfaceModes banned in CurrentControlMode.BannedInterfaceModes)
-            {
-                EnableDisableButton(banned, false);
-            }
-            foreach (MovementModes banned in CurrentControlMode.BannedMovementModes)
-            {
-                EnableDisableButton(banned, false);
-            }
             dtmScene.Focus();
         }
 

@@ -14,6 +14,7 @@ using BELRORO.Forms;
 using BELRORO.Views;
 using Xunit;
 using Triangle = BELMETO.Models.Triangle;
+using static BELRORO.Tests.Reflect;
 
 namespace BELRORO.Tests
 {
@@ -89,27 +90,6 @@ namespace BELRORO.Tests
                 Program.FileController.ReplaceModel(Program.FileController.CreateNewModel(), first);
             }
             Desk.Pump(50);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                if (method != null) return method.Invoke(owner, args);
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         /// <summary>Clicks a menu item of the main window by its handler, as the menu does.</summary>
@@ -874,26 +854,12 @@ namespace BELRORO.Tests
         public void C21_OpenFileLocationOpensTheModelsFolder()
         {
             string path = Native("north", 1000, 2000);
-            string bin = Path.Combine(dir, "bin"), log = Path.Combine(dir, "opened.txt");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + log + "'\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
-            string oldPath = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + oldPath);
-            try
+            string opened = FolderOpener.Record(dir, () => Desk.Run(() =>
             {
-                Desk.Run(() =>
-                {
-                    Open(path);
-                    Pick(TabMenu(), "Open File Location");
-                    Desk.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(dir), 10000);
-                });
-                Assert.Contains(File.ReadAllLines(log), line => line.Trim().Trim('"') == dir);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", oldPath);
-            }
+                Open(path);
+                Pick(TabMenu(), "Open File Location");
+            }));
+            Assert.Equal(dir, opened.Trim('"'));
         }
 
         [Fact]

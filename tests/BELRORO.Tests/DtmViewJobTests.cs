@@ -13,6 +13,7 @@ using BELRORO.Services;
 using BELRORO.Views;
 using Xunit;
 using Triangle = BELMETO.Models.Triangle;
+using static BELRORO.Tests.Reflect;
 
 namespace BELRORO.Tests
 {
@@ -104,23 +105,6 @@ namespace BELRORO.Tests
             Program.MainForm.PopulateModelList();
             Desk.Pump(300);
             return view;
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            return method.Invoke(owner, args);
         }
 
         /// <summary>Clicks a main-window menu item by its field name.</summary>

@@ -24,6 +24,7 @@ using OpenTK.Graphics.OpenGL;
 using Xunit;
 using Action = BELRORO.Services.Action;
 using Timer = System.Windows.Forms.Timer;
+using static BELRORO.Tests.Reflect;
 
 namespace BELRORO.Tests
 {
@@ -161,27 +162,6 @@ namespace BELRORO.Tests
             Desk.WaitFor(() => view.CurrentOctree != null);
             Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.ProjectWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy);
             Desk.Pump(200);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                if (method != null) return method.Invoke(owner, args);
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
         }
 
         private static PCScene Original(PointCloudView view) => Field<PCScene>(view, "originalDataControl");

@@ -12,6 +12,7 @@ using BELRORO.Forms;
 using BELRORO.Views;
 using FarPoint.Win.Spread;
 using Xunit;
+using static BELRORO.Tests.Reflect;
 
 namespace BELRORO.Tests
 {
@@ -48,26 +49,6 @@ namespace BELRORO.Tests
                 Program.FileController.UpdateAlignment(null);
             });
             try { Directory.Delete(dir, true); } catch (IOException) { }
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (T)f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static void Call(object owner, string name, params object[] args)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (m != null) { m.Invoke(owner, args); return; }
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
         }
 
         /// <summary>A project folder in the temporary folder, registered and made current.</summary>
@@ -262,26 +243,12 @@ namespace BELRORO.Tests
         [Fact]
         public void ShowProjectFolderOpensTheCurrentProjectsFolder()
         {
-            string bin = Path.Combine(dir, "bin"), log = Path.Combine(dir, "opened.txt");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + log + "'\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
-            string oldPath = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + oldPath);
-            try
+            string opened = FolderOpener.Record(dir, () => Desk.Run(() =>
             {
-                Desk.Run(() =>
-                {
-                    CurrentTestProject("Shown Project");
-                    Call(Program.MainForm, "MenuDTMProjectFolder_Click", null, EventArgs.Empty);
-                    Desk.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(dir), 10000);
-                });
-                Assert.Equal(Path.Combine(dir, "Shown Project"), File.ReadAllText(log).Trim());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", oldPath);
-            }
+                CurrentTestProject("Shown Project");
+                Call(Program.MainForm, "MenuDTMProjectFolder_Click", null, EventArgs.Empty);
+            }));
+            Assert.Equal(Path.Combine(dir, "Shown Project"), opened);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ using BELRORO.Forms;
 using BELRORO.Forms.Tunnel;
 using BELRORO.Views;
 using Xunit;
+using static BELRORO.Tests.Reflect;
 
 namespace BELRORO.Tests
 {
@@ -76,27 +77,6 @@ namespace BELRORO.Tests
         private string ProjectFolder => Path.Combine(dir, project);
 
         private string Pictures => Path.Combine(ProjectFolder, "Pictures");
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        private static object Call(object owner, string name, params object[] args)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                if (method != null) return method.Invoke(owner, args);
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
-        }
 
         private static string Number(double value) => value.ToString("R", CultureInfo.InvariantCulture);
 
