@@ -126,6 +126,8 @@ namespace BELRORO.Views
             MenuDTMFile.Text = Program.Language["MN_FILE"];
             MenuDTMNew.Text = Program.Language["MW_0002"];
             MenuDTMOpen.Text = Program.Language["MW_0003"];
+            MenuDTMOpenDTM.Text = Program.Language["MW_0074"];
+            MenuDTMOpenPC.Text = Program.Language["MW_0042"];
             MenuDTMSave.Text = Program.Language["MB_SAVE"];
             MenuDTMSaveAs.Text = Program.Language["MB_SAVEAS"] + "...";
             MenuDTMRecent.Text = Program.Language["MW_0004"];

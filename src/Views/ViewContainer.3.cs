@@ -706,6 +706,7 @@ namespace BELRORO.Views
 
         private void MenuDTMOpenDTM_Click(object sender, EventArgs e)
         {
+            FileOpenDTM();
         }
 
         private void MenuDTMOpenPC_Click(object sender, EventArgs e)

@@ -133,6 +133,8 @@ namespace BELRORO.Views
         private ToolStripMenuItem MenuDTMFile;
         private ToolStripMenuItem MenuDTMNew;
         private ToolStripMenuItem MenuDTMOpen;
+        private ToolStripMenuItem MenuDTMOpenDTM;
+        private ToolStripMenuItem MenuDTMOpenPC;
         private ToolStripMenuItem MenuDTMSave;
         private ToolStripMenuItem MenuDTMSaveAs;
         private ToolStripMenuItem MenuDTMRecent;

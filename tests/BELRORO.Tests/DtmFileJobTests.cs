@@ -171,7 +171,8 @@ namespace BELRORO.Tests
         private static DTMView Open(string path)
         {
             Desk.Dialogs.Enqueue(Desk.FileDialog(path));
-            Menu("MenuDTMOpen_Click");
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMOpenDTM").PerformClick();
+            Desk.Pump(50);
             return Current;
         }
 

@@ -144,15 +144,16 @@ namespace BELRORO.Tests
         }
 
         /// <summary>
-        /// A new point-cloud tab, made as File > Open > Point Cloud makes it, with the LAS file
-        /// converted into it.
+        /// A new point-cloud tab with the LAS file converted into it: the terrain tab's
+        /// File > Open > Point Cloud, the file typed into its dialog.
         /// </summary>
-        private static PointCloudView OpenCloud(string las)
+        internal static PointCloudView OpenCloud(string las)
         {
-            PointCloudView view = Program.MainForm.CreateNewPointCloudView();
-            string name = Path.GetFileNameWithoutExtension(las);
-            string folder = Path.GetDirectoryName(las);
-            view.ConvertPointCloud(new List<string> { las }, name, folder + "\\" + name + "\\", folder + "\\" + name + ".nrgpc");
+            Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
+            Desk.Pump(50);
+            Desk.Dialogs.Enqueue(Desk.FileDialog(las));
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMOpenPC").PerformClick();
+            PointCloudView view = Assert.IsType<PointCloudView>(Program.MainForm.CurrentView);
             WaitForCloud(view);
             return view;
         }
@@ -221,7 +222,7 @@ namespace BELRORO.Tests
                 Desk.Pump(100);
                 Assert.False(Program.MainForm.CurrentView is PointCloudView);
                 Desk.Dialogs.Enqueue(Desk.FileDialog(Path.Combine(dir, "again.nrgpc")));
-                Call(Program.MainForm, "MenuDTMOpenPC_Click", null, EventArgs.Empty);
+                Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMOpenPC").PerformClick();
                 PointCloudView view = Assert.IsType<PointCloudView>(Program.MainForm.CurrentView);
                 WaitForCloud(view);
                 Assert.Equal(3000L, (long)view.CurrentOctree.NumAccepted);
