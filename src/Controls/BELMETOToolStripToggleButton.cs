@@ -21,9 +21,14 @@ namespace BELRORO.Controls
 
         }
 
+        /// <summary>
+        /// The hosted button's mouse-up is raised as this item's MouseUp, after the button has
+        /// flipped Checked; Mono's host raises no mouse events of its own.
+        /// </summary>
         protected override void OnSubscribeControlEvents(Control control)
         {
             base.OnSubscribeControlEvents(control);
+            control.MouseUp += (s, e) => OnMouseUp(e);
         }
 
         protected override void OnUnsubscribeControlEvents(Control control)

@@ -197,10 +197,11 @@ namespace BELRORO.Forms {
 		}
 		/// <summary>
 		/// Losing focus closes the popup, so clicking anywhere else dismisses it without a separate
-		/// close control.
+		/// close control. A close already under way (Mono raises LostFocus again while the closed
+		/// form is disposed) is not started again.
 		/// </summary>
 		protected override void OnLostFocus(EventArgs e) {
-			Close();
+			if (!Disposing) Close();
 			base.OnLostFocus(e);
 		}
 

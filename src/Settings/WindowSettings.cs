@@ -184,6 +184,7 @@ namespace BELRORO.Settings
             //belmeto.ini must exist
             if (!File.Exists(belmetoIniPath))
             {
+                BrgFormat = "Degrees";
                 return false;
             }
             try

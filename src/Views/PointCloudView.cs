@@ -216,30 +216,31 @@ namespace BELRORO.Views
 
         /// <summary>
         /// Handlers are added with += and never removed, so this must run only once per view or
-        /// each press fires its handler twice. Buttons react on MouseDown rather than Click.
+        /// each press fires its handler twice. Buttons react on MouseUp, once the button has
+        /// flipped Checked, rather than Click.
         /// </summary>
         public void SetupMenu()
         {
             // Select By Click
-            this.buttonPickPoint.MouseDown += this.buttonPickPoint_Click;
+            this.buttonPickPoint.MouseUp += this.buttonPickPoint_Click;
             this.buttonPickPoint.BELMETOToggleButtonControl.Image = Resources.Select;
             this.buttonPickPoint.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonPickPoint.BELMETOToggleButtonControl, Program.Language["TT_0001"]);
 
             // Zoom To Window
-            this.buttonZoomWindow.MouseDown += this.buttonZoomWindow_Click;
+            this.buttonZoomWindow.MouseUp += this.buttonZoomWindow_Click;
             this.buttonZoomWindow.BELMETOToggleButtonControl.Image = Resources.ZoomWindow;
             this.buttonZoomWindow.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonZoomWindow.BELMETOToggleButtonControl, Program.Language["TT_0002"]);
 
             // Zoom Real time
-            this.buttonZoomRealTime.MouseDown += this.buttonZoomRealTime_Click;
+            this.buttonZoomRealTime.MouseUp += this.buttonZoomRealTime_Click;
             this.buttonZoomRealTime.BELMETOToggleButtonControl.Image = Resources.ZoomRealTime;
             this.buttonZoomRealTime.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonZoomRealTime.BELMETOToggleButtonControl, Program.Language["TT_0003"]);
 
             // Zoom Extents
-            this.buttonZoomExtents.MouseDown += this.buttonZoomExtents_Click;
+            this.buttonZoomExtents.MouseUp += this.buttonZoomExtents_Click;
             this.buttonZoomExtents.BELMETOToggleButtonControl.Image = Resources.ZoomExtents;
             // One-shot actions such as zoom extents, select all, deselect all, take sections,
             // filter and print do not stay checked. The other buttons toggle and show which mode
@@ -248,134 +249,134 @@ namespace BELRORO.Views
             this.viewTooltip.SetToolTip(this.buttonZoomExtents.BELMETOToggleButtonControl, Program.Language["TT_0004"]);
 
             // Pan
-            this.buttonPan.MouseDown += this.buttonPan_Click;
+            this.buttonPan.MouseUp += this.buttonPan_Click;
             this.buttonPan.BELMETOToggleButtonControl.Image = Resources.Pan;
             this.buttonPan.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonPan.BELMETOToggleButtonControl, Program.Language["TT_0005"]);
 
             // Rotation
-            this.buttonRotate.MouseDown += this.buttonRotate_Click;
+            this.buttonRotate.MouseUp += this.buttonRotate_Click;
             this.buttonRotate.BELMETOToggleButtonControl.Image = Resources.Rotate;
             this.buttonRotate.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonRotate.BELMETOToggleButtonControl, Program.Language["TT_0006"]);
 
             // Add Point
-            this.buttonAddPoint.MouseDown += this.buttonAddPoint_Click;
+            this.buttonAddPoint.MouseUp += this.buttonAddPoint_Click;
             this.buttonAddPoint.BELMETOToggleButtonControl.Image = Resources.AddFeature;
             this.buttonAddPoint.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(buttonAddPoint.BELMETOToggleButtonControl, Program.Language["TT_0007"]);
 
             //Delete Point
-            this.buttonDeletePoint.MouseDown += this.buttonDeletePoint_Click;
+            this.buttonDeletePoint.MouseUp += this.buttonDeletePoint_Click;
             this.buttonDeletePoint.BELMETOToggleButtonControl.Image = Resources.DeletePoint;
             this.buttonDeletePoint.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonDeletePoint.BELMETOToggleButtonControl, Program.Language["TT_0008"]);
 
             //Drag Point
-            this.buttonDragPoint.MouseDown += this.buttonDragPoint_Click;
+            this.buttonDragPoint.MouseUp += this.buttonDragPoint_Click;
             this.buttonDragPoint.BELMETOToggleButtonControl.Image = Resources.DragPoint;
             this.buttonDragPoint.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonDragPoint.BELMETOToggleButtonControl, Program.Language["TT_0010"]);
 
             // Add Line
-            this.buttonAddLine.MouseDown += this.buttonAddLine_Click;
+            this.buttonAddLine.MouseUp += this.buttonAddLine_Click;
             this.buttonAddLine.BELMETOToggleButtonControl.Image = Resources.AddLine;
             this.buttonAddLine.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonAddLine.BELMETOToggleButtonControl, Program.Language["TT_0011"]);
 
-            this.buttonInsertPointOnLine.MouseDown += this.buttonInsertPointOnLine_Click;
+            this.buttonInsertPointOnLine.MouseUp += this.buttonInsertPointOnLine_Click;
             this.buttonInsertPointOnLine.BELMETOToggleButtonControl.Image = Resources.InsertPoint;
             this.buttonInsertPointOnLine.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonInsertPointOnLine.BELMETOToggleButtonControl, Program.Language["TT_0012"]);
 
             // Select By Polygon
-            this.buttonSelectByPolygon.MouseDown += this.buttonSelectByPolygon_Click;
+            this.buttonSelectByPolygon.MouseUp += this.buttonSelectByPolygon_Click;
             this.buttonSelectByPolygon.BELMETOToggleButtonControl.Image = Resources.SelectPolygon;
             this.buttonSelectByPolygon.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonSelectByPolygon.BELMETOToggleButtonControl, Program.Language["TT_0015"]);
 
             // Deselect By Polygon
-            this.buttonDeselectByPolygon.MouseDown += this.buttonDeselectByPolygon_Click;
+            this.buttonDeselectByPolygon.MouseUp += this.buttonDeselectByPolygon_Click;
             this.buttonDeselectByPolygon.BELMETOToggleButtonControl.Image = Resources.DeselectPolygon;
             this.buttonDeselectByPolygon.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonDeselectByPolygon.BELMETOToggleButtonControl, Program.Language["TT_0016"]);
 
             //SelectWithinClosedLine
-            this.buttonSelectWithinClosedLine.MouseDown += this.buttonSelectWithinClosedLine_Click;
+            this.buttonSelectWithinClosedLine.MouseUp += this.buttonSelectWithinClosedLine_Click;
             this.buttonSelectWithinClosedLine.BELMETOToggleButtonControl.Image = Resources.PolyLineSelect;
             this.buttonSelectWithinClosedLine.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonSelectWithinClosedLine.BELMETOToggleButtonControl, Program.Language["TT_0105"]);
             // Select All
-            this.buttonSelectAll.MouseDown += this.buttonSelectAll_Click;
+            this.buttonSelectAll.MouseUp += this.buttonSelectAll_Click;
             this.buttonSelectAll.BELMETOToggleButtonControl.Image = Resources.SelectAll;
             this.buttonSelectAll.BELMETOToggleButtonControl.CheckOnClick = false;
             this.viewTooltip.SetToolTip(this.buttonSelectAll.BELMETOToggleButtonControl, Program.Language["TT_0017"]);
 
             // Deselect All
-            this.buttonDeselectAll.MouseDown += this.buttonDeselectAll_Click;
+            this.buttonDeselectAll.MouseUp += this.buttonDeselectAll_Click;
             this.buttonDeselectAll.BELMETOToggleButtonControl.Image = Resources.SelectNone;
             this.buttonDeselectAll.BELMETOToggleButtonControl.CheckOnClick = false;
             this.viewTooltip.SetToolTip(this.buttonDeselectAll.BELMETOToggleButtonControl, Program.Language["TT_0018"]);
 
             // Drive Through
-            this.buttonDriveThrough.MouseDown += this.buttonDriveThrough_Click;
+            this.buttonDriveThrough.MouseUp += this.buttonDriveThrough_Click;
             this.buttonDriveThrough.BELMETOToggleButtonControl.Image = Resources.DriveThrough;
             this.buttonDriveThrough.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonDriveThrough.BELMETOToggleButtonControl, Program.Language["TT_0019"]);
 
             // Street View
-            this.buttonStreetView.MouseDown += this.buttonStreetView_Click;
+            this.buttonStreetView.MouseUp += this.buttonStreetView_Click;
             this.buttonStreetView.BELMETOToggleButtonControl.Image = Resources.StreetView;
             this.buttonStreetView.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonStreetView.BELMETOToggleButtonControl, Program.Language["TT_0020"]);
 
             // Take Sections
-            this.buttonTakeSections.MouseDown += this.buttonTakeSections_Click;
+            this.buttonTakeSections.MouseUp += this.buttonTakeSections_Click;
             this.buttonTakeSections.BELMETOToggleButtonControl.Image = Resources.TakeSections;
             this.buttonTakeSections.BELMETOToggleButtonControl.CheckOnClick = false;
             this.viewTooltip.SetToolTip(this.buttonTakeSections.BELMETOToggleButtonControl, Program.Language["TT_0021"]);
 
             // Take Single Section
-            this.buttonLiveSection.MouseDown += this.buttonCrossSection_Click;
+            this.buttonLiveSection.MouseUp += this.buttonCrossSection_Click;
             this.buttonLiveSection.BELMETOToggleButtonControl.Image = Resources.LiveSection;
             this.buttonLiveSection.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonLiveSection.BELMETOToggleButtonControl, Program.Language["TT_0022"]);
 
-            this.buttonLineToString.MouseDown += this.buttonLineToString_Click;
+            this.buttonLineToString.MouseUp += this.buttonLineToString_Click;
             this.buttonLineToString.BELMETOToggleButtonControl.Image = Resources.LineToString;
             this.buttonLineToString.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonLineToString.BELMETOToggleButtonControl, Program.Language["TT_0104"]);
 
             // Point To Point
-            this.buttonPointToPoint.MouseDown += this.buttonPointToPoint_Click;
+            this.buttonPointToPoint.MouseUp += this.buttonPointToPoint_Click;
             this.buttonPointToPoint.BELMETOToggleButtonControl.Image = Resources.Ruler;
             this.buttonPointToPoint.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonPointToPoint.BELMETOToggleButtonControl, Program.Language["TT_0023"]);
 
             // Filter Points
-            this.buttonFilter.MouseDown += this.buttonFilter_Click;
+            this.buttonFilter.MouseUp += this.buttonFilter_Click;
             this.buttonFilter.BELMETOToggleButtonControl.Image = Resources.FilterPoints;
             this.buttonFilter.BELMETOToggleButtonControl.CheckOnClick = false;
             this.viewTooltip.SetToolTip(this.buttonFilter.BELMETOToggleButtonControl, Program.Language["TT_0024"]);
 
             // Remove Filter
-            this.buttonFilterClear.MouseDown += this.buttonRemoveFilter_Click;
+            this.buttonFilterClear.MouseUp += this.buttonRemoveFilter_Click;
             this.buttonFilterClear.BELMETOToggleButtonControl.Image = Resources.ClearFilter;
             this.buttonFilterClear.BELMETOToggleButtonControl.Checked = false;
             this.viewTooltip.SetToolTip(this.buttonFilterClear.BELMETOToggleButtonControl, Program.Language["TT_0025"]);
 
             // Print Section
-            this.buttonPrintSection.MouseDown += this.buttonPrintSection_Click;
+            this.buttonPrintSection.MouseUp += this.buttonPrintSection_Click;
             this.buttonPrintSection.BELMETOToggleButtonControl.Image = Resources.Report;
             this.buttonPrintSection.BELMETOToggleButtonControl.CheckOnClick = false;
             this.viewTooltip.SetToolTip(this.buttonPrintSection.BELMETOToggleButtonControl, Program.Language["TT_0029"]);
 
-            this.buttonBreakLines.MouseDown += this.buttonBreakLines_Click;
+            this.buttonBreakLines.MouseUp += this.buttonBreakLines_Click;
             this.buttonBreakLines.BELMETOToggleButtonControl.Image = Resources.BreakLine;
             this.buttonBreakLines.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonBreakLines.BELMETOToggleButtonControl, Program.Language["TT_0110"]);
 
-            this.buttonDeleteArea.MouseDown += this.buttonDeleteArea_Click;
+            this.buttonDeleteArea.MouseUp += this.buttonDeleteArea_Click;
             this.buttonDeleteArea.BELMETOToggleButtonControl.Image = Resources.DeleteArea;
             this.buttonDeleteArea.BELMETOToggleButtonControl.CheckOnClick = true;
             this.viewTooltip.SetToolTip(this.buttonDeleteArea.BELMETOToggleButtonControl, Program.Language["TT_0112"]);

@@ -92,9 +92,9 @@ namespace BELRORO.Views
                 // The error is shown only when the path is known but the help file is absent.
                 if (File.Exists(helpfile))
                 {
-                    // Passing a document path opens it with the program associated with its file
+                    // The desktop's opener opens it with the program associated with its file
                     // type.
-                    Process.Start(helpfile);
+                    OpenFolder(helpfile);
                 }
                 else
                 {
@@ -151,9 +151,9 @@ namespace BELRORO.Views
         }
 
         /// <summary>
-        /// Opens a folder in Explorer on Windows and elsewhere in the desktop's folder opener, which
-        /// needs the path with this system's separators. A bare folder path is no program, and
-        /// Mono cannot start it.
+        /// Opens a folder, file or web address in Explorer on Windows and elsewhere in the
+        /// desktop's opener, which needs a path with this system's separators. A bare folder,
+        /// document or address is no program, and Mono cannot start it.
         /// </summary>
         private static void OpenFolder(string folder)
         {

@@ -207,7 +207,7 @@ namespace BELRORO.Views
 
         private void buyFullLicenseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start("https://www.vendor.example/Prices.html");
+            OpenFolder("https://www.vendor.example/Prices.html");
         }
 
         private void backgroundModelList_Click(object sender, EventArgs e)

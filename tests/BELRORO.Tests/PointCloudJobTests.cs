@@ -794,6 +794,68 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E19_OneClickOnThePointToPointButtonStartsItsModeAndASecondClosesIt()
+        {
+            string las = Las("ruler", 1000, 26);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                BELMETOToggleButton button = Field<BELMETOToolStripToggleButton>(view, "buttonPointToPoint").BELMETOToggleButtonControl;
+                var args = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                Call(button, "OnMouseDown", args);
+                Call(button, "OnMouseUp", args);
+                Assert.IsType<PointToPointMode>(view.CurrentInterfaceMode);
+                Call(button, "OnMouseDown", args);
+                Call(button, "OnMouseUp", args);
+                Assert.IsType<PickPointMode>(view.CurrentInterfaceMode);
+                Assert.False(button.Checked);
+            });
+        }
+
+        [Fact]
+        public void E19_OnANewInstallThePointToPointBearingIsShownInDegrees()
+        {
+            string las = Las("bearing", 1000, 27);
+            BELRORO.Settings.WindowSettings window = ApplicationSettings.Window;
+            Desk.Run(() =>
+            {
+                try
+                {
+                    // The start's own settings, with no belmeto.ini in the documents folder.
+                    ApplicationSettings.Window = new BELRORO.Settings.WindowSettings(new string[0], Application.ExecutablePath);
+                    PointCloudView view = OpenCloud(las);
+                    view.DoToolBarAction(Action.PointToPoint);
+                    Click(Original(view), 1010, 2010);
+                    Click(Original(view), 1022, 2015);
+                    Assert.Matches("^6[6-8]°[0-5][0-9]'[0-5][0-9]\"$", Field<TextBox>(view, "entryBearing").Text);
+                }
+                finally
+                {
+                    ApplicationSettings.Window = window;
+                }
+            });
+        }
+
+        [Fact]
+        public void E20_EscapeClosesThePointPopupOnceAndTheProgramGoesOn()
+        {
+            string las = Las("popup", 2000, 28);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Click(Original(view), 1020, 2015, MouseButtons.Right);
+                PointInfoForm popup = Assert.Single(Application.OpenForms.OfType<PointInfoForm>());
+                var closed = 0;
+                popup.FormClosed += (s, e) => closed++;
+                Call(popup, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                Desk.Pump(200);
+                Assert.Equal(1, closed);
+                Assert.True(popup.IsDisposed);
+                Assert.Same(view, Program.MainForm.CurrentView);
+            });
+        }
+
+        [Fact]
         public void E20_PickingShowsTheCloudPointUnderTheCursorInTheDataGrid()
         {
             string las = Las("pick", 3000, 18);

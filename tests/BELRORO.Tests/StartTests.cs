@@ -313,5 +313,33 @@ namespace BELRORO.Tests
                 Program.RegistryController.AddRegistrySetting("BELMETO", "Display Settings", saved[i, 0], saved[i, 1]);
             }
         }
+
+        [Fact]
+        public void HelpContentsHandsTheHelpFileToTheDesktopsOpener()
+        {
+            File.WriteAllText(Path.Combine(dir, "BELRORO.chm"), "help");
+            string installation = ApplicationSettings.Window.InstallationPath;
+            string opened = FolderOpener.Record(dir, () => Desk.Run(() =>
+            {
+                try
+                {
+                    ApplicationSettings.Window.InstallationPath = dir;
+                    Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMContents").PerformClick();
+                }
+                finally
+                {
+                    ApplicationSettings.Window.InstallationPath = installation;
+                }
+            }));
+            Assert.Equal(dir + "//BELRORO.chm", opened);
+        }
+
+        [Fact]
+        public void BuyFullLicenseHandsThePricesAddressToTheDesktopsOpener()
+        {
+            string opened = FolderOpener.Record(dir, () => Desk.Run(() =>
+                Field<ToolStripMenuItem>(Program.MainForm, "buyFullLicenseToolStripMenuItem").PerformClick()));
+            Assert.Equal("https://www.vendor.example/Prices.html", opened);
+        }
     }
 }
