@@ -1,12 +1,13 @@
 namespace BELMETO.Converters
 {
     /// <summary>
-    /// Best fit methods of a tunnel section, as stored in TunnelSettings.BestFitMethod (0 is no
-    /// best fit): shift the design shape to fit the points, or fit a circle to them.
+    /// Best fit methods of a tunnel section, as stored in TunnelSettings.BestFitMethod (the
+    /// place in the Tunnel > Settings list; 2 is no best fit): fit a circle to the points, or
+    /// shift the design shape to fit them.
     /// </summary>
     public enum BestFitEquationType
     {
-        Matrix = 1,
-        Circle = 2
+        Circle = 0,
+        Matrix = 1
     }
 }

@@ -52,10 +52,10 @@ namespace BELMETO.Maths
             }
         }
 
-        /// <summary>The machine of that name, or null.</summary>
+        /// <summary>The machine of that name, or a new machine without control points when no template has it.</summary>
         public TBMControlPoints GetCurrentMachine(string machineId)
         {
-            return MachineCoordinateSets.FirstOrDefault(m => string.Equals(m.TBMID, machineId, StringComparison.OrdinalIgnoreCase));
+            return MachineCoordinateSets.FirstOrDefault(m => string.Equals(m.TBMID, machineId, StringComparison.OrdinalIgnoreCase)) ?? new TBMControlPoints();
         }
 
         /// <summary>Reads the templates again; a missing file gives no machines.</summary>

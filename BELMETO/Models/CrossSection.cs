@@ -465,9 +465,9 @@ namespace BELMETO.Models
         }
 
         /// <summary>
-        /// Fits the calculation points: method 0 none, 1 (Matrix) the shift of the design shape
-        /// that best fits them (least squares on the clearances; across only when the vertical
-        /// alignment is held), 2 (Circle) the best circle through them. With recalculate set, the
+        /// Fits the calculation points: method 0 (Circle) the best circle through them, 1 (Matrix)
+        /// the shift of the design shape that best fits them (least squares on the clearances;
+        /// across only when the vertical alignment is held), any other none. With recalculate set, the
         /// clearances are worked out again first.
         /// </summary>
         public void CalculateBestFit(TunnelSettings tunnel, bool recalculate, int method)

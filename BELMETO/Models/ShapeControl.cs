@@ -214,7 +214,7 @@ namespace BELMETO.Models
                 ShapeControlItem next = i + 1 < rows.Count ? rows[i + 1] : null;
                 DesignShapeSegments.Add(new ShapeControlSegment
                 {
-                    StartChainage = row.Chainage,
+                    StartChainage = row.Chainage == 1e20 ? double.MinValue : row.Chainage,
                     EndChainage = next != null ? next.Chainage : double.MaxValue,
                     StartShape = row.Design ?? "None",
                     EndShape = next != null ? (next.Design ?? "None") : (row.Design ?? "None"),
@@ -222,7 +222,7 @@ namespace BELMETO.Models
                 });
                 DynamicShapeSegments.Add(new ShapeControlSegment
                 {
-                    StartChainage = row.Chainage,
+                    StartChainage = row.Chainage == 1e20 ? double.MinValue : row.Chainage,
                     EndChainage = next != null ? next.Chainage : double.MaxValue,
                     StartShape = row.DynamicProfile ?? "None",
                     EndShape = next != null ? (next.DynamicProfile ?? "None") : (row.DynamicProfile ?? "None"),
@@ -233,7 +233,10 @@ namespace BELMETO.Models
 
         private List<ShapeControlItem> OrderedItems()
         {
-            return (ShapeItems ?? new List<ShapeControlItem>()).Where(i => i.Chainage != 1e20).OrderBy(i => i.Chainage).ToList();
+            // A row without a chainage (1e20) is left out, unless it is the only row: the single
+            // shape of Tunnel > Settings, which applies at every chainage.
+            List<ShapeControlItem> items = ShapeItems ?? new List<ShapeControlItem>();
+            return items.Where(i => i.Chainage != 1e20 || items.Count == 1).OrderBy(i => i.Chainage).ToList();
         }
 
         /// <summary>The stretch that holds the chainage: the last row at or before it (rows before the first do not apply).</summary>

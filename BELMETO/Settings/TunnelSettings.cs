@@ -24,7 +24,7 @@ namespace BELMETO.Settings
         /// <summary>Clearances larger than this are left out of the results; 1e20 means none are.</summary>
         public double ExcludeClearences { get; set; }
 
-        /// <summary>0 no best fit, 1 fitted to the points (shift), 2 fitted circle (see BestFitEquationType).</summary>
+        /// <summary>0 fitted circle, 1 fitted to the points (shift), 2 no best fit (see BestFitEquationType).</summary>
         public int BestFitMethod { get; set; }
         public double Tolerance { get; set; }
         public Color WithinTolerance { get; set; }
@@ -120,7 +120,7 @@ namespace BELMETO.Settings
             IsSingleShape = true;
             HoldVerticalAlignment = false;
             ExcludeClearences = 1e20;
-            BestFitMethod = 0;
+            BestFitMethod = 2;
             Tolerance = 0.05;
             WithinTolerance = Color.LimeGreen;
             OutOfTolerance = Color.Red;
@@ -168,7 +168,7 @@ namespace BELMETO.Settings
             ChainageInterval = GetDouble(section, "ChainageInterval", ChainageInterval);
 
             // Values outside the ranges the dialogs offer keep the current ones.
-            if (BestFitMethod < 0 || BestFitMethod > 2) BestFitMethod = 0;
+            if (BestFitMethod < 0 || BestFitMethod > 2) BestFitMethod = 2;
             if (!Enum.IsDefined(typeof(FillType), OverbreakShadingType)) OverbreakShadingType = FillType.SOLIDFILL;
             if (!Enum.IsDefined(typeof(FillType), UnderbreakShadingType)) UnderbreakShadingType = FillType.SOLIDFILL;
             if (!Enum.IsDefined(typeof(OpacityPercent), ShapeOpacity)) ShapeOpacity = OpacityPercent.Opacity50;

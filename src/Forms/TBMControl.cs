@@ -346,7 +346,8 @@ namespace BELRORO.Forms
                 if (machineList.Items.Count > 0)
                 { currentMachine = machineList.Text; }
 
-                // A null result leaves CommonPoints empty, and ReCalc then skips the fit.
+                // A machine with no control points (no template) leaves CommonPoints empty, and
+                // ReCalc then skips the fit.
                 ControlPoints = MachineSet.GetCurrentMachine(currentMachine);
 
                 if (ControlPoints != null)

@@ -1016,10 +1016,8 @@ namespace BELRORO.Views
 									{
 										PopoutSection();
 									}
-									else
-									{
-										SectionView.SetupMode();
-									}
+
+									SectionView.SetupMode();
 									
 									originalDataControl.Invalidate();
 								}

@@ -92,7 +92,7 @@ namespace BELRORO.Tests
         }
 
         /// <summary>A LAS 1.2 file, point format 2 (RGB), scale 0.001.</summary>
-        private static void WriteLas(string path, List<CloudPoint> points)
+        internal static void WriteLas(string path, List<CloudPoint> points)
         {
             const double scale = 0.001;
             double ox = Math.Floor(points.Min(p => p.X)), oy = Math.Floor(points.Min(p => p.Y)), oz = Math.Floor(points.Min(p => p.Z));

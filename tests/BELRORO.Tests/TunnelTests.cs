@@ -147,6 +147,81 @@ namespace BELRORO.Tests
             Assert.Equal("0.050", Label("RearHzLabel"));
         }
 
+        /// <summary>
+        /// A tube of points, radius 3.05, its axis 0.10 m right of and 0.05 m above the straight
+        /// alignment "Tube" (north from (1000, 2000) at level 50 for 60 m), opened as a cloud with
+        /// that alignment current and a design circle of radius 3 about it among the project's shapes.
+        /// </summary>
+        private PointCloudView OpenTube()
+        {
+            var rnd = new Random(3);
+            string las = Path.Combine(dir, "tube.las");
+            PointCloudJobTests.WriteLas(las, Enumerable.Range(0, 20000).Select(i =>
+            {
+                double a = rnd.NextDouble() * 2 * Math.PI;
+                return new CloudPoint(1000.1 + 3.05 * Math.Cos(a), 2000 + rnd.NextDouble() * 60, 50.05 + 3.05 * Math.Sin(a), 200, 200, 200, 100);
+            }).ToList());
+            File.WriteAllLines(Path.Combine(Pictures, "circle.NRGSHP"), new[] { ";BELMETO Shape File Version 2", "[settings]", "layer=", "[elements]", "0,-3,0,3,3,", "0,3,0,-3,3," });
+            string nst = Path.Combine(ProjectFolder, "Alignment Strings", "Tube", "Tube.nst");
+            var made = new Alignment();
+            made.LineToString(new List<Point3D> { new Point3D(1000, 2000, 50), new Point3D(1000, 2060, 50) }, "Tube.nst");
+            made.SaveNST(nst);
+            var alignment = new Alignment();
+            alignment.LoadNST(nst);
+            Program.Permissions[2] = true;
+            PointCloudView view = PointCloudJobTests.OpenCloud(las);
+            Program.FileController.UpdateAlignment(alignment);
+            return view;
+        }
+
+        /// <summary>Tunnel > Settings: Single Shape with the design circle and the best fit at this place in its list, then OK.</summary>
+        private static void SingleShapeSettings(int bestFit)
+        {
+            Desk.Dialogs.Enqueue(form =>
+            {
+                if (!(form is DefaultDisplaySettings)) return false;
+                Field<RadioButton>(form, "radioSingleShape").Checked = true;
+                Field<ComboBox>(form, "comboDesignShape").SelectedItem = "circle.NRGSHP";
+                Field<ComboBox>(form, "comboBestFitMethod").SelectedIndex = bestFit;
+                form.BeginInvoke(new System.Action(() => Field<Button>(form, "buttonOk").PerformClick()));
+                return true;
+            });
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTunnelSettings").PerformClick();
+        }
+
+        /// <summary>Model > Take Sections at chainages 10 to 50 every 10 m, 5 m either side, 0.5 m sweep.</summary>
+        private static void TakeSections(PointCloudView view)
+        {
+            Desk.Dialogs.Enqueue(form =>
+            {
+                if (!(form is TakeSections)) return false;
+                Field<ListBox>(form, "listBoxString").SelectedItem = "Tube";
+                Field<TextBox>(form, "entryChStart").Text = "10";
+                Field<TextBox>(form, "entryChInterval").Text = "10";
+                Field<TextBox>(form, "entryChEnd").Text = "50";
+                Field<Button>(form, "buttonAddRange").PerformClick();
+                Field<TextBox>(form, "entryOffMinimum").Text = "-5";
+                Field<TextBox>(form, "entryOffMaximum").Text = "5";
+                Field<TextBox>(form, "entrySweepDistance").Text = "0.5";
+                Field<Button>(form, "buttonOk").PerformClick();
+                return true;
+            });
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTakeSections").PerformClick();
+            Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
+            Desk.Pump(300);
+        }
+
+        private static void CloseTube(PointCloudView view)
+        {
+            Program.FileController.UpdateAlignment((Alignment)null);
+            Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy && !WorkerPool.ProjectWorker.IsBusy);
+            Desk.MessageAnswer = text => DialogResult.No;
+            view.CloseCurrentProject();
+            Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
+            Program.MainForm.RemoveView(view, true);
+            Desk.MessageAnswer = null;
+        }
+
         #endregion
 
         [Fact]
@@ -684,6 +759,133 @@ namespace BELRORO.Tests
                 {
                     form.Close();
                 }
+            });
+        }
+
+        [Fact]
+        public void F1_SingleShapeGivesEverySectionTheDesign()
+        {
+            Desk.Run(() =>
+            {
+                bool single = ApplicationSettings.Tunnel.IsSingleShape;
+                int method = ApplicationSettings.Tunnel.BestFitMethod;
+                PointCloudView view = OpenTube();
+                try
+                {
+                    SingleShapeSettings(2);
+                    TakeSections(view);
+                    List<CrossSection> sections = view.SectionView.CrossSectionList;
+                    Assert.Equal(new[] { 10.0, 20.0, 30.0, 40.0, 50.0 }, sections.Select(c => c.Chainage));
+                    // The tube lies 0.05 m outside the circle on average.
+                    Assert.All(sections, c => Assert.Equal(0.05, c.Clearances.Average(p => p.Z), 2));
+                }
+                finally
+                {
+                    ApplicationSettings.Tunnel.IsSingleShape = single;
+                    ApplicationSettings.Tunnel.BestFitMethod = method;
+                    CloseTube(view);
+                }
+            });
+        }
+
+        [Fact]
+        public void F4_CircleBestFitFindsTheTubesCentreInTheResultsAndTheLongSection()
+        {
+            string pdf = Path.Combine(dir, "results.pdf");
+            Desk.Run(() =>
+            {
+                bool single = ApplicationSettings.Tunnel.IsSingleShape;
+                int method = ApplicationSettings.Tunnel.BestFitMethod;
+                PointCloudView view = OpenTube();
+                try
+                {
+                    SingleShapeSettings(0);
+                    TakeSections(view);
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    Desk.Dialogs.Enqueue(Desk.FileDialog(pdf));
+                    Field<ToolStripMenuItem>(Program.MainForm, "MenuPCExportTunnel").PerformClick();
+
+                    List<Point2D> dx = null, dy = null;
+                    Desk.Dialogs.Enqueue(f =>
+                    {
+                        if (!(f is LongSectionReport report)) return false;
+                        dx = Field<List<Point2D>>(report, "dxPoints");
+                        dy = Field<List<Point2D>>(report, "dyPoints");
+                        report.DialogResult = DialogResult.OK;
+                        return true;
+                    });
+                    Field<ToolStrip>(view.SectionView, "toolStripSections").Items.OfType<ToolStripDropDownButton>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["TT_0032"]).PerformClick();
+                    // Across from the alignment, and the level of the centre: 0.05 above the alignment's 50.
+                    Assert.All(dx, p => Assert.Equal(0.10, p.Y, 2));
+                    Assert.All(dy, p => Assert.Equal(50.05, p.Y, 2));
+                }
+                finally
+                {
+                    ApplicationSettings.Tunnel.IsSingleShape = single;
+                    ApplicationSettings.Tunnel.BestFitMethod = method;
+                    CloseTube(view);
+                }
+            });
+            // A row a section: chainage, dX, dY, radius, then the fitted centre's E, N, L.
+            var pdftotext = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            string text = pdftotext.StandardOutput.ReadToEnd();
+            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(text, @"\d0\.00 +0\.100 +0\.050 +3\.050 +1000\.100 +20\d0\.000 +50\.050").Count);
+        }
+
+        [Fact]
+        public void G5_FirstTakeListsTheSectionsAndShowsTheFirst()
+        {
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenTube();
+                try
+                {
+                    Assert.False(view.SectionView.Visible);
+                    TakeSections(view);
+                    ToolStripComboBox chainages = Field<ToolStripComboBox>(view.SectionView, "comboChainage");
+                    Assert.Equal(5, chainages.Items.Count);
+                    Assert.Equal(0, chainages.SelectedIndex);
+                    Assert.Equal(10.0, view.SectionView.CurrentSection.Chainage);
+                }
+                finally
+                {
+                    CloseTube(view);
+                }
+            });
+        }
+
+        [Fact]
+        public void F7_TbmControlOpensAndDrawsWithNoMachineTemplate()
+        {
+            WriteMachineAndAlignment();
+            File.Delete(Path.Combine(ProjectFolder, TunnelMachines.MachineFileName));
+            Desk.Run(() =>
+            {
+                // The alignment "Main" chosen before, as with the string list of the point-cloud menu.
+                var alignment = new Alignment();
+                alignment.LoadNST(Path.Combine(ProjectFolder, "Alignment Strings", "Main", "Main.nst"));
+                Program.FileController.UpdateAlignment(alignment);
+                // What the form throws while it paints, which ends the program where nothing catches it.
+                var errors = new List<Exception>();
+                System.Threading.ThreadExceptionEventHandler caught = (s, e) => errors.Add(e.Exception);
+                Application.ThreadException += caught;
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is TBMControl)) return false;
+                        Desk.Pump(300);
+                        form.Close();
+                        return true;
+                    });
+                    Field<ToolStripMenuItem>(Program.MainForm, "MenuTBMContol").PerformClick();
+                }
+                finally
+                {
+                    Application.ThreadException -= caught;
+                }
+                Assert.Empty(errors);
+                Assert.Empty(Desk.Messages);
             });
         }
     }

@@ -194,7 +194,7 @@ namespace BELMETO.Maths
             StoreMachine();
             int n = machines.MachineCoordinateSets.Count + 1;
             string name = "TBM " + n;
-            while (machines.GetCurrentMachine(name) != null)
+            while (machines.MachineCoordinateSets.Exists(m => string.Equals(m.TBMID, name, StringComparison.OrdinalIgnoreCase)))
             {
                 name = "TBM " + (++n);
             }
