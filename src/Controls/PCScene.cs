@@ -159,7 +159,8 @@ namespace BELRORO.Controls
                             GL.BindVertexArray(terrain.Vao);
                             GL.DrawArrays(PrimitiveType.Triangles, 0, terrain.Count);
                         }
-                        RenderForeground();
+                        if (ApplicationSettings.PointCloud.GetShowPointCloud(Type))
+                            RenderForeground();
                         if (ApplicationSettings.PointCloud.GetShowString(Type) && Program.FileController.CurrentAlignment != null && Program.FileController.CurrentAlignment.RenderItem != null)
                         {
                             // A missing model offset falls back to a default Point3D. The string
@@ -214,6 +215,7 @@ namespace BELRORO.Controls
                             GL.BindVertexArray(markers.Vao);
                             GL.DrawArrays(PrimitiveType.Lines, 0, markers.Count);
                         }
+                        RenderGeometry();
                         if (SelectionPolygon != null && RenderItems.TryGetValue(RenderItemType.SelectionPolygon, out RenderItem renderItem1))
                         {
                             GL.UseProgram(shaderUniformColor);
@@ -357,6 +359,69 @@ namespace BELRORO.Controls
                 }
             }
             GL.BindVertexArray(0);
+        }
+
+        /// <summary>
+        /// The view's lines, coded points and zones, each under its Show setting, drawn as the
+        /// first commit's PointCloudScene draws them: a line in its colour, five pixels wide per
+        /// unit of thickness (at least one), closed when it is a polygon, with its vertices marked
+        /// in the line point colour when lines show points; a coded point (none at 0,0,0) in its
+        /// feature colour or the point colour; zone borders in plan only, selection zones black
+        /// and deselection zones red. X and Y are taken from the model-bounds centre, as the
+        /// cloud's are.
+        /// </summary>
+        private void RenderGeometry()
+        {
+            ViewData geometry = ParentView?.Geometry;
+            if (geometry == null || shaderUniformColor == 0U || ModelBounds == null)
+                return;
+            GL.UseProgram(shaderUniformColor);
+            GL.Uniform3(shaderUniformOffsetLoc, 0.0f, 0.0f, 0.0f);
+            if (ApplicationSettings.PointCloud.GetShowLines(Type))
+            {
+                foreach (Line line in geometry.Lines.Where(l => l.Points != null && l.Points.Count > 0))
+                {
+                    GL.LineWidth((float)Math.Max(line.Thickness * 5, 1));
+                    DrawVertices(line.Points, line.Color, line.IsPoly ? PrimitiveType.LineLoop : PrimitiveType.LineStrip);
+                    if (ApplicationSettings.Line.ShowPoints)
+                    {
+                        GL.PointSize((float)ApplicationSettings.Line.PointSize);
+                        DrawVertices(line.Points, ApplicationSettings.Line.UseLineColor ? line.Color : ApplicationSettings.Line.PointColor, PrimitiveType.Points);
+                    }
+                }
+            }
+            if (ApplicationSettings.PointCloud.GetShowPoints(Type))
+            {
+                GL.PointSize((float)ApplicationSettings.Point.PointSize);
+                foreach (IGrouping<Color, CodedPoint> points in geometry.Points.Where(p => p.X != 0 || p.Y != 0 || p.Z != 0).GroupBy(p => ApplicationSettings.Point.UseFeatureColor ? p.Color : ApplicationSettings.Point.PointColor))
+                    DrawVertices(points, points.Key, PrimitiveType.Points);
+            }
+            GL.LineWidth(1f);
+            foreach (ZonePolygon zone in geometry.SelectionZones.Concat(geometry.DeselectionZones))
+            {
+                if (Is2D && zone?.Points != null && (zone.IsDeselectionZone ? ApplicationSettings.PointCloud.GetShowDeselectionZones(Type) : ApplicationSettings.PointCloud.GetShowSelectionZones(Type)))
+                    DrawVertices(zone.Points.Select(p => new Point3D(p.X, p.Y, 0.0)), zone.IsDeselectionZone ? Color.Red : Color.Black, PrimitiveType.LineLoop);
+            }
+            GL.BindVertexArray(0);
+        }
+
+        /// <summary>
+        /// Draws the points in one colour with the uniform-colour program bound, through a render
+        /// item made for this draw only.
+        /// </summary>
+        private void DrawVertices(IEnumerable<Point3D> points, Color color, PrimitiveType type)
+        {
+            Point3D center = ModelBounds.Center;
+            float[] vertices = points.SelectMany(p => new[] { (float)(p.X - center.X), (float)(p.Y - center.Y), (float)p.Z }).ToArray();
+            if (vertices.Length == 0)
+                return;
+            RenderItem item = new RenderItem();
+            CreateRenderItem(item, vertices.Length / 3, vertices);
+            GL.Uniform4(shaderUniformColorLoc, color.R / (float)byte.MaxValue, color.G / (float)byte.MaxValue, color.B / (float)byte.MaxValue, 1f);
+            GL.BindVertexArray(item.Vao);
+            GL.DrawArrays(type, 0, item.Count);
+            GL.BindVertexArray(0);
+            DeleteRenderItem(item);
         }
 
         /// <summary>
@@ -974,6 +1039,15 @@ namespace BELRORO.Controls
                 return;
             }
             Draw();
+        }
+
+        /// <summary>
+        /// The drawn scene, read back as the SharpGL control gives it (a GL control draws nothing
+        /// through GDI+).
+        /// </summary>
+        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        {
+            SharpGL.OpenGLControl.DrawToBitmap(this, Draw, bitmap, targetBounds);
         }
 
         /// <summary>

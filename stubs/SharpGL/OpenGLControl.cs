@@ -1,9 +1,12 @@
 // Stand-in for SharpGL's OpenGLControl (SharpGL.WinForms.dll): a control that draws with
 // OpenGL. It is OpenTK's GLControl (so mouse, keyboard and focus reach it directly) and raises
-// OpenGLDraw on every paint with its context current, then swaps the buffers.
+// OpenGLDraw on every paint with its context current, then swaps the buffers; DrawToBitmap
+// gives the drawn scene, read back from GL.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using OpenTK.Graphics;
 
@@ -170,6 +173,44 @@ namespace SharpGL
             OpenTK.Graphics.OpenGL.GL.Viewport(0, 0, Math.Max(Width, 1), Math.Max(Height, 1));
             OpenGLDraw?.Invoke(this, new RenderEventArgs(e.Graphics));
             SwapBuffers();
+        }
+
+        /// <summary>
+        /// The drawn scene, as SharpGL's control gives a bitmap: the scene is drawn (OpenGLDraw
+        /// with this control's context current) and its pixels read into the bitmap.
+        /// </summary>
+        public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        {
+            DrawToBitmap(this, () => OpenGLDraw?.Invoke(this, new RenderEventArgs(null)), bitmap, targetBounds);
+        }
+
+        /// <summary>
+        /// Draws a GL control's scene over the whole control with its context current, reads the
+        /// pixels back and puts them into the bitmap at the target's corner, clipped to the
+        /// target. GL counts rows from the bottom, so the rows are flipped.
+        /// </summary>
+        public static void DrawToBitmap(OpenTK.GLControl control, System.Action draw, Bitmap bitmap, Rectangle targetBounds)
+        {
+            int width = Math.Max(control.Width, 1), height = Math.Max(control.Height, 1);
+            control.MakeCurrent();
+            OpenTK.Graphics.OpenGL.GL.Viewport(0, 0, width, height);
+            draw();
+            OpenTK.Graphics.OpenGL.GL.Finish();
+            using (Bitmap image = new Bitmap(width, height, PixelFormat.Format24bppRgb))
+            {
+                // 24-bit rows are padded to four bytes, as GL packs them by default.
+                BitmapData data = image.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+                OpenTK.Graphics.OpenGL.GL.PixelStore(OpenTK.Graphics.OpenGL.PixelStoreParameter.PackAlignment, 4);
+                OpenTK.Graphics.OpenGL.GL.ReadBuffer(OpenTK.Graphics.OpenGL.ReadBufferMode.Back);
+                OpenTK.Graphics.OpenGL.GL.ReadPixels(0, 0, width, height, OpenTK.Graphics.OpenGL.PixelFormat.Bgr, OpenTK.Graphics.OpenGL.PixelType.UnsignedByte, data.Scan0);
+                image.UnlockBits(data);
+                image.RotateFlip(RotateFlipType.RotateNoneFlipY);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.SetClip(targetBounds);
+                    graphics.DrawImageUnscaled(image, targetBounds.X, targetBounds.Y);
+                }
+            }
         }
 
         protected override void Dispose(bool disposing)

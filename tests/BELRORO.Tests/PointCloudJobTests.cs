@@ -136,7 +136,7 @@ namespace BELRORO.Tests
             }
         }
 
-        private string Las(string name, int count, int seed)
+        internal string Las(string name, int count, int seed)
         {
             string path = Path.Combine(dir, name + ".las");
             WriteLas(path, Ground(count, seed));
@@ -170,13 +170,13 @@ namespace BELRORO.Tests
         private static PCScene Selected(PointCloudView view) => Field<PCScene>(view, "selectedDataControl");
 
         /// <summary>The screen position of a plan point in a scene (plan views map linearly).</summary>
-        private static System.Drawing.Point Screen(PCScene scene, double x, double y)
+        internal static System.Drawing.Point Screen(PCScene scene, double x, double y)
         {
             Point3D a = scene.GetPointFromScreenPoint(0, 0), b = scene.GetPointFromScreenPoint(100, 100);
             return new System.Drawing.Point((int)Math.Round((x - a.X) / ((b.X - a.X) / 100)), (int)Math.Round((y - a.Y) / ((b.Y - a.Y) / 100)));
         }
 
-        private static void Click(PCScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
+        internal static void Click(PCScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
         {
             System.Drawing.Point p = Screen(scene, x, y);
             var args = new MouseEventArgs(button, 1, p.X, p.Y, 0);
