@@ -373,7 +373,7 @@ namespace BELRORO.Controls
         private void RenderGeometry()
         {
             ViewData geometry = ParentView?.Geometry;
-            if (geometry == null || shaderUniformColor == 0U || ModelBounds == null)
+            if (geometry == null || shaderUniformColor == 0U)
                 return;
             GL.UseProgram(shaderUniformColor);
             GL.Uniform3(shaderUniformOffsetLoc, 0.0f, 0.0f, 0.0f);
