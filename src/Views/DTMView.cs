@@ -251,6 +251,7 @@ namespace BELRORO.Views
             stringList.SelectedIndexChanged += StringList_SelectedIndexChanged;
             surfaceCombo.SelectedIndexChanged += SurfaceCombo_SelectedIndexChanged;
             editingTable.CellClick += EditingTable_CellClick;
+            editingTable.Change += EditingTable_Change;
             SetupEditingTableColumns();
 
             // Texts and toolbar (View.Initialize runs SetupText and SetupMenu).
@@ -1184,7 +1185,8 @@ namespace BELRORO.Views
         {
             SheetView sheet = editingTable.Sheets[0];
             sheet.ColumnCount = ColumnCount;
-            for (int c = 0; c < ColumnCount; c++)
+            // Chainage and offset come from the alignment; the other columns edit the point.
+            for (int c = ColumnChainage; c < ColumnCount; c++)
             {
                 sheet.Columns[c].Locked = true;
             }
@@ -1279,6 +1281,34 @@ namespace BELRORO.Views
         {
             if (ForegroundModel == null || e.Row < 0 || e.Row >= ForegroundModel.Points.Count) return;
             HighlightPoint(e.Row, false);
+        }
+
+        /// <summary>
+        /// A changed cell is written to its point. A new X, Y or level takes the point out of the
+        /// triangles and puts it back, as a drag does; a cell that does not parse shows the point's
+        /// value again.
+        /// </summary>
+        private void EditingTable_Change(object sender, ChangeEventArgs e)
+        {
+            if (ForegroundModel == null || e.Row >= ForegroundModel.Points.Count) return;
+            DTMPoint point = ForegroundModel.Points[e.Row];
+            string text = e.View.GetText(e.Row, e.Column);
+            if (e.Column == ColumnID) point.PointID = text;
+            else if (e.Column == ColumnLayers) point.Layers = text;
+            else if (!double.TryParse(text, out double value))
+            {
+                LoadEditingTable();
+                return;
+            }
+            else
+            {
+                ForegroundModel.RemovePointFromTriangleModel(point);
+                if (e.Column == ColumnX) point.X = value;
+                else if (e.Column == ColumnY) point.Y = value;
+                else point.Z = value;
+                ForegroundModel.InsertPointIntoTriangleModel(point);
+            }
+            ModelChanged();
         }
 
         private void SelectRowOfPoint(DTMPoint point)

@@ -228,6 +228,9 @@ namespace BELRORO.Views
                 {
                     if (this.TabControlMain.TabPages.Contains(tab))
                     {
+                        // Mono's TabControl fails to remove a tab that holds the focus (after an
+                        // edit in the editing table, say), so the focus leaves it first.
+                        if (tab.ContainsFocus) this.TabControlMain.Focus();
                         this.TabControlMain.TabPages.Remove(tab);
                     }
                     Activate();

@@ -1,6 +1,6 @@
 // Stand-in for FarPoint Spread's FpSpread control (FarPoint.Win.Spread.dll): a spreadsheet
 // control of sheets, built on a DataGridView that shows the active sheet, with Spread's events
-// (CellClick, SelectionChanged) and search.
+// (CellClick, SelectionChanged, Change) and search.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +16,8 @@ namespace FarPoint.Win.Spread
     public delegate void CellClickEventHandler(object sender, CellClickEventArgs e);
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+
+    public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);
 
     /// <summary>
     /// A click on a cell: its row and column, the mouse button and position.
@@ -65,6 +67,25 @@ namespace FarPoint.Win.Spread
         public SheetView View { get; }
 
         public CellRange Range { get; }
+    }
+
+    /// <summary>
+    /// A cell whose value the user changed: the sheet and the cell's row and column.
+    /// </summary>
+    public class ChangeEventArgs : EventArgs
+    {
+        public ChangeEventArgs(SheetView view, int row, int column)
+        {
+            View = view;
+            Row = row;
+            Column = column;
+        }
+
+        public SheetView View { get; }
+
+        public int Row { get; }
+
+        public int Column { get; }
     }
 
     /// <summary>
@@ -196,6 +217,11 @@ namespace FarPoint.Win.Spread
         /// Raised when the user changes the selection (not when code does).
         /// </summary>
         public event SelectionChangedEventHandler SelectionChanged;
+
+        /// <summary>
+        /// Raised after the user changes a cell's value (not when code does).
+        /// </summary>
+        public event ChangeEventHandler Change;
 
         public SheetView GetSheet(int index) => Sheets[index];
 
@@ -433,6 +459,7 @@ namespace FarPoint.Win.Spread
             {
                 updating--;
             }
+            Change?.Invoke(this, new ChangeEventArgs(sheet, e.RowIndex, e.ColumnIndex));
         }
 
         private void Grid_CurrentCellDirtyStateChanged(object sender, EventArgs e)

@@ -476,6 +476,38 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void EditingTableWritesATypedLevelToThePointAndItsTriangles()
+        {
+            Desk.Run(() =>
+            {
+                DTM model = Ground(false);
+                DTMView view = Open(model);
+                Menu("MenuDTMEditingTable");
+                var grid = (DataGridView)Field<FarPoint.Win.Spread.FpSpread>(view, "editingTable").Controls[0];
+                DTMPoint point = PointAt(model, 50, 50);
+                List<Triangle> before = point.Triangles.ToList();
+                int row = model.Points.IndexOf(point);
+
+                grid.CurrentCell = grid[3, row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "61.5";
+                grid.EndEdit();
+                Assert.Equal(61.5, point.Z);
+                Assert.Empty(point.Triangles.Intersect(before));
+                Assert.True(point.Triangles.Count >= 3 && point.Triangles.All(model.Triangles.Contains));
+                Assert.True(model.SaveRequired);
+
+                grid.CurrentCell = grid[1, row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "east";
+                grid.EndEdit();
+                Assert.Equal(X0 + 50, point.X);
+                Assert.Equal(ApplicationSettings.Window.GetDecimalString(X0 + 50), grid[1, row].Value);
+                Menu("MenuDTMEditingTable");
+            });
+        }
+
+        [Fact]
         public void ModelInfoWindowShowsTheModelsCountsAndExtent()
         {
             Desk.Run(() =>
