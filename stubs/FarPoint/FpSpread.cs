@@ -363,13 +363,15 @@ namespace FarPoint.Win.Spread
         }
 
         /// <summary>
-        /// The grid's selection as one range around the selected cells.
+        /// The grid's selection: the ranges set last while the grid shows just their cells,
+        /// otherwise (the user changed it) one range around the selected cells.
         /// </summary>
         internal void ReadSelection(SheetView sheet, List<CellRange> selections)
         {
             if (!Shows(sheet) || grid.ColumnCount == 0) return;
-            selections.Clear();
             DataGridViewCell[] cells = grid.SelectedCells.Cast<DataGridViewCell>().ToArray();
+            if (new HashSet<DataGridViewCell>(selections.SelectMany(CellsOf)).SetEquals(cells)) return;
+            selections.Clear();
             if (cells.Length == 0) return;
             int top = cells.Min(c => c.RowIndex), bottom = cells.Max(c => c.RowIndex);
             int left = cells.Min(c => c.ColumnIndex), right = cells.Max(c => c.ColumnIndex);
@@ -385,19 +387,27 @@ namespace FarPoint.Win.Spread
                 grid.ClearSelection();
                 foreach (CellRange range in sheet.SelectionsStored)
                 {
-                    int firstRow = range.Row < 0 ? 0 : range.Row;
-                    int lastRow = range.Row < 0 || range.RowCount < 0 ? grid.RowCount - 1 : Math.Min(range.Row + range.RowCount, grid.RowCount) - 1;
-                    int firstColumn = range.Column < 0 ? 0 : range.Column;
-                    int lastColumn = range.Column < 0 || range.ColumnCount < 0 ? grid.ColumnCount - 1 : Math.Min(range.Column + range.ColumnCount, grid.ColumnCount) - 1;
-                    for (int r = firstRow; r <= lastRow; r++)
-                    {
-                        for (int c = firstColumn; c <= lastColumn; c++) grid[c, r].Selected = true;
-                    }
+                    foreach (DataGridViewCell cell in CellsOf(range)) cell.Selected = true;
                 }
             }
             finally
             {
                 updating--;
+            }
+        }
+
+        /// <summary>
+        /// The grid's cells in a range; a negative start or count reaches the sheet's edge.
+        /// </summary>
+        private IEnumerable<DataGridViewCell> CellsOf(CellRange range)
+        {
+            int firstRow = range.Row < 0 ? 0 : range.Row;
+            int lastRow = range.Row < 0 || range.RowCount < 0 ? grid.RowCount - 1 : Math.Min(range.Row + range.RowCount, grid.RowCount) - 1;
+            int firstColumn = range.Column < 0 ? 0 : range.Column;
+            int lastColumn = range.Column < 0 || range.ColumnCount < 0 ? grid.ColumnCount - 1 : Math.Min(range.Column + range.ColumnCount, grid.ColumnCount) - 1;
+            for (int r = firstRow; r <= lastRow; r++)
+            {
+                for (int c = firstColumn; c <= lastColumn; c++) yield return grid[c, r];
             }
         }
 

@@ -508,6 +508,33 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void EditingTableMarksScatteredSelectedRowsEachOnItsOwn()
+        {
+            Desk.Run(() =>
+            {
+                DTM model = Ground(false);
+                DTMView view = Open(model);
+                Menu("MenuDTMEditingTable");
+                var table = Field<FarPoint.Win.Spread.FpSpread>(view, "editingTable");
+                FarPoint.Win.Spread.SheetView sheet = table.Sheets[0];
+
+                Menu("MenuDTMSelectByPolygon");
+                Click(view.GetCurrentScene(), 25, 15);
+                Click(view.GetCurrentScene(), 55, 15);
+                Click(view.GetCurrentScene(), 55, 45);
+                Click(view.GetCurrentScene(), 25, 45);
+                Click(view.GetCurrentScene(), 25, 45, MouseButtons.Right);
+                Assert.Equal(9, Selected(view.GetCurrentScene()));
+                Assert.Equal(9, sheet.SelectionCount);
+                Assert.True(sheet.IsSelected(model.Points.IndexOf(PointAt(model, 50, 40)), 0));
+                int between = model.Points.IndexOf(PointAt(model, 80, 20));
+                Assert.False(sheet.IsSelected(between, 0));
+                Assert.False(((DataGridView)table.Controls[0])[0, between].Selected);
+                Menu("MenuDTMEditingTable");
+            });
+        }
+
+        [Fact]
         public void ModelInfoWindowShowsTheModelsCountsAndExtent()
         {
             Desk.Run(() =>
