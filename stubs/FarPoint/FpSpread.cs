@@ -214,7 +214,7 @@ namespace FarPoint.Win.Spread
         public event CellClickEventHandler CellClick;
 
         /// <summary>
-        /// Raised when the user changes the selection (not when code does).
+        /// Raised when the user changes the selection or clicks a cell (not when code selects).
         /// </summary>
         public event SelectionChangedEventHandler SelectionChanged;
 
@@ -498,11 +498,19 @@ namespace FarPoint.Win.Spread
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             CellClick?.Invoke(this, new CellClickEventArgs(ActiveSheet, e.RowIndex, e.ColumnIndex, e.X, e.Y, e.Button, false, false));
+            // A left click selects its cell anew, also one that was selected already.
+            if (e.Button == MouseButtons.Left && !grid.SelectionReported) ReportSelection();
         }
 
         private void Grid_SelectionChanged(object sender, EventArgs e)
         {
             if (updating > 0 || initializing || grid.UserInput == 0) return;
+            ReportSelection();
+        }
+
+        private void ReportSelection()
+        {
+            grid.SelectionReported = true;
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(ActiveSheet, ActiveSheet.GetSelection(0)));
         }
 
@@ -510,15 +518,19 @@ namespace FarPoint.Win.Spread
 
         /// <summary>
         /// The DataGridView of the control; it counts the mouse and key input being handled, so
-        /// that only selection changes the user makes are reported.
+        /// that only selection changes the user makes are reported, and notes whether the
+        /// selection was reported since the last mouse press.
         /// </summary>
         private sealed class SpreadGrid : DataGridView
         {
             public int UserInput { get; private set; }
 
+            public bool SelectionReported { get; set; }
+
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 UserInput++;
+                SelectionReported = false;
                 try { base.OnMouseDown(e); }
                 finally { UserInput--; }
             }

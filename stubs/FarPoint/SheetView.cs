@@ -54,10 +54,13 @@ namespace FarPoint.Win.Spread
             set
             {
                 if (value < 0) throw new ArgumentOutOfRangeException(nameof(value));
+                Owner?.ReadActiveCell(this, ref activeRow, ref activeColumn);
                 while (rows.Count > value) rows.RemoveAt(rows.Count - 1);
                 while (rows.Count < value) rows.Add(NewRow());
                 selections.Clear();
                 Changed(true);
+                // The active cell stays where it was rather than where the grid starts its rows.
+                Owner?.ShowActiveCell(this);
             }
         }
 

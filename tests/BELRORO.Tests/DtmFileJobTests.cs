@@ -108,7 +108,7 @@ namespace BELRORO.Tests
         }
 
         /// <summary>Answers the dialog of the given type by clicking the button with that text.</summary>
-        private static Func<Form, bool> Press<T>(string button) where T : Form
+        internal static Func<Form, bool> Press<T>(string button) where T : Form
         {
             return form =>
             {

@@ -168,6 +168,38 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void ProjectManagerShowsTheCurrentRowAfterARefreshAndAClickOnItMakesItCurrent()
+        {
+            Desk.Run(() =>
+            {
+                CurrentTestProject("First Project");
+                CurrentTestProject("Second Project");
+                string current = Program.ProjectController.GetAllProjects()[1].Name;
+                Program.ProjectController.SetCurrentProject(current);
+                using (var manager = new ProjectManager())
+                {
+                    manager.Show();
+                    Desk.Pump(100);
+                    Desk.Dialogs.Enqueue(DtmFileJobTests.Press<EditProject>("OK"));
+                    Field<Button>(manager, "EditProjectButton").PerformClick();
+                    var grid = (DataGridView)Field<FpSpread>(manager, "projectsGrid").Controls[0];
+                    Assert.Equal(new[] { 1 }, grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Distinct());
+                    Program.ProjectController.SetCurrentProject("Default Project");
+
+                    Rectangle cell = grid.GetCellDisplayRectangle(0, 1, false);
+                    var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+                    Call(grid, "OnMouseDown", click);
+                    Call(grid, "OnMouseUp", click);
+                    Call(grid, "OnMouseClick", click);
+
+                    Assert.Equal(current, Program.RegistryController.GetRegistrySetting("NRG", "CurrentProject", "CurrentProject"));
+                    Assert.Equal("Current Project: " + current, Field<Label>(manager, "currentProjectLabel").Text);
+                    manager.Close();
+                }
+            });
+        }
+
+        [Fact]
         public void StringComboListsTheProjectAlignmentsAndMakesTheChosenOneCurrent()
         {
             Desk.Run(() =>
