@@ -54,7 +54,7 @@ namespace BELRORO.Views
             buttonPrevSection = new ToolStripButton(null, Properties.Resources.ArrowLeft, buttonPrevSection_Click) { ToolTipText = Program.Language["TT_0027"] };
             buttonNextSection = new ToolStripButton(null, Properties.Resources.ArrowRight, buttonNextSection_Click) { ToolTipText = Program.Language["TT_0028"] };
             buttonAddToChainages = new ToolStripButton(string.Format(Program.Language["CS_0020"], Program.Language["CO_CHAINAGES"]), null, buttonAddToChainages_Click);
-            buttonTunnelSettings = new ToolStripButton(null, Properties.Resources.TunnelSettings, buttonTunnelSettings_Click) { ToolTipText = Program.Language["TS_0001"] };
+            buttonTunnelSettings = new ToolStripButton(null, Properties.Resources.TunnelSettings, buttonTunnelSettings_Click) { ToolTipText = Program.Language["MW_0049"] };
 
             ToolStripDropDownButton menuFile = new ToolStripDropDownButton(Program.Language["MN_FILE"]);
             menuFile.DropDownItems.Add(Program.Language["MW_0002"], null, MenuNew_Click);

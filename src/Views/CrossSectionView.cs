@@ -110,6 +110,8 @@ namespace BELRORO.Views
             InitializeSectionTools();
             // The property and the designer field refer to the same control instance.
             SectionScene = sectionScene;
+            // Lock to alignment and the intersections act on a terrain live section only.
+            ShowOnAlignmentToggleButton.Visible = ShowLineIntersectionsToggleButton.Visible = ShowModelIntersectionsToggleButton.Visible = this is LiveSectionView;
         }
         // Setup the view.
         public override void Initialize()
@@ -292,6 +294,11 @@ namespace BELRORO.Views
             else if (this.CurrentMovementMode != null)
             {
                 this.CurrentMovementMode.DoMouseDown(e);
+            }
+            else if (this.CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.PickPoint)
+            {
+                // A pick is in the section shown, not in the view that holds it (the scene's parent).
+                SectionClick(sender, e);
             }
             else if (this.CurrentInterfaceMode != null)
             {
@@ -787,9 +794,20 @@ namespace BELRORO.Views
         public void ResetCrossSection()
         {
         }
+        /// <summary>
+        /// Collapse/Exit of a terrain live section: the terrain view ends it as its own cancel does
+        /// (line removed, section hidden), and the scene is docked and listened to again for the
+        /// next live section.
+        /// </summary>
         public void ReturnCrossSection()
         {
-
+            if (ParentDTMView == null) return;
+            ParentDTMView.CancelSection();
+            this.sectionScene.Dock = DockStyle.Left;
+            this.sectionScene.MouseMove += CrossSection_MouseMove;
+            this.sectionScene.MouseUp += CrossSection_MouseUp;
+            this.sectionScene.MouseDown += CrossSection_MouseDown;
+            this.sectionScene.MouseWheel += CrossSection_MouseWheel;
         }
         public void RedrawSection()
         {
@@ -809,9 +827,18 @@ namespace BELRORO.Views
         public void DrawSectionScale()
         {
         }
+        /// <summary>
+        /// The point of the shown section nearest the click: its row made current in the grid, and
+        /// its offset and level shown with the coordinates.
+        /// </summary>
         public void SectionClick(object sender, MouseEventArgs e)
         {
-
+            Point3D at = sectionScene.GetPointFromScreenPoint(e.X, e.Y);
+            List<SectionPoint> points = CurrentSection == null ? null : CurrentSection.CalculationPoints.Count > 0 ? CurrentSection.CalculationPoints : CurrentSection.OriginalPoints;
+            if (at == null || points == null || points.Count == 0) return;
+            int row = Enumerable.Range(0, points.Count).OrderBy(i => Math.Pow(points[i].X - at.X, 2) + Math.Pow(points[i].Y - at.Y, 2)).First();
+            SelectPointInGrid(row);
+            ((View)ParentDTMView ?? SectionScene.ParentView)?.ViewContainer?.UpdateCoords(Offset.Item1 + ": " + sectionGrid.Sheets[0].GetText(row, 0) + ", " + Level.Item1 + ": " + sectionGrid.Sheets[0].GetText(row, 1));
         }
 
         public void ManageSectionChainages()

@@ -84,9 +84,11 @@ namespace BELRORO.Views
         /// </summary>
         public void CloseCurrentMovementMode(SceneType type, bool newMovement = false)
         {
-            // Cross-section scenes leave the main view's buttons and modes untouched.
+            // A cross-section scene's mode is the section view's: it closes there, and the main
+            // view's buttons and modes are left untouched.
             if (type == SceneType.CROSSSECTION)
             {
+                SectionView?.CloseCurrentMovementMode(type);
                 return;
             }
             CheckModeButton(CurrentMovementMode.Mode, false);

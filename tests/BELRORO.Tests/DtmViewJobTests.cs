@@ -62,7 +62,7 @@ namespace BELRORO.Tests
         /// A surveyed ground model: an 11 x 11 grid, 10 m apart, rising 1 m in 20 m to the east and 1 m in 50 m to the
         /// north, with a kerb string ("KB") along y = 45 from x = 15 to x = 85.
         /// </summary>
-        private static DTM Ground(bool withKerb = true, bool triangulate = true, double raise = 0)
+        internal static DTM Ground(bool withKerb = true, bool triangulate = true, double raise = 0)
         {
             var model = new DTM { Name = "Ground" };
             for (int j = 0; j <= 10; j++)
@@ -115,13 +115,13 @@ namespace BELRORO.Tests
         }
 
         /// <summary>Presses a toolbar button of the view the way a user does: it toggles, then acts on mouse up.</summary>
-        private static void Button(DTMView view, string name)
+        internal static void Button(DTMView view, string name)
         {
             Press(Field<BELMETOToolStripToggleButton>(view, name).BELMETOToggleButtonControl);
         }
 
         /// <summary>A click on a toggle button: it toggles on the release, then reports the click.</summary>
-        private static void Press(BELMETOToggleButton button)
+        internal static void Press(BELMETOToggleButton button)
         {
             var args = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
             Call(button, "OnMouseDown", args);
@@ -149,7 +149,7 @@ namespace BELRORO.Tests
 
         private static void Move(BELMETOScene scene, MouseEventArgs e) => Call(scene, "OnMouseMove", e);
 
-        private static void Click(BELMETOScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
+        internal static void Click(BELMETOScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
         {
             MouseEventArgs e = At(scene, x, y, button);
             Move(scene, new MouseEventArgs(MouseButtons.None, 0, e.X, e.Y, 0));

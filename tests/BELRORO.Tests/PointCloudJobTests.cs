@@ -874,7 +874,7 @@ namespace BELRORO.Tests
         /// Turns a user line across the cloud into the alignment string named as the line's
         /// code, through the LineToString button and the name prompt.
         /// </summary>
-        private static Alignment MakeString(PointCloudView view, string name)
+        internal static Alignment MakeString(PointCloudView view, string name)
         {
             view.Geometry.Lines.Add(new Line { Code = name, Points = new List<Point3D> { new Point3D(1005, 2020, 11), new Point3D(1030, 2020, 12), new Point3D(1055, 2020, 13) } });
             view.DoToolBarAction(Action.LineToString);

@@ -484,5 +484,157 @@ namespace BELRORO.Tests
                 Assert.Equal(new[] { System.Drawing.Color.FromArgb(0, 200, 0) }, Colours(view, Marker().VboRgba, Marker().Count));
             }));
         }
+
+        #region Section view tools (issue 25)
+
+        /// <summary>
+        /// Runs a test on a cloud's section view: a tube of radius 3.05 about offset 0.10 and level
+        /// 50.05, in rings 1 m apart along a straight string, opened as a user opens it, with
+        /// sections taken at chainages 10, 20 and 30 by Model > Take Sections; the first is shown.
+        /// </summary>
+        private static void TubeSections(Action<CrossSectionView> test)
+        {
+            Alignment plan = new Alignment();
+            plan.LineToString(new List<Point3D> { new Point3D(1005, 2020, 11), new Point3D(1055, 2020, 13) }, null);
+            List<CloudPoint> tube = new List<CloudPoint>();
+            for (double chainage = 5; chainage <= 45; chainage++)
+            {
+                for (int i = 0; i < 360; i += 10)
+                {
+                    Point2D p = plan.Horizontal.CoordsAtChAndOffset(chainage, 0.10 + 3.05 * Math.Sin(i * Math.PI / 180));
+                    tube.Add(new CloudPoint(p.X, p.Y, 50.05 + 3.05 * Math.Cos(i * Math.PI / 180), 200, 200, 200, 100));
+                }
+            }
+            string las = NewFile(".las");
+            PointCloudJobTests.WriteLas(las, tube);
+            PointCloudView cloud = PointCloudJobTests.OpenCloud(las);
+            try
+            {
+                PointCloudJobTests.MakeString(cloud, "TB" + Guid.NewGuid().ToString("N").Substring(0, 6));
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is BELRORO.Forms.TakeSections dialog)) return false;
+                    dialog.Chainages.Clear();
+                    dialog.Chainages.AddRange(new[] { 10.0, 20.0, 30.0 });
+                    Field<TextBox>(dialog, "entryOffMinimum").Text = "-10";
+                    Field<TextBox>(dialog, "entryOffMaximum").Text = "10";
+                    Field<TextBox>(dialog, "entrySweepDistance").Text = "0.5";
+                    Field<Button>(dialog, "buttonOk").PerformClick();
+                    return true;
+                });
+                Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTakeSections").PerformClick();
+                Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
+                Desk.Pump(300);
+                // Listed, the first shown, as a second take does (the first take leaves the list empty).
+                cloud.SectionView.SetupMode();
+                Desk.Pump(100);
+                test(cloud.SectionView);
+            }
+            finally
+            {
+                Desk.MessageAnswer = text => DialogResult.No;
+                cloud.CloseCurrentProject();
+                Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
+                Program.MainForm.RemoveView(cloud, true);
+            }
+        }
+
+        /// <summary>A click at a point (site coordinates) of a scene, as the terrain tests click.</summary>
+        private static void ClickAt(BELRORO.Controls.BELMETOScene scene, double x, double y) => DtmViewJobTests.Click(scene, x - 1000, y - 2000);
+
+        [Fact]
+        public void PickInACloudSectionGivesTheNearestPointOfTheSectionAndItsRow()
+        {
+            Job(() => TubeSections(view =>
+            {
+                // The ring's lowest point.
+                ClickAt(view.SectionScene, view.CurrentSection.StringCenter.X + 0.10, 47.00);
+                FarPoint.Win.Spread.SheetView sheet = Field<FarPoint.Win.Spread.FpSpread>(view, "sectionGrid").Sheets[0];
+                string offset = ApplicationSettings.Window.GetDecimalString(0.10), level = ApplicationSettings.Window.GetDecimalString(47.00);
+                Assert.Equal(offset, sheet.GetText(sheet.ActiveRowIndex, 0));
+                Assert.Equal(level, sheet.GetText(sheet.ActiveRowIndex, 1));
+                Assert.Equal(view.Offset.Item1 + ": " + offset + ", " + view.Level.Item1 + ": " + level, Field<ToolStripStatusLabel>(Program.MainForm, "StatusEastNorth").Text);
+            }));
+        }
+
+        [Fact]
+        public void ZoomWindowInACloudSectionEndsAfterTheSecondCorner()
+        {
+            Job(() => TubeSections(view =>
+            {
+                var zoom = Field<BELRORO.Controls.BELMETOToggleButton>(view, "buttonZoomWindow");
+                DtmViewJobTests.Press(zoom);
+                Assert.NotNull(view.CurrentMovementMode);
+                double centre = view.CurrentSection.StringCenter.X;
+                ClickAt(view.SectionScene, centre - 1, 46);
+                ClickAt(view.SectionScene, centre + 1, 48);
+                Assert.False(zoom.Checked);
+                Assert.Null(view.CurrentMovementMode);
+            }));
+        }
+
+        [Fact]
+        public void ACloudSectionOffersNoTerrainToggles()
+        {
+            Job(() => TubeSections(view =>
+            {
+                Assert.True(view.Visible);
+                foreach (string toggle in new[] { "ShowOnAlignmentToggleButton", "ShowLineIntersectionsToggleButton", "ShowModelIntersectionsToggleButton" })
+                    Assert.False(Field<BELRORO.Controls.BELMETOToggleButton>(view, toggle).Visible, toggle);
+            }));
+        }
+
+        [Fact]
+        public void TunnelSettingsButtonIsTippedWithTheNameOfTheSettingsItOpens()
+        {
+            string title = null;
+            Job(() =>
+            {
+                ToolStripButton button = Field<ToolStripButton>(sectionView, "buttonTunnelSettings");
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is BELRORO.Forms.DefaultDisplaySettings)) return false;
+                    title = f.Text;
+                    f.DialogResult = DialogResult.Cancel;
+                    return true;
+                });
+                button.PerformClick();
+                Assert.StartsWith(button.ToolTipText, title);
+            });
+            Assert.StartsWith("Tunnel Settings", title);
+        }
+
+        [Fact]
+        public void CollapseEndsATerrainLiveSectionAsCancellingItDoes()
+        {
+            Job(() =>
+            {
+                DTMView view = Program.MainForm.CreateNewDTMView(DtmViewJobTests.Ground(false));
+                try
+                {
+                    Desk.Pump(300);
+                    BELRORO.Controls.DTMScene scene = view.GetCurrentScene();
+                    DtmViewJobTests.Button(view, "buttonLiveSection");
+                    DtmViewJobTests.Click(scene, 5, 50);
+                    DtmViewJobTests.Click(scene, 95, 50);
+                    Assert.True(view.SectionView.Visible);
+                    ToolStrip strip = Field<ToolStrip>(view.SectionView, "toolStripSections");
+                    ToolStripDropDownButton file = strip.Items.OfType<ToolStripDropDownButton>().First();
+                    file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_COLLAPSE"]).PerformClick();
+                    Desk.Pump(50);
+                    Assert.False(view.SectionView.Visible);
+                    Assert.Empty(scene.TempLine.Points);
+                    Assert.False(view.CurrentInterfaceMode is BELRORO.Modes.LiveSectionMode);
+                }
+                finally
+                {
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    view.CloseAllForms();
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        #endregion
     }
 }
