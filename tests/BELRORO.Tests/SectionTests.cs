@@ -525,9 +525,6 @@ namespace BELRORO.Tests
                 Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTakeSections").PerformClick();
                 Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
                 Desk.Pump(300);
-                // Listed, the first shown, as a second take does (the first take leaves the list empty).
-                cloud.SectionView.SetupMode();
-                Desk.Pump(100);
                 test(cloud.SectionView);
             }
             finally
