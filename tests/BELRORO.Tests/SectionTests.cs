@@ -210,7 +210,7 @@ namespace BELRORO.Tests
 
         private static string NewFile(string extension) => Path.Combine(Folder, Guid.NewGuid().ToString("N") + extension);
 
-        private static string PdfText(string pdf)
+        internal static string PdfText(string pdf)
         {
             Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             string text = p.StandardOutput.ReadToEnd();

@@ -147,6 +147,9 @@ namespace BELRORO.Tests
             Assert.Equal("0.050", Label("RearHzLabel"));
         }
 
+        /// <summary>The single-shape choice and best-fit method before OpenTube; CloseTube puts them back.</summary>
+        private (bool single, int method) tunnelSettings;
+
         /// <summary>
         /// A tube of points, radius 3.05, its axis 0.10 m right of and 0.05 m above the straight
         /// alignment "Tube" (north from (1000, 2000) at level 50 for 60 m), opened as a cloud with
@@ -154,6 +157,7 @@ namespace BELRORO.Tests
         /// </summary>
         private PointCloudView OpenTube()
         {
+            tunnelSettings = (ApplicationSettings.Tunnel.IsSingleShape, ApplicationSettings.Tunnel.BestFitMethod);
             var rnd = new Random(3);
             string las = Path.Combine(dir, "tube.las");
             PointCloudJobTests.WriteLas(las, Enumerable.Range(0, 20000).Select(i =>
@@ -211,8 +215,9 @@ namespace BELRORO.Tests
             Desk.Pump(300);
         }
 
-        private static void CloseTube(PointCloudView view)
+        private void CloseTube(PointCloudView view)
         {
+            (ApplicationSettings.Tunnel.IsSingleShape, ApplicationSettings.Tunnel.BestFitMethod) = tunnelSettings;
             Program.FileController.UpdateAlignment((Alignment)null);
             Desk.WaitFor(() => !WorkerPool.RenderWorker.IsBusy && !WorkerPool.FilterWorker.IsBusy && !WorkerPool.ProjectWorker.IsBusy);
             Desk.MessageAnswer = text => DialogResult.No;
@@ -767,8 +772,6 @@ namespace BELRORO.Tests
         {
             Desk.Run(() =>
             {
-                bool single = ApplicationSettings.Tunnel.IsSingleShape;
-                int method = ApplicationSettings.Tunnel.BestFitMethod;
                 PointCloudView view = OpenTube();
                 try
                 {
@@ -781,8 +784,6 @@ namespace BELRORO.Tests
                 }
                 finally
                 {
-                    ApplicationSettings.Tunnel.IsSingleShape = single;
-                    ApplicationSettings.Tunnel.BestFitMethod = method;
                     CloseTube(view);
                 }
             });
@@ -794,8 +795,6 @@ namespace BELRORO.Tests
             string pdf = Path.Combine(dir, "results.pdf");
             Desk.Run(() =>
             {
-                bool single = ApplicationSettings.Tunnel.IsSingleShape;
-                int method = ApplicationSettings.Tunnel.BestFitMethod;
                 PointCloudView view = OpenTube();
                 try
                 {
@@ -821,15 +820,11 @@ namespace BELRORO.Tests
                 }
                 finally
                 {
-                    ApplicationSettings.Tunnel.IsSingleShape = single;
-                    ApplicationSettings.Tunnel.BestFitMethod = method;
                     CloseTube(view);
                 }
             });
             // A row a section: chainage, dX, dY, radius, then the fitted centre's E, N, L.
-            var pdftotext = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
-            string text = pdftotext.StandardOutput.ReadToEnd();
-            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(text, @"\d0\.00 +0\.100 +0\.050 +3\.050 +1000\.100 +20\d0\.000 +50\.050").Count);
+            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(SectionTests.PdfText(pdf), @"\d0\.00 +0\.100 +0\.050 +3\.050 +1000\.100 +20\d0\.000 +50\.050").Count);
         }
 
         [Fact]
