@@ -71,7 +71,7 @@ namespace BELRORO.Forms
                                                     new TreeNode (intensityPage.Text)
                                                     {
                                                         Tag = intensityPage.Name,
-                                                        Name = "pointCloudIntensity",
+                                                        Name = "generalIntensity",
                                                     },
                                                     new TreeNode (linePage.Text)
                                                     {
@@ -210,19 +210,23 @@ namespace BELRORO.Forms
                 treeViewPages.Nodes.Add(new TreeNode(shapeControlPage.Text)
                 {
                     Tag = shapeControlPage.Name,
+                    Name = "tunnelShapeControl",
                 });
             }
             treeViewPages.Nodes.Add(new TreeNode(bestFitPage.Text)
             {
                 Tag = bestFitPage.Name,
+                Name = "tunnelBestFit",
             });
             treeViewPages.Nodes.Add(new TreeNode(overUnderbreakPage.Text)
             {
                 Tag = overUnderbreakPage.Name,
+                Name = "tunnelOverUnderBreak",
             });
             treeViewPages.Nodes.Add(new TreeNode(shapeDisplayPage.Text)
             {
                 Tag = shapeDisplayPage.Name,
+                Name = "tunnelShapeDisplay",
             });
 
             // The first node is the shape control page when a ShapeControl exists, and the
@@ -240,15 +244,18 @@ namespace BELRORO.Forms
             // Setup the section page
             treeViewPages.Nodes.Add(new TreeNode(sectionBoundsPage.Text)
             {
-                Tag = sectionBoundsPage.Name
+                Tag = sectionBoundsPage.Name,
+                Name = "sectionBounds"
             });
             treeViewPages.Nodes.Add(new TreeNode(sectionDisplayPage.Text)
             {
-                Tag = sectionDisplayPage.Name
+                Tag = sectionDisplayPage.Name,
+                Name = "sectionDisplay"
             });
             treeViewPages.Nodes.Add(new TreeNode(sectionPointsPage.Text)
             {
-                Tag = sectionPointsPage.Name
+                Tag = sectionPointsPage.Name,
+                Name = "sectionPoints"
             });
 
             treeViewPages.SelectedNode = treeViewPages.Nodes[0];

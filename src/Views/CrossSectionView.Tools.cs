@@ -15,7 +15,7 @@ namespace BELRORO.Views
 {
     /// <summary>
     /// The section view's chainage strip (previous/next section, the chainage list, add to
-    /// chainages, tunnel settings and the File menu) and what its jobs share: the shown section
+    /// chainages, tunnel and section settings and the File menu) and what its jobs share: the shown section
     /// built as a model for the section scene, and results printed as plain tables.
     /// </summary>
     public partial class CrossSectionView
@@ -26,6 +26,7 @@ namespace BELRORO.Views
         private ToolStripButton buttonNextSection;
         private ToolStripButton buttonAddToChainages;
         private ToolStripButton buttonTunnelSettings;
+        private ToolStripButton buttonSectionSettings;
 
         /// <summary>The printer chosen through Print Setup; while null, printed results go to a PDF file.</summary>
         private PrinterSettings printerSettings;
@@ -55,6 +56,7 @@ namespace BELRORO.Views
             buttonNextSection = new ToolStripButton(null, Properties.Resources.ArrowRight, buttonNextSection_Click) { ToolTipText = Program.Language["TT_0028"] };
             buttonAddToChainages = new ToolStripButton(string.Format(Program.Language["CS_0020"], Program.Language["CO_CHAINAGES"]), null, buttonAddToChainages_Click);
             buttonTunnelSettings = new ToolStripButton(null, Properties.Resources.TunnelSettings, buttonTunnelSettings_Click) { ToolTipText = Program.Language["MW_0049"] };
+            buttonSectionSettings = new ToolStripButton(null, Properties.Resources.SettingsCog24, (s, e) => Program.MainForm.UpdateDefaultDisplaySettings(Services.SettingsMode.Section)) { ToolTipText = Program.Language["MW_0048"] };
 
             ToolStripDropDownButton menuFile = new ToolStripDropDownButton(Program.Language["MN_FILE"]);
             menuFile.DropDownItems.Add(Program.Language["MW_0002"], null, MenuNew_Click);
@@ -74,7 +76,7 @@ namespace BELRORO.Views
             menuFile.DropDownItems.Add(Program.Language["MB_EXIT"], null, menuExit_Click);
 
             toolStripSections = new ToolStrip(menuFile, new ToolStripSeparator(), buttonPrevSection, comboChainage, buttonNextSection,
-                buttonAddToChainages, new ToolStripSeparator(), buttonTunnelSettings)
+                buttonAddToChainages, new ToolStripSeparator(), buttonTunnelSettings, buttonSectionSettings)
             {
                 Dock = DockStyle.Bottom,
                 GripStyle = ToolStripGripStyle.Hidden,

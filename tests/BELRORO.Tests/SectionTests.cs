@@ -601,6 +601,50 @@ namespace BELRORO.Tests
             Assert.StartsWith("Tunnel Settings", title);
         }
 
+        /// <summary>
+        /// Tunnel Settings and Section Settings from the section view's buttons, and Settings >
+        /// Options: a mistyped entry, the user on another page, OK. The message shows, the dialog
+        /// stays open on the entry's page, and the corrected entry is taken by OK.
+        /// </summary>
+        [Fact]
+        public void AMistypedSettingsEntryKeepsTheDialogOpenOnItsPage()
+        {
+            var seen = new List<string>();
+            Job(() =>
+            {
+                var cases = new (ToolStripItem open, string entry, string bad)[]
+                {
+                    (Field<ToolStripButton>(sectionView, "buttonTunnelSettings"), "entryTolerance", ""),
+                    (Field<ToolStripButton>(sectionView, "buttonSectionSettings"), "entrySectionLength", "ten"),
+                    (Field<ToolStripMenuItem>(Program.MainForm, "MenuPCOptions"), "entryMinimumIntensity", "low"),
+                };
+                foreach (var c in cases)
+                {
+                    Desk.Dialogs.Enqueue(f =>
+                    {
+                        if (!(f is BELRORO.Forms.DefaultDisplaySettings)) return false;
+                        TextBox entry = Field<TextBox>(f, c.entry);
+                        TreeView pages = Field<TreeView>(f, "treeViewPages");
+                        string good = entry.Text;
+                        f.BeginInvoke(new System.Action(() =>
+                        {
+                            pages.SelectedNode = pages.Nodes[pages.Nodes.Count - 1];
+                            entry.Text = c.bad;
+                            try { Field<Button>(f, "buttonOk").PerformClick(); }
+                            catch (Exception e) { seen.Add(c.entry + " " + e.GetType().Name); f.DialogResult = DialogResult.Cancel; return; }
+                            seen.Add(c.entry + (f.Visible && Field<TabControl>(f, "tabControlSettings").SelectedTab.Contains(entry) ? " shown" : " not shown"));
+                            entry.Text = good;
+                            Field<Button>(f, "buttonOk").PerformClick();
+                        }));
+                        return true;
+                    });
+                    c.open.PerformClick();
+                    Assert.Empty(Desk.Dialogs);
+                }
+            });
+            Assert.Equal(new[] { "entryTolerance shown", "entrySectionLength shown", "entryMinimumIntensity shown" }, seen);
+        }
+
         [Fact]
         public void CollapseEndsATerrainLiveSectionAsCancellingItDoes()
         {
