@@ -292,7 +292,7 @@ namespace BELRORO.Forms
 					this.Cursor = Cursors.Default;
 
 					if(BELMETOMessageBox.Show(Program.Language["MB_0086"], Program.Language.Success, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
-						System.Diagnostics.Process.Start(saveFileDialog.FileName);
+						try { Views.ViewContainer.OpenFolder(saveFileDialog.FileName); } catch(System.ComponentModel.Win32Exception) { }
 				} catch(Exception ex) {
 					this.Cursor = Cursors.Default;
 					BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);

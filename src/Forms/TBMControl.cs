@@ -1488,11 +1488,11 @@ namespace BELRORO.Forms
             // A cancelled dialog leaves FileName empty, so nothing is saved or opened.
             if (currentName == "") { return; }
             PdfCreate.Save(currentName);
-            // With no program to show PDF files (Process.Start refuses), the saved file stays as it is.
+            // The desktop's opener shows the saved file; with no opener, the file stays as it is.
             try
             {
                 if (currentName != "" && currentName != null)
-                { System.Diagnostics.Process.Start(currentName); }
+                { Views.ViewContainer.OpenFolder(currentName); }
             }
             catch (System.ComponentModel.Win32Exception) { }
 

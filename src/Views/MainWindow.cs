@@ -231,6 +231,9 @@ namespace BELRORO.Views
                         // Mono's TabControl fails to remove a tab that holds the focus (after an
                         // edit in the editing table, say), so the focus leaves it first.
                         if (tab.ContainsFocus) this.TabControlMain.Focus();
+                        // Mono shows no page when the selected tab goes, so the tab that takes its
+                        // place is selected first.
+                        if (tab == this.TabControlMain.SelectedTab && this.TabControlMain.SelectedIndex < this.TabControlMain.TabCount - 1) this.TabControlMain.SelectedIndex++;
                         this.TabControlMain.TabPages.Remove(tab);
                     }
                     Activate();

@@ -155,7 +155,7 @@ namespace BELRORO.Views
         /// desktop's opener, which needs a path with this system's separators. A bare folder,
         /// document or address is no program, and Mono cannot start it.
         /// </summary>
-        private static void OpenFolder(string folder)
+        internal static void OpenFolder(string folder)
         {
             folder = folder.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
             Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? "explorer" : "xdg-open", "\"" + folder + "\"");

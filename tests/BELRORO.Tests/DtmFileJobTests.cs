@@ -790,7 +790,7 @@ namespace BELRORO.Tests
         private static ContextMenuStrip TabMenu()
         {
             System.Drawing.Rectangle rect = Tabs.GetTabRect(Tabs.SelectedIndex);
-            Call(Program.MainForm, "TabControlMain_MouseDown", Tabs, new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
+            Call(Tabs, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
             Desk.Pump(100);
             var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             return strips.Select(r => r.Target).OfType<ContextMenuStrip>().Last(m => m.Visible && m.Items.Cast<ToolStripItem>().Any(i => i.Text == "Reload File"));
@@ -832,6 +832,23 @@ namespace BELRORO.Tests
                 Assert.Equal(tabs - 1, Tabs.TabCount);
                 Assert.DoesNotContain(view, Program.FileController.CurrentViews);
                 Assert.DoesNotContain(view.ForegroundModel, Program.FileController.DTMFiles);
+            });
+        }
+
+        [Fact]
+        public void C21_ClosingATabBeforeAnotherShowsTheTabThatTakesItsPlace()
+        {
+            Desk.Run(() =>
+            {
+                ToolStripMenuItem newModel = Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMNew");
+                newModel.PerformClick();
+                newModel.PerformClick();
+                DTMView next = Current;
+                Tabs.SelectedIndex = Tabs.TabCount - 2;
+                Pick(TabMenu(), "Close Tab");
+                Assert.Same(next, Current);
+                Assert.True(next.Visible);
+                Pick(TabMenu(), "Close Tab");
             });
         }
 

@@ -261,17 +261,22 @@ namespace BELRORO.Tests
         }
 
         [Fact]
-        public void ReportPdfHasAPagePerSectionAndParses()
+        public void ReportPdfHasAPagePerSectionAndParsesAndOpensWhenAsked()
         {
             string pdf = NewFile(".pdf");
-            Job(() =>
+            int messages = Desk.Messages.Count;
+            string opened = FolderOpener.Record(Folder, () => Job(() =>
             {
+                Desk.MessageAnswer = null;
                 // The tunnel section report, with the overbreak among its results.
                 ApplicationSettings.Report.ReportType = BELRORO.Services.ReportType.TunnelSection;
                 ApplicationSettings.Report.ShowResults = true;
                 ApplicationSettings.Report.SelectedReportResults = new List<string> { sectionView.Overbreak.Item2 };
-                Call(sectionView, "buttonReport_Click");
-            }, ReportToPdf(), Desk.FileDialog(pdf));
+                Field<Button>(sectionView, "buttonReport").PerformClick();
+            }, ReportToPdf(), Desk.FileDialog(pdf)));
+            // "Open it?" answered Yes: the desktop's opener is handed the report, and no failure is told.
+            Assert.Equal(pdf, opened);
+            Assert.DoesNotContain(Desk.Messages.Skip(messages), m => m.Contains(Program.Language["MB_0087"]));
             Assert.True(File.Exists(pdf));
             Assert.Equal(3, PdfPages(pdf));
             // The results are printed to three decimals.

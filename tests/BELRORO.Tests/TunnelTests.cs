@@ -627,7 +627,7 @@ namespace BELRORO.Tests
         }
 
         [Fact]
-        public void F7_CreatePdfSavesTheReportOfTheFit()
+        public void F7_CreatePdfSavesTheReportOfTheFitAndHandsItToTheDesktopsOpener()
         {
             WriteMachineAndAlignment();
             string survey = Path.Combine(dir, "survey.pdf");
@@ -637,24 +637,25 @@ namespace BELRORO.Tests
                 return "T" + (i + 1) + "," + Number(s[0]) + "," + Number(s[1]) + "," + Number(s[2]);
             }));
             string report = Path.Combine(dir, "report.pdf");
-            Desk.Run(() =>
+            string opened = FolderOpener.Record(dir, () => Desk.Run(() =>
             {
                 TBMControl form = OpenTbmControl();
                 try
                 {
                     Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
-                    Call(form, "FileImport_Click", null, EventArgs.Empty);
+                    Field<ToolStripMenuItem>(form, "FileImport").PerformClick();
                     Desk.Pump(200);
                     Desk.Dialogs.Enqueue(Desk.FileDialog(report));
-                    Call(form, "nrgButton1_Click", null, EventArgs.Empty);
+                    Field<Button>(form, "nrgButton1").PerformClick();
                 }
                 finally
                 {
                     form.Close();
                 }
-            });
+            }));
             byte[] pdf = File.ReadAllBytes(report);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+            Assert.Equal(report, opened);
         }
 
         [Fact]
