@@ -247,9 +247,11 @@ namespace BELRORO.Views
             {
                 this.CurrentInterfaceMode.DoMouseMove(e);
             }
-            // Coordinates in the status display update on every move, whatever mode or pan is
-            // active.
-            this.UpdateMouseCoords(e);
+            // Coordinates in the status display update on every move that leaves the place of the
+            // last move or press, whatever mode or pan is active; the move Mono sends at a press's
+            // place would write over a pick's readout.
+            if (e.Location != mouseAt) this.UpdateMouseCoords(e);
+            mouseAt = e.Location;
         }
 
         private void CrossSection_MouseWheel(object sender, MouseEventArgs e)
@@ -283,8 +285,15 @@ namespace BELRORO.Views
             }
         }
 
+        // Where the mouse last moved or was pressed in the scene.
+        private System.Drawing.Point mouseAt;
+
         private void CrossSection_MouseDown(object sender, MouseEventArgs e)
         {
+            // A press gives the scene the focus, as the terrain view's scene takes it: Mono hands the
+            // wheel to the focused window.
+            this.sectionScene.Focus();
+            mouseAt = e.Location;
             // While picking points with the section locked, a click goes to the parent view's
             // SectionClick. It is not passed to any movement or interface mode.
             if (this.CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.PickPoint && ApplicationSettings.Section.SectionLocked)
@@ -295,9 +304,10 @@ namespace BELRORO.Views
             {
                 this.CurrentMovementMode.DoMouseDown(e);
             }
-            else if (this.CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.PickPoint)
+            else if (this.CurrentInterfaceMode != null && CurrentInterfaceMode.Mode == InterfaceModes.PickPoint && (e.Button == MouseButtons.Left || e.Button == MouseButtons.Right))
             {
-                // A pick is in the section shown, not in the view that holds it (the scene's parent).
+                // A pick (left or right) is in the section shown, not in the view that holds it (the
+                // scene's parent); a middle press goes to the mode, which marks where a pan starts.
                 SectionClick(sender, e);
             }
             else if (this.CurrentInterfaceMode != null)
@@ -795,14 +805,17 @@ namespace BELRORO.Views
         {
         }
         /// <summary>
-        /// Collapse/Exit of a terrain live section: the terrain view ends it as its own cancel does
+        /// Collapse/Exit: a terrain live section is ended as the terrain view's own cancel ends it
         /// (line removed, section hidden), and the scene is docked and listened to again for the
-        /// next live section.
+        /// next time the view is shown (a live section, or a cloud's sections expanded or taken).
         /// </summary>
         public void ReturnCrossSection()
         {
-            if (ParentDTMView == null) return;
-            ParentDTMView.CancelSection();
+            ParentDTMView?.CancelSection();
+            // Undocked, the scene takes back its designed size while Mono leaves its window at the
+            // docked size, so docking would find nothing to change and keep the designed height
+            // (the section drawn squashed); a zero height first makes docking lay it out again.
+            this.sectionScene.Height = 0;
             this.sectionScene.Dock = DockStyle.Left;
             this.sectionScene.MouseMove += CrossSection_MouseMove;
             this.sectionScene.MouseUp += CrossSection_MouseUp;
@@ -835,6 +848,8 @@ namespace BELRORO.Views
         {
             Point3D at = sectionScene.GetPointFromScreenPoint(e.X, e.Y);
             List<SectionPoint> points = CurrentSection == null ? null : CurrentSection.CalculationPoints.Count > 0 ? CurrentSection.CalculationPoints : CurrentSection.OriginalPoints;
+            // A terrain cut builds no section: the terrain view shows its nearest point.
+            if (CurrentSection == null) ParentDTMView?.SectionClick(sender, e);
             if (at == null || points == null || points.Count == 0) return;
             int row = Enumerable.Range(0, points.Count).OrderBy(i => Math.Pow(points[i].X - at.X, 2) + Math.Pow(points[i].Y - at.Y, 2)).First();
             SelectPointInGrid(row);

@@ -739,6 +739,8 @@ namespace BELRORO.Views
 
 			public void ReturnCrossSection()
 			{
+				// The section view's scene is docked and listened to again for its next showing.
+				SectionView?.ReturnCrossSection();
 				crossSectionDataControl.Visible = true;
 				crossSectionDataControl.Enabled = true;
 				

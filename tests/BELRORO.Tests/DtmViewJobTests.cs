@@ -131,7 +131,7 @@ namespace BELRORO.Tests
         }
 
         /// <summary>The screen position of a plan point (site coordinates from the grid origin).</summary>
-        private static System.Drawing.Point Screen(BELMETOScene scene, double x, double y)
+        internal static System.Drawing.Point Screen(BELMETOScene scene, double x, double y)
         {
             Point3D a = scene.GetPointFromScreenPoint(0, 0), b = scene.GetPointFromScreenPoint(100, 100);
             return new System.Drawing.Point((int)Math.Round((X0 + x - a.X) / ((b.X - a.X) / 100)), (int)Math.Round((Y0 + y - a.Y) / ((b.Y - a.Y) / 100)));
@@ -147,7 +147,7 @@ namespace BELRORO.Tests
 
         private static void Up(BELMETOScene scene, MouseEventArgs e) => Call(scene, "OnMouseUp", e);
 
-        private static void Move(BELMETOScene scene, MouseEventArgs e) => Call(scene, "OnMouseMove", e);
+        internal static void Move(BELMETOScene scene, MouseEventArgs e) => Call(scene, "OnMouseMove", e);
 
         internal static void Click(BELMETOScene scene, double x, double y, MouseButtons button = MouseButtons.Left)
         {

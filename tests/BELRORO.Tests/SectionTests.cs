@@ -650,6 +650,15 @@ namespace BELRORO.Tests
             Assert.Equal(new[] { "entryTolerance shown", "entrySectionLength shown", "entryMinimumIntensity shown" }, seen);
         }
 
+        /// <summary>File > Collapse on the section view's strip.</summary>
+        private static void Collapse(CrossSectionView view)
+        {
+            ToolStrip strip = Field<ToolStrip>(view, "toolStripSections");
+            ToolStripDropDownButton file = strip.Items.OfType<ToolStripDropDownButton>().First();
+            file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_COLLAPSE"]).PerformClick();
+            Desk.Pump(50);
+        }
+
         [Fact]
         public void CollapseEndsATerrainLiveSectionAsCancellingItDoes()
         {
@@ -664,10 +673,7 @@ namespace BELRORO.Tests
                     DtmViewJobTests.Click(scene, 5, 50);
                     DtmViewJobTests.Click(scene, 95, 50);
                     Assert.True(view.SectionView.Visible);
-                    ToolStrip strip = Field<ToolStrip>(view.SectionView, "toolStripSections");
-                    ToolStripDropDownButton file = strip.Items.OfType<ToolStripDropDownButton>().First();
-                    file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_COLLAPSE"]).PerformClick();
-                    Desk.Pump(50);
+                    Collapse(view.SectionView);
                     Assert.False(view.SectionView.Visible);
                     Assert.Empty(scene.TempLine.Points);
                     Assert.False(view.CurrentInterfaceMode is BELRORO.Modes.LiveSectionMode);
@@ -679,6 +685,141 @@ namespace BELRORO.Tests
                     Program.MainForm.RemoveView(view, true);
                 }
             });
+        }
+
+        #endregion
+
+        #region Section views by mouse (issue 29)
+
+        private static string Readout() => Field<ToolStripStatusLabel>(Program.MainForm, "StatusEastNorth").Text;
+
+        /// <summary>A pick at the lowest point of the tube's ring; its readout.</summary>
+        private static string PickLowest(CrossSectionView view)
+        {
+            ClickAt(view.SectionScene, view.CurrentSection.StringCenter.X + 0.10, 47.00);
+            return view.Offset.Item1 + ": " + ApplicationSettings.Window.GetDecimalString(0.10) + ", " + view.Level.Item1 + ": " + ApplicationSettings.Window.GetDecimalString(47.00);
+        }
+
+        /// <summary>The screen point of a section scene at an offset (or distance) and level.</summary>
+        private static System.Drawing.Point At(BELRORO.Controls.BELMETOScene scene, double x, double y) => DtmViewJobTests.Screen(scene, x - 1000, y - 2000);
+
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, long[] xevent);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
+        private static IntPtr display;
+
+        /// <summary>
+        /// A mouse event from the X server at a point of the control's window: press (4), release
+        /// (5) or motion (6) of a button (1 left, 2 middle, 4 and 5 the wheel), with the buttons
+        /// held (Button2Mask 1 &lt;&lt; 9 for the middle). Mono reads it as the user's: it keeps
+        /// the held buttons (Control.MouseButtons) and hands the wheel to the focused window.
+        /// </summary>
+        private static void X(Control control, int type, int button, System.Drawing.Point at, int held = 0)
+        {
+            if (display == IntPtr.Zero) display = XOpenDisplay(IntPtr.Zero);
+            // XButtonEvent/XMotionEvent on LP64: type, window at 32, time at 56, x and y at 64,
+            // state and button at 80, same_screen at 88.
+            long[] e = new long[24];
+            e[0] = type;
+            e[4] = (long)control.Handle;
+            e[7] = (uint)Environment.TickCount;
+            e[8] = (long)at.Y << 32 | (uint)at.X;
+            e[10] = (long)button << 32 | (uint)held;
+            e[11] = 1;
+            XSendEvent(display, control.Handle, false, IntPtr.Zero, e);
+            XFlush(display);
+            Desk.Pump(50);
+        }
+
+        [Fact]
+        public void MiddleDragAfterAPickMovesACloudSectionWithTheCursor()
+        {
+            Job(() => TubeSections(view =>
+            {
+                BELRORO.Controls.SectionScene scene = view.SectionScene;
+                System.Drawing.Point pick = At(scene, view.CurrentSection.StringCenter.X + 0.10, 47.00), from = new System.Drawing.Point(scene.Width / 2, scene.Height / 2);
+                X(scene, 4, 1, pick);
+                X(scene, 5, 1, pick);
+                Point3D grabbed = scene.GetPointFromScreenPoint(from.X, from.Y);
+                X(scene, 4, 2, from);
+                X(scene, 6, 0, new System.Drawing.Point(from.X + 20, from.Y + 10), 1 << 9);
+                X(scene, 6, 0, new System.Drawing.Point(from.X + 40, from.Y + 20), 1 << 9);
+                X(scene, 5, 2, new System.Drawing.Point(from.X + 40, from.Y + 20), 1 << 9);
+                Point3D under = scene.GetPointFromScreenPoint(from.X + 40, from.Y + 20);
+                Assert.Equal(grabbed.X, under.X, 2);
+                Assert.Equal(grabbed.Y, under.Y, 2);
+            }));
+        }
+
+        [Fact]
+        public void APicksReadoutStaysUntilTheMouseMoves()
+        {
+            Job(() => TubeSections(view =>
+            {
+                string pick = PickLowest(view);
+                // Mono's move at the press's place, then a move away.
+                System.Drawing.Point at = At(view.SectionScene, view.CurrentSection.StringCenter.X + 0.10, 47.00);
+                DtmViewJobTests.Move(view.SectionScene, new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
+                Assert.Equal(pick, Readout());
+                DtmViewJobTests.Move(view.SectionScene, new MouseEventArgs(MouseButtons.None, 0, at.X + 5, at.Y, 0));
+                Assert.StartsWith("X: ", Readout());
+            }));
+        }
+
+        [Fact]
+        public void PickInATerrainLiveSectionGivesTheNearestSectionPoint()
+        {
+            Job(() =>
+            {
+                DTMView view = Program.MainForm.CreateNewDTMView(DtmViewJobTests.Ground(false));
+                try
+                {
+                    Desk.Pump(300);
+                    DtmViewJobTests.Button(view, "buttonLiveSection");
+                    DtmViewJobTests.Click(view.GetCurrentScene(), 5, 50);
+                    DtmViewJobTests.Click(view.GetCurrentScene(), 95, 50);
+                    DTMPoint point = view.GetCurrentSectionScene().ModelList[0].Points[3];
+                    ClickAt(view.SectionView.SectionScene, point.X + 0.01, point.Y + 0.01);
+                    Assert.Equal("Distance: " + ApplicationSettings.Window.GetDecimalString(point.X) + ", Level: " + ApplicationSettings.Window.GetDecimalString(point.Y), Readout());
+                }
+                finally
+                {
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    view.CloseAllForms();
+                    Program.MainForm.RemoveView(view, true);
+                }
+            });
+        }
+
+        [Fact]
+        public void ACloudSectionCollapsedAndExpandedTakesTheMouseAndKeepsItsShape()
+        {
+            Job(() => TubeSections(view =>
+            {
+                System.Drawing.Size size = view.SectionScene.Size;
+                Collapse(view);
+                Field<ToolStripMenuItem>(view.SectionScene.ParentView, "expandToolStripMenuItem").PerformClick();
+                Desk.Pump(50);
+                Assert.Equal(size, view.SectionScene.Size);
+                Assert.Equal(PickLowest(view), Readout());
+            }));
+        }
+
+        [Fact]
+        public void WheelZoomsACloudSectionAStepANotchAfterAClick()
+        {
+            Job(() => TubeSections(view =>
+            {
+                BELRORO.Controls.SectionScene scene = view.SectionScene;
+                System.Drawing.Point at = new System.Drawing.Point(scene.Width / 2, scene.Height / 2);
+                X(scene, 4, 1, at);
+                X(scene, 5, 1, at);
+                float zoom = scene.ProjectedZoom;
+                // A notch toward the user.
+                X(scene, 4, 5, at);
+                X(scene, 5, 5, at);
+                Assert.Equal(zoom * Math.Pow(1.01, 4), scene.ProjectedZoom, 3);
+            }));
         }
 
         #endregion
