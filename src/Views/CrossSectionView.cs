@@ -812,10 +812,11 @@ namespace BELRORO.Views
         public void ReturnCrossSection()
         {
             ParentDTMView?.CancelSection();
-            // Undocked, the scene takes back its designed size while Mono leaves its window at the
-            // docked size, so docking would find nothing to change and keep the designed height
-            // (the section drawn squashed); a zero height first makes docking lay it out again.
-            this.sectionScene.Height = 0;
+            // Undocked, the scene takes back its last set size while Mono leaves its window at the
+            // docked size, so docking would find nothing to change and keep that stale height
+            // (the section squashed, or 0 high and dead); a height other than the one it holds
+            // first resizes the window, so docking lays it out again.
+            this.sectionScene.Height = this.sectionScene.Height == 0 ? 1 : 0;
             this.sectionScene.Dock = DockStyle.Left;
             this.sectionScene.MouseMove += CrossSection_MouseMove;
             this.sectionScene.MouseUp += CrossSection_MouseUp;

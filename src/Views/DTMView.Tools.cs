@@ -785,6 +785,8 @@ namespace BELRORO.Views
             dtmScene.UnloadRenderItem(RenderItemType.TempLine);
             dtmScene.Invalidate();
             ShowSectionPanel(false);
+            // The hidden section scene may hold the focus, which Mono's wheel follows.
+            dtmScene.Focus();
         }
 
         /// <summary>

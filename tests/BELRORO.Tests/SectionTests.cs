@@ -516,19 +516,7 @@ namespace BELRORO.Tests
             try
             {
                 PointCloudJobTests.MakeString(cloud, "TB" + Guid.NewGuid().ToString("N").Substring(0, 6));
-                Desk.Dialogs.Enqueue(f =>
-                {
-                    if (!(f is BELRORO.Forms.TakeSections dialog)) return false;
-                    dialog.Chainages.Clear();
-                    dialog.Chainages.AddRange(new[] { 10.0, 20.0, 30.0 });
-                    Field<TextBox>(dialog, "entryOffMinimum").Text = "-10";
-                    Field<TextBox>(dialog, "entryOffMaximum").Text = "10";
-                    Field<TextBox>(dialog, "entrySweepDistance").Text = "0.5";
-                    Field<Button>(dialog, "buttonOk").PerformClick();
-                    return true;
-                });
-                Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTakeSections").PerformClick();
-                Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
+                TakeTubeSections();
                 Desk.Pump(300);
                 test(cloud.SectionView);
             }
@@ -539,6 +527,24 @@ namespace BELRORO.Tests
                 Field<TabControl>(Program.MainForm, "TabControlMain").SelectedIndex = 0;
                 Program.MainForm.RemoveView(cloud, true);
             }
+        }
+
+        /// <summary>Point Cloud > Take Sections at chainages 10, 20 and 30 of the tube.</summary>
+        private static void TakeTubeSections()
+        {
+            Desk.Dialogs.Enqueue(f =>
+            {
+                if (!(f is BELRORO.Forms.TakeSections dialog)) return false;
+                dialog.Chainages.Clear();
+                dialog.Chainages.AddRange(new[] { 10.0, 20.0, 30.0 });
+                Field<TextBox>(dialog, "entryOffMinimum").Text = "-10";
+                Field<TextBox>(dialog, "entryOffMaximum").Text = "10";
+                Field<TextBox>(dialog, "entrySweepDistance").Text = "0.5";
+                Field<Button>(dialog, "buttonOk").PerformClick();
+                return true;
+            });
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCTakeSections").PerformClick();
+            Desk.WaitFor(() => !WorkerPool.SectionWorker.IsBusy);
         }
 
         /// <summary>A click at a point (site coordinates) of a scene, as the terrain tests click.</summary>
@@ -673,10 +679,18 @@ namespace BELRORO.Tests
                     DtmViewJobTests.Click(scene, 5, 50);
                     DtmViewJobTests.Click(scene, 95, 50);
                     Assert.True(view.SectionView.Visible);
+                    System.Drawing.Point middle = new System.Drawing.Point(view.SectionView.SectionScene.Width / 2, view.SectionView.SectionScene.Height / 2);
+                    X(view.SectionView.SectionScene, 4, 1, middle);
+                    X(view.SectionView.SectionScene, 5, 1, middle);
                     Collapse(view.SectionView);
                     Assert.False(view.SectionView.Visible);
                     Assert.Empty(scene.TempLine.Points);
                     Assert.False(view.CurrentInterfaceMode is BELRORO.Modes.LiveSectionMode);
+                    // The wheel zooms the plan straight away.
+                    float zoom = scene.ProjectedZoom;
+                    X(scene, 4, 5, new System.Drawing.Point(scene.Width / 2, scene.Height / 2));
+                    X(scene, 5, 5, new System.Drawing.Point(scene.Width / 2, scene.Height / 2));
+                    Assert.Equal(zoom * Math.Pow(1.01, 4), scene.ProjectedZoom, 3);
                 }
                 finally
                 {
@@ -797,11 +811,29 @@ namespace BELRORO.Tests
             Job(() => TubeSections(view =>
             {
                 System.Drawing.Size size = view.SectionScene.Size;
-                Collapse(view);
-                Field<ToolStripMenuItem>(view.SectionScene.ParentView, "expandToolStripMenuItem").PerformClick();
-                Desk.Pump(50);
-                Assert.Equal(size, view.SectionScene.Size);
-                Assert.Equal(PickLowest(view), Readout());
+                System.Drawing.Point middle = new System.Drawing.Point(size.Width / 2, size.Height / 2);
+                PointCloudView cloud = (PointCloudView)view.SectionScene.ParentView;
+                // Two collapses after a press in the scene, then File > Exit and sections taken again.
+                for (int cycle = 0; cycle < 3; cycle++)
+                {
+                    X(view.SectionScene, 4, 1, middle);
+                    X(view.SectionScene, 5, 1, middle);
+                    if (cycle < 2)
+                    {
+                        Collapse(view);
+                        Field<ToolStripMenuItem>(cloud, "expandToolStripMenuItem").PerformClick();
+                    }
+                    else
+                    {
+                        Field<ToolStrip>(view, "toolStripSections").Items.OfType<ToolStripDropDownButton>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_EXIT"]).PerformClick();
+                        TakeTubeSections();
+                    }
+                    Desk.Pump(100);
+                    Assert.Equal(size, view.SectionScene.Size);
+                    Field<Button>(view, "buttonZoomExtents").PerformClick();
+                    Assert.False(float.IsInfinity(view.SectionScene.ProjectedZoom) || float.IsNaN(view.SectionScene.ProjectedZoom), "zoom " + view.SectionScene.ProjectedZoom + " after cycle " + cycle);
+                    Assert.Equal(PickLowest(view), Readout());
+                }
             }));
         }
 
