@@ -656,12 +656,12 @@ namespace BELRORO.Tests
             Assert.Equal(new[] { "entryTolerance shown", "entrySectionLength shown", "entryMinimumIntensity shown" }, seen);
         }
 
-        /// <summary>File > Collapse on the section view's strip.</summary>
-        private static void Collapse(CrossSectionView view)
+        /// <summary>File > Collapse (or another File item) on the section view's strip.</summary>
+        private static void Collapse(CrossSectionView view, string item = "MB_COLLAPSE")
         {
             ToolStrip strip = Field<ToolStrip>(view, "toolStripSections");
             ToolStripDropDownButton file = strip.Items.OfType<ToolStripDropDownButton>().First();
-            file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_COLLAPSE"]).PerformClick();
+            file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language[item]).PerformClick();
             Desk.Pump(50);
         }
 
@@ -825,7 +825,7 @@ namespace BELRORO.Tests
                     }
                     else
                     {
-                        Field<ToolStrip>(view, "toolStripSections").Items.OfType<ToolStripDropDownButton>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == Program.Language["MB_EXIT"]).PerformClick();
+                        Collapse(view, "MB_EXIT");
                         TakeTubeSections();
                     }
                     Desk.Pump(100);
