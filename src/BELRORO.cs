@@ -2,6 +2,7 @@ using BELRORO.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -75,7 +76,7 @@ namespace BELRORO
             // sees it.
             string activeProjectName = GetCurrentProject().Name;
             Program.RegistryController.DeleteRegistrySetting("NRG", "Project", projectName);
-            string projectNameToPassToSetCurrent = "";
+            string projectNameToPassToSetCurrent = projectName == activeProjectName ? "" : activeProjectName;
             var projectList = GetAllProjects();
             if (projectName == activeProjectName && projectList != null && projectList.Count > 0)
             {
@@ -162,14 +163,14 @@ namespace BELRORO
 
             // A value that is missing or does not parse leaves the project's own.
             double value;
-            if (data.Sections.ContainsSection("settings") && double.TryParse(data["settings"]["scale factor"], out value))
+            if (data.Sections.ContainsSection("settings") && double.TryParse(data["settings"]["scale factor"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
                 project.ScaleFactor = value;
             }
-            if (double.TryParse(data["extents"]["minx"], out value)) project.ExtentsMinX = value;
-            if (double.TryParse(data["extents"]["miny"], out value)) project.ExtentsMinY = value;
-            if (double.TryParse(data["extents"]["maxx"], out value)) project.ExtentsMaxX = value;
-            if (double.TryParse(data["extents"]["maxy"], out value)) project.ExtentsMaxY = value;
+            if (double.TryParse(data["extents"]["minx"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value)) project.ExtentsMinX = value;
+            if (double.TryParse(data["extents"]["miny"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value)) project.ExtentsMinY = value;
+            if (double.TryParse(data["extents"]["maxx"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value)) project.ExtentsMaxX = value;
+            if (double.TryParse(data["extents"]["maxy"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value)) project.ExtentsMaxY = value;
 
             if (AddProject(project, false))
             {
