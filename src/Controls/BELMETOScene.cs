@@ -2019,8 +2019,8 @@ namespace BELRORO.Controls
             };
             Point3D rayStart = new Point3D()
             {
-                X = Start2.X + (ModelBounds.Min.X + (ModelBounds.Size.X / 2)),
-                Y = Start2.Y + (ModelBounds.Min.Y + (ModelBounds.Size.Y / 2)),
+                X = Start2.X + OffsetOrigin.X,
+                Y = Start2.Y + OffsetOrigin.Y,
                 Z = Start2.Z
             };
 
@@ -2233,7 +2233,7 @@ namespace BELRORO.Controls
         /// </summary>
         public virtual void FinalizePolygonSelection()
         {
-            if (this.SelectionPolygon != null && this.SelectionPolygon.Points?.Count < 3)
+            if (this.SelectionPolygon?.Points == null || this.SelectionPolygon.Points.Count < 3)
             {
                 this.UnloadRenderItem(RenderItemType.SelectionPolygon);
                 Invalidate(); //Redraws the scene
@@ -2310,7 +2310,7 @@ namespace BELRORO.Controls
             }
 
             int Count = this.SelectionPolygon.Points.Count;
-            float[] vertices = new float[(Count + 1) * 3];
+            float[] vertices = new float[Count * 3];
             int vertOffset = 0;
 
             for (int i = 0; i < Count; i++)
@@ -2321,7 +2321,7 @@ namespace BELRORO.Controls
                 vertices[vertOffset++] = 0.0f;
             }
 
-            this.LoadRenderItem(RenderItemType.SelectionPolygon, Count + 1, vertices, null);
+            this.LoadRenderItem(RenderItemType.SelectionPolygon, Count, vertices, null);
 
             Invalidate(); //Redraws the scene
         }
@@ -2336,7 +2336,7 @@ namespace BELRORO.Controls
             }
 
             int Count = this.SelectionPolygon.Points.Count;
-            float[] vertices = new float[(Count + 1) * 3];
+            float[] vertices = new float[Count * 3];
             int vertOffset = 0;
 
             for (int i = 0; i < Count; i++)
@@ -2347,7 +2347,7 @@ namespace BELRORO.Controls
                 vertices[vertOffset++] = 0.0f;
             }
 
-            this.LoadRenderItem(RenderItemType.SelectionPolygon, Count + 1, vertices, null);
+            this.LoadRenderItem(RenderItemType.SelectionPolygon, Count, vertices, null);
 
             Invalidate(); //Redraws the scene
         }
