@@ -65,7 +65,7 @@ namespace BELRORO.Controls
 			LinearGradientMode _gradientMode = LinearGradientMode.Vertical;
 			LinearGradientBrush bgTopBrush = null;
 			LinearGradientBrush bgBottomBrush = null;
-			Color _fontColor = Color.White;
+			Color _fontColor = ApplicationSettings.Window.Theme == 0 ? Color.Black : Color.White;
 			// One pixel narrower and shorter, so DrawRectangle's right and bottom edges stay
 			// inside the client area.
 			Rectangle _rect = new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1);
