@@ -1033,6 +1033,7 @@ namespace BELRORO.Controls
                             {
                                 MessageBox.Show(
                                     "Error trying to match point from points dictionary. Method: TriangulateInsideofPolygon");
+                                continue;
                             }
 
                             var triangle = new BELMETO.Models.Triangle(triangleSurface, point1, point2, point3);
