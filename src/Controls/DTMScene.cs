@@ -360,7 +360,7 @@ namespace BELRORO.Controls
                     GL.LineWidth(1f);
 
                     // done with the lines, make sure the lineWidth is reset to 1...
-                    if (this.ForegroundModel.ShowPoints && RenderItems.TryGetValue(RenderItemType.SelectedPoints, out ri))
+                    if (this.ForegroundModel != null && this.ForegroundModel.ShowPoints && RenderItems.TryGetValue(RenderItemType.SelectedPoints, out ri))
                     {
                         GL.UseProgram(this.shaderUniformColor);
                         // Registry values are read as strings and parsed with Convert.ToInt32, so
@@ -434,7 +434,6 @@ namespace BELRORO.Controls
                             GL.BindVertexArray(ri.Vao);
                             GL.DrawArrays(PrimitiveType.Triangles, first, count);
                             first += 3;
-                            count += 3;
                         }
                         // The whole buffer is then drawn again as a black line strip over the
                         // fills. The VAO bound in the loop is still bound.
@@ -526,7 +525,7 @@ namespace BELRORO.Controls
                     }
 
                     // Draw Alignment if exists
-                    if (this.ForegroundModel.ShowAlignment && Program.FileController.CurrentAlignment != null &&
+                    if (this.ForegroundModel != null && this.ForegroundModel.ShowAlignment && Program.FileController.CurrentAlignment != null &&
                         Program.FileController.CurrentAlignment.RenderItem != null)
                     {
                         // Alignment vertices are stored relative to the alignment's own
@@ -1253,6 +1252,7 @@ namespace BELRORO.Controls
                         if (point1 == null || point2 == null || point3 == null)
                         {
                             MessageBox.Show("Error trying to match point from points dictionary. Method: FinalizeAddBreakline");
+                            continue;
                         }
                         var newTriangle = new Triangle(currentSurface, point1, point2, point3);
                         
