@@ -134,7 +134,7 @@ namespace BELRORO.Controls
                         if (shaderOffsetRGB != 0U)
                         {
                             GL.UseProgram(shaderOffsetRGB);
-                            GL.UniformMatrix4(shaderTriangleBorderMatrixLoc, 1, false, array);
+                            GL.UniformMatrix4(shaderOffsetRGBMatrixLoc, 1, false, array);
                         }
                         if (shaderClippingRGB != 0U)
                         {
