@@ -1033,7 +1033,8 @@ namespace BELRORO.Controls
                 aspect = w / h;
                 // The view matrix is left alone because with an orthographic projection the scale
                 // comes only from the projection.
-                ProjectionMatrix = glm.ortho(projZoomLevel / 2.0f, projCurZoom / 2.0f, projZoomLevel / 2.0f / aspect, projCurZoom / 2.0f / aspect, -1000f, 100000f);
+                float extent = cameraMode == CameraMode.Orbit ? 2.0f : 1.0f;
+                ProjectionMatrix = glm.ortho(extent * projZoomLevel / 2.0f, extent * projCurZoom / 2.0f, extent * projZoomLevel / 2.0f / aspect, extent * projCurZoom / 2.0f / aspect, -1000f, 100000f);
                 Invalidate();
             }
             else if(cameraMode == CameraMode.DriveThrough || 
@@ -1136,6 +1137,7 @@ namespace BELRORO.Controls
             if (cameraMode != CameraMode.TopDown)
                 return;
             Program.MainForm.UnloadBufferFromDictionary(this, OneTimeBuffers, "selPoint");
+            float oldZoomLevel = projZoomLevel;
             float wantedZoom = projZoomLevel * zoom;
             // Same height rule as Zoom, but the projection extent always takes the wanted zoom
             // even when the camera height is clamped.
@@ -1159,13 +1161,13 @@ namespace BELRORO.Controls
             // Screen offset from the window centre, scaled to world units. Y is negated because
             // screen Y grows downward.
             vec3 worldCoords = new vec3(screenX - w / 2f, screenY - h / 2f, curZoom);
-            float mvIncrement = -(float)projZoomLevel / w;
+            float mvIncrement = -(float)oldZoomLevel / w;
             float moveX = worldCoords.x * mvIncrement;
             float moveY = -(worldCoords.y * mvIncrement);
             Console.WriteLine("X: " + screenX.ToString() + ", Y: " + screenY.ToString());
             // Offsets are truncated to whole model units.
-            LastX = (int)moveX;
-            LastY = (int)moveY;
+            LastX += (int)moveX;
+            LastY += (int)moveY;
             ViewMatrix = glm.lookAt(new vec3(LastX, LastY, curZoom), new vec3(LastX, LastY, (float)ModelBounds.Max.Z), new vec3(0, 1, 0));
             ProjectionMatrix = glm.ortho(projZoomLevel / 2.0f, projCurZoom / 2.0f, projZoomLevel / 2.0f / aspect, projCurZoom / 2.0f / aspect, -1000f, 10000f);
 
@@ -1430,8 +1432,11 @@ namespace BELRORO.Controls
             vec3 cameraPos = new vec3(lx, ly, curZoom);
             cameraFocus = new vec3(lx, ly, (float)ModelBounds.Max.Z);
             ViewMatrix = glm.lookAt(cameraPos, cameraFocus, new vec3(0, 1, 0));
-            ViewMatrix = glm.rotate(ViewMatrix, (float)Yaw, new vec3(1, 0, 0));
-            ViewMatrix = glm.rotate(ViewMatrix, (float)Roll, new vec3(0, 0, 1));
+            if (!Is2D)
+            {
+                ViewMatrix = glm.rotate(ViewMatrix, (float)Yaw, new vec3(1, 0, 0));
+                ViewMatrix = glm.rotate(ViewMatrix, (float)Roll, new vec3(0, 0, 1));
+            }
             UpdateVisibleArea();
         }
 
