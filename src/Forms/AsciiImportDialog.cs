@@ -341,9 +341,9 @@ namespace BELRORO.Forms
                         }
                         lines.Add(sr.ReadLine());
                     }
-                    for (int i = 0; i < format.SkipLines; i++)
+                    for (int i = 0; i < format.SkipLines && lines.Count > 0; i++)
                     {
-                        lines.RemoveAt(i);
+                        lines.RemoveAt(0);
                     }
                 }
             }
@@ -497,7 +497,10 @@ namespace BELRORO.Forms
 
         private void entrySeperator_TextChanged(object sender, EventArgs e)
         {
-            seperator = entrySeperator.Text;
+            if (comboSeperator.SelectedIndex == 3)
+            {
+                seperator = entrySeperator.Text;
+            }
             if (entrySeperator.Enabled)
             {
                 ParseData();
@@ -651,9 +654,9 @@ namespace BELRORO.Forms
 
         private void buttonImport_Click(object sender, EventArgs e)
         {
-            if (Formats.Count == 1)
+            if (listBoxFiles.SelectedIndex >= 0)
             {
-                Formats[0] = GetFormatFromSettings();
+                Formats[listBoxFiles.SelectedIndex] = GetFormatFromSettings();
             }
             for (int i = 0; i < Formats.Count; i++)
             {
