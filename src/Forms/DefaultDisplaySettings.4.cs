@@ -134,7 +134,7 @@ namespace BELRORO.Forms
                 // The grid's placeholder row for new entries carries no data and is skipped.
                 if (!row.IsNewRow)
                 {
-                    if (!double.TryParse(row.Cells[colChainage.Name].Value.ToString(), out double chainage))
+                    if (!double.TryParse(row.Cells[colChainage.Name].Value?.ToString(), out double chainage))
                     {
                         // A chainage that doesn't parse becomes 1E+20, so the row is still
                         // exported rather than dropped. A blank row inserted from the context menu
@@ -142,10 +142,10 @@ namespace BELRORO.Forms
                         chainage = 1E+20;
                     }
 
-                    var selectedDesign = (string)row.Cells[colDesign.Name].Value;
-                    var selectedDynamic = (string)row.Cells[colDynamic.Name].Value;
+                    var selectedDesign = (string)row.Cells[colDesign.Name].Value ?? Program.Language["MW_0056"];
+                    var selectedDynamic = (string)row.Cells[colDynamic.Name].Value ?? Program.Language["MW_0056"];
                     // Morph is true only when the cell text equals the localised "yes" string.
-                    bool morphHere = row.Cells[colMorph.Name].Value.ToString() == Program.Language["MB_YES"];
+                    bool morphHere = row.Cells[colMorph.Name].Value?.ToString() == Program.Language["MB_YES"];
 
                     var item = new ShapeControlItem();
                     item.Chainage = chainage;
@@ -300,7 +300,7 @@ namespace BELRORO.Forms
 
         private void ContextMenuDeleteRow_Click(object sender, EventArgs e)
         {
-            if (lastSelectedRow < dataGridShapeControl.Rows.Count)
+            if (lastSelectedRow < dataGridShapeControl.Rows.Count && !dataGridShapeControl.Rows[lastSelectedRow].IsNewRow)
             {
                 dataGridShapeControl.Rows.RemoveAt(lastSelectedRow);
             }
