@@ -45,6 +45,7 @@ namespace BELRORO.Forms
         public ExportMenu(bool lines, bool selected)
         {
             this.InitializeComponent();
+            this.ControlBox = false;
             this.SetupText();
             this.ExportLines = lines;
             this.ExportSelected = selected;
