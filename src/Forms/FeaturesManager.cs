@@ -157,6 +157,7 @@ namespace BELRORO.Forms {
 
 			if(!string.IsNullOrWhiteSpace(t.FilePath) && File.Exists(t.FilePath)) filePath = t.FilePath;
 
+			ReadGrid();
 			Dictionary<char, List<Feature>> features = FeaturesIO.OpenFeaturesFromBELMETOFile(filePath);
 
 			// The merge prompt appears only when the grid has rows. An empty grid always appends,
