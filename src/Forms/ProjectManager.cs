@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 
 using FarPoint.Win.Spread;
 using IniParser.Parser;
@@ -173,8 +174,8 @@ namespace BELRORO.Forms
                 {
                     double value = 1;
                     // Values that fail to parse leave the Project's own default untouched. Parsing
-                    // uses the current culture's number format.
-                    if (double.TryParse(data.Sections["settings"]["scale factor"], out value))
+                    // uses the invariant number format.
+                    if (double.TryParse(data.Sections["settings"]["scale factor"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         project.ScaleFactor = value;
                     }
@@ -188,7 +189,7 @@ namespace BELRORO.Forms
                 if (data.Sections["extents"].ContainsKey("minx"))
                 {
                     double value = 0;
-                    if (double.TryParse(data.Sections["extents"]["minx"], out value))
+                    if (double.TryParse(data.Sections["extents"]["minx"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         project.ExtentsMinX = value;
                     }
@@ -196,7 +197,7 @@ namespace BELRORO.Forms
                 if (data.Sections["extents"].ContainsKey("miny"))
                 {
                     double value = 0;
-                    if (double.TryParse(data.Sections["extents"]["miny"], out value))
+                    if (double.TryParse(data.Sections["extents"]["miny"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         project.ExtentsMinY = value;
                     }
@@ -204,7 +205,7 @@ namespace BELRORO.Forms
                 if (data.Sections["extents"].ContainsKey("maxx"))
                 {
                     double value = 0;
-                    if (double.TryParse(data.Sections["extents"]["maxx"], out value))
+                    if (double.TryParse(data.Sections["extents"]["maxx"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         project.ExtentsMaxX = value;
                     }
@@ -212,7 +213,7 @@ namespace BELRORO.Forms
                 if (data.Sections["extents"].ContainsKey("maxy"))
                 {
                     double value = 0;
-                    if (double.TryParse(data.Sections["extents"]["maxy"], out value))
+                    if (double.TryParse(data.Sections["extents"]["maxy"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     {
                         project.ExtentsMaxY = value;
                     }
