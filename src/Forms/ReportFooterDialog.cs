@@ -246,7 +246,14 @@ namespace BELRORO.Forms
 
             if (File.Exists(openFileDialogFooter.FileName))
             {
-                pictureLogo.Image = new System.Drawing.Bitmap(openFileDialogFooter.FileName);
+                try
+                {
+                    pictureLogo.Image = new System.Drawing.Bitmap(openFileDialogFooter.FileName);
+                }
+                catch (ArgumentException)
+                {
+                    return;
+                }
             }
 
             // The chosen path is kept even when the file check fails; it reaches Settings only on
