@@ -55,6 +55,7 @@ namespace BELRORO.Forms
         public ReportPictureBoxVariables(List<string> notes, List<NoteType> noteTypes, string projectName = "", string spl = "", string shapeName = "", string tunnelChainage = "")
         {
             InitializeComponent();
+            SetupText();
             // The caller's lists are kept as they are, and both need at least five entries because
             // SetupNotes reads indexes 0 to 4.
             Notes = notes;
@@ -83,31 +84,31 @@ namespace BELRORO.Forms
             // This overwrites whatever the combo handler just put in the entry, so the entry
             // starts with the passed-in text for every type, not only Comment.
             this.entryBottomLeft1.Text = Notes[0];
-            SetNoteFromNoteType(NoteTypes[0], comboBottomLeft1.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[0], 0);
 
             this.entryBottomLeft2.TextChanged += new System.EventHandler(this.entryButton_TextChanged);
             this.comboBottomLeft2.SelectedIndexChanged += new System.EventHandler(this.comboButton_SelectedIndexChanged);
             this.comboBottomLeft2.SelectedIndex = GetIndexFromNoteType(NoteTypes[1]);
             this.entryBottomLeft2.Text = Notes[1];
-            SetNoteFromNoteType(NoteTypes[1], comboBottomLeft2.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[1], 1);
 
             this.entryMiddleRight.TextChanged += new System.EventHandler(this.entryButton_TextChanged);
             this.comboMiddleRight.SelectedIndexChanged += new System.EventHandler(this.comboButton_SelectedIndexChanged);
             this.comboMiddleRight.SelectedIndex = GetIndexFromNoteType(NoteTypes[2]);
             this.entryMiddleRight.Text = Notes[2];
-            SetNoteFromNoteType(NoteTypes[2], comboMiddleRight.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[2], 2);
 
             this.entryTopRight.TextChanged += new System.EventHandler(this.entryButton_TextChanged);
             this.comboTopRight.SelectedIndexChanged += new System.EventHandler(this.comboButton_SelectedIndexChanged);
             this.comboTopRight.SelectedIndex = GetIndexFromNoteType(NoteTypes[3]);
             this.entryTopRight.Text = Notes[3];
-            SetNoteFromNoteType(NoteTypes[3], comboTopRight.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[3], 3);
 
             this.entryTitle.TextChanged += new System.EventHandler(this.entryButton_TextChanged);
             this.comboTitle.SelectedIndexChanged += new System.EventHandler(this.comboButton_SelectedIndexChanged);
             this.comboTitle.SelectedIndex = GetIndexFromNoteType(NoteTypes[4]);
             this.entryTitle.Text = Notes[4];
-            SetNoteFromNoteType(NoteTypes[4], comboTitle.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[4], 4);
         }
 
         /// <summary>
