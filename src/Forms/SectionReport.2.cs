@@ -673,8 +673,8 @@ namespace BELRORO.Forms
             // In this file only OK writes the form's settings back to ApplicationSettings, and
             // Cancel writes nothing.
             ApplicationSettings.Report = this.settings.Copy();
-            // The circle fit is stored as 0, and any other choice is stored as 1.
-            ApplicationSettings.Tunnel.BestFitMethod = this.radioBestFitCircle.Checked ? 0 : 1;
+            // The circle fit is stored as 0, the point fit as 1, and no best fit as 2.
+            ApplicationSettings.Tunnel.BestFitMethod = this.radioBestFitCircle.Checked ? 0 : (this.radioBestFitPoints.Checked ? 1 : 2);
             this.DialogResult = DialogResult.OK;
             SectionView.SetupMode();
         }
