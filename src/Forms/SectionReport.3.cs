@@ -372,7 +372,7 @@ namespace BELRORO.Forms
 					case "inch":
 						settings.LeftMargin = XUnit.FromInch(result);
 						break;
-					case "point":
+					case "points":
 						settings.LeftMargin = XUnit.FromPoint(result);
 						break;
 				}
@@ -408,7 +408,7 @@ namespace BELRORO.Forms
 					case "inch":
 						settings.RightMargin = XUnit.FromInch(result);
 						break;
-					case "point":
+					case "points":
 						settings.RightMargin = XUnit.FromPoint(result);
 						break;
 				}
@@ -444,7 +444,7 @@ namespace BELRORO.Forms
 					case "inch":
 						settings.TopMargin = XUnit.FromInch(result);
 						break;
-					case "point":
+					case "points":
 						settings.TopMargin = XUnit.FromPoint(result);
 						break;
 				}
@@ -480,7 +480,7 @@ namespace BELRORO.Forms
 					case "inch":
 						settings.BottomMargin = XUnit.FromInch(result);
 						break;
-					case "point":
+					case "points":
 						settings.BottomMargin = XUnit.FromPoint(result);
 						break;
 				}
