@@ -297,6 +297,7 @@ namespace BELRORO.Forms
                         {
                             int i = listBoxChainages.Items.IndexOf(stringCh);
                             listBoxChainages.SetSelected(i, true);
+                            crossSections[i].Print = true;
                             // The combo is not cleared first, so this check stops a chainage from
                             // appearing twice.
                             if (!comboChainage.Items.Contains(stringCh))
@@ -700,7 +701,7 @@ namespace BELRORO.Forms
                     // Family, size, bold and italic come from the dialog's font. Colour comes from
                     // the swatch button's BackColor, and FromRgb drops its alpha.
                     WinFont winFont = TextStyles["String"];
-                    settings.StringFont = new Font(winFont.FontFamily.ToString(), new UnitType((double)winFont.SizeInPoints))
+                    settings.StringFont = new Font(winFont.FontFamily.Name, new UnitType((double)winFont.SizeInPoints))
                     {
                         Color = Color.FromRgb(colorString.BackColor.R, colorString.BackColor.G, colorString.BackColor.B),
                         Bold = winFont.Bold,
@@ -708,7 +709,7 @@ namespace BELRORO.Forms
                     };
 
                     winFont = TextStyles["Scale"];
-                    settings.StringFont = new Font(winFont.FontFamily.ToString(), new UnitType((double)winFont.SizeInPoints))
+                    settings.ScaleFont = new Font(winFont.FontFamily.Name, new UnitType((double)winFont.SizeInPoints))
                     {
                         Color = Color.FromRgb(colorScale.BackColor.R, colorScale.BackColor.G, colorScale.BackColor.B),
                         Bold = winFont.Bold,
@@ -716,7 +717,7 @@ namespace BELRORO.Forms
                     };
 
                     winFont = TextStyles["Data"];
-                    settings.DataFont = new Font(winFont.FontFamily.ToString(), new UnitType((double)winFont.SizeInPoints))
+                    settings.DataFont = new Font(winFont.FontFamily.Name, new UnitType((double)winFont.SizeInPoints))
                     {
                         Color = Color.FromRgb(colorData.BackColor.R, colorData.BackColor.G, colorData.BackColor.B),
                         Bold = winFont.Bold,
@@ -724,7 +725,7 @@ namespace BELRORO.Forms
                     };
 
                     winFont = TextStyles["Title Block"];
-                    settings.TitleBlockFont = new Font(winFont.FontFamily.ToString(), new UnitType((double)winFont.SizeInPoints))
+                    settings.TitleBlockFont = new Font(winFont.FontFamily.Name, new UnitType((double)winFont.SizeInPoints))
                     {
                         Color = Color.FromRgb(colorTitleBlock.BackColor.R, colorTitleBlock.BackColor.G, colorTitleBlock.BackColor.B),
                         Bold = winFont.Bold,
@@ -873,7 +874,7 @@ namespace BELRORO.Forms
             // fHeight is always measured against A4, whatever format is chosen.
             PageSetup.GetPageSize(PageFormat.A4, out UnitType fWidth, out UnitType fHeight1);
 
-            document.DefaultPageSetup.PageWidth = height1;
+            document.DefaultPageSetup.PageWidth = width1;
             document.DefaultPageSetup.PageHeight = height1;
 
             width = 0;
