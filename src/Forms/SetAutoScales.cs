@@ -275,10 +275,10 @@ namespace BELRORO.Forms
                 return;
             }
             List<double> pScales = new List<double>();
-            // Count of whole intervals that fit between first and last. Example: 100, 50, 300
-            // gives 4 and yields 100, 150, 200, 250, then 300; 100, 70, 300 gives 2 and yields
-            // 100, 170, then 300.
-            int itemCount = (int)((lastscale - firstscale) / interval);
+            // Count of grid steps that lie below the last scale. Example: 100, 50, 300
+            // gives 4 and yields 100, 150, 200, 250, then 300; 100, 70, 300 gives 3 and yields
+            // 100, 170, 240, then 300.
+            int itemCount = (int)Math.Ceiling((lastscale - firstscale) / interval);
             for (int i = 0; i < itemCount; i++)
             {
                 // Each value is computed from i rather than summed step by step, so rounding error
