@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 using BELMETO.Models;
 using BELRORO.Forms;
 
@@ -70,7 +71,7 @@ namespace BELRORO.Forms
                                 double x = 0.0;
                                 double y = 0.0;
                                 double z = 0.0;
-                                if (double.TryParse(t[1], out x) && (double.TryParse(t[2], out y)) && (double.TryParse(t[3], out z)))
+                                if (double.TryParse(t[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x) && (double.TryParse(t[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y)) && (double.TryParse(t[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z)))
                                 {
                                     DTMPoint p = new DTMPoint(x, y, z);
                                     p.PointID = pnt;
@@ -153,7 +154,7 @@ namespace BELRORO.Forms
                 foreach (DTMPoint p in Data.Points)
                 {
                     string currentLine = "";
-                    currentLine = p.PointID + "," + p.X.ToString() + "," + p.Y.ToString() + "," + p.Z.ToString();
+                    currentLine = p.PointID + "," + p.X.ToString(CultureInfo.InvariantCulture) + "," + p.Y.ToString(CultureInfo.InvariantCulture) + "," + p.Z.ToString(CultureInfo.InvariantCulture);
                      fs.WriteLine(currentLine);
 
                 }
