@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
+using System.Globalization;
 using BELMETO.Models;
 using BELRORO.Views;
 using View = BELRORO.Views.View;
@@ -276,11 +277,10 @@ namespace BELRORO.Forms
             // Remove selected chainages
             if(listBoxCh.SelectedItems != null)
             {
-                foreach (string nameSpace in listBoxCh.SelectedItems)
+                foreach (int index in listBoxCh.SelectedIndices.Cast<int>().OrderByDescending(i => i))
                 {
                     // The list box index is used as the index into Chainages, so the two must hold
                     // the same items in the same order.
-                    int index = listBoxCh.Items.IndexOf(nameSpace);
                     if (index >= 0 && index < Chainages.Count) { Chainages.RemoveAt(index); }
                 }
 
@@ -927,7 +927,7 @@ namespace BELRORO.Forms
                         string[] splitLine = line.Split(',');
                         foreach (string r in splitLine)
                         {
-                            if (double.TryParse(r, out double ch))
+                            if (double.TryParse(r, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double ch))
                             {
                                 // Duplicates are dropped but file order is kept; the list is not
                                 // sorted here.
@@ -996,17 +996,17 @@ namespace BELRORO.Forms
             {
                 string savePoint = dialog.FileName;
                 string csv = "";
-                // Written as one comma-separated line using ToString in the current culture, not
+                // Written as one comma-separated line using ToString in the invariant culture, not
                 // GetDecimalString. The import above reads this format.
                 for (int i = 0; i < Chainages.Count; i++)
                 {
                     if (i == 0)
                     {
-                        csv += Chainages[i].ToString();
+                        csv += Chainages[i].ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        csv += "," + Chainages[i].ToString();
+                        csv += "," + Chainages[i].ToString(CultureInfo.InvariantCulture);
                     }
                 }
                 File.WriteAllText(savePoint, csv);
