@@ -211,6 +211,7 @@ namespace BELRORO.Forms.Tunnel
             this.chkMaxDist.TabIndex = 7;
             this.chkMaxDist.Text = "Enabled/Disabled";
             this.chkMaxDist.UseVisualStyleBackColor = true;
+            this.chkMaxDist.CheckedChanged += new EventHandler(this.chkMaxDist_CheckedChanged);
             // 
             // BasicTunnelSettings
             // 
