@@ -626,7 +626,7 @@ namespace BELRORO.Forms.Tunnel
             this.LHOffYBox.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.LHOffYBox.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.LHOffYBox.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
-            this.LHOffYBox.Location = new System.Drawing.Point(250, 21);
+            this.LHOffYBox.Location = new System.Drawing.Point(250, 47);
             this.LHOffYBox.Name = "LHOffYBox";
             this.LHOffYBox.Size = new System.Drawing.Size(54, 20);
             this.LHOffYBox.TabIndex = 7;
@@ -670,7 +670,7 @@ namespace BELRORO.Forms.Tunnel
             this.RHOffYBox.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::BELRORO.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.RHOffYBox.DataBindings.Add(new System.Windows.Forms.Binding("ForeColor", global::BELRORO.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.RHOffYBox.ForeColor = global::BELRORO.Properties.Settings.Default.TextColor;
-            this.RHOffYBox.Location = new System.Drawing.Point(250, 47);
+            this.RHOffYBox.Location = new System.Drawing.Point(250, 21);
             this.RHOffYBox.Name = "RHOffYBox";
             this.RHOffYBox.Size = new System.Drawing.Size(54, 20);
             this.RHOffYBox.TabIndex = 3;
