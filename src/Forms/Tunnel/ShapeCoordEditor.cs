@@ -114,6 +114,8 @@ namespace BELRORO.Forms.Tunnel
             this.YFromList.Items.Clear();
             this.YFromList.Items.Add(Program.Language["SC_0012"]);
             this.YFromList.Items.Add(Program.Language["MW_0043"]);
+            this.YFromList.Items.Add(Program.Language["SC_0013"]);
+            this.YFromList.Items.Add(Program.Language["SC_0014"]);
 
             this.XAsList.Items.Clear();
             this.XAsList.Items.Add(Program.Language["SC_0015"]);
@@ -217,6 +219,8 @@ namespace BELRORO.Forms.Tunnel
             this.YAsList.SelectedIndex = this.CurrentShape.config.MeasureY;
             this.YLinearlyList.SelectedIndex = this.CurrentShape.config.YVert;
             this.CantPercentBox.Text = this.CurrentShape.config.CantPercent.ToString();
+            this.cantOption.Checked = this.CurrentShape.config.ApplyCant == 0;
+            this.adjustOption.Checked = !this.cantOption.Checked;
 
             // IgnoreRotaition maps to moveList index 1 and false to index 0; SettingsChanged reads
             // the list back with the same mapping, so the two must change together.
@@ -539,6 +543,11 @@ namespace BELRORO.Forms.Tunnel
             // The wizard receives the current config object itself.
             ShapeSettingsWizard frm = new ShapeSettingsWizard(this.CurrentShape.config);
             frm.ShowDialog();
+            if (frm.OKED)
+            {
+                this.CurrentShape.Changed = true;
+                this.SetCurrentShape(this.CurrentShape);
+            }
             this.shapePanel.Refresh();
             this.ChangesMade = true;
         }
@@ -714,7 +723,7 @@ namespace BELRORO.Forms.Tunnel
                                 oCell = this.ShapeGrid[iCol + i, iRow];
                                 if (!oCell.ReadOnly)
                                 {
-                                    if (oCell.Value.ToString() != values[i])
+                                    if (Convert.ToString(oCell.Value) != values[i])
                                     {
                                         // Each value is converted to the cell's own type. A value
                                         // that does not convert throws FormatException, which ends
@@ -849,7 +858,7 @@ namespace BELRORO.Forms.Tunnel
         private void YMeasuredButton_Click(object sender, EventArgs e)
         {
             TunnelPicture PicFrm = new TunnelPicture();
-            // Help pages 3 and 4 follow the YFromList index.
+            // Help pages 3 to 6 follow the YFromList index.
             PicFrm.Page(this.YFromList.SelectedIndex + 3);
             PicFrm.ShowDialog();
         }
@@ -1151,6 +1160,7 @@ namespace BELRORO.Forms.Tunnel
                 }
 
                 // Update the grid
+                this.CurrentShape.Changed = true;
                 this.SetCurrentShape(this.CurrentShape);
             }
         }
