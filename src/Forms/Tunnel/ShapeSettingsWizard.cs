@@ -123,6 +123,16 @@ namespace BELRORO.Forms.Tunnel
         vertVertOption.Checked = true;
       else
         perpVertOption.Checked = true;
+
+      // Each page shows only the picture of its checked option.
+      lowRailPic.Visible = lowRailOption.Checked;
+      stringPic.Visible = stringOption.Checked;
+      leftRailPic.Visible = leftRailOption.Checked;
+      rightRailPic.Visible = rightRailOption.Checked;
+      horizPic.Visible = horizontalOption.Checked;
+      perpPic.Visible = perpOption.Checked;
+      vertCantPic.Visible = VertCantOption.Checked;
+      perpCantPic.Visible = perpCantOption.Checked;
     }
 
     /// <summary>
@@ -217,6 +227,14 @@ namespace BELRORO.Forms.Tunnel
       }
       else
       {
+        foreach (TextBox box in new[] { leftHandOffXBox, leftHandOffYBox, rightHandOffXBox, rightHandOffYBox })
+        {
+          if (!double.TryParse(box.Text, out double value))
+          {
+            BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, box.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return;
+          }
+        }
         CommitSettings();
         OKED = true;
         Close();
