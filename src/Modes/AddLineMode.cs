@@ -447,6 +447,7 @@ namespace BELRORO.Modes
                 (Scene.ParentView as IPointCloudView)?.AddLineToScene(line);
             }
             // The temp line and help text are reset so the next click starts a fresh line.
+            subMode = SubMode.StartLine;
             Scene.TempLine = new Line();
             Scene.UnloadRenderItem(RenderItemType.TempLine);
             Scene.Invalidate();
