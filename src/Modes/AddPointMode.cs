@@ -176,6 +176,7 @@ namespace BELRORO.Modes
                     if (Scene.ParentView.Geometry.Points.Count > 0)
                     {
                         var removedPoint = Scene.ParentView.Geometry.Points.Last();
+                        Scene.ParentView.Geometry.Points.Remove(removedPoint);
                         Scene.Invalidate();
                     }
                     break;
