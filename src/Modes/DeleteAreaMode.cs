@@ -17,6 +17,11 @@ namespace BELRORO.Modes
         private bool showRect;
 
         /// <summary>
+        /// Screen position of the first corner of the rectangle, kept apart from the pan start.
+        /// </summary>
+        private int rectStartX, rectStartY;
+
+        /// <summary>
         /// Constructor for DeleteArea.
         /// </summary>
         /// <param name="scene"></param>
@@ -33,6 +38,13 @@ namespace BELRORO.Modes
         public override void DoMouseUp(MouseEventArgs e)
         {
             base.DoMouseUp(e);
+
+            // after a pan, put the first corner back for the rectangle preview
+            if (e.Button == MouseButtons.Middle && showRect)
+            {
+                Scene.MouseStartX = rectStartX;
+                Scene.MouseStartY = rectStartY;
+            }
         }
 
         public override void DoMouseDown(MouseEventArgs e)
@@ -59,7 +71,7 @@ namespace BELRORO.Modes
                     showRect = false;
                     // This must run before the start point is overwritten below, because it reads
                     // the corner cached by the previous click.
-                    DeleteArea((int) Scene.MouseStartX, (int) Scene.MouseStartY, e.X, e.Y);
+                    DeleteArea(rectStartX, rectStartY, e.X, e.Y);
                     HelpText = Program.Language["MD_0031"];
                     Program.MainForm.UpdateHelpText(HelpText);
                 }
@@ -74,6 +86,8 @@ namespace BELRORO.Modes
                 // cache the start point of the rectangle
                 Scene.MouseStartX = e.X;
                 Scene.MouseStartY = e.Y;
+                rectStartX = e.X;
+                rectStartY = e.Y;
                 return;
             }
 
