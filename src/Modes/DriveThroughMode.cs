@@ -106,10 +106,8 @@ namespace BELRORO.Modes
 
         public override void DoMouseWheel(MouseEventArgs e, InterfaceMode interfaceMode = null, MovementMode movementMode = null)
         {
-            // Integer division by the notch size means a partial notch is not negative. For
-            // example, -60 / 120 = 0, so it takes the forward branch, while -120 / 120 = -1 steps
-            // backward.
-            if (e.Delta / SystemInformation.MouseWheelScrollDelta < 0)
+            // Any negative delta, including a partial notch such as -60, steps backward.
+            if (e.Delta < 0)
             {
                 // Modifiers are compared with ==, so Ctrl counts only when no other modifier is
                 // held. Ctrl+Shift falls through to the plain one-unit step.
