@@ -238,6 +238,9 @@ namespace BELRORO.Modes
                         currentLine.Points.Add(point.Copy());
                     }
 
+                    (Scene.ParentView as IPointCloudView)?.AddLineToScene(currentLine);
+                    Scene.Invalidate();
+
                     break;
             }
 
