@@ -282,8 +282,9 @@ namespace BELRORO.Modes
                 // The caller passes this alignment to the file controller.
                 return al;
             }
-            catch // we ignore any errors with file writing as they may require workaround code from user. 
+            catch (Exception ex) // a failed write is shown to the user, who may have to free the file or change the name
             {
+                BELMETOMessageBox.Show(Program.Language["MB_0045"] + Environment.NewLine + ex.Message, Program.Language["MB_0046"], MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
         }
