@@ -220,6 +220,7 @@ namespace BELRORO.Modes
                                         Scene.TempLine.Points.Add(new Point3D(vect.X, vect.Y));
                                         dragging = true;
                                         alignmentDragging = true;
+                                        hookFound = true;
                                         hookID = 0;
                                     }
 
