@@ -15,6 +15,8 @@ namespace BELRORO.Modes
     {
         private bool selection;
         private bool showRect = false;
+        private int anchorX;
+        private int anchorY;
 
         public SelectAreaMode(BELMETOScene scene, bool isSelection)
         {
@@ -47,12 +49,11 @@ namespace BELRORO.Modes
             }
             else if (e.Button == MouseButtons.Left)
             {
-                // The second click uses the corner stored by the first click, because
-                // MouseStartX/Y are read here before being overwritten below.
+                // The second click uses the corner stored by the first click in anchorX/Y.
                 if (showRect)
                 {
                     showRect = false;
-                    SelectArea((int)Scene.MouseStartX, (int)Scene.MouseStartY, e.X, e.Y);
+                    SelectArea(anchorX, anchorY, e.X, e.Y);
                     HelpText = Program.Language["MD_0033"];
                     Program.MainForm.UpdateHelpText(HelpText);
                 }
@@ -60,6 +61,8 @@ namespace BELRORO.Modes
                 {
                     HelpText = Program.Language["MD_0034"];
                     showRect = true;
+                    anchorX = e.X;
+                    anchorY = e.Y;
                     Program.MainForm.UpdateHelpText(HelpText);
                 }
 
@@ -70,8 +73,7 @@ namespace BELRORO.Modes
             }
             else if (e.Button == MouseButtons.Middle)
             {
-                // A middle press also overwrites the anchor, so panning between the two clicks
-                // moves the stored corner.
+                // A middle press sets the pan start; the stored corner in anchorX/Y is kept.
                 Scene.MouseStartX = e.X;
                 Scene.MouseStartY = e.Y;
             }
