@@ -5,7 +5,7 @@ namespace BELRORO.Services
     public static class FPSpreadHelper
     {
         /// <summary>
-        /// Replaces every match on the active sheet, searching again from the first cell until
+        /// Replaces every match on the active sheet, continuing from the cell after each match until
         /// Search returns null. Returns true if any cell changed.
         /// </summary>
         public static bool FindAndReplace(string find, string replace, FpSpread grid, bool caseSensitive = false, bool exactMatch = false, bool useWildcards = false)
@@ -28,6 +28,8 @@ namespace BELRORO.Services
                 {
                     grid.ActiveSheet.Cells.Get(foundRow, foundCol).Value = replace;
                     needUpdate = true;
+                    searchStart = foundRow;
+                    searchColStart = foundCol + 1;
                 }
             }
             while(keepSearching);
