@@ -29,12 +29,16 @@ namespace BELRORO.Settings
             KeyDataCollection thisSection = GetSectionDataFromFile(filepath);
             if (thisSection != null)
                 GetSettingsFromSection(thisSection);
+            else
+                GetSettingsFromDefault();
         }
 
         public ExtrudeLineSettings(KeyDataCollection section)
         {
             if (section != null)
                 GetSettingsFromSection(section);
+            else
+                GetSettingsFromDefault();
         }
 
         public SectionData CreateSectionForFile()
