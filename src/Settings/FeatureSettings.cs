@@ -214,7 +214,7 @@ namespace BELRORO.Settings
                 string stringRecentFeatures = section["RecentLineFeatures"];
                 // Each entry matches the first feature with the same ToString. Unknown entries are
                 // dropped, and the saved order is kept.
-                if (stringRecentFeatures.Contains(","))
+                if (!string.IsNullOrEmpty(stringRecentFeatures))
                 {
                     foreach (string s in stringRecentFeatures.Split(','))
                     {
@@ -236,7 +236,7 @@ namespace BELRORO.Settings
             if (section.ContainsKey("RecentPointFeatures"))
             {
                 string stringRecentFeatures = section["RecentPointFeatures"];
-                if (stringRecentFeatures.Contains(","))
+                if (!string.IsNullOrEmpty(stringRecentFeatures))
                 {
                     foreach (string str in stringRecentFeatures.Split(','))
                     {
