@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using BELRORO.Services;
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.Tables;
@@ -152,10 +153,10 @@ namespace BELRORO.Settings
         private void SetSections(ref KeyDataCollection section)
         {
             //Set Fonts
-            section.AddKey("StringFont", StringFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + StringFont.Size.ToString() + "," + (StringFont.Bold ? "1" : "0") + "," + (StringFont.Italic ? "1" : "0") + "," + StringFont.Color.R.ToString() + "," + StringFont.Color.G.ToString() + "," + StringFont.Color.B.ToString());
-            section.AddKey("ScaleFont", ScaleFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + ScaleFont.Size.ToString() + "," + (ScaleFont.Bold ? "1" : "0") + "," + (ScaleFont.Italic ? "1" : "0") + "," + ScaleFont.Color.R.ToString() + "," + ScaleFont.Color.G.ToString() + "," + ScaleFont.Color.B.ToString());
-            section.AddKey("DataFont", DataFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + DataFont.Size.ToString() + "," + (DataFont.Bold ? "1" : "0") + "," + (DataFont.Italic ? "1" : "0") + "," + DataFont.Color.R.ToString() + "," + DataFont.Color.G.ToString() + "," + DataFont.Color.B.ToString());
-            section.AddKey("TitleBlockFont", TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + TitleBlockFont.Size.ToString() + "," + (TitleBlockFont.Bold ? "1" : "0") + "," + (TitleBlockFont.Italic ? "1" : "0") + "," + TitleBlockFont.Color.R.ToString() + "," + TitleBlockFont.Color.G.ToString() + "," + TitleBlockFont.Color.B.ToString());
+            section.AddKey("StringFont", StringFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + StringFont.Size.Point.ToString(CultureInfo.InvariantCulture) + "," + (StringFont.Bold ? "1" : "0") + "," + (StringFont.Italic ? "1" : "0") + "," + StringFont.Color.R.ToString() + "," + StringFont.Color.G.ToString() + "," + StringFont.Color.B.ToString());
+            section.AddKey("ScaleFont", ScaleFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + ScaleFont.Size.Point.ToString(CultureInfo.InvariantCulture) + "," + (ScaleFont.Bold ? "1" : "0") + "," + (ScaleFont.Italic ? "1" : "0") + "," + ScaleFont.Color.R.ToString() + "," + ScaleFont.Color.G.ToString() + "," + ScaleFont.Color.B.ToString());
+            section.AddKey("DataFont", DataFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + DataFont.Size.Point.ToString(CultureInfo.InvariantCulture) + "," + (DataFont.Bold ? "1" : "0") + "," + (DataFont.Italic ? "1" : "0") + "," + DataFont.Color.R.ToString() + "," + DataFont.Color.G.ToString() + "," + DataFont.Color.B.ToString());
+            section.AddKey("TitleBlockFont", TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", "") + "," + TitleBlockFont.Size.Point.ToString(CultureInfo.InvariantCulture) + "," + (TitleBlockFont.Bold ? "1" : "0") + "," + (TitleBlockFont.Italic ? "1" : "0") + "," + TitleBlockFont.Color.R.ToString() + "," + TitleBlockFont.Color.G.ToString() + "," + TitleBlockFont.Color.B.ToString());
             //Print Options
             section.AddKey("ShowString", ShowString ? "1" : "0");
             section.AddKey("ShowScale", ShowScale ? "1" : "0");
@@ -242,8 +243,8 @@ namespace BELRORO.Settings
             section.AddKey("AutoScaleXMulti", AutoScaleXMulti.ToString());
             for (int i = 0; i < AutoScales.Count; i++)
             {
-                if (i != 0) dataSet += "," + AutoScales[i].ToString();
-                else dataSet += AutoScales[i].ToString();
+                if (i != 0) dataSet += "," + AutoScales[i].ToString(CultureInfo.InvariantCulture);
+                else dataSet += AutoScales[i].ToString(CultureInfo.InvariantCulture);
             }
             section.AddKey("AutoScales", dataSet);
             dataSet = "";
@@ -452,7 +453,7 @@ namespace BELRORO.Settings
                     // must parse to a byte from 0 to 255. A short list or an out-of-range or
                     // non-numeric field throws, and the catch restores the 8 pt black Arial
                     // default.
-                    StringFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1])) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
+                    StringFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1], CultureInfo.InvariantCulture)) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
                 }
                 else StringFont = new MigraDoc.DocumentObjectModel.Font("Arial", 8) { Color = MigraDoc.DocumentObjectModel.Colors.Black };
             }
@@ -466,7 +467,7 @@ namespace BELRORO.Settings
                 {
                     string[] datas = section["ScaleFont"].Split(',');
                     // Same format and fallback rules as GetStringFont, with a 10 pt default.
-                    ScaleFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1])) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
+                    ScaleFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1], CultureInfo.InvariantCulture)) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
                 }
                 else ScaleFont = new MigraDoc.DocumentObjectModel.Font("Arial", 10) { Color = MigraDoc.DocumentObjectModel.Colors.Black };
             }
@@ -480,7 +481,7 @@ namespace BELRORO.Settings
                 {
                     string[] datas = section["DataFont"].Split(',');
                     // Same format and fallback rules as GetStringFont, with a 4 pt default.
-                    DataFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1])) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
+                    DataFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1], CultureInfo.InvariantCulture)) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
                 }
                 else DataFont = new MigraDoc.DocumentObjectModel.Font("Arial", 4) { Color = MigraDoc.DocumentObjectModel.Colors.Black };
             }
@@ -495,7 +496,7 @@ namespace BELRORO.Settings
                 {
                     string[] datas = section["TitleBlockFont"].Split(',');
                     // Same format and fallback rules as GetStringFont, with a 6 pt default.
-                    TitleBlockFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1])) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
+                    TitleBlockFont = new MigraDoc.DocumentObjectModel.Font(datas[0], Convert.ToSingle(datas[1], CultureInfo.InvariantCulture)) { Bold = datas[2] == "1", Italic = datas[3] == "1", Color = MigraDoc.DocumentObjectModel.Color.FromRgb(Convert.ToByte(datas[4]), Convert.ToByte(datas[5]), Convert.ToByte(datas[6])) };
                 }
                 else TitleBlockFont = new MigraDoc.DocumentObjectModel.Font("Arial", 6) { Color = MigraDoc.DocumentObjectModel.Colors.Black };
             }
@@ -911,13 +912,13 @@ namespace BELRORO.Settings
             {
                 if (section.ContainsKey("NoteTypes"))
                 {
-                    // Each item is matched against the upper-case names. Any other text, including
+                    // Each item is upper-cased and matched against the upper-case names. Any other text, including
                     // an empty item, adds None, so every item still takes a position in the list.
                     string[] info = section["NoteTypes"].Split(',');
                     NoteTypes = new List<NoteType>();
                     foreach (string item in info)
                     {
-                        switch (item)
+                        switch (item.ToUpperInvariant())
                         {
                             case "NONE":
                                 NoteTypes.Add(NoteType.None);
@@ -1195,7 +1196,7 @@ namespace BELRORO.Settings
                     {
                         // Entries are kept in stored order and not sorted, while the snapping
                         // assumes ascending order.
-                        AutoScales.Add(Convert.ToDouble(s));
+                        AutoScales.Add(Convert.ToDouble(s, CultureInfo.InvariantCulture));
                     }
                 }
                 else AutoScales = new List<double> { 0.1, 0.2, 0.5, 0.75, 1.0, 2.0, 4.0, 10, 12.5, 20, 25, 40, 50, 100, 125, 150, 200, 250, 400, 500, 750, 800, 1000, 1250, 2000, 2500, 3000, 4000, 5000, 6000, 7000, 8000, 9000, 10000, 20000, 25000, 30000, 40000, 50000, 60000, 70000, 80000, 90000, 100000, 200000, 250000, 300000, 400000, 600000, 700000, 800000, 900000, 1000000, 2000000, 2500000, 3000000, 4000000, 5000000, 6000000, 7000000, 8000000, 9000000 };
