@@ -2,6 +2,7 @@ using FarPoint.Win.Spread.CellType;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -577,7 +578,7 @@ namespace BELRORO.Views
                     writer.WriteLine(layerName + " =");
                     writer.WriteLine("[points]");
                     foreach (var a in points)
-                        writer.WriteLine("\"" + layerName + "\"," + a.p.Y.ToString() + "," + a.p.X.ToString() + ",\"\"," + (a.section.Chainage + a.p.Z).ToString());
+                        writer.WriteLine("\"" + layerName + "\"," + a.p.Y.ToString(CultureInfo.InvariantCulture) + "," + a.p.X.ToString(CultureInfo.InvariantCulture) + ",\"\"," + (a.section.Chainage + a.p.Z).ToString(CultureInfo.InvariantCulture));
                 }
                 BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -688,9 +689,9 @@ namespace BELRORO.Views
                                 // written before X, and the last field adds the point's Z to the
                                 // section chainage. For example, layer L1, X 2.5, Y 10, Z 0.3 at
                                 // chainage 120 gives "L1",10,2.5,"",120.3. ToString() uses the
-                                // current culture, so the decimal separator follows the user's
-                                // regional settings.
-                                writer.WriteLine("\"" + layerName + "\"," + originalPoint.Y.ToString() + "," + originalPoint.X.ToString() + ",\"\"," + (section.Chainage + originalPoint.Z).ToString());
+                                // invariant culture, so the decimal separator is always a point
+                                // whatever the user's regional settings.
+                                writer.WriteLine("\"" + layerName + "\"," + originalPoint.Y.ToString(CultureInfo.InvariantCulture) + "," + originalPoint.X.ToString(CultureInfo.InvariantCulture) + ",\"\"," + (section.Chainage + originalPoint.Z).ToString(CultureInfo.InvariantCulture));
                             }
                         }
 
