@@ -577,11 +577,17 @@ namespace BELRORO.Views
                         return;
                     }
 
+                    if (args.Error != null)
+                    {
+                        BELMETOMessageBox.Show(args.Error.Message, Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
+
                     if (ApplicationSettings.Window.FeaturesPath != null)
                     {
-                        // The presentation file path swaps a .GPF or .gpf extension for .prs; no
-                        // other spelling is replaced.
-                        File.WriteAllText(saveFileDialog.FileName.Replace(".GPF", ".prs").Replace(".gpf", ".prs"),
+                        // The presentation file sits beside the export, with its extension
+                        // swapped for .prs.
+                        File.WriteAllText(path + ".prs",
                             ";Presentation File - FORMAT V1.0\r\n\r\n[Features]\r\nFeatures File=" +
                             ApplicationSettings.Window.FeaturesPath);
                     }
