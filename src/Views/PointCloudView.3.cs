@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
@@ -115,12 +116,12 @@ namespace BELRORO.Views
             // World file lines in order: pixel width, two rotation terms (zero, since the image is
             // axis aligned), pixel height, then X and Y of the top-left pixel.
             TextWriter writer = new StreamWriter(wldPath);
-            writer.WriteLine(widthPixel.ToString());
+            writer.WriteLine(widthPixel.ToString(CultureInfo.InvariantCulture));
             writer.WriteLine("0");
             writer.WriteLine("0");
-            writer.WriteLine(heightPixel.ToString());
-            writer.WriteLine(bottomLeft.X.ToString());
-            writer.WriteLine(bottomLeft.Y.ToString());
+            writer.WriteLine(heightPixel.ToString(CultureInfo.InvariantCulture));
+            writer.WriteLine(bottomLeft.X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteLine(bottomLeft.Y.ToString(CultureInfo.InvariantCulture));
             writer.Close();
 
             Cursor = Cursors.Default;
@@ -697,6 +698,11 @@ namespace BELRORO.Views
                             }
                             settings.lastPointOffset = shapeOffset;
                             settings.EnableOffsetSetting();
+                        }
+                        else
+                        {
+                            settings.lastPointOffset = 1e+20;
+                            settings.DisableOffsetSetting();
                         }
                     }
                     else
