@@ -917,6 +917,7 @@ namespace BELRORO.Views
                     if (isSelectAll)
                     {
                         selectedDataControl.PointsCount = CurrentOctree.NumAccepted;
+                        numPoints = CurrentOctree.NumAccepted;
                         minZ = (float)selectedDataControl.ModelBounds.Min.Z;
                         maxZ = (float)selectedDataControl.ModelBounds.Max.Z;
                     }
