@@ -852,7 +852,7 @@ namespace BELRORO.Views
 								return;
 							}
 
-							if(WorkerPool.SectionWorker.IsBusy)
+							while(WorkerPool.SectionWorker.IsBusy)
 							{
 								WorkerPool.SectionWorker.CancelAsync();
 								Application.DoEvents();
