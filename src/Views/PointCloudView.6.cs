@@ -575,6 +575,8 @@ namespace BELRORO.Views
                         Path.GetFileNameWithoutExtension(files[0]), false);
                     if (p.ShowDialog() == DialogResult.OK)
                         name = p.Value;
+                    else
+                        return;
                 }
                 else
                 {
