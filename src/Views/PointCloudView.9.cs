@@ -163,7 +163,7 @@ namespace BELRORO.Views {
 			if(GetCurrentScene().StartDriveThrough(ref start)) {
 				UncheckLastControlMode();
 				CheckModeButton(ControlModes.DriveThrough, true);
-				CurrentControlMode = new DriveThroughMode(GetCurrentScene(), -999999);
+				CurrentControlMode = new DriveThroughMode(GetCurrentScene(), start);
 				Program.MainForm.UpdateHelpText(CurrentControlMode.HelpText);
 
 				// Active modes that the new control mode bans are dropped first, and then their
@@ -219,7 +219,7 @@ namespace BELRORO.Views {
 			UncheckLastMovementMode(false);
 			UncheckLastInterfaceMode();
 
-			if(Program.ProjectController.CurrentProject.ProjectPath + "\\" + Program.ProjectController.CurrentProject.Name == null) {
+			if(string.IsNullOrEmpty(Program.ProjectController.CurrentProject.ProjectPath) || string.IsNullOrEmpty(Program.ProjectController.CurrentProject.Name)) {
 				BELMETOMessageBox.Show(Program.Language["MB_0207"], Program.Language["MB_0208"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -757,8 +757,8 @@ namespace BELRORO.Views {
 
 					currentScene.UnloadRenderItem(RenderItemType.TempLine);
 
-					double rX = modelCenter.X;
-					double rY = modelCenter.Y;
+					double rX = currentScene.ModelBounds.Center.X;
+					double rY = currentScene.ModelBounds.Center.Y;
 					// The whole temp line buffer is rebuilt on every click, with three floats per
 					// point. Every vertex is drawn at the scene's maximum Z, and vertices.Length /
 					// 3 gives the point count.
