@@ -17,6 +17,11 @@ namespace BELRORO.Modes
         /// </summary>
         bool zooming = false;
 
+        /// <summary>
+        /// Screen position of the first corner, kept apart from the pan start.
+        /// </summary>
+        private int cornerX, cornerY;
+
         public ZoomWindowMode(BELMETOScene scene)
         {
             Mode = MovementModes.ZoomWindow;
@@ -28,6 +33,13 @@ namespace BELRORO.Modes
         public override void DoMouseUp(MouseEventArgs e)
         {
             base.DoMouseUp(e);
+
+            // after a pan, put the first corner back for the window preview
+            if (e.Button == MouseButtons.Middle && zooming)
+            {
+                Scene.MouseStartX = cornerX;
+                Scene.MouseStartY = cornerY;
+            }
         }
 
         public override void DoMouseDown(MouseEventArgs e)
@@ -45,9 +57,8 @@ namespace BELRORO.Modes
                 if (zooming)
                 {
                     zooming = false;
-                    // This uses the corner stored at the first click, so it must run before the
-                    // start point is overwritten below.
-                    Scene.ZoomToWindow(Scene.MouseStartX, Scene.MouseStartY, e.X, e.Y);
+                    // This uses the corner stored at the first click.
+                    Scene.ZoomToWindow(cornerX, cornerY, e.X, e.Y);
                     Scene.Invalidate();
                     CloseMode();
                 }
@@ -60,6 +71,8 @@ namespace BELRORO.Modes
                 // Records this click as the first corner for the next left click.
                 Scene.MouseStartX = e.Location.X;
                 Scene.MouseStartY = e.Location.Y;
+                cornerX = e.X;
+                cornerY = e.Y;
                 return;
             }
             if (e.Button == MouseButtons.Middle)
