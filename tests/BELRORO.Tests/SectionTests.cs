@@ -283,6 +283,46 @@ namespace BELRORO.Tests
             Assert.Contains((Math.PI * (3.1 * 3.1 - 3 * 3)).ToString("0.000"), PdfText(pdf));
         }
 
+        /// <summary>The report's Picture Box button: Tunnel Chainage chosen for the title, OK; then opened again and cancelled.</summary>
+        [Fact]
+        public void ReportPictureBoxNotesOpenAgainAfterATunnelChainageTitle()
+        {
+            var seen = new List<string>();
+            Func<Form, bool> Notes(System.Action<Form> answer) => f =>
+            {
+                if (!(f is BELRORO.Forms.ReportPictureBoxVariables)) return false;
+                answer(f);
+                return true;
+            };
+            Job(() =>
+            {
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is BELRORO.Forms.SectionReport)) return false;
+                    Button notes = Field<Button>(f, "buttonPictureBox");
+                    Desk.Dialogs.Enqueue(Notes(v =>
+                    {
+                        Field<ComboBox>(v, "comboTitle").SelectedIndex = 5;
+                        v.BeginInvoke(new System.Action(() => Field<Button>(v, "buttonOk").PerformClick()));
+                    }));
+                    Desk.Dialogs.Enqueue(Notes(v =>
+                    {
+                        seen.Add(Field<TextBox>(v, "entryTitle").Text);
+                        v.BeginInvoke(new System.Action(() => Field<Button>(v, "buttonCancel").PerformClick()));
+                    }));
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        try { notes.PerformClick(); notes.PerformClick(); }
+                        catch (Exception e) { seen.Add(e.GetType().Name); }
+                        Field<Button>(f, "buttonCancel").PerformClick();
+                    }));
+                    return true;
+                });
+                Field<Button>(sectionView, "buttonReport").PerformClick();
+            });
+            Assert.Equal(new[] { "N/A" }, seen);
+        }
+
         [Fact]
         public void SectionFileHoldsEveryPointOnTheLayer()
         {
