@@ -643,6 +643,22 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C11_AnEmptyPtsFileOpensTheDialogAndCancelLeavesTheModel()
+        {
+            string pts = Write("empty.pts", "");
+            Desk.Run(() =>
+            {
+                DTM before = Current.ForegroundModel;
+                Desk.Dialogs.Enqueue(Desk.FileDialog(pts));
+                Desk.Dialogs.Enqueue(Press<AsciiImportDialog>(Program.Language["MB_CANCEL"]));
+                Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMImportASCII").PerformClick();
+                Assert.Empty(Desk.Dialogs);
+                Assert.Empty(Desk.Messages);
+                Assert.Same(before, Current.ForegroundModel);
+            });
+        }
+
+        [Fact]
         public void C12_ImportGpfReadsThePointsCodesAndTriangles()
         {
             string gpf = Write("survey.gpf", SurveyFiles.GpfHeader + "\n1,TREE,5.0,5.0,1.0\n2,,0.0,0.0,1.0\n3,,10.0,0.0,2.0\n4,,10.0,10.0,3.0\n");

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using BELMETO.Settings;
+using BELRORO.Services;
 using BELRORO.Settings;
 using Xunit;
 
@@ -14,7 +15,7 @@ namespace BELRORO.Tests
     public class SettingsTests : IDisposable
     {
         private readonly string settingsPath;
-        private readonly object[] saved = { ApplicationSettings.Window, ApplicationSettings.PointCloud, ApplicationSettings.Section, ApplicationSettings.Tunnel, ApplicationSettings.Line, ApplicationSettings.Point, ApplicationSettings.DTM };
+        private readonly object[] saved = { ApplicationSettings.Window, ApplicationSettings.PointCloud, ApplicationSettings.Section, ApplicationSettings.Tunnel, ApplicationSettings.Line, ApplicationSettings.Point, ApplicationSettings.DTM, ApplicationSettings.Report };
 
         public SettingsTests()
         {
@@ -26,6 +27,7 @@ namespace BELRORO.Tests
             ApplicationSettings.Line = new LineSettings();
             ApplicationSettings.Point = new PointSettings();
             ApplicationSettings.DTM = new DTMSettings();
+            ApplicationSettings.Report = new SectionReportSettings();
         }
 
         public void Dispose()
@@ -38,6 +40,7 @@ namespace BELRORO.Tests
             ApplicationSettings.Line = (LineSettings)saved[4];
             ApplicationSettings.Point = (PointSettings)saved[5];
             ApplicationSettings.DTM = (DTMSettings)saved[6];
+            ApplicationSettings.Report = (SectionReportSettings)saved[7];
             if (Directory.Exists(Path.GetDirectoryName(settingsPath))) Directory.Delete(Path.GetDirectoryName(settingsPath), true);
         }
 
@@ -63,6 +66,7 @@ namespace BELRORO.Tests
             ApplicationSettings.Point.PointSize = 9;
             ApplicationSettings.DTM.ShowPoints = false;
             ApplicationSettings.DTM.PointColour = Color.FromArgb(255, 10, 20, 30);
+            ApplicationSettings.Report.NoteTypes[1] = NoteType.OriginEast;
 
             ApplicationSettings.SaveSettings();
 
@@ -75,6 +79,7 @@ namespace BELRORO.Tests
             var dtm = new DTMSettings(settingsPath);
             Assert.False(dtm.ShowPoints);
             Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), dtm.PointColour.ToArgb());
+            Assert.Equal(NoteType.OriginEast, new SectionReportSettings(settingsPath).NoteTypes[1]);
         }
 
         [Fact]

@@ -468,6 +468,57 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void F2_ShapeWizardFinishWithANonNumericOffsetWarnsAndKeepsTheConfig()
+        {
+            Desk.Run(() =>
+            {
+                PointCloudView view = Program.MainForm.CreateNewPointCloudView();
+                TunnelConfig config = null;
+                double left = double.NaN, right = double.NaN;
+                bool open = false;
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeCoordEditor)) return false;
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Field<ToolStripMenuItem>(form, "shapeSettingsWizardToolStripMenuItem").PerformClick();
+                            form.Close();
+                        }));
+                        return true;
+                    });
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is ShapeSettingsWizard)) return false;
+                        config = Field<TunnelConfig>(form, "TunnelConfig");
+                        (left, right) = (config.LeftHandX, config.RightHandX);
+                        form.BeginInvoke(new System.Action(() =>
+                        {
+                            Field<TextBox>(form, "leftHandOffXBox").Text = "0.25";
+                            Field<TextBox>(form, "rightHandOffXBox").Text = "abc";
+                            Button next = Field<Button>(form, "nextButton");
+                            while (next.Text != Program.Language["MB_FINISH"]) next.PerformClick();
+                            next.PerformClick();
+                            open = form.Visible;
+                            Field<Button>(form, "cancelButton").PerformClick();
+                        }));
+                        return true;
+                    });
+                    Field<ToolStripMenuItem>(Program.MainForm, "MenuPCEditShapes").PerformClick();
+                }
+                finally
+                {
+                    Program.MainForm.RemoveView(view, true);
+                }
+                // Nothing is written while one offset is not a number.
+                Assert.Equal((left, right), (config.LeftHandX, config.RightHandX));
+                Assert.Contains(Desk.Messages, m => m.Contains(string.Format(Program.Language.NotANumber, "abc")));
+                Assert.True(open);
+            });
+        }
+
+        [Fact]
         public void F2_RedrawShapeDrawsTheDesignShapeAlongTheAlignmentWithRingsEveryInterval()
         {
             // A tunnel of points 3.2 m about a level alignment running 60 m north from (1000, 2000)
