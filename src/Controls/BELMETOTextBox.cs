@@ -83,7 +83,7 @@ namespace BELRORO.Controls
 			// ForeColor.
 			TextBox.LostFocus += delegate (object s, EventArgs e)
 			{
-				if (ApplicationSettings.Window.Theme == 0)
+				if (ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme)
 				{
 					TextBox.ForeColor = Color.FromArgb(183, 183, 183);
 				}

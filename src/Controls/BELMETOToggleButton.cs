@@ -65,12 +65,12 @@ namespace BELRORO.Controls
 			LinearGradientMode _gradientMode = LinearGradientMode.Vertical;
 			LinearGradientBrush bgTopBrush = null;
 			LinearGradientBrush bgBottomBrush = null;
-			Color _fontColor = ApplicationSettings.Window.Theme == 0 ? Color.Black : Color.White;
+			Color _fontColor = ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme ? Color.Black : Color.White;
 			// One pixel narrower and shorter, so DrawRectangle's right and bottom edges stay
 			// inside the client area.
 			Rectangle _rect = new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1);
 
-			bool isWhiteTheme = ApplicationSettings.Window.Theme == 0;
+			bool isWhiteTheme = ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme;
 
 			// A checked button keeps the checked look even when disabled, because this branch is
 			// tested before Enabled.

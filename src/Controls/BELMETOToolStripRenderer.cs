@@ -12,7 +12,7 @@ namespace BELRORO.Controls
 	{
 		protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
 		{
-			if (ApplicationSettings.Window.Theme == 0)
+			if (ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme)
 			{
 				e.TextColor = e.Item.Enabled ? Color.Black : Color.Gray;
 			}
@@ -39,7 +39,7 @@ namespace BELRORO.Controls
 			SmoothingMode prevousSmoothing = e.Graphics.SmoothingMode;
 			Pen checkPen = null;
 
-			if (ApplicationSettings.Window.Theme == 0)
+			if (ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme)
 			{
 				checkPen = new Pen(Color.Black, 1.6f);
 			}
@@ -74,7 +74,7 @@ namespace BELRORO.Controls
 
 		protected override void OnRenderMenuItemBackground(ToolStripItemRenderEventArgs e)
 		{
-			if (ApplicationSettings.Window.Theme == 0)
+			if (ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme)
 			{
 				if (e.Item.Selected || e.Item.Pressed)
 				{
@@ -100,7 +100,7 @@ namespace BELRORO.Controls
 
 		protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
 		{
-			if (ApplicationSettings.Window.Theme == 0)
+			if (ApplicationSettings.Window.Theme == ApplicationSettings.eThemes.lighttheme)
 			{
 				e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), e.AffectedBounds);
 			}

@@ -719,7 +719,7 @@ namespace BELRORO.Settings
         /// </summary>
         public System.Drawing.Color GetBackgroundColor()
         {
-            if (Theme == 0)
+            if (Theme == ApplicationSettings.eThemes.lighttheme)
             {
                 return System.Drawing.Color.FromArgb(191, 191, 191);
             }
@@ -735,7 +735,7 @@ namespace BELRORO.Settings
         /// </summary>
         public void SetupTheme()
         {
-            if (Theme == 0)//Snow
+            if (Theme == ApplicationSettings.eThemes.lighttheme)//Snow
             {
                 Properties.Settings.Default.BackgroundColor = System.Drawing.Color.FromArgb(255, 255, 255);
                 Properties.Settings.Default.TextColor = System.Drawing.Color.Black;
