@@ -543,7 +543,7 @@ namespace BELRORO.Forms.Tunnel
       this.VertCantOption.TabStop = true;
       this.VertCantOption.Text = "Vertically";
       this.VertCantOption.UseVisualStyleBackColor = true;
-      this.VertCantOption.CheckedChanged += new System.EventHandler(this.HorizCantOption_CheckedChanged);
+      this.VertCantOption.CheckedChanged += new System.EventHandler(this.VertCantOption_CheckedChanged);
       // 
       // LabelYMeasured
       // 

@@ -202,10 +202,7 @@ namespace BELRORO.Forms.Tunnel
       perpCantPic.Visible = true;
     }
 
-    /// <summary>
-    /// The designer wires this handler to VertCantOption.
-    /// </summary>
-    private void HorizCantOption_CheckedChanged(object sender, EventArgs e)
+    private void VertCantOption_CheckedChanged(object sender, EventArgs e)
     {
       HidePictures();
       vertCantPic.Visible = true;
