@@ -530,7 +530,7 @@ namespace BELRORO.Tests
             }));
         }
 
-        #region Section view tools (issue 25)
+        #region Section view tools
 
         /// <summary>
         /// Runs a test on a cloud's section view: a tube of radius 3.05 about offset 0.10 and level
@@ -743,7 +743,7 @@ namespace BELRORO.Tests
 
         #endregion
 
-        #region Section views by mouse (issue 29)
+        #region Section views by mouse
 
         private static string Readout() => Field<ToolStripStatusLabel>(Program.MainForm, "StatusEastNorth").Text;
 
