@@ -2248,7 +2248,7 @@ namespace BELRORO.Controls
             
             for (int i = 0; i < Count; i++)
             {
-                var pt = (Point2D)this.SelectionPolygon.Points[i];
+                var pt = this.SelectionPolygon.Points[i];
                 vertices[vertOffset++] = (float)(pt.X - OffsetOrigin.X);
                 vertices[vertOffset++] = (float)(pt.Y - OffsetOrigin.Y);
                 vertices[vertOffset++] = 0.0f;
@@ -2285,7 +2285,7 @@ namespace BELRORO.Controls
             
             for (int i = 0; i < Count; i++)
             {
-                var pt = (Point2D)this.SelectionPolygon.Points[i];
+                var pt = this.SelectionPolygon.Points[i];
                 vertices[vertOffset++] = (float)(pt.X - OffsetOrigin.X);
                 vertices[vertOffset++] = (float)(pt.Y - OffsetOrigin.Y);
                 vertices[vertOffset++] = 0.0f;
@@ -2315,7 +2315,7 @@ namespace BELRORO.Controls
 
             for (int i = 0; i < Count; i++)
             {
-                var pt = (Point2D)this.SelectionPolygon.Points[i];
+                var pt = this.SelectionPolygon.Points[i];
                 vertices[vertOffset++] = (float)(pt.X - OffsetOrigin.X);
                 vertices[vertOffset++] = (float)(pt.Y - OffsetOrigin.Y);
                 vertices[vertOffset++] = 0.0f;
@@ -2341,7 +2341,7 @@ namespace BELRORO.Controls
 
             for (int i = 0; i < Count; i++)
             {
-                var pt = (Point2D)this.SelectionPolygon.Points[i];
+                var pt = this.SelectionPolygon.Points[i];
                 vertices[vertOffset++] = (float)(pt.X - OffsetOrigin.X);
                 vertices[vertOffset++] = (float)(pt.Y - OffsetOrigin.Y);
                 vertices[vertOffset++] = 0.0f;
@@ -2373,7 +2373,7 @@ namespace BELRORO.Controls
             
             for (int i = 0; i < Count; i++)
             {
-                var pt = (Point2D)this.SelectionPolygon.Points[i];
+                var pt = this.SelectionPolygon.Points[i];
                 vertices[vertOffset++] = (float)(pt.X - OffsetOrigin.X);
                 vertices[vertOffset++] = (float)(pt.Y - OffsetOrigin.Y);
                 vertices[vertOffset++] = 0.0f;

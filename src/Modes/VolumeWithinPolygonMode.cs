@@ -42,7 +42,7 @@ namespace BELRORO.Modes
                 else
                 {
                     CloseMode();
-                    ((Scene.ParentView as IDTMView) as IDTMView)?.SetDefaultInterfaceMode();
+                    (Scene.ParentView as IDTMView)?.SetDefaultInterfaceMode();
                 }
             }
             else if (e.Button == MouseButtons.Left)
