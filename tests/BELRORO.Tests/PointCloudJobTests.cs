@@ -367,6 +367,27 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E4_DeleteAreaRemovesTheRectangleOfItsTwoLeftClicksEvenAfterAPanBetweenThem()
+        {
+            string las = Las("cutpan", 4000, 27);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                Func<CloudPoint, bool> clicked = p => p.X > 1010.5 && p.X < 1029.5 && p.Y > 2010.5 && p.Y < 2019.5;
+                Func<CloudPoint, bool> panned = p => p.X > 1030.5 && p.X < 1049.5 && p.Y > 2020.5 && p.Y < 2029.5;
+                long beyond = CountInside(view.CurrentOctree, panned);
+                Assert.True(beyond > 0 && CountInside(view.CurrentOctree, clicked) > 0);
+                DtmViewJobTests.Press(Field<BELMETOToolStripToggleButton>(view, "buttonDeleteArea").BELMETOToggleButtonControl);
+                Assert.IsType<DeleteAreaMode>(view.CurrentInterfaceMode);
+                Click(Original(view), 1010, 2010);
+                Click(Original(view), 1050, 2030, MouseButtons.Middle);
+                Click(Original(view), 1030, 2020);
+                Assert.Equal(0, CountInside(view.CurrentOctree, clicked));
+                Assert.Equal(beyond, CountInside(view.CurrentOctree, panned));
+            });
+        }
+
+        [Fact]
         public void E5_ExportingTheSelectionWritesEveryPointToAGpf()
         {
             string las = Las("export", 3000, 7);
@@ -590,6 +611,39 @@ namespace BELRORO.Tests
                 Assert.Equal(1030, right.Points.First().X, 6);
                 Assert.Equal(new[] { 0, 1, 2 }, view.Geometry.Lines.Select(l => l.ID));
                 Assert.False(view.SavedUserData);
+            });
+        }
+
+        [Fact]
+        public void E12_ALineStartedAfterOneWasContinuedFromItsEndIsANewLine()
+        {
+            string las = Las("lines", 200, 28);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                PCScene scene = Original(view);
+                System.Action<bool> finish = more =>
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is FinalizeLineDialog)) return false;
+                        Field<CheckBox>(form, "checkStartLine").Checked = more;
+                        Field<Button>(form, "buttonAccept").PerformClick();
+                        return true;
+                    });
+                    Click(scene, 1030, 2030, MouseButtons.Middle);
+                };
+                Field<ToolStripMenuItem>(Program.MainForm, "MenuPCAddLine").PerformClick();
+                Click(scene, 1010, 2010);
+                Click(scene, 1020, 2010);
+                finish(true);
+                Click(scene, 1020, 2010, MouseButtons.Middle);
+                Click(scene, 1030, 2010);
+                finish(true);
+                Click(scene, 1010, 2030);
+                Click(scene, 1020, 2030);
+                finish(false);
+                Assert.Equal(new[] { 3, 2 }, view.Geometry.Lines.Select(l => l.Points.Count));
             });
         }
 
