@@ -31,9 +31,6 @@ namespace BELRORO.Tests
         {
             dir = Path.Combine(Path.GetTempPath(), "dtmjobs" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            // Mono's file dialog falls back to the desktop folder when the folder it last showed
-            // is gone (an earlier test's), and refuses a typed name while that folder is missing.
-            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Desk.Run(() =>
             {
                 Desk.Start();

@@ -1051,6 +1051,10 @@ namespace BELRORO.Tests
         public static void Start()
         {
             if (Program.MainForm != null) return;
+            // Mono's file dialog falls back to the desktop folder when the folder it last showed
+            // is gone (an earlier test's), and shows a message nobody answers while that folder
+            // is missing, which a fresh home lacks.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Program.Initialize(new string[0]);
             if (File.Exists(ApplicationSettings.Window.BackupPath)) File.Delete(ApplicationSettings.Window.BackupPath);
             timer = new Timer { Interval = 100 };

@@ -53,11 +53,8 @@ namespace BELRORO.Tests
                 Program.ProjectController.AddProject(new Project(project) { ProjectPath = dir });
                 Program.ProjectController.SetCurrentProject(project);
             });
-            // Shapes are kept in the project's Pictures folder, where the shape dialogs open. The
-            // other file dialogs start in the export folder, which is unset here, and so on the
-            // desktop, which a fresh home lacks.
+            // Shapes are kept in the project's Pictures folder, where the shape dialogs open.
             Directory.CreateDirectory(Pictures);
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Desktop"));
         }
 
         public void Dispose()
