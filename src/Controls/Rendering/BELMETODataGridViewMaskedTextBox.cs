@@ -121,12 +121,12 @@ namespace BELRORO.Controls.Rendering
             base.OnTextChanged(e);
             EditingControlValueChanged = true;
 
-            // Every change, keystrokes included, marks the cell dirty and writes the text straight
-            // to it. Text set before the control is attached to a grid skips this.
+            // Every change, keystrokes included, marks the cell dirty; the grid takes the text at
+            // the end of the edit, and Escape puts the old value back. Text set before the control
+            // is attached to a grid skips this.
             if (EditingControlDataGridView != null)
             {
                 EditingControlDataGridView.NotifyCurrentCellDirty(true);
-                EditingControlDataGridView.CurrentCell.Value = Text;
             }
         }
     }
