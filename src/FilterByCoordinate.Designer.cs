@@ -107,14 +107,14 @@ namespace BELRORO {
                     return;
                 }
 
-                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER3D;
-                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 double tmplng3D = 0;
                 if (!double.TryParse(this.entry3DDistance.Text, out tmplng3D)) {
                     BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry3DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER3D;
+                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplng3D);
             } else if (this.checkBox2DDistance.Checked) {
                 if (this.entry2DDistance.Text == "") {
@@ -122,14 +122,14 @@ namespace BELRORO {
                     return;
                 }
 
-                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER2D;
-                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 double tmplng2D = 0;
                 if (!double.TryParse(this.entry2DDistance.Text, out tmplng2D)) {
                     BELRORO.Forms.BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, this.entry2DDistance.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER2D;
+                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplng2D);
             } else if (this.checkBoxCustom.Checked) {
                 if (this.entryCustomX.Text == "" &&
@@ -139,9 +139,6 @@ namespace BELRORO {
                     BELRORO.Forms.BELMETOMessageBox.Show(Program.Language["MB_0068"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
-
-                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTERCUSTOM;
-                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
 
                 double tmplngX = 0;
                 double tmplngY = 0;
@@ -159,6 +156,8 @@ namespace BELRORO {
                     return;
                 }
 
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTERCUSTOM;
+                ApplicationSettings.PointCloud.FilterArguments = new List<double>();
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplngX);
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplngY);
                 ApplicationSettings.PointCloud.FilterArguments.Add(tmplngZ);
