@@ -191,7 +191,7 @@ namespace BELRORO.Forms
       double scale = 0;
       double offsetX = 0;
       double offsetY = 0;
-      BELMETO.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dyBounds, out scale, out offsetX, out offsetY, 5);
+      BELMETO.Maths.Vector.CalcScaleParams(panelDY.ClientSize.Width, panelDY.ClientSize.Height, this.dyBounds, out scale, out offsetX, out offsetY, 5);
 
 
       using (Pen p = new Pen(Color.Blue))
@@ -203,8 +203,8 @@ namespace BELRORO.Forms
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDY.ClientSize.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDY.ClientSize.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -220,8 +220,8 @@ namespace BELRORO.Forms
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDY.ClientSize.Height, p1.X, p1.Y, this.dyBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDY.ClientSize.Height, p2.X, p2.Y, this.dyBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -237,7 +237,7 @@ namespace BELRORO.Forms
         {
           double x = 0;
           double y = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dyBounds, out x, out y, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDY.ClientSize.Height, point.X, point.Y, this.dyBounds, out x, out y, scale, offsetX, offsetY);
           e.Graphics.DrawLine(p, (float)(x - 3), (float)y, (float)(x + 3), (float)y);
           e.Graphics.DrawLine(p, (float)x, (float)(y - 3), (float)x, (float)(y + 3));
         }
@@ -258,7 +258,7 @@ namespace BELRORO.Forms
       double scale = 0;
       double offsetX = 0;
       double offsetY = 0;
-      BELMETO.Maths.Vector.CalcScaleParams(e.ClipRectangle.Width, e.ClipRectangle.Height, this.dxBounds, out scale, out offsetX, out offsetY, 5);
+      BELMETO.Maths.Vector.CalcScaleParams(panelDX.ClientSize.Width, panelDX.ClientSize.Height, this.dxBounds, out scale, out offsetX, out offsetY, 5);
 
       using (Pen p = new Pen(Color.Blue))
       {
@@ -269,8 +269,8 @@ namespace BELRORO.Forms
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDX.ClientSize.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDX.ClientSize.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -286,8 +286,8 @@ namespace BELRORO.Forms
 
           double x1, y1, x2, y2;
           x1 = y1 = x2 = y2 = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDX.ClientSize.Height, p1.X, p1.Y, this.dxBounds, out x1, out y1, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDX.ClientSize.Height, p2.X, p2.Y, this.dxBounds, out x2, out y2, scale, offsetX, offsetY);
 
           e.Graphics.DrawLine(p, (float)x1, (float)y1, (float)x2, (float)y2);
 
@@ -300,7 +300,7 @@ namespace BELRORO.Forms
         {
           double x = 0;
           double y = 0;
-          BELMETO.Maths.Vector.CalcScaledCoords(e.ClipRectangle.Height, point.X, point.Y, this.dxBounds, out x, out y, scale, offsetX, offsetY);
+          BELMETO.Maths.Vector.CalcScaledCoords(panelDX.ClientSize.Height, point.X, point.Y, this.dxBounds, out x, out y, scale, offsetX, offsetY);
           e.Graphics.DrawLine(p, (float)(x - 3), (float)y, (float)(x + 3), (float)y);
           e.Graphics.DrawLine(p, (float)x, (float)(y - 3), (float)x, (float)(y + 3));
         }
