@@ -124,7 +124,7 @@ namespace BELRORO.Forms
 			if (radioNoTables.Checked)
 			{
 				groupColumns.Visible = true;
-				settings.ShowReportType = ShowReportType.ShowTables;
+				settings.ShowReportType = ShowReportType.NoTables;
 			}
 		}
 
