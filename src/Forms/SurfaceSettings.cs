@@ -60,6 +60,11 @@ namespace BELRORO.Forms
                 {
                     SurfaceSettingsListView.Items[modelIDX].SubItems[SubItemIDX].Text = SurfacesTextBox.Text;
                 }
+                // Dip text that is not (yet) a number leaves the surface's dip as it is.
+                if (double.TryParse(SurfaceSettingsListView.Items[Row].SubItems[3].Text, out double dip))
+                {
+                    dtmScene.ForegroundModel.Surfaces[Row].Dip = dip;
+                }
                 // This default is the reverse of the one above: any text other than "No" sets
                 // Locked.
                 if (SurfaceSettingsListView.Items[Row].SubItems[4].Text == "No")
