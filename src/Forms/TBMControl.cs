@@ -212,7 +212,7 @@ namespace BELRORO.Forms
         /// <summary>
         /// Rebuilds falseShape, the drawing outline that stands for the machine. It takes the
         /// shield radius and centre offsets of the machine chosen in machineList, or a fixed 2.85
-        /// radius with a -2.1 centre offset when no machine sets are loaded.
+        /// radius with a -2.1 centre offset when no machine sets are loaded or none is chosen.
         /// </summary>
         private void CreateFalseShape()
         {
@@ -221,8 +221,9 @@ namespace BELRORO.Forms
             falseShape = new Shape();
 
             // Indexes MachineCoordinateSets with machineList.SelectedIndex. This relies on
-            // PopulateMachineList adding items in the same order, and on an item being selected.
-            if (MachineSet != null && MachineSet.MachineCoordinateSets != null && MachineSet.MachineCoordinateSets.Count > 0)
+            // PopulateMachineList adding items in the same order; with none selected the fixed
+            // outline is drawn.
+            if (MachineSet != null && MachineSet.MachineCoordinateSets != null && MachineSet.MachineCoordinateSets.Count > 0 && machineList.SelectedIndex >= 0)
             {
                 ShapeElement front = new ShapeElement();
                 front.StartX = 0;
