@@ -76,7 +76,7 @@ namespace BELRORO.Modes
                         if (DTMEditScene.ForegroundModel.Triangles != null && DTMEditScene.ForegroundModel.Triangles.Count > 0)
                         {
                             // In 3D the point lands where the ray meets the model surface. If the
-                            // ray misses, the method returns before the model is updated.
+                            // ray misses, it goes back in where the last move left it.
                             if (DTMEditScene.Is2D == false)
                             {
                                 Ray pickRay = Scene.GetRayFromScreenPoint(e.X, e.Y);
@@ -85,7 +85,7 @@ namespace BELRORO.Modes
 
                                 if (newPoint == null)
                                 {
-                                    return;
+                                    newPoint = initialPoint;
                                 }
 
                                 // The point is removed at its current place before X and Y change,
@@ -297,6 +297,14 @@ namespace BELRORO.Modes
 
         public override void CloseMode(bool updateButton = true)
         {
+            // A point still being dragged goes back into the model where it now is.
+            if (dragging && Scene is DTMScene DTMEditScene)
+            {
+                dragging = false;
+                startSelected = true;
+                DTMEditScene.ForegroundModel.InsertPointIntoTriangleModel(initialPoint);
+                DTMEditScene.UpdateForegroundModel();
+            }
             Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.HighlightedPoints);
             Scene.Invalidate();
 
