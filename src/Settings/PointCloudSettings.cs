@@ -264,19 +264,20 @@ namespace BELRORO.Settings
             // comma-separated value that GetFilterArguments splits again.
             section.AddKey("FilterType", ((Int32)FilterType).ToString());
             String filterArguments = "";
-            // Elements are joined with commas and no trailing separator. In a culture using '.' as
-            // the decimal mark, 1.5, 2 and 3 give "1.5,2,3". An empty list writes an empty value.
+            // Elements are joined with commas and no trailing separator, in the invariant culture
+            // so that no decimal comma splits a value: 1.5, 2 and 3 give "1.5,2,3". An empty list
+            // writes an empty value.
             // Every path that builds an instance sets FilterArguments to a list, which this loop
             // needs; a null list would throw here.
             foreach (var argument in FilterArguments)
             {
                 if (filterArguments.Length == 0)
                 {
-                    filterArguments += argument.ToString();
+                    filterArguments += argument.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    filterArguments += "," + argument.ToString();
+                    filterArguments += "," + argument.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             section.AddKey(
@@ -1068,13 +1069,13 @@ namespace BELRORO.Settings
                     // never mixed in.
                     FilterArguments = new List<double>();
                     String filterArgumentString = section["FilterArguments"];
-                    if (filterArgumentString.Contains(","))
+                    if (filterArgumentString.Length > 0)
                     {
                         // Parse out list
                         String[] filterArgumentsString = filterArgumentString.Split(',');
                         foreach (var argument in filterArgumentsString)
                         {
-                            FilterArguments.Add(Convert.ToDouble(argument));
+                            FilterArguments.Add(Convert.ToDouble(argument, System.Globalization.CultureInfo.InvariantCulture));
                         }
                     }
                     else
