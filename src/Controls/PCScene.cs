@@ -302,12 +302,13 @@ namespace BELRORO.Controls
                 bool flag1 = false;
                 ClippingBox clippingBox = null;
                 // The clipping shader is chosen only in 3D, in LiveSection mode, with clipping
-                // enabled and a two-point temporary line. Otherwise the plain RGB shader is used.
+                // enabled, a two-point temporary line and a valid clipping box on the live
+                // section. Otherwise the plain RGB shader is used.
                 if (shaderClippingRGB != 0U && !Is2D && ApplicationSettings.Section.ClipOutsideSection && ParentView is IInterfaceMode parentView && parentView.CurrentInterfaceMode != null && parentView.CurrentInterfaceMode.Mode == Modes.InterfaceModes.LiveSection)
                 {
                     int? pointCount = TempLine?.PointCount;
                     int num = 2;
-                    if ((pointCount.GetValueOrDefault() == num & pointCount.HasValue) && ParentView is ICrossSection && clippingBox != null && clippingBox.IsValid)
+                    if ((pointCount.GetValueOrDefault() == num & pointCount.HasValue) && ParentView is ICrossSection crossSection && (clippingBox = crossSection.SectionView?.LiveSection?.ClippingBox) != null && clippingBox.IsValid)
                         flag1 = true;
                 }
                 if (flag1)
