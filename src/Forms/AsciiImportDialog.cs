@@ -289,7 +289,7 @@ namespace BELRORO.Forms
                     format.Delimiter = " ";
                     break;
                 case 2:
-                    format.Delimiter = "        ";
+                    format.Delimiter = "\t";
                     break;
                 case 3:
                     format.Delimiter = entrySeperator.Text;
@@ -451,7 +451,7 @@ namespace BELRORO.Forms
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
                     break;
-                case "        ":
+                case "\t":
                     comboSeperator.SelectedIndex = 2;
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
@@ -490,7 +490,7 @@ namespace BELRORO.Forms
 
         private void buttonSepTab_Click(object sender, EventArgs e)
         {
-            seperator = "        ";
+            seperator = "\t";
             entrySeperator.Text = seperator;
             ParseData();
         }
@@ -629,7 +629,7 @@ namespace BELRORO.Forms
                     entrySeperator.Text = "";
                     break;
                 case 2:
-                    seperator = "        ";
+                    seperator = "\t";
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
                     break;
