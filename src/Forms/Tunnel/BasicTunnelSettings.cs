@@ -74,8 +74,15 @@ namespace BELRORO.Forms.Tunnel
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // If WriteSettingsToRegistry throws, the two lines below do not run and the form stays
-            // open.
+            // A box that is not a number is reported and nothing is written; the form stays open.
+            foreach (TextBox box in new[] { txtAlgOffsetLevel, txtMax3DDist })
+            {
+                if (!double.TryParse(box.Text, out double value))
+                {
+                    BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, box.Text), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
             WriteSettingsToRegistry();
             this.DialogResult = DialogResult.OK;
             Close();
