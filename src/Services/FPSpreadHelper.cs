@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using FarPoint.Win.Spread;
 
 namespace BELRORO.Services
@@ -26,7 +27,11 @@ namespace BELRORO.Services
                 }
                 else
                 {
-                    grid.ActiveSheet.Cells.Get(foundRow, foundCol).Value = replace;
+                    // An exact match replaces the whole cell; otherwise only the matched text is
+                    // replaced and the rest of the cell's text is kept.
+                    Cell cell = grid.ActiveSheet.Cells.Get(foundRow, foundCol);
+                    string pattern = useWildcards ? Regex.Escape(find).Replace("\\*", ".*").Replace("\\?", ".") : Regex.Escape(find);
+                    cell.Value = exactMatch ? replace : Regex.Replace(cell.Text, pattern, replace.Replace("$", "$$"), caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
                     needUpdate = true;
                     searchStart = foundRow;
                     searchColStart = foundCol + 1;
