@@ -83,6 +83,29 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void SavedFilterArgumentsAreReadBack()
+        {
+            // A distance filter has one argument, which holds no comma.
+            ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double> { 0.25 };
+            ApplicationSettings.SaveSettings();
+            Assert.Equal(new[] { 0.25 }, new PointCloudSettings(settingsPath).FilterArguments);
+
+            // Where the decimal mark is a comma, a fractional value is not split at it.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double> { 1.5, 2, 0.75 };
+                ApplicationSettings.SaveSettings();
+                Assert.Equal(new[] { 1.5, 2, 0.75 }, new PointCloudSettings(settingsPath).FilterArguments);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void SavingKeepsSectionsNoSettingsClassWrites()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(settingsPath));
