@@ -574,6 +574,38 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void E10_ADistanceThatIsNotANumberWarnsAndCancelKeepsTheEarlierFilter()
+        {
+            string las = Las("filterkept", 1000, 12);
+            Desk.Run(() =>
+            {
+                PointCloudView view = OpenCloud(las);
+                view.DoToolBarAction(Action.SelectAll);
+                WaitForCloud(view);
+                ApplicationSettings.PointCloud.FilterType = BELMETO.Models.FilterType.FILTER2D;
+                ApplicationSettings.PointCloud.FilterArguments = new List<double> { 5 };
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (f.GetType().Name != "FilterByCoordinate") return false;
+                    Field<RadioButton>(f, "checkBox3DDistance").Checked = true;
+                    Field<TextBox>(f, "entry3DDistance").Text = "abc";
+                    // The warning is modal, so the clicks run once the dialog's loop is going.
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        Field<Button>(f, "buttonOk").PerformClick();
+                        Field<Button>(f, "buttonCancel").PerformClick();
+                    }));
+                    return true;
+                });
+                view.DoToolBarAction(Action.Filter);
+                Assert.Contains(string.Format(Program.Language.NotANumber, "abc"), Desk.Messages);
+                Assert.Equal(BELMETO.Models.FilterType.FILTER2D, ApplicationSettings.PointCloud.FilterType);
+                Assert.Equal(new[] { 5.0 }, ApplicationSettings.PointCloud.FilterArguments);
+                Assert.Empty(Selected(view).FilteredPoints);
+            });
+        }
+
+        [Fact]
         public void E11_AddPointModePutsACodedPointOnTheCloudPointClicked()
         {
             string las = Las("coded", 3000, 13);
