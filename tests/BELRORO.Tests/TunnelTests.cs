@@ -90,9 +90,10 @@ namespace BELRORO.Tests
 
         /// <summary>
         /// The project's machine template and a straight alignment "Main" running north from
-        /// (1000, 2000) at level 50 rising 1 in 100, both where TBM Control looks for them.
+        /// (1000, 2000) at level 50 rising 1 in 100, both where TBM Control looks for them; the
+        /// machine saved as the current one is <paramref name="current"/>.
         /// </summary>
-        private void WriteMachineAndAlignment()
+        private void WriteMachineAndAlignment(string current = "TBM1")
         {
             var machines = new TunnelMachines(ProjectFolder);
             var machine = new TBMControlPoints { TBMID = "TBM1", ShieldRadius = 3.1, TBMLength = 8, StartChainage = 40 };
@@ -101,7 +102,7 @@ namespace BELRORO.Tests
                 machine.Points.Add(new DTMPoint(Targets[i][0], Targets[i][1], Targets[i][2]) { PointID = "T" + (i + 1) });
             }
             machines.MachineCoordinateSets.Add(machine);
-            machines.CurrentMachine = "TBM1";
+            machines.CurrentMachine = current;
             machines.WriteFile();
 
             var alignment = new Alignment();
@@ -930,6 +931,74 @@ namespace BELRORO.Tests
                 }
                 Assert.Empty(errors);
                 Assert.Empty(Desk.Messages);
+            });
+        }
+
+        [Fact]
+        public void F7_TbmControlOpensWithMachinesButNoneChosenAndTheMachineCanThenBeChosen()
+        {
+            WriteMachineAndAlignment(current: "");
+            Desk.Run(() =>
+            {
+                var errors = new List<Exception>();
+                System.Threading.ThreadExceptionEventHandler caught = (s, e) => errors.Add(e.Exception);
+                Application.ThreadException += caught;
+                int chosen = 0;
+                double radius = 0;
+                try
+                {
+                    Desk.Dialogs.Enqueue(form =>
+                    {
+                        if (!(form is TBMControl)) return false;
+                        // None chosen: the fixed outline stands for the machine.
+                        var machines = Field<ComboBox>(form, "machineList");
+                        chosen = machines.SelectedIndex;
+                        radius = Field<Shape>(form, "falseShape").Elements[0].Radius;
+                        machines.SelectedIndex = 0;
+                        Desk.Pump(200);
+                        form.Close();
+                        return true;
+                    });
+                    Field<ToolStripMenuItem>(Program.MainForm, "MenuTBMContol").PerformClick();
+                }
+                finally
+                {
+                    Application.ThreadException -= caught;
+                }
+                Assert.Equal(-1, chosen);
+                Assert.Equal(2.85, radius);
+                Assert.Empty(errors);
+                Assert.Empty(Desk.Messages);
+                // The machine chosen is kept as the current one.
+                Assert.Equal("TBM1", new TunnelMachines(ProjectFolder).CurrentMachine);
+            });
+        }
+
+        [Fact]
+        public void F1_BasicTunnelSettingsSaveWithALevelThatIsNotANumberWarnsAndWritesNothing()
+        {
+            Desk.Run(() =>
+            {
+                string Level() => Program.RegistryController.GetRegistrySetting("BELMETO", "Tunnel Settings", "Alignment Offset Level");
+                string before = Level();
+                Program.RegistryController.AddRegistrySetting("BELMETO", "Tunnel Settings", "Alignment Offset Level", "2");
+                var form = new BasicTunnelSettings();
+                try
+                {
+                    form.Show();
+                    Desk.Pump(200);
+                    Field<TextBox>(form, "txtAlgOffsetLevel").Text = "abc";
+                    Field<Button>(form, "btnSave").PerformClick();
+                    Assert.Contains(Desk.Messages, m => m.Contains(string.Format(Program.Language.NotANumber, "abc")));
+                    Assert.True(form.Visible);
+                    Assert.Equal("2", Level());
+                }
+                finally
+                {
+                    form.Dispose();
+                    if (before == null) Program.RegistryController.DeleteRegistrySetting("BELMETO", "Tunnel Settings", "Alignment Offset Level");
+                    else Program.RegistryController.AddRegistrySetting("BELMETO", "Tunnel Settings", "Alignment Offset Level", before);
+                }
             });
         }
     }
