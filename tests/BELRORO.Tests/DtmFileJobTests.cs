@@ -640,6 +640,36 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C11_ImportAsciiWithTabChosenSplitsATabSeparatedFile()
+        {
+            string txt = Write("levels.txt", "P1\t1000.25\t2000.5\t10.5\nP2\t1003.25\t2001.5\t11.5\n");
+            int columns = 0;
+            Desk.Run(() =>
+            {
+                Desk.Dialogs.Enqueue(Desk.FileDialog(txt));
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is AsciiImportDialog dialog)) return false;
+                    Field<ComboBox>(dialog, "comboSeperator").SelectedIndex = 2;
+                    DataGridView grid = Field<DataGridView>(dialog, "dataGridView");
+                    columns = grid.ColumnCount;
+                    // Columns 2 to 4 named Easting, Northing, Level from their header's right-click menu.
+                    string[] items = { "xToolStripMenuItem", "yToolStripMenuItem", "zToolStripMenuItem" };
+                    for (int c = 1; c < Math.Min(columns, 4); c++)
+                    {
+                        Call(grid, "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(c, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+                        Field<ToolStripMenuItem>(dialog, items[c - 1]).PerformClick();
+                    }
+                    Field<Button>(dialog, "buttonImport").PerformClick();
+                    return true;
+                });
+                Menu("MenuDTMImportASCII_Click");
+                Assert.Equal(4, columns);
+                Assert.Equal(new[] { "1000.250,2000.500,10.500", "1003.250,2001.500,11.500" }, Keys(Current.ForegroundModel));
+            });
+        }
+
+        [Fact]
         public void C11_AnEmptyPtsFileOpensTheDialogAndCancelLeavesTheModel()
         {
             string pts = Write("empty.pts", "");

@@ -535,6 +535,28 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void FindAndReplaceChangesOnlyTheMatchedTextUnlessTheMatchIsExact()
+        {
+            Desk.Run(() =>
+            {
+                using (var grid = new FarPoint.Win.Spread.FpSpread())
+                {
+                    FarPoint.Win.Spread.SheetView sheet = grid.Sheets[0];
+                    sheet.RowCount = 1;
+                    sheet.ColumnCount = 3;
+                    void Fill() { sheet.SetText(0, 0, "KB12"); sheet.SetText(0, 1, "XX"); sheet.SetText(0, 2, "KB"); }
+                    string[] Texts() => Enumerable.Range(0, 3).Select(c => sheet.GetText(0, c)).ToArray();
+                    Fill();
+                    Assert.True(FPSpreadHelper.FindAndReplace("KB", "FN", grid));
+                    Assert.Equal(new[] { "FN12", "XX", "FN" }, Texts());
+                    Fill();
+                    Assert.True(FPSpreadHelper.FindAndReplace("KB", "FN", grid, exactMatch: true));
+                    Assert.Equal(new[] { "KB12", "XX", "FN" }, Texts());
+                }
+            });
+        }
+
+        [Fact]
         public void ModelInfoWindowShowsTheModelsCountsAndExtent()
         {
             Desk.Run(() =>

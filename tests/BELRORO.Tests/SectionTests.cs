@@ -323,6 +323,30 @@ namespace BELRORO.Tests
             Assert.Equal(new[] { "N/A" }, seen);
         }
 
+        /// <summary>The report's No Tables radio, checked after Show Tables, is what the report's settings hold.</summary>
+        [Fact]
+        public void ReportNoTablesIsStoredAsNoTables()
+        {
+            BELRORO.Services.ShowReportType? chosen = null;
+            Job(() =>
+            {
+                Desk.Dialogs.Enqueue(f =>
+                {
+                    if (!(f is BELRORO.Forms.SectionReport)) return false;
+                    f.BeginInvoke(new System.Action(() =>
+                    {
+                        Field<RadioButton>(f, "radioShowTables").Checked = true;
+                        Field<RadioButton>(f, "radioNoTables").Checked = true;
+                        chosen = Field<BELRORO.Settings.SectionReportSettings>(f, "settings").ShowReportType;
+                        Field<Button>(f, "buttonCancel").PerformClick();
+                    }));
+                    return true;
+                });
+                Field<Button>(sectionView, "buttonReport").PerformClick();
+            });
+            Assert.Equal(BELRORO.Services.ShowReportType.NoTables, chosen);
+        }
+
         [Fact]
         public void SectionFileHoldsEveryPointOnTheLayer()
         {
@@ -416,6 +440,58 @@ namespace BELRORO.Tests
             Assert.Equal(0.2, Math.Abs(dx[0].Y - dx[1].Y), 3);
             Assert.Equal(0.1, Math.Abs(dx[2].Y - dx[1].Y), 3);
             Assert.True(Math.Sign(dx[0].Y - dx[1].Y) == -Math.Sign(dx[2].Y - dx[1].Y));
+        }
+
+        /// <summary>A repaint of only the right half of each chart draws there what a full repaint draws.</summary>
+        [Fact]
+        public void LongSectionReportRepaintsAStripOfAChartAsTheWholeChartDrawsIt()
+        {
+            var differing = new List<int>();
+            Job(() => OwnView(view =>
+            {
+                Alignment current = Program.FileController.CurrentAlignment;
+                Program.FileController.UpdateAlignment(alignment);
+                try
+                {
+                    foreach (var (chainage, x) in new[] { (10.0, 0.2), (30.0, 0.0), (50.0, -0.1) })
+                    {
+                        BELMETO.Models.CrossSection section = Ring(view, chainage, x, Design(3));
+                        section.CalculateBestFit(ApplicationSettings.Tunnel, true, (int)BELMETO.Converters.BestFitEquationType.Circle);
+                        view.AddToChainages(section);
+                    }
+                    Desk.Dialogs.Enqueue(f =>
+                    {
+                        if (!(f is BELRORO.Forms.LongSectionReport report)) return false;
+                        foreach (string name in new[] { "panelDX", "panelDY" })
+                        {
+                            Panel panel = Field<Panel>(report, name);
+                            System.Drawing.Rectangle strip = new System.Drawing.Rectangle(panel.ClientSize.Width / 2, 0, panel.ClientSize.Width - panel.ClientSize.Width / 2, panel.ClientSize.Height);
+                            System.Drawing.Bitmap whole = Paint(panel, panel.ClientRectangle), part = Paint(panel, strip);
+                            differing.Add(Enumerable.Range(strip.Left, strip.Width).Sum(x => Enumerable.Range(0, strip.Height).Count(y => whole.GetPixel(x, y) != part.GetPixel(x, y))));
+                        }
+                        report.DialogResult = DialogResult.OK;
+                        return true;
+                    });
+                    Call(view, "MenuPrintLongSection_Click");
+                }
+                finally
+                {
+                    Program.FileController.UpdateAlignment(current);
+                }
+            }));
+            Assert.Equal(new[] { 0, 0 }, differing);
+        }
+
+        /// <summary>The panel painted, as Windows asks it to repaint the clip, into a bitmap of its size.</summary>
+        private static System.Drawing.Bitmap Paint(Panel panel, System.Drawing.Rectangle clip)
+        {
+            var bitmap = new System.Drawing.Bitmap(panel.ClientSize.Width, panel.ClientSize.Height);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                g.SetClip(clip);
+                Reflect.Call(panel, "OnPaint", new PaintEventArgs(g, clip));
+            }
+            return bitmap;
         }
 
         [Fact]
