@@ -715,6 +715,52 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void DragPointEscapedMidDragPutsThePointBackWhereItIs()
+        {
+            Desk.Run(() =>
+            {
+                DTM model = Ground(false);
+                DTMView view = Open(model);
+                DTMScene scene = view.GetCurrentScene();
+                DTMPoint point = PointAt(model, 50, 50);
+                Button(view, "buttonDragPoint");
+
+                Down(scene, At(scene, 50, 50));
+                Move(scene, At(scene, 52, 53));
+                Move(scene, At(scene, 54, 57));
+                Press(Keys.Escape);
+                Assert.Equal(X0 + 54, point.X, 0);
+                Assert.Equal(Y0 + 57, point.Y, 0);
+                Assert.True(point.Triangles.Count >= 3);
+                Assert.Equal(100 * 100, Area(model), 6);
+            });
+        }
+
+        [Fact]
+        public void DragPointReleasedOffTheModelIn3DPutsThePointBack()
+        {
+            Desk.Run(() =>
+            {
+                DTM model = Ground(false);
+                DTMView view = Open(model);
+                DTMScene scene = view.GetCurrentScene();
+                DTMPoint point = PointAt(model, 50, 50);
+                Button(view, "buttonOrbit");
+                var middle = new System.Drawing.Point(scene.Width / 2, scene.Height / 2);
+                Drag(scene, middle, new System.Drawing.Point(middle.X + 50, middle.Y + 200));
+                Button(view, "buttonDragPoint");
+                Assert.False(scene.Is2D);
+                Assert.IsType<DragPointMode>(view.CurrentInterfaceMode);
+
+                // The view turns about the model's middle, which picks (50, 50); the corner's ray misses the model.
+                Assert.Null(model.GetModelIntersection(scene.GetRayFromScreenPoint(0, 0), out _));
+                Drag(scene, middle, new System.Drawing.Point(0, 0));
+                Assert.True(point.Triangles.Count >= 3);
+                Assert.Equal(100 * 100, Area(model), 6);
+            });
+        }
+
+        [Fact]
         public void DeletePointTakesItOutAndFillsTheHole()
         {
             Desk.Run(() =>
@@ -915,6 +961,17 @@ namespace BELRORO.Tests
                 System.Drawing.Rectangle cell = list.Items[0].SubItems[4].Bounds;
                 Call(form, "SurfaceSettingsListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
                 Assert.True(model.Surfaces[0].Locked);
+
+                // A click in the Dip column opens its box; the dip typed there is the surface's.
+                cell = list.Items[0].SubItems[3].Bounds;
+                var e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                Call(list, "OnMouseDown", e);
+                Call(list, "OnMouseUp", e);
+                TextBox box = Field<TextBox>(form, "SurfacesTextBox");
+                Assert.True(box.Visible);
+                box.Text = "35";
+                Call(box, "OnKeyUp", new KeyEventArgs(Keys.Enter));
+                Assert.Equal(35, model.Surfaces[0].Dip);
                 form.Close();
                 Desk.Pump(50);
 
