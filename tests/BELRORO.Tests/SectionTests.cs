@@ -408,44 +408,6 @@ namespace BELRORO.Tests
         public void LongSectionReportPlotsTheBestFitCentresAlongTheAlignment()
         {
             List<Point2D> dx = null;
-            Job(() => OwnView(view =>
-            {
-                Alignment current = Program.FileController.CurrentAlignment;
-                Program.FileController.UpdateAlignment(alignment);
-                try
-                {
-                    foreach (var (chainage, x) in new[] { (10.0, 0.2), (30.0, 0.0), (50.0, -0.1) })
-                    {
-                        BELMETO.Models.CrossSection section = Ring(view, chainage, x, Design(3));
-                        section.CalculateBestFit(ApplicationSettings.Tunnel, true, (int)BELMETO.Converters.BestFitEquationType.Circle);
-                        view.AddToChainages(section);
-                    }
-                    Desk.Dialogs.Enqueue(f =>
-                    {
-                        if (!(f is BELRORO.Forms.LongSectionReport report)) return false;
-                        dx = Field<List<Point2D>>(report, "dxPoints");
-                        report.DialogResult = DialogResult.OK;
-                        return true;
-                    });
-                    Call(view, "MenuPrintLongSection_Click");
-                }
-                finally
-                {
-                    Program.FileController.UpdateAlignment(current);
-                }
-            }));
-            // Distance along from the first section, and the centre's offset across: 0.2 and
-            // -0.1 either side of the middle section's.
-            Assert.Equal(new[] { 0.0, 20.0, 40.0 }, dx.Select(p => Math.Round(p.X, 3)));
-            Assert.Equal(0.2, Math.Abs(dx[0].Y - dx[1].Y), 3);
-            Assert.Equal(0.1, Math.Abs(dx[2].Y - dx[1].Y), 3);
-            Assert.True(Math.Sign(dx[0].Y - dx[1].Y) == -Math.Sign(dx[2].Y - dx[1].Y));
-        }
-
-        /// <summary>A repaint of only the right half of each chart draws there what a full repaint draws.</summary>
-        [Fact]
-        public void LongSectionReportRepaintsAStripOfAChartAsTheWholeChartDrawsIt()
-        {
             var differing = new List<int>();
             Job(() => OwnView(view =>
             {
@@ -462,6 +424,9 @@ namespace BELRORO.Tests
                     Desk.Dialogs.Enqueue(f =>
                     {
                         if (!(f is BELRORO.Forms.LongSectionReport report)) return false;
+                        dx = Field<List<Point2D>>(report, "dxPoints");
+                        // A repaint of only the right half of each chart draws there what a full
+                        // repaint draws.
                         foreach (string name in new[] { "panelDX", "panelDY" })
                         {
                             Panel panel = Field<Panel>(report, name);
@@ -479,6 +444,12 @@ namespace BELRORO.Tests
                     Program.FileController.UpdateAlignment(current);
                 }
             }));
+            // Distance along from the first section, and the centre's offset across: 0.2 and
+            // -0.1 either side of the middle section's.
+            Assert.Equal(new[] { 0.0, 20.0, 40.0 }, dx.Select(p => Math.Round(p.X, 3)));
+            Assert.Equal(0.2, Math.Abs(dx[0].Y - dx[1].Y), 3);
+            Assert.Equal(0.1, Math.Abs(dx[2].Y - dx[1].Y), 3);
+            Assert.True(Math.Sign(dx[0].Y - dx[1].Y) == -Math.Sign(dx[2].Y - dx[1].Y));
             Assert.Equal(new[] { 0, 0 }, differing);
         }
 
