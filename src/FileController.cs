@@ -342,7 +342,7 @@ namespace BELRORO
 
             var mergeFileViews = new List<DTMView>();
 
-            foreach (DTMView view in this.CurrentViews)
+            foreach (DTMView view in this.CurrentViews.OfType<DTMView>())
             {
                 if (modelsToMerge.Contains(view.ForegroundModel))
                 {
@@ -357,7 +357,7 @@ namespace BELRORO
                 Program.MainForm.RemoveView(view, false);
             }
 
-            foreach (DTMView view in this.CurrentViews)
+            foreach (DTMView view in this.CurrentViews.OfType<DTMView>())
             {
                 view.SetupShowSettingsTreeView();
                 view.ForegroundModel.RenderModel();
