@@ -540,7 +540,7 @@ namespace BELRORO
 
                 // The last import folder is remembered per project name. If it is missing, the
                 // project's own folder is used.
-                string initialDir = Program.RegistryController.GetRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject.Name + " - Import Path");
+                string initialDir = Program.RegistryController.GetRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject?.Name + " - Import Path");
 
                 if (initialDir != null && initialDir != "" && Directory.Exists(initialDir))
                 {
@@ -554,7 +554,7 @@ namespace BELRORO
                 if (openFile.ShowDialog() == DialogResult.OK)
                 {
                     initialDir = Path.GetDirectoryName(openFile.FileName);
-                    Program.RegistryController.AddRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject.Name + " - Import Path", initialDir);
+                    Program.RegistryController.AddRegistrySetting("BELMETO", "BELMETO", Program.ProjectController.CurrentProject?.Name + " - Import Path", initialDir);
                     filePath = openFile.FileName;
                 }
                 else
