@@ -782,7 +782,6 @@ namespace BELRORO.Services
         }
         dtm.Name = Path.GetFileName(fileStr);
         dtm.FilePath = fileStr;
-        dtm.SaveRequired = false;
         BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
         return true;
       }
@@ -822,7 +821,6 @@ namespace BELRORO.Services
         }
         dtm.Name = Path.GetFileName(fileStr);
         dtm.FilePath = fileStr;
-        dtm.SaveRequired = false;
         BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
         return true;
       }
