@@ -182,12 +182,14 @@ namespace BELRORO.Settings
             section.AddKey("ShowResults", ShowResults ? "1" : "0");
             section.AddKey("ShowReportType", ShowReportType.ToString());
             // Lists are joined with commas and no trailing separator. An empty list writes an
-            // empty value.
+            // empty value. A comma or percent sign in a note is written as %2C or %25, so the
+            // note stays whole when read back.
             string dataSet = "";
             for (int i = 0; i < Notes.Count; i++)
             {
-                if (i != 0) dataSet += "," +  Notes[i];
-                else dataSet += Notes[i];
+                string note = Notes[i].Replace("%", "%25").Replace(",", "%2C");
+                if (i != 0) dataSet += "," +  note;
+                else dataSet += note;
             }
             section.AddKey("Notes", dataSet);
             dataSet = "";
@@ -900,7 +902,7 @@ namespace BELRORO.Settings
                     // The number of notes comes from the stored value, not a fixed ten, and an
                     // empty value yields a single empty note. Notes and NoteTypes are loaded
                     // independently, so their lengths can differ after a load.
-                    Notes = section["Notes"].Split(',').ToList();
+                    Notes = section["Notes"].Split(',').Select(note => note.Replace("%2C", ",").Replace("%25", "%")).ToList();
                 }
                 else Notes = new List<string>() { "", "", "", "", "", "", "", "", "", "" };
             }
