@@ -191,8 +191,6 @@ namespace BELRORO.Forms
                 return;
             }
 
-            MatchData();
-
             // create the selected alignment and call the method to load data into the program 
             try
             {
@@ -205,6 +203,7 @@ namespace BELRORO.Forms
                 BELMETOMessageBox.Show(Program.Language["MB_0024"], Program.Language.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Program.FileController.UpdateAlignment((BELMETO.Models.Alignment)null);
             }
+            MatchData();
         }
 
         
