@@ -1088,12 +1088,6 @@ namespace BELRORO.Forms
                 blackBrush.Dispose();
                 blackPen.Dispose();
                 drawFont.Dispose();
-
-                Image tempimage = GetImage();
-
-                Clipboard.SetImage(tempimage);
-                tempimage.Dispose();
-
             }
         }
 
