@@ -1430,7 +1430,6 @@ namespace BELRORO.Forms
                 }
                 posy += (int)rowHeight;
             }
-            drawFont.Dispose();
             result.Dispose();
 
             ThisGraphic.DrawRectangle(m, BORDER_WIDTH, BORDER_WIDTH, (double)ThisPage.Width-(BORDER_WIDTH*2), (double)ThisPage.Height-(BORDER_WIDTH*2));
@@ -1472,6 +1471,7 @@ namespace BELRORO.Forms
             posy += 10;
             ThisGraphic.DrawString("Vert Deviation: " + RearVertLabel.Text, drawFont, PdfSharp.Drawing.XBrushes.Black, 50, posy, PdfSharp.Drawing.XStringFormat.TopLeft);
             ThisGraphic.DrawString("Vert Deviation: " + FrontVertLabel.Text, drawFont, PdfSharp.Drawing.XBrushes.Black, ThisPage.Width - 150, posy, PdfSharp.Drawing.XStringFormat.TopLeft);
+            drawFont.Dispose();
 
             System.Windows.Forms.SaveFileDialog fs = new System.Windows.Forms.SaveFileDialog();
             fs.Title = "Save PDF";
