@@ -232,6 +232,34 @@ namespace BELRORO.Tests
         }
 
         [Fact]
+        public void C20_MergingBesideAPointCloudTabOpensTheMergedModelInPlaceOfItsParts()
+        {
+            string north = Native("north", 1000, 2000), south = Native("south", 1000, 1900);
+            Desk.Run(() =>
+            {
+                PointCloudView cloud = Program.MainForm.CreateNewPointCloudView();
+                try
+                {
+                    Fresh();
+                    DTM first = Open(north).ForegroundModel;
+                    Program.MainForm.CreateNewDTMView();
+                    DTM second = Open(south).ForegroundModel;
+                    Program.FileController.MergeModels(new ModelSet { first, second }, "both");
+                    Assert.Equal("both", Current.ForegroundModel.Name);
+                    Assert.Equal(18, Current.ForegroundModel.Points.Count);
+                    Assert.DoesNotContain(Program.FileController.CurrentViews.OfType<DTMView>(), v => v.ForegroundModel == first || v.ForegroundModel == second);
+                }
+                finally
+                {
+                    Desk.MessageAnswer = text => DialogResult.No;
+                    cloud.CloseCurrentProject();
+                    Program.MainForm.RemoveView(cloud, true);
+                    Desk.MessageAnswer = null;
+                }
+            });
+        }
+
+        [Fact]
         public void C2_DroppingOnAnOpenModelOpensANewTabOnNewTab()
         {
             string north = Native("north", 1000, 2000), south = Native("south", 1000, 1900);
@@ -801,9 +829,11 @@ namespace BELRORO.Tests
             string csv = Path.Combine(dir, "out.csv");
             Desk.Run(() =>
             {
-                OpenGrid();
+                // An edit not yet saved is still unsaved after the export, which holds only the points.
+                OpenGrid().ForegroundModel.SaveRequired = true;
                 Desk.Dialogs.Enqueue(Desk.FileDialog(csv));
                 Menu("cSVToolStripMenuItem_Click");
+                Assert.True(Current.ForegroundModel.SaveRequired);
                 List<string[]> rows = Rows(csv, ",");
                 Assert.Equal(9, rows.Count);
                 Assert.Contains(rows, r => r[0] == "north1" && double.Parse(r[1], CultureInfo.InvariantCulture) == 1000 && double.Parse(r[2], CultureInfo.InvariantCulture) == 2000 && double.Parse(r[3], CultureInfo.InvariantCulture) == 10);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using BELMETO.Settings;
 using BELRORO.Services;
 using BELRORO.Settings;
@@ -67,6 +68,7 @@ namespace BELRORO.Tests
             ApplicationSettings.DTM.ShowPoints = false;
             ApplicationSettings.DTM.PointColour = Color.FromArgb(255, 10, 20, 30);
             ApplicationSettings.Report.NoteTypes[1] = NoteType.OriginEast;
+            ApplicationSettings.Report.Notes[0] = "Ring 12, 50% grouted";
 
             ApplicationSettings.SaveSettings();
 
@@ -79,7 +81,9 @@ namespace BELRORO.Tests
             var dtm = new DTMSettings(settingsPath);
             Assert.False(dtm.ShowPoints);
             Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), dtm.PointColour.ToArgb());
-            Assert.Equal(NoteType.OriginEast, new SectionReportSettings(settingsPath).NoteTypes[1]);
+            var report = new SectionReportSettings(settingsPath);
+            Assert.Equal(NoteType.OriginEast, report.NoteTypes[1]);
+            Assert.Equal(new[] { "Ring 12, 50% grouted" }.Concat(Enumerable.Repeat("", 9)), report.Notes);
         }
 
         [Fact]

@@ -600,11 +600,16 @@ namespace BELRORO.Tests
                 double[] s = Site(m);
                 return "T" + (i + 1) + "," + Number(s[0]) + "," + Number(s[1]) + "," + Number(s[2]);
             }));
+            // A second alignment 1 m east of "Main", which puts the machine 0.950 m left of it.
+            var side = new Alignment();
+            side.LineToString(new List<Point3D> { new Point3D(1001, 2000, 50), new Point3D(1001, 2200, 52) }, "Side.nst");
+            side.SaveNST(Path.Combine(ProjectFolder, "Alignment Strings", "Side", "Side.nst"));
             Desk.Run(() =>
             {
                 TBMControl form = OpenTbmControl();
                 try
                 {
+                    Clipboard.SetText("kept");
                     Desk.Dialogs.Enqueue(Desk.FileDialog(survey));
                     Call(form, "FileImport_Click", null, EventArgs.Empty);
                     Desk.Pump(200);
@@ -615,6 +620,12 @@ namespace BELRORO.Tests
                     {
                         Assert.True(Math.Abs(Convert.ToDouble(row.Cells["ResZCol"].Value)) < 0.0005);
                     }
+                    // Drawing the diagram leaves the clipboard alone.
+                    Field<Control>(form, "shapePic").Refresh();
+                    Assert.Equal("kept", Clipboard.GetText());
+
+                    Field<ComboBox>(form, "stringList").SelectedItem = "Side";
+                    Assert.Equal("-0.950", Field<Label>(form, "HeadOffsetLabel").Text);
                 }
                 finally
                 {
